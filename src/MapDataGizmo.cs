@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MapDataGizmo : MonoBehaviour
+{
+	public MapDataGizmo()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Array order defines the ids that GerMaterial expects.
+/// </summary>
+public class MaterialManagerObject : ScriptableObject
+{
+    [SerializeField]  public Material[]  MaterialList;
+
+
+}

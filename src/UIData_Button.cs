@@ -1,0 +1,10 @@
+using UnityEngine;
+
+using System;
+
+/// <summary>
+/// ボタンの情報.
+/// </summary>
+[Serializable] public class UIData_Button : UIData_RectTransform
+{
+}
