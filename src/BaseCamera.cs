@@ -191,7 +191,7 @@ public class BaseCamera : MonoBehaviour
     /// <param name="_zoom">ズーム率.</param>
     /// <param name="_time">かかる時間.</param>
     /// <param name="_action">オプションとして渡すアクションリスト.</param>
-    public IEnumerator SetZoomFade(float _zoom, float _time, System.Action _action)
+    public IEnumerator SetZoomFade(float _zoom, float _time, System.Action _action = null)
     {
         // Interpolates from the current ZoomRate. If _time is 0 or less, the loop is skipped and
         // the zoom jumps straight to the target.

@@ -315,6 +315,21 @@ public partial class BattleScene : BaseScene
         return this.PlayerUIs[_index];
     }
 
+    /// <summary>
+    /// Draws the selected player's portrait over the others, the same way a selected (enlarged)
+    /// player UI does. _sel_end is true when no player is left to choose a command.
+    /// </summary>
+    private void PlayerUI_SelectPlayerFrontOrder(int _index, bool _sel_end)
+    {
+        // QUESTION: what the order should become once selection has ended can't be worked out;
+        // the order is left as it is then.
+        if (_sel_end)
+        {
+            return;
+        }
+        this.PlayerUIs[_index].RequestCharaImageDrawOrderLast();
+    }
+
     public int PlayerUI_GetLength()
     {
         return this.exInt[9];

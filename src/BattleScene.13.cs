@@ -504,6 +504,17 @@ public partial class BattleScene : BaseScene {
 		public int		m_i_temp_4;				// 演出種類毎にデータが変わる共有変数３.
 		public int		m_i_temp_5;				// 演出種類毎にデータが変わる共有変数４.
 
+		// 演出種類（TURN_VIEW_KIND_*の別名）.
+		public enum eKind {
+			ACTION_VIEW	= TURN_VIEW_KIND_ACTION_VIEW,
+			CHARA_DAMAGE	= TURN_VIEW_KIND_CHARA_DAMAGE,
+			NUMBER		= TURN_VIEW_KIND_NUMBER_VIEW,
+			HP_UI		= TURN_VIEW_KIND_HPUI,
+			SP_UI		= TURN_VIEW_KIND_SPUI,
+			REVIVAL		= TURN_VIEW_KIND_REVIVAL,
+			ELEMENT		= TURN_VIEW_KIND_ELEMENT,
+		}
+
 		// -------------------------------------
 		// コンストラクタ.
 		// -------------------------------------
@@ -511,11 +522,11 @@ public partial class BattleScene : BaseScene {
 			int _view_kind,
 			bool _target_player,
 			int _target_index,
-			float _delay_time,
-			string _text,
-			int _i_temp_1,
-			int _i_temp_2,
-			int _i_temp_3,
+			float _delay_time = 0.0f,
+			string _text = "",
+			int _i_temp_1 = -1,
+			int _i_temp_2 = -1,
+			int _i_temp_3 = -1,
 			int _i_temp_4 = -1,
 			int _i_temp_5 = -1 )
 		{
@@ -585,7 +596,7 @@ public partial class BattleScene : BaseScene {
 		// ---------------------------------------------
 		// コンストラクタ.
 		// ---------------------------------------------
-		public BattleViewData( int _kind, bool _next_play, bool _end_wait = true ) {
+		public BattleViewData( int _kind = VIEW_KIND_WAIT, bool _next_play = false, bool _end_wait = true ) {
 			SelfKind = _kind;
 			Playing = false;
 			PlayPermit = false;

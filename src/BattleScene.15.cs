@@ -349,6 +349,7 @@ public partial class BattleScene : BaseScene
 
 	public enum eSkillType
 	{
+		None		= -1,					// 種類指定なし.
 		#region 以下変更禁止
 		Attack		= 0,
 		Recovary,
@@ -942,7 +943,7 @@ public partial class BattleScene : BaseScene
 		}
 
 		// バトルの画面拡縮を更新する設定.
-		public void PinchiUpdate_Setting(float _proc_time, bool _is_center, Vector3 _center, bool _is_zoom, float _zoom, bool _is_add, Vector3 _add )
+		public void PinchiUpdate_Setting(float _proc_time, bool _is_center = false, Vector3 _center = default, bool _is_zoom = false, float _zoom = 0f, bool _is_add = false, Vector3 _add = default )
 		{
 			exFloat_0 = _proc_time;
 			exBool_0 = _is_center;

@@ -1,9 +1,6 @@
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using DG.Tweening;
 using System.Linq;
-using PlayFab.ClientModels;
-using NWMaster;
 
 public partial class BattleScene : BaseScene
 {
@@ -98,7 +95,7 @@ public partial class BattleScene : BaseScene
 
         int push_index = -1;
 
-        var event_btn_i = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent();
+        var event_btn_i = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique);
         var event_btn = (eButtonUniqueType)event_btn_i;
         switch (event_btn)
         {
@@ -109,7 +106,7 @@ public partial class BattleScene : BaseScene
                 RequestTurnChange((int)VIEW_COURSE.本戦_行動選択);
 
                 if (exInt[(int)eExIntType.SelectIndex] == (int)eTurnTargetAction.Skill)
-                { Skill_SetActive(true); }
+                { Skill_SetActive(true, false); }
                 return;
 
             case eButtonUniqueType.Battle_Command_Attack:
@@ -192,7 +189,7 @@ public partial class BattleScene : BaseScene
     /// false). When no later player can still choose, it queues the hide animations and starts the
     /// turn.
     /// </summary>
-    private void TurnTarget_PlayerChange(bool _next, int _action, int _target, bool _auto_continue = false)
+    private void TurnTarget_PlayerChange(bool _next, int _action = -1, int _target = -1, bool _auto_continue = false)
     {
         // Targets count as self-side whenever the enemy side is not being targeted.
         bool is_self = !m_target_sel_enemy;
@@ -398,6 +395,8 @@ public partial class BattleScene : BaseScene
         index = ViewList.Count;
         // The number given to BattleViewData here selects the kind of view step.
         ViewList.Add(new BattleViewData(1500, true));
+        // QUESTION: only the time is given; with the defaults no centre, zoom or offset is set
+        // (zoom reset). Which centre/zoom this camera move wants can't be worked out.
         ViewList[index].PinchiUpdate_Setting(SelfData.UpZoomTime * speed_rate);
     }
 
@@ -503,7 +502,7 @@ public partial class BattleScene : BaseScene
                 if (GamePadController.PUSH_CROSS_ONE())
                 { UIManager.RequestBtnClick(Tuto_GetWindow().transform.Find(TUTO_WINDOW_BTN).gameObject); }
 
-                var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent();
+                var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique);
                 switch (event_btn)
                 {
                     case eButtonUniqueType.Menu_Common_Yse:
@@ -967,7 +966,7 @@ public partial class BattleScene : BaseScene
                 else
                 {
                     m_result_hard.RequestProc(0, 0, false);
-                    var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent();
+                    var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique);
                     switch (event_btn)
                     {
                         case eButtonUniqueType.Menu_Common_Yse:

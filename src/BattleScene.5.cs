@@ -220,7 +220,7 @@ public partial class BattleScene
 	}
 	//------------------------------------------------------------
 	//【ターン】結果表示：処理時間
-	private float TurnResult_GetProcTimeRate( bool _click )
+	private float TurnResult_GetProcTimeRate( bool _click = false )
 	{
 		// A click sets the end time to 0, so the returned rate becomes 0 and the step finishes at
 		// once.

@@ -561,17 +561,17 @@ private System.Collections.IEnumerator TurnView_ViewProc_Async( int _index )
             
             var eff_index = this.Effect_Create
             ( 
-              obj: this.m_turn_view_eff_obj_dic[data.m_effect_s[eff_id,0]]
-              , parent: GameObject.FindGameObjectWithTag("Battle/View/EffectSpace").transform
-              , drawSetFront: true
-              , pos: pos
-              , scale: new Vector3( data.m_effect_f[eff_id,2], data.m_effect_f[eff_id,2], 1f )
-              , base_sort_order: 613405993
-              , base_layer_id: data.m_effect_i[ eff_id, 0 ]
-              , progress_at_valid_time: data.m_effect_f[eff_id,0] * eff_time_scale
-              , add_wait_time: trn.m_delay_time * time_scale
-              , refresh_on_end_wait: false
-              , initial_draw: true
+              this.m_turn_view_eff_obj_dic[data.m_effect_s[eff_id,0]]
+              , GameObject.FindGameObjectWithTag("Battle/View/EffectSpace").transform
+              , true
+              , pos
+              , new Vector3( data.m_effect_f[eff_id,2], data.m_effect_f[eff_id,2], 1f )
+              , 613405993
+              , data.m_effect_i[ eff_id, 0 ]
+              , data.m_effect_f[eff_id,0] * eff_time_scale
+              , trn.m_delay_time * time_scale
+              , false
+              , true
             );
 
             SingletonMonoBehaviour<SS6_EffectManager>.Instance.SetUserEntryID( eff_index, 2, 0, trn.m_i_temp_5 );

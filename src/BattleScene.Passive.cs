@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public partial class BattleScene : BaseScene
 {
-	void Passive_ProcSetEffect(int _id, int _index, LoadDataManager _data, int _passive_count, bool _player, int _player_index, bool _eff_delete)
+	void Passive_ProcSetEffect(int _id, int _index, LoadDataManager _data, int _passive_count, bool _player, int _player_index, bool _eff_delete = false)
 	{
 		// Looked up before the delete branch so that both the removal path and the aura path share
 		// the same index; a negative value means this passive has no active aura yet.

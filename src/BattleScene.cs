@@ -1,13 +1,8 @@
 using UnityEngine;
-using GameDataEnum;
-using CommonCalculate;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using Effect;
 using RedBlueGames.Tools.TextTyper;
-using SimpleViewProcSpace;
-using SoundSpace;
 
 /// <summary>バトルシーン</summary>
 public partial class BattleScene : BaseScene
@@ -1834,4 +1829,306 @@ public partial class BattleScene : BaseScene
 
     /// <summary>オーディオビューのバトル時のSE再生</summary>
     private const int VIEW_KIND_AUDIO_PLAY_SE = _S_AUDIO;
+
+    // ------------------------------------------------------------
+    //	上の定数の別名（同じ値を名前付きで参照する部分から使われる）
+    // ------------------------------------------------------------
+    /// <summary>BattleViewDataの演出種類（VIEW_KIND_*の別名）</summary>
+    private static class eTurnViewKind
+    {
+        public const int Wait = VIEW_KIND_WAIT;
+        public const int FadeIn = VIEW_KIND_FADE_IN;
+        public const int FadeOut = VIEW_KIND_FADE_OUT;
+        public const int EffectPlay = VIEW_KIND_EFF_PLAY;
+        public const int EffectChange = VIEW_KIND_EFF_CHANGE;
+        public const int EffectEndWaitAtAction = VIEW_KIND_EFF_END_WAIT_AT_ACTION;
+        public const int EffectHideAlpha = VIEW_KIND_EFF_HIDE_ALPHA;
+        public const int EffectMovePos = VIEW_KIND_EFF_MOVE_POS;
+        public const int EffectOrderSet = VIEW_KIND_EFF_ORDER_SET;
+        public const int EffectShowAlpha = VIEW_KIND_EFF_SHOW_ALPHA;
+        public const int EffectRedOn = VIEW_KIND_EFF_RED_ON;
+        public const int EffectColorOff = VIEW_KIND_EFF_COLOR_OFF;
+        public const int PlayerUIShow = VIEW_KIND_PLAYER_UI_SHOW;
+        public const int PlayerUIHide = VIEW_KIND_PLAYER_UI_HIDE;
+        public const int PlayerUISelectOn = VIEW_KIND_PLAYER_UI_SELECT_ON;
+        public const int PlayerUISelectOff = VIEW_KIND_PLAYER_UI_SELECT_OFF;
+        public const int PlayerUIDark = VIEW_KIND_PLAYER_UI_DARK_ON;
+        public const int PlayerUIDarkCancel = VIEW_KIND_PLAYER_UI_DARK_OFF;
+        public const int PlayerUIGray = VIEW_KIND_PLAYER_UI_GRAY;
+        public const int PlayerUIShake = VIEW_KIND_PLAYER_UI_SHAKE;
+        public const int PlayerUIShowMove = VIEW_KIND_PLAYER_UI_SHOW_MOVE;
+        public const int PlayerUIHideMove = VIEW_KIND_PLAYER_UI_HIDE_MOVE;
+        public const int PlayerUIMove = VIEW_KIND_PLAYER_UI_MOVE;
+        public const int PlayerUIAcWindowHide = VIEW_KIND_PLAYER_UI_AC_WINDOW_HIDE;
+        public const int PlayerUIAllGrayOff = VIEW_KIND_PLAYER_UI_ALL_GRAY_OFF;
+        public const int PlayerUITurnSmallOn = VIEW_KIND_PLAYER_UI_TURN_SMALL_ON;
+        public const int PlayerUITurnSmallOff = VIEW_KIND_PLAYER_UI_TURN_SMALL_OFF;
+        public const int PlayerUIBuffUpdate = VIEW_KIND_PLAYER_UI_BUFF_UPDATE;
+        public const int PlayerUISpGuage = VIEW_KIND_PLAYER_UI_SP_GAUGE;
+        public const int PlayerUIHPUpdate = VIEW_KIND_PLAYER_UI_HP_UPDATE;
+        public const int EnemyUIShow = VIEW_KIND_ENEMY_UI_SHOW;
+        public const int EnemyUIHide = VIEW_KIND_ENEMY_UI_HIDE;
+        public const int EnemyUIShowAtIndex = VIEW_KIND_ENEMY_UI_SHOW_AT_INDEX;
+        public const int EnemyUIHideAtIndex = VIEW_KIND_ENEMY_UI_HIDE_AT_INDEX;
+        public const int EnemyUIBuffUpdate = VIEW_KIND_ENEMY_UI_BUFF_UPDATE;
+        public const int EnemyUIHPUpdate = VIEW_KIND_ENEMY_UI_HP_UPDATE;
+        public const int OrderUIFadeIn = VIEW_KIND_ORDER_UI_FADE_IN;
+        public const int ActionViewShow = VIEW_KIND_ACTION_VIEW_SHOW;
+        public const int PinchiUpdate = VIEW_KIND_PINCHI_UPDATE;
+        public const int HeaderMessage = VIEW_KIND_HEADER_MESSAGE;
+        public const int HeaderMessageShow = VIEW_KIND_HEADER_MESSAGE_SHOW;
+        public const int HeaderMessageHide = VIEW_KIND_HEADER_MESSAGE_HIDE;
+        public const int CharaUIElement = VIEW_KIND_CHARA_UI_ELEMENT;
+        public const int CommandShow = VIEW_KIND_COMMAND_SHOW;
+        public const int CommandHide = VIEW_KIND_COMMAND_HIDE;
+        public const int CommandDarkOn = VIEW_KIND_COMMAND_DARK_ON;
+        public const int CommandDarkOff = VIEW_KIND_COMMAND_DARK_OFF;
+        // The four command moves share one handler; X (kind 1, slides in from outside) is taken
+        // as the long move and Y as the short one.
+        public const int CommandMove_Show_Long = VIEW_KIND_COMMAND_SHOW_MOVE_X;
+        public const int CommandMove_Hide_Long = VIEW_KIND_COMMAND_HIDE_MOVE_X;
+        public const int CommandMove_Show_Short = VIEW_KIND_COMMAND_SHOW_MOVE_Y;
+        public const int CommandMove_Hide_Short = VIEW_KIND_COMMAND_HIDE_MOVE_Y;
+        public const int OptionShow = VIEW_KIND_OPTION_SHOW;
+        public const int OptionHide = VIEW_KIND_OPTION_HIDE;
+        public const int OptionDarkOn = VIEW_KIND_OPTION_DARK_ON;
+        public const int OptionDarkOff = VIEW_KIND_OPTION_DARK_OFF;
+        public const int OptionAutoButtonShow = VIEW_KIND_OPTION_AUTO_SHOW;
+        public const int OptionShow2 = VIEW_KIND_OPTION_SHOW_2;
+        public const int OptionHide2 = VIEW_KIND_OPTION_HIDE_2;
+        public const int BGDarkOn = VIEW_KIND_BG_DARK_ON;
+        public const int BGDarkOff = VIEW_KIND_BG_DARK_OFF;
+        public const int BG_ColorFade = VIEW_KIND_BG_COLOR_FADE;
+        public const int BackButtonShow = VIEW_KIND_BACK_BUTTON_SHOW;
+        public const int BackButtonHide = VIEW_KIND_BACK_BUTTON_HIDE;
+        public const int BattleNumberPlayAtIndex = VIEW_KIND_BT_NUM_PLAY_AT_INDEX;
+        public const int BattleNumberPlay = VIEW_KIND_BT_NUM_PLAY;
+        public const int BattleNumberWaitAtIndex = VIEW_KIND_BT_NUM_WAIT_AT_INDEX;
+        public const int BattleNumberWait = VIEW_KIND_BT_NUM_WAIT;
+        public const int AudioPlaySE = VIEW_KIND_AUDIO_PLAY_SE;
+    }
+
+    /// <summary>ターン番号（TURN_*の別名）</summary>
+    private static class TURN_TYPE
+    {
+        public const int SEL_ORDER_START = TURN_TARGET_SELECT;
+        // TurnInitialize: with an enemy flagged in m_enemy_b[,1] (the quest-enemy column that
+        // QuestEff_Proc_Init searches) the quest zoom runs first, else command input begins.
+        public const int TURN_WAIT = TURN_QUEST_EFF_INIT;
+        public const int TURN_LOOP = TURN_COMMAND_INIT_PREV;
+    }
+
+    /// <summary>ターン番号（RequestTurnChangeに渡す）</summary>
+    private enum VIEW_COURSE
+    {
+        本戦_行動選択 = TURN_COMMAND,
+        リアクション = TURN_CALC_ORDER,
+        終了_バトル終了 = TURN_BATTLE_END_AFTER,
+        終了_リザルト = TURN_RESULT,
+        終了待ち終了 = TURN_BATTLE_END,
+    }
+
+    /// <summary>Passive_Proc_Startの次ターン</summary>
+    private enum eProceedID
+    {
+        TurnEntry = TURN_COMMAND_INIT,
+    }
+
+    /// <summary>exIntのインデックス（I_*の別名）</summary>
+    private enum eExIntType
+    {
+        SelectIndex = I_SELECT_COMMAND_KIND,
+        ControllPlayerIndex = I_SELECT_COMMAND_PLAYER,
+        TargetSelect = I_PREV_SELECT_COMMAND,
+        TargetIndex = I_PREC_SELECT_OPTION,
+        TurnBackLimitPlayerIndex = I_COMMAND_PLAYER_FIRST,
+        TargetComTotal = I_ENEMY_COUNT,
+        TargetSkill = I_SKILL_LIST_INDEX,
+        PlayerComTotal = I_PLAYER_COUNT,
+    }
+    private enum eExValuesInt
+    {
+        EnemyNum = I_ENEMY_COUNT,
+        PlayerNum = I_PLAYER_COUNT,
+        // The turn number passed to the Turn_0 passive check; I_TURN_COUNT is the only turn value
+        // kept in exInt.
+        Threshold_0 = I_TURN_COUNT,
+    }
+    private enum eInt
+    {
+        ENEMY_NUMBER = I_ENEMY_COUNT,
+    }
+
+    /// <summary>exBoolのインデックス（B_*の別名）</summary>
+    private enum eExBoolType
+    {
+        TurnBackEnable = B_SELECT_FIRST,
+    }
+    private enum eExValuesBool
+    {
+        FirstFlag = B_COMMAND_FIRST_PROC,
+    }
+
+    /// <summary>exObjのインデックス（OBJ_*の別名）</summary>
+    private enum eObject
+    {
+        COMMAND = OBJ_BUTTON_COMMAND,
+        BG_BG_DARK = OBJ_BG_BACK_HIDE,
+        BACK_BUTTON = OBJ_BUTTON_BACK,
+        HEADER_MESSAGE = OBJ_HEADER_MESSAGE_PARENT,
+        COMMAND_CUROSOR = OBJ_BUTTON_COMMAND_CURSOL,
+    }
+
+    /// <summary>exCanvasのインデックス（CANVAS_*の別名）</summary>
+    private enum eCanvas
+    {
+        ENEMY_UI = CANVAS_ENEMY_UI,
+        HEADER_MESSAGE = CANVAS_HEADER_MESSAGE,
+        COMMAND = CANVAS_COMMAND,
+    }
+
+    /// <summary>コマンド（COMMAND_*の別名）。行動データの種類にもそのまま使う</summary>
+    private enum eTurnTargetAction
+    {
+        Attack = COMMAND_ATTACK,
+        Skill = COMMAND_SKILL,
+        Wait = COMMAND_GUARD,
+        All = COMMAND_AUTO,
+    }
+
+    /// <summary>SS6_EffectManagerに渡すシーン種類</summary>
+    private enum eEffect_Kind
+    {
+        NORMAL = SS6_EffectManager.SCENE_KIND_BATTLE,
+    }
+
+    /// <summary>BattleCalcTemp.AddDataの行動タイプ</summary>
+    private enum eCommonTempPlayerID
+    {
+        // QUESTION: the action-type value recorded for passive-skill effects can't be worked out
+        // (the callers pass 0, 4 or this; BattleCalcTemp.m_selfActionKind is never read).
+        PassiveSkill,
+    }
+    private static class eActionCalcTiming
+    {
+        // QUESTION: the action-type value recorded for a buff's turn effect can't be worked out
+        // (BattleCalcTemp.m_selfActionKind is never read).
+        public const int View = 0;
+    }
+
+    /// <summary>TurnView_Add_ActionViewの表示種類（ACTION_VIEW_KIND_*の別名）</summary>
+    private static class TurnViewGroup
+    {
+        public static class ePhase
+        {
+            public const int Passive = ACTION_VIEW_KIND_PASSIVE;
+        }
+    }
+    private static class sActionViewController
+    {
+        public enum eKind
+        {
+            NONE = ACTION_VIEW_KIND_ATTACK,     // 通常攻撃（_idはスキル番号）
+            SKILL = ACTION_VIEW_KIND_SKILL,
+            PASSIVE = ACTION_VIEW_KIND_PASSIVE,
+            BUFF = ACTION_VIEW_KIND_BUFF,
+            // QUESTION: no caller passes these kinds, so their numbers can't be worked out; they
+            // are only kept apart from the ACTION_VIEW_KIND_* values (0 to 9).
+            CHECK = 10,
+            CHANGE = 11,
+            ELEMENT = 12,
+            RATIO = 13,
+            COMBO = 14,
+            ATTACK = 15,
+        }
+    }
+
+    /// <summary>TurnView_Add_Numberの数字種類</summary>
+    private static class BattleNumberController
+    {
+        public enum eKind
+        {
+            // The numbers TurnView_Add_Number documents and tests: 0 damage, 1 HP, 2 SP,
+            // 3 reverse (-999), 4 delete (-998), 5 critical.
+            Damage = NUMBER_VIEW_KIND_DAMAGE,
+            HpRecovary = NUMBER_VIEW_KIND_HP_RECOVARY,
+            SpRecovary = NUMBER_VIEW_KIND_SP_RECOVARY,
+            Reverse = 3,
+            Delete = 4,
+            Critical = 5,
+        }
+    }
+
+    /// <summary>LoadingManager.SetActionの処理数（各Change*SceneのAddProgress回数）</summary>
+    private static class SceneManagement
+    {
+        public enum eSceneIndex
+        {
+            FIELD = MapScene.LOAD_COUNT_BATTLE_BACK,
+            TITLE = 2,
+            BATTLE = 1,
+        }
+    }
+
+    /// <summary>スキル表の列（LoadDataManager.SKILL_*の別名）</summary>
+    private enum eLoadSkillDB_int
+    {
+        場所 = LoadDataManager.SKILL_I_POWER,
+    }
+    private enum eLoadSkillDB_txt
+    {
+        名前 = LoadDataManager.SKILL_S_NAME,
+    }
+    private enum eSkillColumnI
+    {
+        Element = LoadDataManager.SKILL_I_ELEMENT,
+        ActionNum = LoadDataManager.SKILL_I_COUNT,
+        FlagOption = LoadDataManager.SKILL_I_TRANSFIX_KIND,
+        Target_Option = LoadDataManager.SKILL_I_TRANSFIX_TARGET,
+        TrueDamageValue = LoadDataManager.SKILL_I_ADD_CRITICAL,
+        // QUESTION: which skill column, when 0, turns on the attack passives (_passive_attack_flag
+        // of Calc_AttackDamage) can't be worked out.
+        ElementChange = -1,
+    }
+    private enum eSkillColumnB
+    {
+        TrueDamage = LoadDataManager.SKILL_B_AVOID_DISABLE,
+    }
+    private enum eSkillLoadInt
+    {
+        Range = LoadDataManager.SKILL_I_TARGET_KIND,
+    }
+    private enum eSkillRangeType
+    {
+        Self = 0,   // LoadDataManager.SKILL_I_TARGET_SELF
+    }
+
+    /// <summary>敵スキル表の列（LoadDataManager.ENEMY_SKILL_*の別名）</summary>
+    private enum eEnemySkillData
+    {
+        SkillID = LoadDataManager.ENEMY_SKILL_ID,
+        UseType = LoadDataManager.ENEMY_SKILL_FLAG,
+        Value = LoadDataManager.ENEMY_SKILL_FLAG_VALUE,
+    }
+
+    /// <summary>LocaleTextNamesのテキスト番号</summary>
+    private enum eLocaleTextNames
+    {
+        通常攻撃 = 58,
+        待機 = 60,
+        敵全滅 = 160,
+        ウィンドウリナックス初開放説明 = 526,  // TUTO_TARGET_QUEST
+        情勢_時計気温説明 = 502,              // TUTO_TARGET_SITUATION
+        本戦_ターンオーダー説明 = 503,        // TUTO_TARGET_ORDER
+        本戦_支持値発生把握特殊政策説明 = 504,  // TUTO_TARGET_SP
+    }
+
+    /// <summary>効果音番号</summary>
+    private static class eSE_Name
+    {
+        public static int 決定 { get { return ConstantName.GetSE_Cursor(false); } }
+        // QUESTION: the number of the result dialog's pop sound can't be worked out; -1 plays
+        // nothing (AudioName gives an empty name).
+        public const int ポップ = -1;
+    }
 }

@@ -978,7 +978,7 @@ public partial class BattleScene
 		public int m_action_value;
 		public eSkillCalcType m_action_calcType;
 		public bool m_dead_select;
-		public sBattleActionData( int _kind, int _id, bool _attack_normal, bool _passive, bool _target_player, bool _target_all, int _targe_index, int _value, eSkillCalcType _calc_type, bool _dead_select )
+		public sBattleActionData( int _kind, int _id = -1, bool _attack_normal = false, bool _passive = false, bool _target_player = false, bool _target_all = false, int _targe_index = -1, int _value = -1, eSkillCalcType _calc_type = eSkillCalcType.None, bool _dead_select = false )
 		{
 			m_action_kind = _kind;
 			m_action_id = _id;
@@ -1305,6 +1305,8 @@ public partial class BattleScene
 
 	public partial class PlayerData : BaseData
 	{
+		/// <summary>装備の種類数(武器・防具・装飾品).</summary>
+		public const int MAX_EQUIP_TYPE_COUNT = SaveDataManager.CHARA_KIND_SH_RING - SaveDataManager.CHARA_KIND_SH_WEAPON + 1;
 		/// <summary>
 		/// HP回復率アップ効果
 		/// </summary>

@@ -1112,7 +1112,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
     //--------------------------------------------------
     //!< 指定キャラの位置を指定位置まで移動
     //--------------------------------------------------
-    public void Npc_SetMoveToPosition(int _id, int _x, int _y,int _dir_fix)
+    public void Npc_SetMoveToPosition(int _id, int _x, int _y,int _dir_fix = -1)
     {
         int nNpcArrayIndex = Npc_SerachID(_id);
         if (nNpcArrayIndex < 0) return;
@@ -1134,7 +1134,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
     //--------------------------------------------------
     //!< 指定キャラの位置を指定方向に歩いて移動
     //--------------------------------------------------
-    public void Npc_SetMoveToDirection(int _id, int _dir, int _len,int _dir_fix)
+    public void Npc_SetMoveToDirection(int _id, int _dir, int _len,int _dir_fix = -1)
     {
         int nNpcArrayIndex = Npc_SerachID(_id);
         if (nNpcArrayIndex < 0) return;
@@ -1194,7 +1194,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
     //--------------------------------------------------
     //!< NPCの向きを対象キャラの向きに対象キャラの種類で変更
     //--------------------------------------------------
-    public void Npc_SetDirectionToChara(int _id, int _target_kind, int _target_id)
+    public void Npc_SetDirectionToChara(int _id, int _target_kind, int _target_id = -1)
     {
         int nNpcArrayIndex = Npc_SerachID(_id);
         if (nNpcArrayIndex < 0) return;
@@ -1447,7 +1447,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 	//--------------------------------------------------
 	//!< 主人公の位置を指定位置に移動
 	//--------------------------------------------------
-	public void MainPlayer_GotoMapIndex (int _x, int _y,int _dir_fix)
+	public void MainPlayer_GotoMapIndex (int _x, int _y,int _dir_fix = -1)
 	{
 		// タイルの中央に移動
 		m_mainCtrl.TargetMove_SetPosition(new Vector2(_x * MAP_CHIP_SIZE_UNIT + MAP_CHIP_SIZE_UNIT_HALF,
@@ -1463,7 +1463,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 	//--------------------------------------------------
 	//!< 主人公の位置を指定方向に直線同進行
 	//--------------------------------------------------
-	public void MainPlayer_GotoDirection (int _dir,int _length,int _dir_fix)
+	public void MainPlayer_GotoDirection (int _dir,int _length,int _dir_fix = -1)
 	{
 		// 位置
 		Vector2 pos = m_mainCtrl.gameObject.transform.position;
@@ -1563,7 +1563,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 	//--------------------------------------------------
 	//!< すべてのキャラクターのアニメ設定
 	//--------------------------------------------------
-	public void Player_AllAnimationSetting(bool _use_sub_show_flag,bool _sub_player_show_cancel )
+	public void Player_AllAnimationSetting(bool _use_sub_show_flag = false,bool _sub_player_show_cancel = false )
 	{
 		SaveDataManager SaveMng = SingletonMonoBehaviour<SaveDataManager>.Instance;
 		MultiDirectionalAnimation Anim = null;
@@ -1736,7 +1736,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
     //--------------------------------------------------
     //!<	主人公に移動方向を設定
     //--------------------------------------------------
-    public void SetMainPlayerMoveDirection (Vector2 _dir, bool _isDash)
+    public void SetMainPlayerMoveDirection (Vector2 _dir, bool _isDash = false)
 	{
 		// 受け取った値をそのまま格納
 		m_playerMoveVector	= _dir;

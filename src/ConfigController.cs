@@ -92,7 +92,7 @@ public class ConfigController : MonoBehaviour
     }
 
     //----------------------------------------------------------
-    public void Initialize(Action _func_back, Action _func_data_change, Action _func_title_back)
+    public void Initialize(Action _func_back, Action _func_data_change = null, Action _func_title_back = null)
     {
         CanvasGroup component_obj = base.gameObject.GetComponent<CanvasGroup>();
         component_obj.alpha = 0.0f;

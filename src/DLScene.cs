@@ -409,7 +409,7 @@ public class DLScene : BaseScene
         if(GamePadController.PUSH_CROSS_ONE() == true && m_check_cancel_btn != null){
             UIManager.RequestBtnClick(m_check_cancel_btn);
         }
-        uint action = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent( eButtonActionType.Unique );
+        int action = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent( eButtonActionType.Unique );
         switch( ( eButtonUniqueType )action )
         {
             case eButtonUniqueType.Menu_Common_Yse:
@@ -536,7 +536,7 @@ public class DLScene : BaseScene
         if(GamePadController.PUSH_CROSS_ONE() == true && m_failed_btn != null){
             UIManager.RequestBtnClick(m_failed_btn);
         }
-        uint action = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent( eButtonActionType.Unique );
+        int action = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent( eButtonActionType.Unique );
         switch( ( eButtonUniqueType )action )
         {
             case eButtonUniqueType.Menu_Common_Yse:

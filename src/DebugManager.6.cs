@@ -437,7 +437,7 @@ public partial class DebugManager : MonoBehaviour
                                 map.RequestLoadProc(true, temp_index, string.Empty, -1, false);
                                 map.RequestMenuEnd();
                                 SingletonMonoBehaviour<FadeManager>.Instance.SetFadeColor(Color.black);
-                                SingletonMonoBehaviour<FadeManager>.Instance.FadeIn();
+                                SingletonMonoBehaviour<FadeManager>.Instance.FadeIn(0f);
                             }
                             else    // 閉じている場合
                             {
@@ -449,7 +449,7 @@ public partial class DebugManager : MonoBehaviour
                                 // line must follow SaveLoadProc.
                                 string next_map_name = SingletonMonoBehaviour<LoadDataManager>.Instance.Map_GetResName(save.m_user_i[(int)SaveDataManager.EUser.MapId]);
                                 map.Load_MapChangeSetup();
-                                StartCoroutine(map.Load_MapData(next_map_name, -1, false));
+                                StartCoroutine(map.Load_MapData(next_map_name, -1, false, true));
                             }
 
                             // The debug menu returns to its top only after a load was actually

@@ -11,6 +11,14 @@ public class FlashManager : SingletonMonoBehaviour<FlashManager> {
     private FlashManagerObject SelfData;
 
     /// <summary>
+    /// Kinds (indices into SettingList); 0 is the default kind, the one ImageFlashEntry uses unless set.
+    /// </summary>
+    public enum eKind
+    {
+        DEFAULT = 0,
+    }
+
+    /// <summary>
     /// ImageList and ImageKindList are parallel lists: an index in one must always match the same
     /// index in the other, so every add and remove touches both.
     /// </summary>

@@ -38,6 +38,19 @@ public class HardkeyCursolEntry : MonoBehaviour
 	[SerializeField] public cBtnEntry[]							m_btn_list;
 
 
+	//-------------------------------------
+	// 生成
+
+	public HardkeyCursolEntry() {}
+
+	//! 仮の生成（カーソル枠の数だけ覚える。実際の枠はキャンバスの HardkeyCursolEntry から取る）
+	public HardkeyCursolEntry(int _slot_count)
+	{
+		m_slot_count = _slot_count;
+	}
+	private int m_slot_count;
+
+
 
 	//-------------------------------------
 

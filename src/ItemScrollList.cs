@@ -5,6 +5,26 @@ using System.Collections.Generic;
 
 public class ItemScrollList : ScrollListController
 {
+	// アイテム種類（SaveDataManager.ITEM_KIND_* と同じ値）
+	private enum ITEM_KIND_SCROLLE
+	{
+		WEAPON			= SaveDataManager.ITEM_KIND_WEAPON,
+		ARMOUR			= SaveDataManager.ITEM_KIND_ARMOR,
+		OTHER			= SaveDataManager.ITEM_KIND_RING,
+		PASSIVE			= SaveDataManager.ITEM_KIND_SKILL,
+		MATERIAL_ITEM	= SaveDataManager.ITEM_KIND_MATERIAL,
+	}
+
+	// CreateList に渡すタブ番号（メニューのアイテムタブ 0..4、ショップのタブ 0..3 の並び）
+	private enum eListKind
+	{
+		KIND_WEAPON		= 0,
+		KIND_ARMOUR		= 1,
+		KIND_OTHER		= 2,
+		KIND_MATERIAL	= 3,
+		KIND_PASSIVE	= 4,
+	}
+
 	private int m_item_kind = 0;
 
 	// リスト管理用データ

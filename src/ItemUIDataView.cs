@@ -65,6 +65,12 @@ public class ItemUIDataView
 	public const int EQUIP_STAR_KIND_SILVER	= 0;	// 装備アイコン星銀色。
 	public const int EQUIP_STAR_KIND_GOLD	= 1;	// 装備アイコン星金色。
 	public const int EQUIP_ICON_SKILL_KIND = 99;		// 装備アイコン極意魂など。
+	// SetIconData の _item_kind に渡すアイコン種別（上の定数と同じ値）。
+	public enum eIconKind
+	{
+		Passive	= ITEM_KIND_PASSIVE,
+		Skill	= EQUIP_ICON_SKILL_KIND,
+	}
 
 	/// <summary>
 	/// 装備キャラアイコンを作成する。
@@ -132,8 +138,8 @@ public class ItemUIDataView
 		int _save_index,
 		int _data_index,
 		int _list_length,
-		Image[,] _chara_icons,
-		int _chara_entry_count,
+		Image[,] _chara_icons = null,
+		int _chara_entry_count = 0,
 		bool _use_next_level = false,
 		int _first_font_size = 34)
 	{
@@ -690,7 +696,7 @@ public class ItemUIDataView
 	/// <summary>
 	/// スクロールテキストデータ設定。ビューポートより高い場合は文字を小さくする。
 	/// </summary>
-	public static void SetScrollText_ScrollHideTextMinimum(GameObject _parent, string _path, string _text, bool _hyp_entry, int _first_font_size = 34, int _sub_font_size = 2, int _minumum_font_size = 22, bool _scroll_cancel = false)
+	public static void SetScrollText_ScrollHideTextMinimum(GameObject _parent, string _path, string _text, bool _hyp_entry = true, int _first_font_size = 34, int _sub_font_size = 2, int _minumum_font_size = 22, bool _scroll_cancel = false)
 	{
 		// 最小サイズ限界。
 		Text text = _parent.transform

@@ -596,6 +596,33 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 	private const int MAP_ICON_LENGTH = 7;
 
 
+	// 列番号の名前（上の定数と同じ値）
+	public enum LOAD_SKILL_S { NAME = SKILL_S_NAME }
+	public enum LOAD_PASSIVE_S { NAME = PASSIVE_S_NAME }
+	public enum sSkillInfoNo { Detail = SKILL_S_TEXT }
+	public enum sPassiveInfoNo { Detail = PASSIVE_S_TEXT }
+	public enum iSkillInfoNo { Type = SKILL_I_KIND, Power = SKILL_I_POWER, Num = SKILL_I_COUNT, Attribute = SKILL_I_ELEMENT }
+	public enum LOAD_WARP { SORT_GROUP = WARP_I_SORT_ID, FLAG = WARP_I_FLAG, ICON = WARP_I_ICON_ID }
+	public enum EEffectS { DATA = EFFECT_S_PREFAB }
+	public enum EEffectI { DATA = EFFECT_I_ACTION }
+	public enum EEffectB { DATA = EFFECT_B_LOOP }
+	public enum eCharaLoadInt { AutoProcAttack = CHARA_I_NORMAL_ATTACK }
+	public enum eEnemyLoadInt
+	{
+		Element = ENEMY_I_ELEMENT,
+		Hp = ENEMY_I_HP,
+		Attack = ENEMY_I_ATTACK,
+		Guard = ENEMY_I_GUARD,
+		Speed = ENEMY_I_SPEED,
+		Split = ENEMY_I_SPILT,
+		Avoid = ENEMY_I_AVOID,
+		CriticalRate = ENEMY_I_CRITICAL,
+		CriticalDamage = ENEMY_I_CRITICAL_DAMAGE,
+		Tribe1 = ENEMY_I_TRIBE_0,
+		AutoProcAttack = ENEMY_I_NORMAL_SKILL_ID,
+	}
+
+
 
 
 	////////////////////////////////////////////////////////////////
@@ -690,19 +717,19 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 		{
 			index -= 0;
 			kind = EQUIP_KIND_WEAPON;
-			Util.UtilFS.Set( LocaleTextNames.GetLocaleText( LocaleTextNames.EQUIP_TEXT_WEAPON ) );
+			Util.UtilFS.Set( LocaleTextNames.GetLocaleText( LocaleTextNames.UTIL_WEAPON_ID ) );
 		}
 		else if( _id < RING_ID_SUB )
 		{
 			index -= ARMOR_ID_SUB;
 			kind = EQUIP_KIND_ARMOR;
-			Util.UtilFS.Set( LocaleTextNames.GetLocaleText( LocaleTextNames.EQUIP_TEXT_ARMOR ) );
+			Util.UtilFS.Set( LocaleTextNames.GetLocaleText( LocaleTextNames.UTIL_ARMOR_ID ) );
 		}
 		else if( _id < MATERIAL_ID_SUB )
 		{
 			index -= RING_ID_SUB;
 			kind = EQUIP_KIND_RING;
-			Util.UtilFS.Set( LocaleTextNames.GetLocaleText( LocaleTextNames.EQUIP_TEXT_RING ) );
+			Util.UtilFS.Set( LocaleTextNames.GetLocaleText( LocaleTextNames.UTIL_RING_ID ) );
 		}
 		else
 		{
@@ -1029,28 +1056,28 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 		switch( (BattleScene.eSkillType)m_skill_i[_id,SKILL_I_KIND] )
 		{
 			case BattleScene.eSkillType.Attack:
-				text_id = LocaleTextNames.SKILL_TYPE_ATTACK;
+				text_id = LocaleTextNames.SKILL_TYPE_ATTACK_ID;
 				break;
 			case BattleScene.eSkillType.Recovary:
-				text_id = LocaleTextNames.SKILL_TYPE_RECOVARY;
+				text_id = LocaleTextNames.SKILL_TYPE_RECOVARY_ID;
 				break;
 			case BattleScene.eSkillType.Revival:
-				text_id = LocaleTextNames.SKILL_TYPE_REVIVAL;
+				text_id = LocaleTextNames.SKILL_TYPE_REVIVAL_ID;
 				break;
 			case BattleScene.eSkillType.Cure:
-				text_id = LocaleTextNames.SKILL_TYPE_CURE;
+				text_id = LocaleTextNames.SKILL_TYPE_CURE_ID;
 				break;
 			case BattleScene.eSkillType.Jamning:
-				text_id = LocaleTextNames.SKILL_TYPE_JAMNING;
+				text_id = LocaleTextNames.SKILL_TYPE_JAM_ID;
 				break;
 			case BattleScene.eSkillType.Buff:
-				text_id = LocaleTextNames.SKILL_TYPE_ADD;
+				text_id = LocaleTextNames.SKILL_TYPE_SUPPORT_ID;
 				break;
 			case BattleScene.eSkillType.Dispel:
-				text_id = LocaleTextNames.SKILL_TYPE_REMOVE;
+				text_id = LocaleTextNames.SKILL_TYPE_DISPEL_ID;
 				break;
 			case BattleScene.eSkillType.Other:
-				text_id = LocaleTextNames.SKILL_TYPE_OTHER;
+				text_id = LocaleTextNames.SKILL_TYPE_OTHER_ID;
 				break;
 		}
 
@@ -1070,13 +1097,13 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 		switch( m_skill_i[_id,SKILL_I_TARGET_KIND] )
 		{
 			case SKILL_I_EFF_TARGET_SELECT:
-				text_id = LocaleTextNames.SKILL_TARGET_SELECT;
+				text_id = LocaleTextNames.SKILL_TARGET_SELF_ID;
 				break;
 			case SKILL_I_EFF_TARGET_FRIEND:
-				text_id = LocaleTextNames.SKILL_TARGET_FRIEND;
+				text_id = LocaleTextNames.SKILL_TARGET_FRIEND_ID;
 				break;
 			case SKILL_I_EFF_TARGET_ENEMY:
-				text_id = LocaleTextNames.SKILL_TARGET_ENEMY;
+				text_id = LocaleTextNames.SKILL_TARGET_ENEMY_ID;
 				break;
 		}
 
@@ -1093,11 +1120,11 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 
 		if( m_skill_b[_id,SKILL_B_TARGET_ALL] )
 		{
-			text_id = LocaleTextNames.SKILL_TARGET_ALL;
+			text_id = LocaleTextNames.SKILL_RANGE_ALL_ID;
 		}
 		else
 		{
-			text_id = LocaleTextNames.SKILL_TARGET_RANDOM;
+			text_id = LocaleTextNames.SKILL_RANGE_SINGLE_ID;
 		}
 
 		if( text_id == -1 )
@@ -1269,7 +1296,7 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 
 	public string Equip_GetValueText( int _kind , int _data_index )
 	{
-		return LocaleTextNames.GetLocaleText( LocaleTextNames.EQUIP_EFF_VALUE ).Replace( "【値】" , m_equip_i[_kind][_data_index][EQUIP_I_VALUE].ToString() );
+		return LocaleTextNames.GetLocaleText( LocaleTextNames.UTIL_EQUIP_VALUE_FORMAT_ID ).Replace( "【値】" , m_equip_i[_kind][_data_index][EQUIP_I_VALUE].ToString() );
 	}
 
 	public string Equip_GetOriginalEffText( int _kind , int _index )
@@ -1375,16 +1402,16 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 		switch( m_material_i[_index,MATERIAL_I_KIND] )
 		{
 			case 0:
-				text_id = LocaleTextNames.TREASURE_TYPE_DROPITEM;
+				text_id = LocaleTextNames.MAT_KIND_DROP_ITEM_ID;
 				break;
 			case 1:
-				text_id = LocaleTextNames.TREASURE_TYPE_SPECIAL;
+				text_id = LocaleTextNames.MAT_KIND_SPECIAL_ID;
 				break;
 			case 2:
-				text_id = LocaleTextNames.TREASURE_TYPE_TREASURE;
+				text_id = LocaleTextNames.MAT_KIND_TREASURE_ID;
 				break;
 			case 3:
-				text_id = LocaleTextNames.TREASURE_TYPE_QUEST;
+				text_id = LocaleTextNames.MAT_KIND_QUEST_ID;
 				break;
 		}
 
@@ -1638,7 +1665,7 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 		{
 			n = ( _id+1 ).ToString();
 		}
-		return LocaleTextNames.GetLocaleText( LocaleTextNames.QUEST_NAME ).Replace( "【番号】" , n ).Replace( "【クエスト名】" , LoadDataManager.Instance.m_quset_s[_id,QUEST_S_NAME] );
+		return LocaleTextNames.GetLocaleText( LocaleTextNames.QUEST_LIST_FORMAT_ID ).Replace( "【番号】" , n ).Replace( "【クエスト名】" , LoadDataManager.Instance.m_quset_s[_id,QUEST_S_NAME] );
 	}
 
 

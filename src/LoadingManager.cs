@@ -138,7 +138,8 @@ public class LoadingManager : MonoBehaviour
 	 * @brief	Action無しで表示
 	 * @param	_isGaugeShow	ゲージを表示するか
 	 */
-	public void InitAction( bool _isGaugeShow, bool _isAfterHideCansel = false )
+	// QUESTION: MapScene calls InitAction() with no arguments; whether those loads show the gauge is not in the code (true as TitleScene's map load).
+	public void InitAction( bool _isGaugeShow = true, bool _isAfterHideCansel = false )
 	{
 		m_load_action = null;
 		m_procCount = 0;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CreativeSpore.RpgMapEditor;
-using Saidate;
 
 public class LocaleText : Text, LocaleUIInterface
 {

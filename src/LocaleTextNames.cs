@@ -1171,6 +1171,23 @@ public static class LocaleTextNames
 	public const int BILL_DAMAGE_UP_ID = 519;
 
 	/// <summary>
+	/// Text ids of the names the battle action view shows (read with a cast to int). -1 is an id
+	/// with no case, so GetLocaleText gives string.Empty for it.
+	/// </summary>
+	public enum eKind
+	{
+		Attack = BATTLE_VIEW_ATTACK_ID,
+		// QUESTION: which text id is the normal-attack name of the action view (BATTLE_VIEW_ATTACK_ID 306 or BATTLE_COMMAND_ATTACK_ID 58, both "Attack")? The code does not say.
+		NormalAttack = -1,
+		// QUESTION: no text id for the Ratio / Identify / Change / Continuous / Element action names can be found in the table.
+		Ratio = -1,
+		Identify = -1,
+		Change = -1,
+		Continuous = -1,
+		Element = -1,
+	}
+
+	/// <summary>
 	/// Looks up the text in the language currently held by LocaleManager. This needs the
 	/// LocaleManager singleton to exist before the first call.
 	/// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Saidate;
 
 [System.Serializable]
 public class MapDataEffect

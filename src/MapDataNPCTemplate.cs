@@ -1,6 +1,5 @@
 using UnityEngine;
 using CreativeSpore.RpgMapEditor;
-using Saidate;
 
 public class MapDataNPCTemplate : ScriptableObject
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using CreativeSpore.RpgMapEditor;
-using Saidate;
 
 [System.Serializable]
 public class MapDataNPC

@@ -23,6 +23,26 @@ public class MapScene : BaseScene
 	/// <summary>報酬演出)宝箱)</summary>
 	public const int REWARD_KIND_TREASURE = 1;
 
+	/// <summary>ショップ)装備の種類(ItemUIDataView.ITEM_KIND_* と同じ値)</summary>
+	private enum eItemKind
+	{
+		Weapon = ItemUIDataView.ITEM_KIND_WEAPON,
+		Guard = ItemUIDataView.ITEM_KIND_ARMOR,
+		Infare = ItemUIDataView.ITEM_KIND_RING,
+	}
+	/// <summary>ショップ)ItemUIDataView.SetViewData の表示種類</summary>
+	private enum eItemListViewType
+	{
+		Normal = ItemUIDataView.LIST_KIND_SHOP,
+		Count = ItemUIDataView.LIST_KIND_SHOP_COUNT_SEL,
+		CountCancel = ItemUIDataView.LIST_KIND_SHOP_CHECK,
+	}
+	/// <summary>LoadDataManager.m_equip_s の列</summary>
+	private enum eEquipItem
+	{
+		Text = LoadDataManager.EQUIP_S_TEXT,
+	}
+
 	/// <summary>演出インデックス)報酬演出)</summary>
 	private int m_reward_eff_index = -1;
 
@@ -2217,7 +2237,7 @@ public class MapScene : BaseScene
 	/// <param name="_use_fade">フェード利用判定</param>
 	public void Load_RequestMapChange(
 		string _map_name,
-		int _location_number,
+		int _location_number = -1,
 		bool _use_fade = false
 	)
 	{
@@ -3408,7 +3428,7 @@ public class MapScene : BaseScene
 	/// @param	_temp_kind	（メニュー上の）表示用途
 	/// @brief	編成 有効化
 	/// </summary>
-	public void PartyEdit_SetEnable(int _temp_kind)
+	public void PartyEdit_SetEnable(int _temp_kind = -1)
 	{
 		m_party_proc = true;
 		bool is_initialize = false;

@@ -9,6 +9,15 @@ public class MaterialManager : SingletonMonoBehaviour<MaterialManager>
 
     private MaterialManagerObject SelfData;
 
+    /// <summary>
+    /// MaterialList indices: 0 is the default material, 1 the grayscale one (as PlayerUIController uses them).
+    /// </summary>
+    public enum eMatKind
+    {
+        DEFAULT = 0,
+        GRAYSCALE = 1,
+    }
+
 
     private void Awake()
     {

@@ -149,7 +149,7 @@ public partial class MenuScene : MonoBehaviour
 			const int EQUIP_BUTTON_2 = 2;
 			int select_index = EQUIP_BUTTON_NONE;
 
-			switch(UI.GetButtonEvent(eButtonActionType.Unique))
+			switch((eButtonUniqueType)UI.GetButtonEvent(eButtonActionType.Unique))
 			{
 				// 戻る
 				case eButtonUniqueType.Menu_Back:
@@ -218,7 +218,7 @@ public partial class MenuScene : MonoBehaviour
 		}
 
 	
-		switch(UI.GetButtonEvent(eButtonActionType.Unique))
+		switch((eButtonUniqueType)UI.GetButtonEvent(eButtonActionType.Unique))
 		{
 			// 戻る
 			case eButtonUniqueType.Menu_Back:
@@ -315,7 +315,7 @@ public partial class MenuScene : MonoBehaviour
 		}
 
 		// The true argument reads the event even while a tutorial is shown.
-		switch(UI.GetButtonEvent(eButtonActionType.Unique, true)) // チュートリアル無視
+		switch((eButtonUniqueType)UI.GetButtonEvent(eButtonActionType.Unique, true)) // チュートリアル無視
 		{
 			// キャラ切り替え
 			case eButtonUniqueType.Menu_Char_Next:
@@ -543,7 +543,7 @@ public partial class MenuScene : MonoBehaviour
 		}
 
 		m_chara_hard.RequestProc(2,2);
-		switch(UI.GetButtonEvent(eButtonActionType.Unique))
+		switch((eButtonUniqueType)UI.GetButtonEvent(eButtonActionType.Unique))
 		{
 			case eButtonUniqueType.Menu_Back:
 			case eButtonUniqueType.Menu_Common_Yse:

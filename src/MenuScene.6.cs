@@ -968,7 +968,7 @@ public partial class MenuScene : MonoBehaviour
         {
             m_quest_update = false;
             SingletonMonoBehaviour<SaveDataManager>.Instance.Quest_AllUpdate();
-            m_map_scene.MapText_RequestProc(SingletonMonoBehaviour<CacheManager>.Instance.m_mapDataIndex);
+            m_map_scene.MapText_RequestProc(SingletonMonoBehaviour<CacheManager>.Instance.m_mapDataIndex, true);
             m_map_scene.MenuText_ProcCheck();
         }    
 

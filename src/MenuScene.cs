@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Constants;
-using GameCanvas;
-using Save.V2;
 
 public partial class MenuScene : MonoBehaviour
 {
@@ -393,7 +390,7 @@ public partial class MenuScene : MonoBehaviour
     /// <summary>
     /// One cursor slot for each equip type, plus two more slots.
     /// </summary>
-    private HardkeyCursolEntry m_equ_hard = new HardkeyCursolEntry(PlayerData.MAX_EQUIP_TYPE_COUNT + 1 + 1); 
+    private HardkeyCursolEntry m_equ_hard = new HardkeyCursolEntry(BattleScene.PlayerData.MAX_EQUIP_TYPE_COUNT + 1 + 1); 
 
     private const int HELP_CUR_KIND_SEL = 0;
 

@@ -17,6 +17,25 @@ public class MessageManager : SingletonMonoBehaviour<MessageManager>
     #region キャラクターエフェクト.
 
     /// <summary>
+    /// キャラエフェクトの種類（SS6_EffectManager のシーン区分と同じ値）.
+    /// </summary>
+    private enum EFFECT_KIND_ID
+    {
+        EFFECT_KIND_CHARACTER_LEFT = SS6_EffectManager.SCENE_KIND_TALK_CHARA_LEFT,
+        EFFECT_KIND_CHARACTER_RIGHT = SS6_EffectManager.SCENE_KIND_TALK_CHARA_RIGHT,
+    }
+
+    /// <summary>
+    /// LoadDataManager.m_talk_f の列.
+    /// </summary>
+    private enum eTalkTable
+    {
+        PositionRaName = LoadDataManager.TALK_F_SCALE,
+        PositionXofs = LoadDataManager.TALK_F_POS_X,
+        PositionYofs = LoadDataManager.TALK_F_POS_Y,
+    }
+
+    /// <summary>
     /// キャラエフェクト情報.
     /// </summary>
     public class cCharaEffect
@@ -953,7 +972,7 @@ public class MessageManager : SingletonMonoBehaviour<MessageManager>
         }
 
         // Controls are fetched again only when the title or message reference is missing.
-        UIManager.Instance.Talk_GetTextCtrl(out m_title, out m_message, out m_tap_image);
+        UIManager.Instance.Talk_GetTextCtrl(ref m_title, ref m_message, ref m_tap_image);
 
         m_text_Typer = GameObject.FindGameObjectWithTag("UIs/Talk/TextTyper").GetComponent<TextTyper>();
         m_text_Typer.Initialize( m_message, 3, false, 0.0f);

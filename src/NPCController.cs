@@ -1,5 +1,6 @@
 using UnityEngine;
 using CreativeSpore.RpgMapEditor;
+using eMotion = CreativeSpore.RpgMapEditor.MultiDirectionalAnimation.eMotion;
 
 /// <summary>
 /// NPCクラス

@@ -18,6 +18,58 @@ public class QuestScrollList : ScrollListController
 	private const int QUEST_ICON_STROY = 88;
 	private const int QUEST_ICON_ENEMY = 90;
 	private const int QUEST_ICON_OTHER = 89;
+
+	// リストのタブ番号（MenuScene.QUEST_TAB_* と同じ値）。m_quest_by の列でもある
+	private enum eQuestListKind
+	{
+		PROGETT	= MenuScene.QUEST_TAB_RELEASE,	// 未達成
+		DONE	= MenuScene.QUEST_TAB_CLEAR,	// 達成済み
+		END		= MenuScene.QUEST_TAB_REWARD,	// 受取済み
+	}
+
+	// SaveDataManager.m_quest_by の列
+	private enum eQuestSaveDataIndexKind
+	{
+		CLEAR		= SaveDataManager.QUEST_KIND_BY_CLEAR,
+		S_REWORD	= SaveDataManager.QUEST_KIND_BY_REWARD,
+		Q_NEW		= SaveDataManager.QUEST_KIND_BY_NEW,
+	}
+
+	// m_quest_by の値（0 / 1）
+	private enum eQuestSaveDataFlag
+	{
+		NOT_USE = (int)SaveDataManager.EQuestStatus.Non,
+	}
+	private enum eQuestClearFlagState
+	{
+		NOT		= (int)SaveDataManager.EQuestStatus.Non,
+		DONE	= (int)SaveDataManager.EQuestStatus.Clear,
+	}
+	private enum eQuestAchivementFlagState
+	{
+		DONE	= (int)SaveDataManager.EQuestStatus.Clear,
+	}
+
+	// リストが空の時の番号（ItemScrollList の空欄と同じ -1）
+	private enum eQuestTitleList
+	{
+		EMPTY_WHEN = -1,
+	}
+
+	// LoadDataManager.m_quset_i の列
+	private enum eQuestDataListIndexKind
+	{
+		KIND = LoadDataManager.QUEST_I_CLEAR_KIND,
+	}
+
+	// クエスト種類（達成条件の種類）
+	private enum eQuestKind
+	{
+		// QUESTION: which clear kinds are the story and the enemy quests is not in the code; until it is
+		// known no kind matches, so every quest shows QUEST_ICON_OTHER.
+		STORY	= -1,
+		ENEMY	= -2,
+	}
 	
 	// ノード作成時の固有処理
 	protected override void SetNodeUnique(int _index, GameObject _obj)

@@ -60,6 +60,12 @@ public class SS6_EffectManager : SingletonMonoBehaviour<SS6_EffectManager>
     /// <summary> シーン区分_デバッグ </summary>
     public const int SCENE_KIND_DEBUG = 99;
 
+    /// <summary> シーン区分の名前（SCENE_KIND_* と同じ値） </summary>
+    public enum EffectObj
+    {
+        DEBUG_EXTRA = SCENE_KIND_DEBUG,
+    }
+
     /// <summary>
     /// トラッキングの種類_カメラ
     /// </summary>
@@ -281,7 +287,8 @@ public class SS6_EffectManager : SingletonMonoBehaviour<SS6_EffectManager>
     /// <param name="_loop">繰り返し演奏</param>
     /// <param name="_play_after_destroy">演奏終了後にオブジェクトの破棄を行うかどうか</param>
     /// <returns>当該オブジェクトリストのインデックス</returns>
-    public int Create(int _scene, GameObject _obj, Transform _parent, bool _uGui, Vector3 _pos, Vector3 _scale, int _layer_id, int _action_id, float _play_scale, float _delay_time, bool _loop, bool _play_after_destroy, bool _play_after_hide = false)
+    // QUESTION: TitleScene passes only the first 8 arguments; whether its title effects loop is not in the code (true keeps them showing).
+    public int Create(int _scene, GameObject _obj, Transform _parent, bool _uGui, Vector3 _pos, Vector3 _scale, int _layer_id, int _action_id, float _play_scale = 1.0f, float _delay_time = 0.0f, bool _loop = true, bool _play_after_destroy = false, bool _play_after_hide = false)
     {
         // 使用可能なオブジェクトを持っているものがないか確認する
         int size = IndexList.Count;
@@ -557,7 +564,7 @@ public class SS6_EffectManager : SingletonMonoBehaviour<SS6_EffectManager>
     /// <param name="_delay_time">演奏に入るまでの遅延時間（待機時間とオブジェクトは管理する必要がある）</param>
     /// <param name="_loop">繰り返し演奏</param>
     /// <param name="_play_after_destroy">演奏終了後にオブジェクトの破棄を行うかどうか</param>
-    public void Create(Action<int> _result_method, int _scene, GameObject _eff_object, Transform _parent, bool _uGui, Vector3 _position, Vector3 _scale, int _layer_id, int _action_id, float _play_scale, float _delay_time, bool _loop, bool _play_after_destroy, bool _play_after_hide = false)
+    public void Create(Action<int> _result_method, int _scene, GameObject _eff_object, Transform _parent, bool _uGui, Vector3 _position, Vector3 _scale, int _layer_id, int _action_id, float _play_scale, float _delay_time, bool _loop, bool _play_after_destroy = false, bool _play_after_hide = false)
     {
         // 使用可能なオブジェクトを持っているものがないか確認する
         int used_id = -1;

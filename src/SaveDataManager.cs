@@ -385,6 +385,44 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 //[アプリ仕様：後]→[情報なし]
 
 
+	// 外部から使う名前（上の定数と同じ値）
+	/// <summary>m_sys_i の言語関連の添字</summary>
+	public static class eSystemData
+	{
+		public const int Language				= SYS_LOCALE;
+		public const int Language_FirstPlay		= SYS_LOCALE_INIT;
+		/// <summary>次回起動時の言語 + 1（0 = 指定なし）</summary>
+		public const int Language_Next			= SYS_LOCALE_NEXT_PLAY_SET;
+	}
+	/// <summary>m_quest_by の2番目の添字</summary>
+	public enum EQuest
+	{
+		QuestRelease	= QUEST_KIND_BY_RELEASE,
+		QuestClear		= QUEST_KIND_BY_CLEAR,
+		QuestReward		= QUEST_KIND_BY_REWARD,
+		QuestCheck		= QUEST_KIND_BY_NEW,
+	}
+	/// <summary>m_quest_by の値（Quest_Set*Active が書く 0 / 1）</summary>
+	public enum EQuestStatus
+	{
+		Non		= 0,
+		Clear	= 1,
+	}
+	/// <summary>m_user_i の添字</summary>
+	public enum EUser
+	{
+		MapId	= USER_MAP_ID,
+	}
+	/// <summary>SaveLoadProc でまとめて扱うファイル</summary>
+	public enum eLoadKindCategory
+	{
+		/// <summary>共有データ（ファイル番号 0）のみ</summary>
+		SHARE,
+		/// <summary>共有データとプライベートデータ（Auto_All と同じファイル番号 0 と 1）</summary>
+		ALL,
+	}
+
+
 
 
 
@@ -456,6 +494,25 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 			// File number 0 routes to Share_DataReadWrite.
 			SaveLoadProc( true , 0 , old_bool );
 		}
+	}
+
+
+
+	// NOTE:種類指定のセーブ/ロード
+	// A literal file number 0 also converts to this enum, so calls like SaveLoadProc( true , 0 )
+	// on SaveDataManager arrive here as SHARE; SHARE does exactly what file number 0 does.
+	public bool SaveLoadProc( bool _is_save , eLoadKindCategory _category , bool _writeCanselMode = false )
+	{
+		// File number 0 routes to Share_DataReadWrite.
+		bool ret = base.SaveLoadProc( _is_save , 0 , _writeCanselMode );
+
+		if ( _category == eLoadKindCategory.ALL )
+		{
+			// File number 1 routes to Private_DataReadWrite, the same file Auto_All writes.
+			ret &= base.SaveLoadProc( _is_save , 1 , _writeCanselMode );
+		}
+
+		return ret;
 	}
 
 
@@ -1372,7 +1429,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 	/// the inventory. Unless _initialize is set, the character is also taken out of its active
 	/// party slot, and only its first occurrence there.
 	/// </summary>
-	public void Chara_Release( int _index , bool _initialize , bool _equip_weapon_remove = false )
+	public void Chara_Release( int _index , bool _initialize = false , bool _equip_weapon_remove = false )
 	{
 		// This has to happen before the slots are set to -1 below, because the removal reads the
 		// slot indices.
@@ -1555,7 +1612,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 	/// party. The lock must be cleared first, because Party_Release will not remove a locked
 	/// member.
 	/// </summary>
-	public void Chara_SetActive( int _id , bool _active )
+	public void Chara_SetActive( int _id , bool _active = true )
 	{
 		m_chara_sh[ _id , CHARA_KIND_SH_ACTIVE ] = ( short )( _active ? 1 : 0 );
 
@@ -1565,7 +1622,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 			Party_RelaseAtCharaID( _id );
 		}
 	}
-	public void Chara_SetPartyLock( int _id , bool _active )
+	public void Chara_SetPartyLock( int _id , bool _active = true )
 	{
 		m_chara_sh[ _id , CHARA_KIND_SH_PARTY_LOCK ] = ( short )( _active ? 1 : 0 );
 	}
@@ -2357,7 +2414,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 	/// equipment and skills start with the new flag set. For materials, _id is the material index:
 	/// the count is clamped to its limit and the index itself is returned.
 	/// </summary>
-	public int Item_NewAdd( int _kind , int _id , int _count , bool _achive_cancel = false )
+	public int Item_NewAdd( int _kind , int _id , int _count = 1 , bool _achive_cancel = false )
 	{
 		int ret = -1;
 
@@ -2502,7 +2559,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 	/// a _count of -1 clears the count, and any other value subtracts it, clamped at 0. It does not
 	/// unequip the item from characters.
 	/// </summary>
-	public void Item_Release( int _kind , int _index , int _count , bool _material_reset_cancel = false )
+	public void Item_Release( int _kind , int _index , int _count = -1 , bool _material_reset_cancel = false )
 	{
 		switch( _kind )
 		{
@@ -3216,7 +3273,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 	/// With _initialize, all four columns are cleared unconditionally. Otherwise one column is
 	/// cleared, and only if its character is not party-locked.
 	/// </summary>
-	public void Party_Release( int _index , bool _initialize , int _kind = -1 )
+	public void Party_Release( int _index , bool _initialize = false , int _kind = -1 )
 	{
 		if( _initialize )
 		{
@@ -3287,7 +3344,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 	/// Adds to the first empty active slot, ignoring a character already present. With _overwrite
 	/// and a full party, the last slot (3) is replaced if it is unlocked.
 	/// </summary>
-	public void Party_Entry( int _id , bool _overwrite )
+	public void Party_Entry( int _id , bool _overwrite = false )
 	{
 		if( !Party_CheckCanEntry( _id ) )
 		{
@@ -3382,7 +3439,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 		m_party_sh[ _index_1 , _kind ] = m_party_sh[ _index_2 , _kind ];
 		m_party_sh[ _index_2 , _kind ] = temp;
 	}
-	public int Party_CheckEntryChara( int _id , int _index , int _kind = -1 )
+	public int Party_CheckEntryChara( int _id , int _index = -1 , int _kind = -1 )
 	{
 		int ret = -1;
 

@@ -147,7 +147,7 @@ public class SaveUIController : MonoBehaviour
     /// </summary>
     /// <param name="_is_load">ロードならtrue</param>
     public void Initialize(bool _is_load, int _back_btn_kind, System.Action _func_prod_end
-        , System.Action<int> _func_load, System.Action<int> _func_newgame)
+        , System.Action<int> _func_load = null, System.Action<int> _func_newgame = null)
     {
         //NOTE : できていなければ探す
         if(m_hard == null)

@@ -69,7 +69,7 @@ public class SkillUIDataView {
 			str = _passive ? LDM.m_passive_s[_id ,0] : LDM.m_skill_s[_id ,0];
 		}
 		else {
-			str = LocaleTextNames.GetLocaleText( LocaleTextNames._ETextNo.DataNameNull );
+			str = LocaleTextNames.GetLocaleText( LocaleTextNames.UTIL_NOT_LIST_ID );
 		}
 		equip_icon_obj.transform.Find(NAME_PATH).gameObject.GetComponent<Text>().text = str;
 
@@ -99,7 +99,7 @@ public class SkillUIDataView {
 		if( _list_length > 0 ) {
 			// Passives show no cost; skills put the SP cost into the localized template's
 			// placeholder.
-			str = _passive ? string.Empty : LocaleTextNames.GetLocaleText( LocaleTextNames._ETextNo.SkillConsumptionTxtResult ).Replace( "【消費する数値】" ,LDM.Skill_GetLostSpValue( _id ).ToString() );
+			str = _passive ? string.Empty : LocaleTextNames.GetLocaleText( LocaleTextNames.UTIL_LOST_SP_ID ).Replace( "【消費する数値】" ,LDM.Skill_GetLostSpValue( _id ).ToString() );
 		}
 		else {
 			str = string.Empty;
@@ -133,7 +133,7 @@ public class SkillUIDataView {
 				int count = LDM.m_skill_i[_id ,(int)LoadDataManager.iSkillInfoNo.Num];
 				// A single hit shows the bare power, e.g. 40. Several hits use the localized
 				// template, filled with power 40 and hit count 3.
-				str = count <= 1 ? damage.ToString() : LocaleTextNames.GetLocaleText( LocaleTextNames._ETextNo.PowerNum ).Replace( "【威力】" ,damage.ToString() ).Replace( "【打数】" ,count.ToString() );
+				str = count <= 1 ? damage.ToString() : LocaleTextNames.GetLocaleText( LocaleTextNames.SKILL_DAMAGE_MULTI_HIT_FORMAT_ID ).Replace( "【威力】" ,damage.ToString() ).Replace( "【打数】" ,count.ToString() );
 			}
 			tab_area_trans.Find(SKILL_TAB_DAMAGE_PATH).gameObject.GetComponent<Text>().text = str;
 

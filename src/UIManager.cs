@@ -222,7 +222,7 @@ public class UIManager : SingletonMonoBehaviour<UIManager> {
 	}
 
 	//動作対象から実際のボタンイベントを取得
-	public int GetButtonEvent ( eButtonActionType _action, bool _isAfterResetCancel = false ) {
+	public int GetButtonEvent ( eButtonActionType _action = eButtonActionType.Unique, bool _isAfterResetCancel = false ) {
 		// -1 means no input. It is also the reset SelectIndex, so a select query never returns -1
 		// for a real press.
 		int result = -1;
@@ -845,7 +845,7 @@ public class UIManager : SingletonMonoBehaviour<UIManager> {
 	}
 
 	//テロップ表示
-	public void Telop_Show ( string _text, float _x, float _y, float _w, float _h, Color? _color ) {
+	public void Telop_Show ( string _text, float _x, float _y, float _w, float _h, Color? _color = null ) {
 		//コルーチンを止める
 		Telop_StopCoroutine ();
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using MyGameDefine;
 using System;
 
 /// <summary>
@@ -124,7 +123,7 @@ public class UserSceneManager : SingletonMonoBehaviour<UserSceneManager>
 	/// <param name="_e">シーンの種類.</param>
 	/// <param name="_isAfterEndCancel">終了後にシーンが変わらない可能性時true.</param>
 	/// <param name="_mode">シーンを重ねるか.</param>
-	public IEnumerator<float> ChangeSceneAsync(eUserSceneKind _e, bool _isAfterEndCancel, LoadSceneMode _mode = LoadSceneMode.Single)
+	public IEnumerator<float> ChangeSceneAsync(eUserSceneKind _e, bool _isAfterEndCancel = false, LoadSceneMode _mode = LoadSceneMode.Single)
 	{
 		AudioManager audio = SingletonMonoBehaviour<AudioManager>.Instance;
 		if (audio != null)
@@ -151,7 +150,7 @@ public class UserSceneManager : SingletonMonoBehaviour<UserSceneManager>
 			IsNowChange = false;
 		}
 	}
-	public IEnumerator<float> UnloadSceneAsync(eUserSceneKind _e, bool _isAfterEndCancel)
+	public IEnumerator<float> UnloadSceneAsync(eUserSceneKind _e, bool _isAfterEndCancel = false)
 	{
 		IsNowChange = true;
 		AsyncOperation m_sync = SceneManager.UnloadSceneAsync(_e.GetPath());

@@ -1,4 +1,4 @@
-using BattleScene;
+using static BattleScene;
 using UnityEngine;
 
 /// <summary>

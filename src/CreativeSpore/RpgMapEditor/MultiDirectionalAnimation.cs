@@ -11,6 +11,13 @@ namespace CreativeSpore.RpgMapEditor
 		public const int MOTION_TYPE_IDLE = 0;
 		public const int MOTION_TYPE_WALK = 1;
 
+		/// <summary>Motion slots by name (same values as MOTION_TYPE_*).</summary>
+		public enum eMotion
+		{
+			Still = MOTION_TYPE_IDLE,
+			Walk = MOTION_TYPE_WALK,
+		}
+
 
 		// ======= public properties ========
 

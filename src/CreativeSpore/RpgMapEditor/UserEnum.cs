@@ -135,6 +135,10 @@ public enum eButtonUniqueType {
 	Battle_Command_Attack	= 4000,
 	Battle_Command_Skill	= 4001,
 	Battle_Command_Guard	= 4002,
+	/// <summary>
+	/// Other names used by the battle command and target code for the same ids.
+	/// </summary>
+	BATTLE_COMMAND_NORMAL_ATTACK	= Battle_Command_Attack,
 
 	Battle_Option_Config	= 4010,
 	Battle_Option_Speed		= 4011,
@@ -157,6 +161,7 @@ public enum eButtonUniqueType {
 	Battle_Player_1			= 8001,
 	Battle_Player_2			= 8002,
 	Battle_Player_3			= 8003,
+	My_02Mybox_00			= Battle_Player_0,
 
 
 	/// <summary>
@@ -173,6 +178,7 @@ public enum eButtonUniqueType {
 	Battle_Enemy_7			= 9007,
 	Battle_Enemy_8			= 9008,
 	Battle_Enemy_9			= 9009,
+	Battle_Friend_No0		= Battle_Enemy_0,
 
 	/// <summary>
 	/// These values count down from 9999, and each is set explicitly, so their listed order does
@@ -191,6 +197,7 @@ public enum eFlashProcKind {
 	Fast
 }
 
+#if UNBUILT_REPEAT // repeat of eFpsSyncType: the build uses FPSManagerObject.cs's, whose Free its callers use
 /// <summary>
 /// FPSの挙動設定
 /// </summary>
@@ -199,6 +206,7 @@ public enum eFpsSyncType {
 	Sync,
 	HalfSync,
 };
+#endif
 
 /// <summary>
 /// Members count up from 0 in this order; JP is 0. Any stored int value changes meaning if the
@@ -208,7 +216,14 @@ public enum eLocaleLanguage {
 	JP,
 	EN,
 	TW,
-	CN
+	CN,
+
+	/// <summary>
+	/// Other names for Japanese used by the locale tables (same value as JP); UNKNOWN = no language chosen yet.
+	/// </summary>
+	JA = JP,
+	e_Japanese = JP,
+	UNKNOWN = -1,
 }
 
 /// <summary>
@@ -242,6 +257,8 @@ public enum eCharacterKind {
 	Sub,
 	Non,
 	Object,
+
+	MainPlayer = Main,
 }
 
 /// <summary>

@@ -17,6 +17,11 @@ namespace CreativeSpore.RpgMapEditor {
 		/// _SIZE is the count of real types: PASSABLE..OVERLAY gives 5. It must stay last; keeping
 		/// it there means it updates itself when a member is inserted above it.
 		/// </summary>
-		_SIZE
+		_SIZE,
+
+		/// <summary>
+		/// No collision: the same as PASSABLE (callers test "not NONE and not OVERLAY" for a hit).
+		/// </summary>
+		NONE = PASSABLE,
 	};
 }

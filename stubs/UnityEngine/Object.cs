@@ -1,0 +1,144 @@
+// Stand-in for UnityEngine.Object (UnityEngine): names, instance ids, "fake null" after Destroy, Instantiate/Destroy/Find.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSaveInEditor = 4,
+        NotEditable = 8,
+        DontSaveInBuild = 16,
+        DontUnloadUnusedAsset = 32,
+        DontSave = 52,
+        HideAndDontSave = 61
+    }
+
+    public class Object
+    {
+        static int s_nextInstanceId;
+
+        internal int m_instanceId = ++s_nextInstanceId;
+        internal bool m_destroyed;
+        internal string m_name = "";
+
+        public Object() { }
+
+        public string name
+        {
+            get
+            {
+                if (this is Component c && (object)c.m_gameObject != null) return c.m_gameObject.m_name;
+                return m_name;
+            }
+            set
+            {
+                if (this is Component c && (object)c.m_gameObject != null) c.m_gameObject.m_name = value ?? "";
+                else m_name = value ?? "";
+            }
+        }
+
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() => m_instanceId;
+
+        internal void NewInstanceId() { m_instanceId = ++s_nextInstanceId; }
+
+        internal Object CloneShallow() => (Object)MemberwiseClone();
+
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        public override int GetHashCode() => m_instanceId;
+
+        public override bool Equals(object other)
+        {
+            if (other != null && !(other is Object)) return false;
+            return CompareBaseObjects(this, other as Object);
+        }
+
+        static bool IsNullLike(Object o) => (object)o == null || o.m_destroyed;
+
+        static bool CompareBaseObjects(Object lhs, Object rhs)
+        {
+            bool lNull = IsNullLike(lhs), rNull = IsNullLike(rhs);
+            if (lNull && rNull) return true;
+            if (lNull || rNull) return false;
+            return ReferenceEquals(lhs, rhs);
+        }
+
+        public static bool operator ==(Object x, Object y) => CompareBaseObjects(x, y);
+        public static bool operator !=(Object x, Object y) => !CompareBaseObjects(x, y);
+        public static implicit operator bool(Object exists) => !IsNullLike(exists);
+
+        // ---- Destroy ----------------------------------------------------------------------------
+
+        /// <summary>Destroys at the end of the current frame (or after t seconds of scaled time).</summary>
+        public static void Destroy(Object obj, float t) => StandIn.QueueDestroy(obj, t);
+        public static void Destroy(Object obj) => StandIn.QueueDestroy(obj, 0f);
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => StandIn.DestroyNow(obj);
+        public static void DestroyImmediate(Object obj) => StandIn.DestroyNow(obj);
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj, float t) => StandIn.QueueDestroy(obj, t);
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj) => StandIn.QueueDestroy(obj, 0f);
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.m_gameObject;
+            if (IsNullLike(go)) return;
+            if ((object)go.transform.m_parent != null)
+            {
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                return;
+            }
+            go.m_sceneId = StandIn.DontDestroyOnLoadSceneId;
+        }
+
+        // ---- Instantiate ------------------------------------------------------------------------
+
+        public static Object Instantiate(Object original) => StandIn.Clone(original, null, false, null);
+        public static Object Instantiate(Object original, Transform parent) => StandIn.Clone(original, parent, false, null);
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => StandIn.Clone(original, parent, instantiateInWorldSpace, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => StandIn.Clone(original, null, true, (position, rotation));
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => StandIn.Clone(original, parent, true, (position, rotation));
+
+        public static T Instantiate<T>(T original) where T : Object => (T)StandIn.Clone(original, null, false, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)StandIn.Clone(original, parent, false, null);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)StandIn.Clone(original, parent, worldPositionStays, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)StandIn.Clone(original, null, true, (position, rotation));
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)StandIn.Clone(original, parent, true, (position, rotation));
+
+        // ---- Find -------------------------------------------------------------------------------
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (Object o in StandIn.EnumerateSceneObjects(type, false)) return o;
+            return null;
+        }
+
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
+        {
+            foreach (Object o in StandIn.EnumerateSceneObjects(typeof(T), includeInactive)) return (T)o;
+            return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var list = new List<T>();
+            foreach (Object o in StandIn.EnumerateSceneObjects(typeof(T), false)) list.Add((T)o);
+            return list.ToArray();
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var list = new List<Object>();
+            foreach (Object o in StandIn.EnumerateSceneObjects(type, false)) list.Add(o);
+            return list.ToArray();
+        }
+    }
+}

@@ -1,0 +1,292 @@
+// Stand-in for Camera, Canvas, CanvasGroup and renderers (UnityEngine): draw nothing, keep settings, do plain orthographic/perspective maths.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Camera : Behaviour
+    {
+        public bool orthographic { get; set; } = true;
+        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
+        /// <summary>Normalised viewport rectangle on the screen.</summary>
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+
+        public int pixelWidth => Mathf.RoundToInt(Screen.width * rect.width);
+        public int pixelHeight => Mathf.RoundToInt(Screen.height * rect.height);
+        public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight);
+        public float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
+
+        /// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (Object o in StandIn.EnumerateSceneObjects(typeof(Camera), false))
+                {
+                    var c = (Camera)o;
+                    if (c.m_enabled && c.m_gameObject.CompareTag("MainCamera")) return c;
+                }
+                return null;
+            }
+        }
+
+        public static Camera current => null;
+
+        public static Camera[] allCameras
+        {
+            get
+            {
+                var list = new List<Camera>();
+                foreach (Object o in StandIn.EnumerateSceneObjects(typeof(Camera), false))
+                    if (((Camera)o).m_enabled) list.Add((Camera)o);
+                return list.ToArray();
+            }
+        }
+
+        public static int allCamerasCount => allCameras.Length;
+
+        // Half extents of the view at distance z in camera space.
+        Vector2 HalfExtents(float z)
+        {
+            float halfH = orthographic ? orthographicSize : Mathf.Abs(z) * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector2(halfH * aspect, halfH);
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Transform t = transform;
+            Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
+            Vector2 half = HalfExtents(local.z);
+            float vx = half.x == 0f ? 0.5f : local.x / (2f * half.x) + 0.5f;
+            float vy = half.y == 0f ? 0.5f : local.y / (2f * half.y) + 0.5f;
+            return new Vector3(vx, vy, local.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            Transform t = transform;
+            Vector2 half = HalfExtents(position.z);
+            Vector3 local = new Vector3((position.x - 0.5f) * 2f * half.x, (position.y - 0.5f) * 2f * half.y, position.z);
+            return t.position + t.rotation * local;
+        }
+
+        public Vector3 ViewportToScreenPoint(Vector3 position)
+        {
+            Rect pr = pixelRect;
+            return new Vector3(pr.x + position.x * pr.width, pr.y + position.y * pr.height, position.z);
+        }
+
+        public Vector3 ScreenToViewportPoint(Vector3 position)
+        {
+            Rect pr = pixelRect;
+            return new Vector3(pr.width == 0f ? 0f : (position.x - pr.x) / pr.width, pr.height == 0f ? 0f : (position.y - pr.y) / pr.height, position.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
+        public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
+
+        public void Render() { }
+    }
+
+    public sealed class Canvas : Behaviour
+    {
+        RenderMode m_renderMode = RenderMode.ScreenSpaceOverlay;
+        float m_scaleFactor = 1f;
+
+        public RenderMode renderMode { get => m_renderMode; set { m_renderMode = value; FitToScreen(); } }
+        public Camera worldCamera { get; set; }
+        public float planeDistance { get; set; } = 100f;
+        public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public bool overrideSorting { get; set; }
+        public bool pixelPerfect { get; set; }
+        public float referencePixelsPerUnit { get; set; } = 100f;
+        public float scaleFactor { get => m_scaleFactor; set { m_scaleFactor = value <= 0f ? 1f : value; FitToScreen(); } }
+        public int renderOrder => 0;
+
+        public bool isRootCanvas
+        {
+            get
+            {
+                for (Transform t = transform.m_parent; (object)t != null; t = t.m_parent)
+                    if (t.m_gameObject.GetComponent<Canvas>() != null) return false;
+                return true;
+            }
+        }
+
+        public Canvas rootCanvas
+        {
+            get
+            {
+                Canvas root = this;
+                for (Transform t = transform.m_parent; (object)t != null; t = t.m_parent)
+                {
+                    Canvas c = t.m_gameObject.GetComponent<Canvas>();
+                    if ((object)c != null) root = c;
+                }
+                return root;
+            }
+        }
+
+        public static void ForceUpdateCanvases() { }
+
+        static Material s_defaultMaterial;
+
+        public static Material GetDefaultCanvasMaterial()
+        {
+            if (!s_defaultMaterial) s_defaultMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
+            return s_defaultMaterial;
+        }
+
+        internal override void OnStandInCreated()
+        {
+            gameObject.AddComponent<RectTransform>();
+            FitToScreen();
+        }
+
+        void OnEnable() => FitToScreen();
+
+        /// <summary>A root screen-space canvas covers the screen: its rect is the screen size (divided by scaleFactor), world units are pixels.</summary>
+        internal void FitToScreen()
+        {
+            if ((object)m_gameObject == null || m_renderMode == RenderMode.WorldSpace || !isRootCanvas) return;
+            if (!(transform is RectTransform rt) || (object)rt.m_parent != null) return;
+            rt.anchorMin = Vector2.zero;
+            rt.anchorMax = Vector2.zero;
+            rt.pivot = new Vector2(0.5f, 0.5f);
+            rt.sizeDelta = new Vector2(Screen.width / m_scaleFactor, Screen.height / m_scaleFactor);
+            rt.localScale = new Vector3(m_scaleFactor, m_scaleFactor, m_scaleFactor);
+            rt.anchoredPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+        }
+    }
+
+    public interface ICanvasRaycastFilter
+    {
+        bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
+    }
+
+    public sealed class CanvasGroup : Behaviour, ICanvasRaycastFilter
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
+
+        public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => blocksRaycasts;
+    }
+
+    public class Renderer : Component
+    {
+        Material[] m_materials = new Material[0];
+
+        public bool enabled { get; set; } = true;
+        public bool isVisible => enabled && (object)m_gameObject != null && m_gameObject.activeInHierarchy;
+        public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+
+        public Material sharedMaterial
+        {
+            get => m_materials.Length > 0 ? m_materials[0] : null;
+            set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; }
+        }
+
+        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+        public Material[] sharedMaterials { get => (Material[])m_materials.Clone(); set => m_materials = value ?? new Material[0]; }
+        public Material[] materials { get => (Material[])m_materials.Clone(); set => m_materials = value ?? new Material[0]; }
+
+        /// <summary>World-space bounds; a plain renderer is a point at its transform.</summary>
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+    }
+
+    public sealed class MeshRenderer : Renderer { }
+
+    public enum SpriteDrawMode { Simple = 0, Sliced = 1, Tiled = 2 }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+        public SpriteDrawMode drawMode { get; set; }
+        public Vector2 size { get; set; }
+
+        public override Bounds bounds
+        {
+            get
+            {
+                if ((object)sprite == null) return new Bounds(transform.position, Vector3.zero);
+                Bounds local = sprite.bounds;
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.TransformPoint(local.center), new Vector3(Mathf.Abs(local.size.x * s.x), Mathf.Abs(local.size.y * s.y), Mathf.Abs(local.size.z * s.z)));
+            }
+        }
+    }
+
+    [Serializable]
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Vector3 normal;
+        public Vector4 tangent;
+        public Color32 color;
+        public Vector4 uv0;
+        public Vector4 uv1;
+        public Vector4 uv2;
+        public Vector4 uv3;
+
+        public static UIVertex simpleVert = new UIVertex
+        {
+            position = Vector3.zero,
+            normal = Vector3.back,
+            tangent = new Vector4(1f, 0f, 0f, -1f),
+            color = new Color32(255, 255, 255, 255),
+        };
+    }
+
+    public sealed class RectTransformUtility
+    {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
+        {
+            if (cam == null) return new Vector2(worldPoint.x, worldPoint.y);
+            return cam.WorldToScreenPoint(worldPoint);
+        }
+
+        static Vector3 ScreenToPlane(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            if (cam == null) return new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
+            Vector3 camLocal = Quaternion.Inverse(cam.transform.rotation) * (rect.position - cam.transform.position);
+            return cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, camLocal.z));
+        }
+
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = ScreenToPlane(rect, screenPoint, cam);
+            return true;
+        }
+
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            Vector3 p = rect.InverseTransformPoint(ScreenToPlane(rect, screenPoint, cam));
+            localPoint = new Vector2(p.x, p.y);
+            return true;
+        }
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 local);
+            return rect.rect.Contains(local);
+        }
+    }
+}
