@@ -43,6 +43,7 @@ namespace Library_SpriteStudio6.Control
 namespace Library_SpriteStudio6.Data.Animation.Attribute
 {
 	/// <summary>One user-data key: any of a number, a coordinate and a text.</summary>
+	[System.Serializable]
 	public struct UserData
 	{
 		public bool IsNumber;
@@ -51,6 +52,23 @@ namespace Library_SpriteStudio6.Data.Animation.Attribute
 		public int Number;
 		public Vector2 Coordinate;
 		public string Text;
+	}
+}
+
+namespace Library_SpriteStudio6.Data.Animation
+{
+	/// <summary>
+	/// A user-data key of the animation data (in place of the data files the real player reads):
+	/// which animation and part carry it, at which frame, and its value.
+	/// </summary>
+	[System.Serializable]
+	public class UserDataKey
+	{
+		public int IndexAnimation;
+		public string NameParts = string.Empty;
+		public int IndexParts;
+		public int Frame;
+		public Library_SpriteStudio6.Data.Animation.Attribute.UserData Data;
 	}
 }
 

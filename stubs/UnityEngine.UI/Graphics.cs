@@ -112,6 +112,7 @@ namespace UnityEngine.UI
     //------------------------------------------------------------------
 
     /// <summary>Base of every UI visual: colour, material, raycast target and the mesh it would draw.</summary>
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         private static Material s_DefaultUI;
