@@ -2086,9 +2086,9 @@ public partial class BattleScene : BaseScene
         FlagOption = LoadDataManager.SKILL_I_TRANSFIX_KIND,
         Target_Option = LoadDataManager.SKILL_I_TRANSFIX_TARGET,
         TrueDamageValue = LoadDataManager.SKILL_I_ADD_CRITICAL,
-        // QUESTION: which skill column, when 0, turns on the attack passives (_passive_attack_flag
-        // of Calc_AttackDamage) can't be worked out.
-        ElementChange = -1,
+        // Kind 0 is eSkillType.Attack: attack-kind skills turn on the attack passives
+        // (_passive_attack_flag of Calc_AttackDamage).
+        ElementChange = LoadDataManager.SKILL_I_KIND,
     }
     private enum eSkillColumnB
     {

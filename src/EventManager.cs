@@ -2069,7 +2069,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 
 	public int GetDeep(int _evtNumber)
 	{
-		return m_subBlockDeep[m_playingNumber];
+		return m_subBlockDeep[_evtNumber];
 	}
 
 	/// <summary>
@@ -2348,12 +2348,11 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 		{
 			exInt[0] = (short)ReadEvent(2);
 			float delay = GetReadEventFloatToShort(2);
-			// The SE id goes through exInt[0] into the delayed callback. If a later command
-			// overwrites exInt[0] before the delay ends, the callback plays that newer id.
-			Util.DelayMethodTime(delay, true, delegate
+			int seId = exInt[0];
+			StartCoroutine(Util.DelayMethodTime(delay, true, delegate
 			{
-				audio.SE_Play(AudioName.GetSeFileName(exInt[0]));
-			});
+				audio.SE_Play(AudioName.GetSeFileName(seId));
+			}));
 			break;
 		}
 		case 202:
@@ -3011,7 +3010,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 			{
 				SingletonMonoBehaviour<UIManager>.Instance.SysMes_Show(false, LocaleTextNames.GetLocaleText(520), 2, LocaleTextNames.GetLocaleText(521), LocaleTextNames.GetLocaleText(522), delegate
 				{
-					Review.RequestReview();
+					Review.RequestReview(true, true);
 				});
 			}
 			break;

@@ -503,6 +503,7 @@ partial class MenuScene
 				// Releases one of the selected item, then rebuilds the list because its indexes
 				// may have shifted.
 				SingletonMonoBehaviour<SaveDataManager>.Instance.Item_Release(m_item_list_kind, exInt[(int)eMenuExDataKind.Item_SelectIndex], 1, false);
+				SetDataChanged();
 				Item_SetList(exInt[(int)eMenuExDataKind.Item_Tab], true);
 				Item_ChangeProc(0);
 				// The material window's data changed, so it is marked to refresh on next open.

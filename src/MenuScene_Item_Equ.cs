@@ -265,6 +265,7 @@ partial class MenuScene
 				}
 				// The one-based selection is turned back into a zero-based character index.
 				SingletonMonoBehaviour<SaveDataManager>.Instance.Chara_SetEquip(m_item_equ_sel_index - 1, equ_index, exInt[(int)eMenuExDataKind.Item_SelectIndex]);
+				SetDataChanged();
 
 				//アイコン再セットイキやで
 				ItemScrollList sl = GameObject.FindGameObjectWithTag("Menu/Item/ListContent").GetComponent<ItemScrollList>();

@@ -422,7 +422,7 @@ public class PartyUIController : MonoBehaviour {
 					} else if(!party_last_back_select) {
 						sav.Party_Entry(m_anim_main_select_index, m_anim_back_chara_id, m_edit_kind);
 					} else {
-						sav.Party_Release(m_anim_main_select_index, false, -1);
+						sav.Party_Release(m_anim_main_select_index, false, m_edit_kind);
 						back_move_target_id = -1;
 					}
 					m_anim_main_chara_id = back_move_target_id;

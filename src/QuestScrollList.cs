@@ -98,7 +98,7 @@ public class QuestScrollList : ScrollListController
 
 		// 「new」表示
 		// ボス攻略はNew表示はない
-		bool is_new_icon = (index == (int)eQuestTitleList.EMPTY_WHEN) ? false : (this.m_self_kind != (int)eQuestListKind.END && SingletonMonoBehaviour<SaveDataManager>.Instance.m_quest_by[index, (int)eQuestSaveDataIndexKind.Q_NEW] == (int)eQuestClearFlagState.NOT);
+		bool is_new_icon = (index == (int)eQuestTitleList.EMPTY_WHEN) ? false : (this.m_self_kind != (int)eQuestListKind.END && SingletonMonoBehaviour<SaveDataManager>.Instance.m_quest_by[index, (int)eQuestSaveDataIndexKind.Q_NEW] != (int)eQuestClearFlagState.NOT);
 		cont.transform.Find(ICON_PATH).gameObject.SetActive(is_new_icon);
 
 		// クエスト種類別アイコン
@@ -151,10 +151,9 @@ public class QuestScrollList : ScrollListController
 			switch (m_self_kind)
 			{
 				case (int)eQuestListKind.PROGETT:
-					// The progress tab shows cleared quests whose reward is not yet taken; taking
-					// it removes the quest from this tab.
-					if (save_data.m_quest_by[ii, (int)eQuestSaveDataIndexKind.CLEAR] == (int)eQuestClearFlagState.NOT || save_data.m_quest_by[ii, (int)eQuestSaveDataIndexKind.S_REWORD] == (int)eQuestAchivementFlagState.DONE)
-					{// クリアしてないなら作らない ※実績解除済みも作らない
+					// The progress tab shows released quests not yet cleared (nor rewarded).
+					if (save_data.m_quest_by[ii, (int)eQuestSaveDataIndexKind.CLEAR] == (int)eQuestClearFlagState.DONE || save_data.m_quest_by[ii, (int)eQuestSaveDataIndexKind.S_REWORD] == (int)eQuestAchivementFlagState.DONE)
+					{// クリアしたなら作らない ※実績解除済みも作らない
 						continue;
 					}
 					break;
@@ -215,8 +214,8 @@ public class QuestScrollList : ScrollListController
 	// 新規取得フラグ削除
 	public void ClearNewFlag(int _index)
 	{
-		// Q_NEW set to DONE hides the badge; the node shows this only once it is redrawn.
-		SingletonMonoBehaviour<SaveDataManager>.Instance.m_quest_by[_index, (int)eQuestSaveDataIndexKind.Q_NEW] = (int)eQuestClearFlagState.DONE;
+		// Q_NEW back to NOT (0, as Quest_GetNewCount reads it) hides the badge; the node shows this only once it is redrawn.
+		SingletonMonoBehaviour<SaveDataManager>.Instance.m_quest_by[_index, (int)eQuestSaveDataIndexKind.Q_NEW] = (int)eQuestClearFlagState.NOT;
 	}
 
 	// リストの要素数取得

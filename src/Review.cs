@@ -15,7 +15,7 @@ public class Review : MonoBehaviour {
 		if ( _flag_on ) {
 			//	レビュー依頼のフラグをオン
 			SaveDataManager.Instance.Sys_SetReviewUsed( true );
-            SaveDataManager.Instance.Auto_All(true, false);
+            SaveDataManager.Instance.Auto_All(false, true);
 		}
 	}
 

@@ -108,7 +108,8 @@ namespace UnityEngine.AddressableAssets
     /// <summary>
     /// Keys are asset paths relative to Resources.Root and load by the same rules as Resources. Every label's content ships
     /// in that folder, so each label stands for one built-in bundle named as Addressables names a packed group,
-    /// "&lt;label in lower case&gt;_assets_all_&lt;hash&gt;.bundle", which always counts as cached: nothing is downloaded.
+    /// "&lt;label in lower case&gt;_assets_all_&lt;hash&gt;.bundle", which counts as cached while that file is in the folder:
+    /// nothing is downloaded.
     /// </summary>
     public static class Addressables
     {
@@ -161,7 +162,7 @@ namespace UnityEngine.AddressableAssets
         private static string BundleName(string label) => label.ToLowerInvariant() + "_assets_all";
         private static Hash128 BundleVersion(string label) => Hash128.Compute(label.ToLowerInvariant());
 
-        /// <summary>For Caching: the version of a built-in bundle named "&lt;label&gt;_assets_all_&lt;hash&gt;" (or without the hash).</summary>
+        /// <summary>For Caching: the version of a built-in bundle named "&lt;label&gt;_assets_all_&lt;hash&gt;" (or without the hash) whose file is in the folder.</summary>
         internal static bool TryGetBuiltInBundleVersion(string bundleName, out Hash128 version)
         {
             version = default;
@@ -174,7 +175,7 @@ namespace UnityEngine.AddressableAssets
             var v = BundleVersion(label);
             if (rest.Length > 1 && rest.Substring(1) != v.ToString()) return false;
             version = v;
-            return true;
+            return File.Exists(Path.Combine(Resources.Root, label + marker + "_" + v + ".bundle"));
         }
     }
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Adds the versions of the named bundle that are present: the version folders in the cache, and the version of a
-        /// bundle that ships with the program in the assets folder (Addressables' built-in bundles are always present).
+        /// bundle that ships with the program in the assets folder (an Addressables built-in bundle whose file is there).
         /// </summary>
         public static void GetCachedVersions(string assetBundleName, List<Hash128> outCachedVersions)
         {

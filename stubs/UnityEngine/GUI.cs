@@ -1,5 +1,6 @@
-// Stand-in for the immediate-mode GUI (UnityEngine): styles and layout calls that draw nothing; buttons are never pressed.
+// Stand-in for the immediate-mode GUI (UnityEngine): styles and layout calls that draw nothing; a button reports a click only when the host pressed its label (GUI.PressButton).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -156,6 +157,20 @@ namespace UnityEngine
     public class GUI
     {
         static GUISkin s_skin;
+        static readonly List<string> s_pressed = new List<string>();
+
+        static GUI() { StandIn.OnReset += () => s_pressed.Clear(); }
+
+        /// <summary>Host API: the next button drawn with this label (GUI or GUILayout) reports one click.</summary>
+        public static void PressButton(string label) => s_pressed.Add(label ?? "");
+
+        internal static bool TakePress(string label)
+        {
+            int i = s_pressed.IndexOf(label ?? "");
+            if (i < 0) return false;
+            s_pressed.RemoveAt(i);
+            return true;
+        }
 
         public static GUISkin skin
         {
@@ -181,9 +196,9 @@ namespace UnityEngine
         public static void Box(Rect position, string text) { }
         public static void Box(Rect position, string text, GUIStyle style) { }
         public static void DrawTexture(Rect position, Texture image) { }
-        public static bool Button(Rect position, string text) => false;
-        public static bool Button(Rect position, string text, GUIStyle style) => false;
-        public static bool Button(Rect position, GUIContent content) => false;
+        public static bool Button(Rect position, string text) => TakePress(text);
+        public static bool Button(Rect position, string text, GUIStyle style) => TakePress(text);
+        public static bool Button(Rect position, GUIContent content) => TakePress(content?.text);
         public static bool RepeatButton(Rect position, string text) => false;
         public static bool Toggle(Rect position, bool value, string text) => value;
         public static string TextField(Rect position, string text) => text;
@@ -230,10 +245,10 @@ namespace UnityEngine
         public static void Box(string text, params GUILayoutOption[] options) { }
         public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { }
 
-        public static bool Button(string text, params GUILayoutOption[] options) => false;
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => false;
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) => false;
-        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) => false;
+        public static bool Button(string text, params GUILayoutOption[] options) => GUI.TakePress(text);
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.TakePress(text);
+        public static bool Button(GUIContent content, params GUILayoutOption[] options) => GUI.TakePress(content?.text);
+        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) => GUI.TakePress(content?.text);
         public static bool Button(Texture image, params GUILayoutOption[] options) => false;
         public static bool RepeatButton(string text, params GUILayoutOption[] options) => false;
         public static bool RepeatButton(string text, GUIStyle style, params GUILayoutOption[] options) => false;

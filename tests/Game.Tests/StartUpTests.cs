@@ -1,11 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 using Xunit;
 
-public class StartUpTests
+// J1 (start-up) and J2 (debug start) through the host's start (GameHost) and the game's scenes.
+public class StartUpTests : IDisposable
 {
-    [Fact]
-    public void SceneKindsNameTheScenePaths()
+    private static readonly string[] INIT_MANAGERS =
     {
-        Assert.Equal("Scenes/Logo", eUserSceneKind.Logo.GetPath());
-        Assert.Equal("Scenes/Title", eUserSceneKind.Title.GetPath());
+        "FPSManager", "BelraLor_System", "EventManager", "MessageManager", "MultiTouchManager", "FadeManager", "LoadDataManager",
+        "CacheManager", "CharacterManager", "ObjectLayerManager", "FlashManager", "SS6_EffectManager", "MaterialManager", "PriritecBilling",
+    };
+
+    private readonly string m_dir = Path.Combine(Path.GetTempPath(), "startup-tests-" + Guid.NewGuid().ToString("N"));
+    private readonly List<string> m_log = new List<string>();
+    private readonly SystemLanguage m_language = Application.systemLanguage;
+
+    public StartUpTests()
+    {
+        StandIn.Reset();
+        Application.persistentDataPath = m_dir;
+        StandIn.LogSink = m_log.Add;
+    }
+
+    public void Dispose()
+    {
+        StandIn.LogSink = Console.WriteLine;
+        Application.systemLanguage = m_language;
+        StandIn.Reset();
+        if (Directory.Exists(m_dir)) Directory.Delete(m_dir, true);
+    }
+
+    private void StartToTitle(bool debug)
+    {
+        GameHost.Start(debug);
+        Assert.True(GameHost.RunUntilTitle(1000), "Title not reached:\n" + string.Join("\n", m_log));
+        Assert.Empty(m_log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
+
+    [Fact]
+    public void StartRunsFromLogoToTitle()
+    {
+        Application.systemLanguage = SystemLanguage.ChineseTraditional;
+        StartToTitle(false);
+
+        Assert.Equal(eUserSceneKind.Title, GameHost.OpenScene);
+        List<string> root = GameHost.RootComponents();
+        Assert.Equal(INIT_MANAGERS, root.GetRange(root.IndexOf("FPSManager"), INIT_MANAGERS.Length));
+        Assert.Equal(10, GameHost.LoadedSettings().Count);
+        Assert.Equal(23, GameHost.LoadedTables().Count);
+        Assert.Contains(m_log, l => l.StartsWith("PriritecLicence:"));
+        Assert.True(PriritecLicence.m_licence_crack);
+        // First play: the shared data is set up and the language is the device's.
+        Assert.Equal(1, SaveDataManager.Instance.m_sys_i[SaveDataManager.SYS_FIRST_PLAY]);
+        Assert.Equal(eLocaleLanguage.TW, SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language);
+    }
+
+    [Fact]
+    public void NextStartLoadsTheSharedSave()
+    {
+        Application.systemLanguage = SystemLanguage.English;
+        StartToTitle(false);
+        Assert.Equal(eLocaleLanguage.EN, SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language);
+        // The language picked for the next start is written to SD_SHARE, which the next start loads.
+        SingletonMonoBehaviour<LocaleManager>.Instance.SetNextPlayLanguage(eLocaleLanguage.CN);
+        Assert.Contains("SD_SHARE", GameHost.SaveFiles());
+
+        StartToTitle(false);
+        Assert.Equal(eLocaleLanguage.CN, SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language);
+    }
+
+    [Fact]
+    public void DebugStartAddsDebugManagerThenRunsInit()
+    {
+        StartToTitle(true);
+
+        List<string> root = GameHost.RootComponents();
+        Assert.Contains("DebugManager", root);
+        Assert.True(root.IndexOf("DebugManager") < root.IndexOf("FPSManager"));
+        Assert.Equal(23, GameHost.LoadedTables().Count);
     }
 }

@@ -1,0 +1,403 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Battle (job J9): the turn, the damage and order rules, buffs, passives, auto-battle, escape,
+// the result and the game-over menu, through BattleScene and its BaseData/PlayerData/EnemyData.
+public class BattleTests
+{
+    const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+    // ---- the plainest world: the managers the battle reads, tables with the rows a case needs ----
+
+    LoadDataManager m_load;
+    SaveDataManager m_save;
+    BattleScene m_scene;
+
+    static int K(string _name) => (int)typeof(LoadDataManager).GetField(_name, ANY).GetValue(null);
+
+    void World(int _enemies = 1)
+    {
+        StandIn.Reset();
+        var root = new GameObject("SingletonObject");
+        var list = root.AddComponent<ScriptableObjectList>();
+        var mats = ScriptableObject.CreateInstance<MaterialManagerObject>();
+        mats.MaterialList = new[] { new Material((Shader)null), new Material((Shader)null) };
+        Setting(list, mats);
+        root.AddComponent<MaterialManager>();
+        m_load = root.AddComponent<LoadDataManager>();
+        m_save = root.AddComponent<SaveDataManager>();
+        root.AddComponent<EventManager>();
+        root.AddComponent<AudioManager>();
+        root.AddComponent<UIManager>();
+        root.AddComponent<LocaleManager>();
+
+        const int rows = 8;
+        var l = m_load;
+        l.m_chara_i = new int[rows, K("CHARA_I_LENGTH")];
+        l.m_chara_s = new string[rows, K("CHARA_S_LENGTH")];
+        l.m_grow_i = new int[K("GROW_TYPE_LENGTH"), K("GROW_LEVEL_LENGTH"), K("GROW_KIND_LENGTH")];
+        l.m_skill_s = new string[rows, K("SKILL_S_LENGTH")];
+        l.m_skill_i = new int[rows, K("SKILL_I_LENGTH")];
+        l.m_skill_eff = new int[rows, K("SKILL_EFF_LENGTH"), K("SKILL_I_LENGTH_2")];
+        l.m_skill_eff_f = new float[rows, K("SKILL_EFF_LENGTH"), K("SKILL_EFF_F_LENGTH")];
+        l.m_skill_eff_b = new bool[rows, K("SKILL_EFF_LENGTH"), K("SKILL_EFF_B_LENGTH")];
+        l.m_skill_b = new bool[rows, K("SKILL_B_LENGTH")];
+        l.m_passive_s = new string[rows, K("PASSIVE_S_LENGTH")];
+        l.m_passive_sh = new int[rows, K("PASSIVE_SH_LENGTH")];
+        l.m_passive_i = new int[rows, K("PASSIVE_DATA_LENGTH"), K("PASSIVE_I_LENGTH")];
+        l.m_passive_eff_b = new bool[rows, K("PASSIVE_DATA_LENGTH"), K("PASSIVE_EFF_B_LENGTH")];
+        l.m_passive_b = new bool[rows, K("PASSIVE_B_LENGTH")];
+        l.m_enemy_s = new string[rows, K("ENEMY_S_LENGTH")];
+        l.m_enemy_i = new int[rows, K("ENEMY_I_LENGTH")];
+        l.m_enemy_b = new bool[rows, K("ENEMY_B_LENGTH")];
+        l.m_enemy_resist = new int[rows, K("ENEMY_RESIST_LENGTH")];
+        l.m_enemy_skill = new int[rows, K("PASSIVE_DATA_LENGTH") * 2, K("ENEMY_SKILL_LENGTH")];
+        l.m_enemy_passive = new int[rows, K("ENEMY_PASSIVE_LENGTH")];
+        l.m_enemy_drop = new int[rows, K("ENEMY_DROP_LENGTH"), K("ENEMY_DROP_KIND_LENGTH")];
+        l.m_encount_i = new int[rows, K("ENCOUNT_I_LENGTH")];
+        l.m_encount_enemy = new int[rows, K("ENCOUNT_ENEMY_LENGTH"), K("ENCOUNT_ENEMY_KIND_LENGTH")];
+        l.m_exp_i = new int[100];
+        l.m_learn_skill = new int[rows, K("LEARN_LENGTH")];
+        l.m_learn_passive = new int[rows, K("LEARN_LENGTH")];
+        for (int i = 0; i < rows; i++)
+        {
+            l.m_chara_s[i, 0] = "P" + i;
+            l.m_chara_i[i, LoadDataManager.CHARA_I_ELEMENT] = -1;
+            l.m_enemy_i[i, LoadDataManager.ENEMY_I_ELEMENT] = -1;
+            for (int c = 16; c <= 20; c++) l.m_chara_i[i, c] = -1;   // no starting equipment or skills
+            l.m_enemy_s[i, 0] = "E" + i;
+            for (int j = 0; j < l.m_enemy_skill.GetLength(1); j++) l.m_enemy_skill[i, j, 0] = -1;
+            for (int j = 0; j < l.m_enemy_passive.GetLength(1); j++) l.m_enemy_passive[i, j] = -1;
+            for (int j = 0; j < 2; j++) l.m_enemy_drop[i, j, 0] = -1;
+            for (int j = 0; j < l.m_learn_skill.GetLength(1); j++) { l.m_learn_skill[i, j] = -1; l.m_learn_passive[i, j] = -1; }
+            l.m_skill_i[i, 11] = -1;
+        }
+        m_save.Private_AllInitialize(false);
+
+        var go = new GameObject("Battle");
+        m_scene = go.AddComponent<BattleScene>();
+        Call("BaseInitialize", 11, 2, 0, 3);
+        const int icons = 10;
+        var guides = new RectTransform[icons];
+        for (int i = 0; i < icons; i++) guides[i] = new GameObject("guide" + i).AddComponent<RectTransform>();
+        View<OrderUIController>("Battle/Order/Parent", ("m_guides", guides), ("m_players", Many<UnityEngine.UI.Image>(4)),
+            ("m_enemys", Many<UnityEngine.UI.Image>(5)), ("m_canvas", new GameObject("c").AddComponent<CanvasGroup>()));
+        var data = ScriptableObject.CreateInstance<BattleSceneObject>();
+        var av = StandIn.CreatePrefab("ActionView");
+        var avc = av.AddComponent<ActionViewController>();
+        avc.m_selfText = av.AddComponent<UnityEngine.UI.Text>();
+        avc.m_selfIcon = new GameObject("icon").AddComponent<UnityEngine.UI.RawImage>();
+        avc.m_selfIcon.transform.SetParent(av.transform);
+        data.m_actionViewPrefab = av;
+        m_scene.SelfData = data;
+        new GameObject("ActionViewSpace") { tag = "Battle/Option/ActionViewSpace" };
+        Set("m_option_ui_situation", new GameObject("situation").AddComponent<CanvasGroup>());
+    }
+
+    // A plain view object: built inactive, its serialized fields given, then switched on.
+    static T View<T>(string _tag, params (string, object)[] _fields) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        if (_tag != null) go.tag = _tag;
+        var c = go.AddComponent<T>();
+        foreach (var (n, v) in _fields) typeof(T).GetField(n, ANY).SetValue(c, v);
+        go.SetActive(true);
+        return c;
+    }
+    static T[] Many<T>(int _count) where T : Component
+    {
+        var a = new T[_count];
+        for (int i = 0; i < _count; i++) a[i] = new GameObject(typeof(T).Name + i).AddComponent<T>();
+        return a;
+    }
+    static void Setting<T>(ScriptableObjectList _list, T _data) where T : ScriptableObject
+    {
+        var d = (System.Collections.Generic.Dictionary<Type, ScriptableObject>)typeof(ScriptableObjectList).GetField("m_data_list", ANY).GetValue(_list);
+        d[typeof(T)] = _data;
+    }
+
+    object Call(string _name, params object[] _args)
+    {
+        foreach (var m in typeof(BattleScene).GetMethods(ANY))
+            if (m.Name == _name && m.GetParameters().Length == _args.Length) return m.Invoke(m.IsStatic ? null : m_scene, _args);
+        foreach (var m in typeof(BaseScene).GetMethods(ANY))
+            if (m.Name == _name && m.GetParameters().Length == _args.Length) return m.Invoke(m_scene, _args);
+        throw new MissingMethodException(_name);
+    }
+    T Get<T>(string _name) => (T)Field(_name).GetValue(m_scene);
+    void Set(string _name, object _v) => Field(_name).SetValue(m_scene, _v);
+    static FieldInfo Field(string _name) => typeof(BattleScene).GetField(_name, ANY) ?? typeof(BaseScene).GetField(_name, ANY);
+
+    BattleScene.PlayerData[] m_players;
+    BattleScene.EnemyData[] m_enemies;
+
+    // A party of _players (character ids 0..) against enemies of the given table ids, as
+    // TurnCreateUI joins them (without the views).
+    void Fighters(int _players, params int[] _enemy_ids)
+    {
+        var ids = new[] { -1, -1, -1, -1, -1 };
+        Array.Copy(_enemy_ids, ids, _enemy_ids.Length);
+        m_players = new BattleScene.PlayerData[_players];
+        for (int i = 0; i < _players; i++)
+        {
+            m_save.Chara_NewEntry(i);
+            m_save.Party_Entry(i, i, -1);
+            m_players[i] = new BattleScene.PlayerData(true, i, i);
+        }
+        m_enemies = new BattleScene.EnemyData[_enemy_ids.Length];
+        for (int i = 0; i < _enemy_ids.Length; i++) m_enemies[i] = new BattleScene.EnemyData(false, i, _enemy_ids[i], ids, i);
+        var ex = Get<int[]>("exInt");
+        ex[9] = _players;
+        ex[7] = _enemy_ids.Length;
+        Set("PlayerDatas", m_players);
+        Set("EnemyDatas", m_enemies);
+        Set("ActionOrders", Array.CreateInstance(Field("ActionOrders").FieldType.GetElementType(), _players + _enemy_ids.Length));
+    }
+
+    // An attack-kind skill row (kind 0 Attack, calc Damage, count 1, element None).
+    void AttackSkill(int _id, int _power = 100, int _sp = 0)
+    {
+        m_load.m_skill_s[_id, 0] = "S" + _id;
+        m_load.m_skill_i[_id, 0] = _sp;
+        m_load.m_skill_i[_id, 1] = (int)BattleScene.eSkillType.Attack;
+        m_load.m_skill_i[_id, 2] = (int)BattleScene.eSkillCalcType.Damage;
+        m_load.m_skill_i[_id, 3] = _power;
+        m_load.m_skill_i[_id, 4] = 1;
+        m_load.m_skill_i[_id, 5] = (int)BattleScene.eElementKind.None;
+        m_load.m_skill_i[_id, 6] = 2;
+    }
+
+    [Fact]
+    public void TurnRunsFromCommandsToDeadCheck()
+    {
+        World();
+        AttackSkill(0);
+        m_load.m_chara_i[0, LoadDataManager.CHARA_I_NORMAL_ATTACK] = 0;
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 10;
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_NORMAL_SKILL_ID] = 0;
+        Fighters(1, 1);
+        m_players[0].Status_AddDefaultAttack(500);
+        m_players[0].Status_AddDefaultSpeed(10);
+
+        // The attack command, stored as TurnTarget_PlayerChange stores it.
+        m_players[0].Action_Set(new BattleScene.sBattleActionData(0, 0, true, false, false, false, 0, 100, BattleScene.eSkillCalcType.Damage, false));
+        Call("TurnCalcInitialize");
+        Call("TurnCalcOrder");
+        Assert.Equal(50, Get<int>("m_turn_next_state"));
+        Call("TurnCalc_Proc_Prev");
+        Call("TurnCalc_Proc_Main");
+        Assert.False(m_enemies[0].CheckAlive());
+        Call("CalcBuff_Proc");
+        Call("TurnCalc_Proc_After");
+        Call("TurnCalcOrder");
+        Assert.Equal(9, Get<bool>("m_action_entry_wait") ? Get<int>("m_action_entry_wait_after_turn") : Get<int>("m_turn_next_state"));
+    }
+
+    // One hit of the player on the enemy (no miss: avoid 0), as CalcSkill_Damage calls it.
+    int Hit(BattleScene.BaseData _self, BattleScene.BaseData _target, BattleScene.eElementKind _element = BattleScene.eElementKind.None)
+    {
+        bool critical = false, avoid = false, good = false;
+        return BattleScene.BaseData.Calc_AttackDamage(m_scene, _self, _target, true, false, BattleScene.eSkillCalcType.Damage,
+            100, _element, 0, true, false, ref critical, ref avoid, ref good);
+    }
+
+    [Fact]
+    public void DamageFollowsGuardElementResistHalvingAndTheBoughtBonus()
+    {
+        World();
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 9999;
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_GUARD] = 400;
+        m_load.m_enemy_i[2, LoadDataManager.ENEMY_I_HP] = 9999;
+        m_load.m_enemy_i[2, LoadDataManager.ENEMY_I_ELEMENT] = (int)BattleScene.eElementKind.Earth;
+        m_load.m_enemy_resist[2, 1] = 50;      // water resist 50%
+        Fighters(1, 1, 2);
+        var p = m_players[0];
+        p.Status_AddDefaultAttack(300);
+        var guarded = m_enemies[0];
+        var earth = m_enemies[1];
+
+        // Guard 400: (300 - 400/3) * 800/1200, then a 90..100% roll.
+        int d = Hit(p, guarded);
+        Assert.InRange(d, 99, 111);
+        // No guard: 270..300; good element +30%, the enemy's table resist takes its share.
+        Assert.InRange(Hit(p, earth), 270, 300);
+        Assert.InRange(Hit(p, earth, BattleScene.eElementKind.Fire), 351, 390);
+        Assert.InRange(Hit(p, earth, BattleScene.eElementKind.Water), 94, 105);   // bad -30%, resist 50%
+        // Critical: rate 100 always, +50% damage.
+        p.Status_AddDefaultCriticalRate(100);
+        p.Status_AddDefaultCriticalDamage(50);
+        Assert.InRange(Hit(p, earth), 405, 450);
+        p.Status_AddDefaultCriticalRate(-100);
+        // Guarding halves, Protect halves again.
+        earth.SetGuard();
+        Assert.InRange(Hit(p, earth), 135, 150);
+        earth.Buff_SetActive(m_scene, BattleScene.eBuffKind.Protect, 3, 1);
+        Assert.InRange(Hit(p, earth), 67, 75);
+        earth.Buff_Release(BattleScene.eBuffKind.Protect);
+        // The damage purchase doubles only when bought and switched on, and only player on enemy.
+        m_save.Sys_SetBillActive(0, SaveDataManager.SYS_BILL_DAMAGE);
+        Assert.InRange(Hit(p, earth), 135, 150);
+        m_save.Sys_SetBill(true, SaveDataManager.SYS_BILL_DAMAGE);
+        Assert.InRange(Hit(p, earth), 270, 300);
+        m_save.Sys_SetBillActive(1, SaveDataManager.SYS_BILL_DAMAGE);
+        Assert.InRange(Hit(p, earth), 135, 150);
+        m_save.Sys_SetBillActive(0, SaveDataManager.SYS_BILL_DAMAGE);
+        m_load.m_enemy_i[2, LoadDataManager.ENEMY_I_ATTACK] = 300;
+        var back = new BattleScene.EnemyData(false, 1, 2, new[] { 1, 2, -1, -1, -1 }, 1);
+        Assert.InRange(Hit(back, p), 270, 300);
+    }
+
+    [Fact]
+    public void TurnOrderGoesToGuardThenFirstTimingThenSpeedWithPlayersWinningTies()
+    {
+        World();
+        AttackSkill(0);
+        AttackSkill(1);
+        m_load.m_skill_i[1, LoadDataManager.SKILL_I_TIMING] = LoadDataManager.SKILL_I_TIMING_FIRST;
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 100;
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_SPEED] = 10;
+        Fighters(2, 1);
+        m_players[0].Status_AddDefaultSpeed(10);
+        m_players[1].Status_AddDefaultSpeed(5);
+        var attack = new BattleScene.sBattleActionData(0, 0, true, false, false, false, 0, 100, BattleScene.eSkillCalcType.Damage, false);
+        var orders = (Array)Get<object>("ActionOrders");
+
+        int Next()
+        {
+            Call("TurnCalcOrder");
+            return Get<int[]>("exInt")[6];
+        }
+        void Round()
+        {
+            Call("TurnCalcInitialize");
+            // The enemy attacks with its normal skill 0 (timing default).
+            m_enemies[0].Action_Set(attack);
+            var o = orders.GetValue(2);
+            o.GetType().GetField("m_actionKind").SetValue(o, 0);
+            orders.SetValue(o, 2);
+        }
+
+        m_players[0].Action_Set(attack);
+        m_players[1].Action_Set(attack);
+        Round();
+        Assert.Equal(0, Next());    // speed 10 ties the enemy's 10: the player slot wins
+        Assert.Equal(2, Next());
+        Assert.Equal(1, Next());
+
+        m_players[1].Action_Set(new BattleScene.sBattleActionData(0, 1, false, false, false, false, 0, 100, BattleScene.eSkillCalcType.Damage, false));
+        Round();
+        Assert.Equal(1, Next());    // a first-timing skill goes before speed
+
+        m_players[1].Action_Set(new BattleScene.sBattleActionData(2));
+        m_players[0].Action_Set(new BattleScene.sBattleActionData(0, 1, false, false, false, false, 0, 100, BattleScene.eSkillCalcType.Damage, false));
+        Round();
+        Assert.Equal(1, Next());    // guarding goes before everything
+        Assert.Equal(0, Next());
+    }
+
+    [Fact]
+    public void BuffsSetStackResistAndRunOut()
+    {
+        World();
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 100;
+        Fighters(1, 1);
+        var p = m_players[0];
+        var e = m_enemies[0];
+
+        Assert.True(p.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Buff, 2, 1));
+        p.Status_AddDefaultAttack(100);
+        Assert.Equal(140, p.Status_GetAttackValue(m_scene));
+        p.Buff_TurnUpdate();
+        Assert.True(p.Buff_CheckActive(BattleScene.eBuffKind.Attack_Buff));
+        p.Buff_TurnUpdate();
+        Assert.False(p.Buff_CheckActive(BattleScene.eBuffKind.Attack_Buff));
+
+        // A self-buff given with the skip flag keeps its turn through the end of the turn it was cast.
+        p.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Buff, 1, 1, true, true, 0);
+        p.Buff_TurnUpdate();
+        Assert.True(p.Buff_CheckActive(BattleScene.eBuffKind.Attack_Buff));
+        p.Buff_Release(BattleScene.eBuffKind.Attack_Buff);
+        Assert.False(p.Buff_CheckActive(BattleScene.eBuffKind.Attack_Buff));
+
+        // Stacks: a value of 3 takes three slots.
+        p.Buff_SetActive(m_scene, BattleScene.eBuffKind.MindEye, 5, 3);
+        Assert.Equal(3, p.Buff_GetStackCount(BattleScene.eBuffKind.MindEye));
+
+        // Weakening: split 100 always resists, Immune blocks, otherwise it lands.
+        Assert.True(e.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Debuff, 2, 1));
+        e.Buff_Release(BattleScene.eBuffKind.Attack_Debuff);
+        e.Status_AddDefaultSplit(100);
+        Assert.False(e.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Debuff, 2, 1));
+        e.Status_AddDefaultSplit(-100);
+        e.Buff_SetActive(m_scene, BattleScene.eBuffKind.Immune, 2, 1);
+        Assert.False(e.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Debuff, 2, 1));
+    }
+
+    [Fact]
+    public void SkillsNeedSpAndNoSilenceButTheNormalAttackNeither()
+    {
+        World();
+        AttackSkill(0);
+        AttackSkill(1, 100, 200);
+        m_load.m_chara_i[0, LoadDataManager.CHARA_I_NORMAL_ATTACK] = 0;
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 9999;
+        Fighters(1, 1);
+        var p = m_players[0];
+        p.Status_AddDefaultAttack(100);
+        var e = m_enemies[0];
+
+        int Act(int _skill)
+        {
+            int before = e.Status_GetHP();
+            p.Action_Set(new BattleScene.sBattleActionData(0, _skill, _skill == 0, false, false, false, 0, 100, BattleScene.eSkillCalcType.Damage, false));
+            Call("TurnCalcInitialize");
+            Call("TurnCalcOrder");
+            Call("TurnCalc_Proc_Main");
+            return before - e.Status_GetHP();
+        }
+
+        int sp = p.Status_GetSP();
+        Assert.True(sp < 200);
+        Assert.Equal(0, Act(1));             // too little SP: nothing happens
+        Assert.Equal(sp, p.Status_GetSP());
+        p.Status_AddSP(200 - sp);
+        Assert.True(Act(1) > 0);             // paid
+        Assert.Equal(0, p.Status_GetSP());
+        p.Status_AddSP(200);
+        p.Buff_SetActive(m_scene, BattleScene.eBuffKind.Silence, 3, 1);
+        Assert.Equal(0, Act(1));             // silenced
+        Assert.Equal(200, p.Status_GetSP());
+        Assert.True(Act(0) > 0);             // the normal attack still lands
+    }
+
+    [Fact]
+    public void AutoTargetSkipsTheDeadAndWeighsTheSleeping()
+    {
+        World();
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 100;
+        Fighters(2, 1);
+        Call("TurnCalcInitialize");
+        int[] Draw()
+        {
+            var n = new int[2];
+            for (int i = 0; i < 400; i++) { Call("Auto_SelectTarget", 2); n[Call<int>("Auto_GetTarget")]++; }
+            return n;
+        }
+        // Equal weights: both are picked.
+        var even = Draw();
+        Assert.True(even[0] > 100 && even[1] > 100);
+        // Sleeping (-3) gives 1 and -2, shifted to 4 and 1: the sleeper is picked far less.
+        m_players[1].Buff_SetActive(m_scene, BattleScene.eBuffKind.Sleep, 3, 1);
+        var sleep = Draw();
+        Assert.True(sleep[0] > 2 * sleep[1] && sleep[1] > 0);
+        // The dead are never picked.
+        m_players[0].CalcDamage(m_scene, 99999, false, ref m_dummy, false);
+        Assert.False(m_players[0].CheckAlive());
+        Assert.Equal(0, Draw()[0]);
+    }
+    bool m_dummy;
+    T Call<T>(string _name, params object[] _args) => (T)Call(_name, _args);
+}

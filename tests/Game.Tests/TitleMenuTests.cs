@@ -1,0 +1,425 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Title, camp menu, in-app shop and options (jobs J6, J10, J12, J13).</summary>
+public class TitleMenuTests
+{
+	//------------------------------------------------------------------ world
+
+	/// <summary>The first scene's singleton root with the managers these screens reach, and a fresh save folder.</summary>
+	static GameObject NewWorld()
+	{
+		StandIn.Reset();
+		PriritecLicence.m_licence_crack = false;
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "w7_" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Application.persistentDataPath);
+		var audio = new GameObject("AudioObject");
+		audio.tag = "AudioObject";
+		var root = new GameObject("SingletonObject");
+		root.tag = TagName.SingletonObject;
+		root.SetActive(false);
+		var list = root.AddComponent<ScriptableObjectList>();
+		var data = (Dictionary<Type, ScriptableObject>)Get(list, "m_data_list");
+		foreach (Type t in new[] { typeof(EventManagerObject), typeof(LoadDataManagerObject) })
+			data[t] = ScriptableObject.CreateInstance(t);
+		Set(root.AddComponent<AudioManager>(), "SelfData", ScriptableObject.CreateInstance<AudioManagerObject>());
+		Set(root.AddComponent<UIManager>(), "SelfData", ScriptableObject.CreateInstance<UIManagerObject>());
+		root.AddComponent<EventManager>();
+		root.AddComponent<LoadDataManager>();
+		root.AddComponent<SaveDataManager>();
+		root.AddComponent<UserSceneManager>();
+		root.AddComponent<LocaleManager>();
+		root.SetActive(true);
+		StandIn.Step();
+		SaveDataManager.Instance.Share_AllInitialize();           // as the logo scene does before loading
+		return root;
+	}
+
+	static object Get(object o, string name)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
+
+	static void Set(object o, string name, object value)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(o, value); return; }
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
+
+	static object Call(object o, string name, params object[] args)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				if (m.Name == name && m.GetParameters().Length == args.Length)
+				{
+					try { return m.Invoke(o, args); }
+					catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+				}
+		throw new MissingMethodException(o.GetType().Name, name);
+	}
+
+	/// <summary>A list without its scroll view (a prefab not written): it is not woken; the tests call its steps.</summary>
+	static GameObject Inactive(string name)
+	{
+		var go = new GameObject(name, typeof(RectTransform));
+		go.SetActive(false);
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string path, params Type[] components)
+	{
+		Transform at = parent.transform;
+		GameObject go = null;
+		foreach (string part in path.Split('/'))
+		{
+			Transform next = at.Find(part);
+			if (next == null)
+			{
+				go = new GameObject(part);
+				go.transform.SetParent(at, false);
+				next = go.transform;
+			}
+			at = next;
+		}
+		go = at.gameObject;
+		foreach (Type c in components) if (go.GetComponent(c) == null) go.AddComponent(c);
+		return go;
+	}
+
+	//------------------------------------------------------------------ J12
+
+	[Fact]
+	public void Shop_UnlicensedCopyReachesNoStore_BonusNeedsBoughtAndSwitchedOn()
+	{
+		GameObject root = NewWorld();
+		SaveDataManager save = SaveDataManager.Instance;
+		PriritecLicence.Initialize();
+		AndroidJavaStandIn.SetBought("kemcoit01350001");
+		PriritecBilling billing = root.AddComponent<PriritecBilling>();
+		StandIn.Step();
+
+		billing.RequestBilling();
+		billing.RequestRestore();
+		billing.CheckEntitledItem();
+		StandIn.SendApplicationFocus(true);
+		Assert.Equal(0, AndroidJavaStandIn.BillingRequestCount);
+		Assert.Equal(0, AndroidJavaStandIn.RestoreRequestCount);
+		Assert.False(save.Sys_GetBill(SaveDataManager.SYS_BILL_EXP));
+		Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_EXP));
+
+		// The rule behind the check: a bonus works only when bought AND switched on (active value 0).
+		save.Sys_SetBill(true, SaveDataManager.SYS_BILL_GOLD);
+		Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
+		save.Sys_SetBillActive(0, SaveDataManager.SYS_BILL_GOLD);
+		Assert.True(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
+		save.Sys_SetBill(false, SaveDataManager.SYS_BILL_GOLD);
+		Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
+	}
+
+	//------------------------------------------------------------------ J13
+
+	[Fact]
+	public void Options_SavedAndReadBack_LanguageQueuedForNextPlay()
+	{
+		NewWorld();
+		SaveDataManager save = SaveDataManager.Instance;
+		save.Sys_SetBgmVolume(30);
+		save.Sys_SetSeVolume(40);
+		save.Sys_SetBgmMute(true);
+		save.Sys_SetInputKind(1);
+		save.Sys_SetTalkSpeed(2);
+		save.Sys_SetMinimapSize(1);
+		save.Sys_SetLowMode(0);
+
+		var cfg = new GameObject("config").AddComponent<ConfigController>();
+		Set(cfg, "m_checkSpace", new GameObject("check"));
+		Set(cfg, "m_check_kind", 6);                              // UI_KIND_LANGUAGE
+		Set(cfg, "m_change_language", eLocaleLanguage.EN);
+		Call(cfg, "Other_CheckWindowProc");                       // yes in the language check writes the shared save
+		Assert.False((bool)Get(cfg, "m_check_proc"));
+
+		string folder = Application.persistentDataPath;
+		NewWorld();
+		Application.persistentDataPath = folder;
+		save = SaveDataManager.Instance;
+		Assert.True(save.SaveLoadProc(false, 0));
+		Assert.Equal(30, save.Sys_GetBgmVolume());
+		Assert.Equal(40, save.Sys_GetSeVolume());
+		Assert.True(save.Sys_GetBgmMute());
+		Assert.False(save.Sys_GetSeMute());
+		Assert.Equal(1, save.Sys_GetInputKind());
+		Assert.Equal(2, save.Sys_GetTalkSpeed());
+		Assert.Equal(1, save.Sys_GetMinimapSize());
+		Assert.Equal(0, save.Sys_GetLowMode());
+		Assert.Equal((int)eLocaleLanguage.EN + 1, save.m_sys_i[SaveDataManager.eSystemData.Language_Next]);
+	}
+
+	/// <summary>The plainest game tables: ten characters without starting equipment, two weapons, quests without rewards.</summary>
+	static LoadDataManager FillTables()
+	{
+		LoadDataManager load = LoadDataManager.Instance;
+		load.m_chara_i = new int[10, LoadDataManager.CHARA_I_LENGTH];
+		for (int c = 0; c < 10; c++) for (int col = 16; col <= 20; col++) load.m_chara_i[c, col] = -1;
+		load.m_chara_s = new string[10, LoadDataManager.CHARA_S_LENGTH];
+		for (int c = 0; c < 10; c++) load.m_chara_s[c, 0] = "chara" + c;
+		load.m_warp_i = new int[0, 8];
+		int quests = SaveDataManager.Instance.m_quest_by.GetLength(0);
+		load.m_quset_i = new int[quests, 8];
+		load.m_quset_s = new string[quests, 2];
+		load.m_quset_reward = new int[quests, LoadDataManager.QUEST_REWARD_LENGTH, 2];
+		load.m_equip_i = new int[3][][];
+		load.m_equip_user = new bool[3][][];
+		for (int k = 0; k < 3; k++)
+		{
+			load.m_equip_i[k] = new int[2][];
+			load.m_equip_user[k] = new bool[2][];
+			for (int i = 0; i < 2; i++)
+			{
+				load.m_equip_i[k][i] = new int[LoadDataManager.EQUIP_I_LENGTH];
+				load.m_equip_i[k][i][LoadDataManager.EQUIP_I_ID] = k * 100 + i;
+				load.m_equip_i[k][i][LoadDataManager.EQUIP_I_ALBUM_ID] = 10 - i;   // sort column: row 1 first
+				load.m_equip_user[k][i] = new bool[10];
+				for (int c = 0; c < 10; c++) load.m_equip_user[k][i][c] = (i == 0 || c == 0);   // row 1 only for chara 0
+				for (int lv = 0; lv < 5; lv++) load.m_equip_i[k][i][6 + lv] = 100 * (lv + 1);  // strengthen gold per level
+			}
+		}
+		return load;
+	}
+
+	//------------------------------------------------------------------ J6
+
+	static TitleScene NewTitle(out GameObject buttons)
+	{
+		var title = new GameObject("title");
+		title.SetActive(false);                                   // the scene's own Start needs its canvases; the tests call its steps
+		var scene = title.AddComponent<TitleScene>();
+		GameObject main = Child(title, "main", typeof(CanvasGroup));
+		buttons = Child(main, "btn_space");
+		Child(buttons, "continue"); Child(buttons, "loadgame"); Child(buttons, "debug_space");
+		Set(scene, "m_main_group", main.GetComponent<CanvasGroup>());
+		return scene;
+	}
+
+	[Fact]
+	public void Title_ContinueAndLoadShowOnlyWithAnAutoSlot()
+	{
+		NewWorld();
+		FillTables();
+		TitleScene title = NewTitle(out GameObject buttons);
+		Call(title, "Main_CheckCantUseBtnDisable");
+		Assert.False(buttons.transform.Find("continue").gameObject.activeSelf);
+		Assert.False(buttons.transform.Find("loadgame").gameObject.activeSelf);
+		Assert.False(buttons.transform.Find("debug_space").gameObject.activeSelf);
+
+		SaveDataManager save = SaveDataManager.Instance;
+		save.Private_FirstPlayCheck();
+		save.Auto_All(true);                                      // the menu's autosave writes slot file 1 and marks slot 0
+		title = NewTitle(out buttons);
+		Call(title, "Main_CheckCantUseBtnDisable");
+		Assert.True(buttons.transform.Find("continue").gameObject.activeSelf);
+		Assert.True(buttons.transform.Find("loadgame").gameObject.activeSelf);
+	}
+
+	/// <summary>Runs the map load up to the point where it needs the map data (not part of the title's choice).</summary>
+	static int RunMapLoad(TitleScene title, int cmd)
+	{
+		Set(title, "m_cmd_select", cmd);
+		var routine = (IEnumerator<float>)Call(title, "Load_MapLoadAsync");
+		try { routine.MoveNext(); } catch (NullReferenceException) { }   // no CacheManager: stops at the map data
+		return (int)Get(title, "m_cmd_select");
+	}
+
+	[Fact]
+	public void Title_ChoosesNewContinueOrNewGamePlus()
+	{
+		NewWorld();
+		FillTables();
+		SaveDataManager save = SaveDataManager.Instance;
+		TitleScene title = NewTitle(out _);
+
+		// Continue on a first play falls back to a new game: character 0 joins the party.
+		Assert.Equal(2, RunMapLoad(title, 1));
+		Assert.Equal(0, save.Party_GetID(0, -1));
+		Assert.True(save.Chara_CheckActive(0));
+
+		// Continue with a stored map keeps the game as it is.
+		save.m_user_i[SaveDataManager.USER_MAP_ID] = 3;
+		save.User_AddGold(500);
+		Assert.Equal(1, RunMapLoad(title, 1));
+		Assert.Equal(500, save.User_GetGold());
+
+		// New Game+ (transfer) starts over but keeps play time; a new game starts over.
+		save.m_user_i[SaveDataManager.USER_PLAY_TIME] = 1234;
+		Assert.Equal(6, RunMapLoad(title, 6));
+		Assert.Equal(0, save.User_GetGold());
+		Assert.Equal(1234, save.m_user_i[SaveDataManager.USER_PLAY_TIME]);
+		Assert.Equal(2, RunMapLoad(title, 2));
+		Assert.Equal(0, save.m_user_i[SaveDataManager.USER_PLAY_TIME]);
+	}
+
+	//------------------------------------------------------------------ J10
+
+	static MenuScene NewMenu()
+	{
+		var go = new GameObject("menu");
+		go.SetActive(false);                                      // its canvases come from prefabs not written; the tests call its steps
+		return go.AddComponent<MenuScene>();
+	}
+
+	[Fact]
+	public void Menu_StrengthenCostsGoldPerLevelUpToFive()
+	{
+		NewWorld();
+		FillTables();
+		SaveDataManager save = SaveDataManager.Instance;
+		save.Private_FirstPlayCheck();
+		int slot = save.Item_NewAdd(SaveDataManager.ITEM_KIND_WEAPON, 1, 1, true);
+		MenuScene menu = NewMenu();
+		var panel = new GameObject("check");
+		Child(panel, "cost", typeof(RectTransform), typeof(Text));
+
+		save.User_AddGold(150);
+		Assert.True((bool)Call(menu, "MenuSTR_SetMaterialData", panel, 0, slot));     // level 0: 100 G, 150 owned
+		Call(menu, "MenuSTR_LostStrengthMaterial", 0, slot);
+		Assert.Equal(50, save.User_GetGold());
+		Assert.False(save.Item_AddStrengthLevel(0, slot, 1));
+		Assert.False((bool)Call(menu, "MenuSTR_SetMaterialData", panel, 0, slot));    // level 1: 200 G, 50 owned
+		save.User_AddGold(150);
+		Assert.True((bool)Call(menu, "MenuSTR_SetMaterialData", panel, 0, slot));     // equal is enough
+
+		Assert.True(save.Item_AddStrengthLevel(0, slot, 9));                           // clamped to the maximum 5
+		Assert.Equal(5, save.Item_GetStrengthLevel(0, slot));
+		Assert.True(save.Item_CheckStrengthMax(0, slot));
+	}
+
+	static List<int> ItemList(int kind, bool strengthMaxCancel, int wearer, bool equippedCancel, bool changeList)
+	{
+		var list = Inactive("list").AddComponent<ItemScrollList>();
+		list.SetInitialize(strengthMaxCancel, -1, wearer, -1, equippedCancel, false, changeList);
+		Set(list, "m_item_kind", kind);
+		Call(list, "SetListLength");
+		return new List<int>((List<int>)Get(list, "m_item_indexs"));
+	}
+
+	[Fact]
+	public void Menu_ItemListFiltersAndSorts_DiscardRefusesEquipped()
+	{
+		NewWorld();
+		FillTables();
+		SaveDataManager save = SaveDataManager.Instance;
+		save.Private_FirstPlayCheck();
+		int a = save.Item_NewAdd(0, 0, 1, true);                  // data row 0 (sorts after row 1)
+		int b = save.Item_NewAdd(0, 1, 1, true);                  // data row 1, wearable by character 0 only
+		int c = save.Item_NewAdd(0, 0, 1, true);
+		save.Chara_NewEntry(0);
+		save.Chara_NewEntry(1);
+		save.Chara_SetEquip(1, SaveDataManager.CHARA_KIND_SH_WEAPON, c);
+
+		Assert.Equal(new List<int> { c, b, a }, ItemList(0, false, -1, false, false));      // worn first, then data order
+		Assert.Equal(new List<int> { b, a }, ItemList(0, false, -1, true, false));          // equipped left out
+		Assert.Equal(new List<int> { 9999, c, a }, ItemList(0, false, 1, false, true));     // "remove" first; only what chara 1 can wear
+		save.Item_AddStrengthLevel(0, a, 5);
+		Assert.Equal(new List<int> { c, b }, ItemList(0, true, -1, false, false));          // at the limit left out
+
+		load_price(0, 0, 10); load_price(0, 1, -1);
+		Assert.False(save.Item_CheckCanDumpOrSell(0, b));                                  // no price: cannot be discarded
+		Assert.True(save.Item_CheckCanDumpOrSell(0, c));
+		Assert.NotEqual(-1, save.Item_GetEquipUserID(0, c));                               // but worn: the menu refuses
+		Assert.Equal(-1, save.Item_GetEquipUserID(0, a));
+	}
+
+	static void load_price(int kind, int row, int price) => LoadDataManager.Instance.m_equip_i[kind][row][LoadDataManager.EQUIP_I_SELL] = price;
+
+	static List<int> QuestList(int tab)
+	{
+		var go = Inactive("quests");
+		var list = go.AddComponent<QuestScrollList>();
+		var setting = ScriptableObject.CreateInstance<ScrollListSetting>();
+		setting.NodeLength = 20;
+		Set(list, "SelfData", setting);
+		Call(list, "SetNodeCreateLength", tab);
+		return new List<int>((List<int>)Get(list, "m_index_list"));
+	}
+
+	[Fact]
+	public void Menu_QuestTabsNewFlagsAndRewardSpace()
+	{
+		NewWorld();
+		LoadDataManager load = FillTables();
+		SaveDataManager save = SaveDataManager.Instance;
+		save.Private_FirstPlayCheck();
+		save.Quest_SetReleaseActive(2, true);                     // released, in progress
+		save.Quest_SetReleaseActive(5, true);
+		save.Quest_SetClearActive(5, true);                       // cleared, reward waiting
+		save.Quest_SetReleaseActive(7, true);
+		save.Quest_SetClearActive(7, true);
+		save.Quest_SetRewardActive(7, true);                      // reward taken
+		Assert.Equal(new List<int> { 2 }, QuestList(0));
+		Assert.Equal(new List<int> { 5, 7 }, QuestList(1));
+		Assert.Equal(new List<int> { 7 }, QuestList(2));
+
+		Assert.Equal(1, save.Quest_GetNewCount(0));
+		QuestScrollList any = Inactive("q").AddComponent<QuestScrollList>();
+		any.ClearNewFlag(2);                                      // seeing it clears the tab's bubble
+		Assert.Equal(0, save.Quest_GetNewCount(0));
+
+		// Claiming quest 5: a weapon and gold; the weapon needs bag space, else nothing is granted.
+		load.m_quset_reward[5, 0, 0] = LoadDataManager.QUEST_REWARD_KIND_ITEM; load.m_quset_reward[5, 0, 1] = 1;
+		load.m_quset_reward[5, 1, 0] = 2; load.m_quset_reward[5, 1, 1] = 300;
+		MenuScene menu = NewMenu();
+		Set(menu, "m_quest_list_index", 5);
+		while (save.Item_CheckEquipFreeSpace(0)) save.Item_NewAdd(0, 0, 1, true);
+		Assert.Equal(0, (int)Call(menu, "Quest_CheckGetReward", false));               // weapons full
+		Assert.Equal(0, save.User_GetGold());
+		Assert.Equal(0, save.m_quest_by[5, SaveDataManager.QUEST_KIND_BY_REWARD]);
+		save.Item_Release(0, 0, 1, false);
+		Assert.Equal(-1, (int)Call(menu, "Quest_CheckGetReward", false));
+		Assert.Equal(300, save.User_GetGold());
+		Assert.Equal(1, save.m_quest_by[5, SaveDataManager.QUEST_KIND_BY_REWARD]);
+		Assert.True((bool)Get(menu, "m_data_changed"));
+	}
+
+	[Fact]
+	public void Menu_PartyRefusesLockedAndOtherLayoutMembers()
+	{
+		NewWorld();
+		FillTables();
+		SaveDataManager save = SaveDataManager.Instance;
+		save.Private_FirstPlayCheck();
+		for (int c = 0; c < 3; c++) save.Chara_NewEntry(c);
+		save.Party_Entry(0, 0, -1);
+		save.Party_Entry(1, 1, -1);
+
+		save.Chara_SetPartyLock(1, true);                         // a locked member can be neither replaced nor removed
+		Assert.True(save.Chara_CheckPartyLock(1));
+		save.Party_Entry(1, 2, -1);
+		save.Party_Release(1, false, -1);
+		Assert.Equal(1, save.Party_GetID(1, -1));
+		save.Chara_SetPartyLock(1, false);
+
+		save.Party_TempInitialize(SaveDataManager.PARTY_KIND_SH_ID_TEMP_A, 2);   // used by another layout
+		Assert.True(save.Party_CheckUseOtherTemp(2, SaveDataManager.PARTY_KIND_SH_ID_TEMP_B));
+		Assert.False(save.Party_CheckUseOtherTemp(2, SaveDataManager.PARTY_KIND_SH_ID_TEMP_A));
+		Assert.False(save.Party_CheckUseOtherTemp(2, -1));
+
+		Assert.Equal(2, save.Party_GetCount(-1));
+		save.Party_ChangeNumber(0, 1, -1);                        // swap
+		Assert.Equal(1, save.Party_GetID(0, -1));
+		Assert.Equal(0, save.Party_GetID(1, -1));
+		Assert.Equal(1, save.Party_GetCount(SaveDataManager.PARTY_KIND_SH_ID_TEMP_A));
+	}
+}
