@@ -920,8 +920,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 				if (exInt[1] != -1)
 				{
 					int playerCount = scene.GetPlayerCount();
-					// The check lets an index equal to the player count through to GetPlayerData.
-					if (exInt[1] <= playerCount)
+					if (exInt[1] < playerCount)
 					{
 						Battle_SetData(scene, scene.GetPlayerData(exInt[1]));
 					}

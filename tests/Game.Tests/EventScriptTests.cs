@@ -208,7 +208,6 @@ public class EventScriptTests : IDisposable
         File.WriteAllBytes(Path.Combine(m_dir, "Bin", "ev_str_" + fileName + "_jp.bytes"), file.StringBytes());
     }
 
-
     // ---- the rules the scripts rest on ------------------------------------------------------------
 
     [Fact]
@@ -383,28 +382,28 @@ public class EventScriptTests : IDisposable
         file.Add("time").Block().Op(WAIT_TIME).S16(50).Op(EF_ON).S16(3).Op(WAIT_TIME).S16(25).Op(EF_ON).S16(4).Op(FINISH);
         Write("ev_wait", file);
 
-        Assert.Equal(0, Ev.SetEventer("ev_wait", "frames"));
-        for (int i = 0; i < 4; i++) Frame();
-        Assert.False(Ev.CheckFlag(1));
-        Frame();                                                    // frame 5: past a 3-frame wait
-        Assert.True(Ev.CheckFlag(1) && !Ev.CheckFlag(2));
-        Frame();
-        Assert.False(Ev.CheckFlag(2));
-        Frame();
-        Assert.True(Ev.CheckFlag(2));
-
         Assert.Equal(0, Ev.SetEventer("ev_wait", "time"));
-        Frame(0.25f);                                               // t = 0: starts 0.5 s
+        Frame(0.25f);                                               // t = 0: waits 0.5 s
         Frame(0.25f);
-        Frame(0.25f);                                               // t = 0.5: done
+        Frame(0.25f);                                               // t = 0.5: the wait ends this frame
         Assert.False(Ev.CheckFlag(3));
-        Frame(0.25f);                                               // then 0.25 s more
-        Assert.True(Ev.CheckFlag(3));
+        Frame(0.25f);
+        Assert.True(Ev.CheckFlag(3));                               // then a fresh 0.25 s
         Frame(0.25f);
         Assert.False(Ev.CheckFlag(4));
         Frame(0.25f);
         Frame(0.25f);
         Assert.True(Ev.CheckFlag(4));
+
+        Assert.Equal(0, Ev.SetEventer("ev_wait", "frames"));
+        for (int i = 0; i < 4; i++) Frame();                        // the first frame reads 3, then 3 more
+        Assert.False(Ev.CheckFlag(1));
+        Frame();
+        Assert.True(Ev.CheckFlag(1) && !Ev.CheckFlag(2));
+        Frame();                                                    // then a fresh count of 1
+        Assert.False(Ev.CheckFlag(2));
+        Frame();
+        Assert.True(Ev.CheckFlag(2));
     }
 
     [Fact]
