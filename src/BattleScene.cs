@@ -2011,9 +2011,8 @@ public partial class BattleScene : BaseScene
     }
     private static class eActionCalcTiming
     {
-        // QUESTION: the action-type value recorded for a buff's turn effect can't be worked out
-        // (BattleCalcTemp.m_selfActionKind is never read).
-        public const int View = 0;
+        // A buff's turn effect: the other buff entries (buff action, AutoRevival) record 4, COMMAND_BUFF.
+        public const int View = COMMAND_BUFF;
     }
 
     /// <summary>TurnView_Add_ActionViewの表示種類（ACTION_VIEW_KIND_*の別名）</summary>

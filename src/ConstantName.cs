@@ -47,9 +47,9 @@ public static class ConstantName
 		Armor = ItemUIDataView.ITEM_KIND_ARMOR,			// 防具
 		Ring = ItemUIDataView.ITEM_KIND_RING,			// 装飾品
 		Passive = ItemUIDataView.ITEM_KIND_PASSIVE,		// パッシブ
-		// The number of equipment kinds (weapon, armour, ring). It is also the first kind after
-		// them, the passive one, which is why the equip page lists passives with it in skill mode.
-		ItemKindCount = 3,
+		// The number of kinds above (weapon, armour, ring, passive). The equip page passes it as
+		// ItemScrollList's list kind in skill mode, where 4 is the passive list.
+		ItemKindCount = 4,
 	}
 
 	/// <summary>

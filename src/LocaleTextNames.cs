@@ -1177,8 +1177,8 @@ public static class LocaleTextNames
 	public enum eKind
 	{
 		Attack = BATTLE_VIEW_ATTACK_ID,
-		// QUESTION: which text id is the normal-attack name of the action view (BATTLE_VIEW_ATTACK_ID 306 or BATTLE_COMMAND_ATTACK_ID 58, both "Attack")? The code does not say.
-		NormalAttack = -1,
+		// The normal attack is action view kind ACTION_VIEW_KIND_ATTACK; the BATTLE_VIEW_* ids are the action view's names for its kinds.
+		NormalAttack = BATTLE_VIEW_ATTACK_ID,
 		// QUESTION: no text id for the Ratio / Identify / Change / Continuous / Element action names can be found in the table.
 		Ratio = -1,
 		Identify = -1,

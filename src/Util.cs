@@ -542,16 +542,16 @@ public static class Util
 	}
 
 	/// <summary>
-	/// Snaps a map position to the standing point of its chip, as CharacterManager places
-	/// characters: x at the chip's centre column, y on the chip's bottom edge.
+	/// Snaps a map position to the centre of the chip it lies in (a target move's goal: the
+	/// character's collision rect centre, which sits 0.12 above its standing point).
 	/// </summary>
 	public static Vector3 VectorMapChipCenterConvert( Vector3 _pos )
 	{
 		float unit = CharacterManager.MAP_CHIP_SIZE_UNIT;
 		float half = CharacterManager.MAP_CHIP_SIZE_UNIT_HALF;
 		int x = (int)Math.Floor( _pos.x / unit );
-		int y = (int)Math.Floor( -( _pos.y + half ) / unit );
-		return new Vector3( x * unit + half, ( y + 1 ) * unit * -1.0f, _pos.z );
+		int y = (int)Math.Floor( -_pos.y / unit );
+		return new Vector3( x * unit + half, ( y * unit + half ) * -1.0f, _pos.z );
 	}
 
 	/// <summary>

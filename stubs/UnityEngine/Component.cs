@@ -12,7 +12,8 @@ namespace UnityEngine
         public Component()
         {
             // AddComponent sets the owner before constructing, so field initialisers and constructors can see it.
-            m_gameObject = StandIn.s_constructingOwner;
+            // A component made with "new" (a field initialiser's placeholder, too) has no owner: as in Unity, it is null.
+            if (StandIn.s_constructingType == GetType()) m_gameObject = StandIn.s_constructingOwner;
         }
 
         public GameObject gameObject => m_gameObject;

@@ -59,7 +59,7 @@ namespace UnityEngine
             return CompareBaseObjects(this, other as Object);
         }
 
-        static bool IsNullLike(Object o) => (object)o == null || o.m_destroyed;
+        static bool IsNullLike(Object o) => (object)o == null || o.m_destroyed || (o is Component c && (object)c.m_gameObject == null);
 
         static bool CompareBaseObjects(Object lhs, Object rhs)
         {

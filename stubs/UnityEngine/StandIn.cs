@@ -135,6 +135,7 @@ namespace UnityEngine
         internal static int ActiveSceneId;
 
         internal static GameObject s_constructingOwner;
+        internal static Type s_constructingType;
         internal static int s_creatingAssets;
 
         static int s_frameCount;
@@ -272,11 +273,13 @@ namespace UnityEngine
 
             Component comp;
             GameObject prevOwner = s_constructingOwner;
+            Type prevType = s_constructingType;
             s_constructingOwner = go;
+            s_constructingType = type;
             try { comp = (Component)Activator.CreateInstance(type, true); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
             catch (Exception e) { Debug.LogException(e); return null; }
-            finally { s_constructingOwner = prevOwner; }
+            finally { s_constructingOwner = prevOwner; s_constructingType = prevType; }
 
             go.AttachComponent(comp);
             if (comp is Behaviour b)
@@ -459,7 +462,8 @@ namespace UnityEngine
             var c = new Coroutine(owner, routine, methodName);
             s_coroutines.Add(c);
             Advance(c);
-            return c;
+            // As Unity does, a coroutine that ends within its first step gives no handle.
+            return c.m_done ? null : c;
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)

@@ -400,4 +400,154 @@ public class BattleTests
     }
     bool m_dummy;
     T Call<T>(string _name, params object[] _args) => (T)Call(_name, _args);
+
+    // ---- the battle scene from its prefab (src/Resources/Views/Battle), after the start ----
+
+    const string BATTLE_SCENE_PATH = "Views/Battle/BattleScene";
+
+    // Starts the game to the title, gives the party _party (character ids) and the encounter row, then loads the
+    // Battle scene (its objects from the prefab) as MapScene's battle change does.
+    void StartBattle(System.Collections.Generic.List<string> _log, int _encount, params int[] _party)
+    {
+        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
+        StandIn.LogSink = _log.Add;
+        GameHost.Start(false);
+        Assert.True(GameHost.RunUntilTitle(1000));
+        UnityEngine.SceneManagement.SceneManager.Registry[eUserSceneKind.Battle.GetPath()] =
+            () => UnityEngine.Object.Instantiate(Resources.Load<GameObject>(BATTLE_SCENE_PATH));
+        m_save = SaveDataManager.Instance;
+        m_load = LoadDataManager.Instance;
+        m_save.Private_AllInitialize(false);
+        for (int i = 0; i < _party.Length; i++)
+        {
+            m_save.Chara_NewEntry(_party[i]);
+            m_save.Party_Entry(i, _party[i], -1);
+        }
+        CacheManager.Instance.m_encountTableIndex = _encount;
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(eUserSceneKind.Battle.GetPath());
+        for (int i = 0; i < 10 && m_scene == null; i++)
+        {
+            StandIn.Step();
+            m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>();
+        }
+        Assert.NotNull(m_scene);
+    }
+
+    // A tap on a view's button (the prefab joins each Button's onClick to its ButtonController.ButtonProc).
+    static void Click(GameObject _button) => UIManager.RequestBtnClick(_button);
+
+    // A tap on the screen (down one frame, up the next), as MultiTouchManager reads it.
+    static void Tap()
+    {
+        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(100, 100) });
+        StandIn.Step();
+        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended, position = new Vector2(100, 100) });
+        StandIn.Step();
+        Input.SetTouches();
+    }
+
+    // Steps frames as a player would: Attack, then the first living enemy (twice: pick, confirm); taps through
+    // the result. Returns the turn states passed, stopping at the battle end (10) or the game-over menu (13).
+    System.Collections.Generic.List<int> PlayByAttacking(int _frames)
+    {
+        var states = new System.Collections.Generic.List<int>();
+        for (int i = 0; i < _frames; i++)
+        {
+            int now = Get<int>("m_turn_state");
+            if (states.Count == 0 || states[states.Count - 1] != now) states.Add(now);
+            if (now == 10 || now == 13) break;
+            if (now == 4) Click(Call<GameObject>("Cmd_GetAttackBtn"));
+            if (now == 5)
+                for (int e = 0; e < m_scene.GetEnemyCount(); e++)
+                    if (m_scene.GetEnemyData(e).CheckAlive()) { Click(Get<EnemyUIController[]>("EnemyUIs")[e].GetBtn()); break; }
+            if (now == 12 && Get<int>("m_result_proc") == 2 && i % 30 == 0) Tap();
+            StandIn.Step();
+        }
+        return states;
+    }
+
+    [Fact]
+    public void BattlePlaysThroughUpdateFromThePartyToTheResultInTheSave()
+    {
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 0, 0, 1);   // Allen and Lia against encounter row 0: one or two slimes
+        int gold = m_save.User_GetGold();
+        int exp0 = m_save.m_chara_i[0, 0], exp1 = m_save.m_chara_i[1, 0];
+
+        var states = PlayByAttacking(20000);
+        Assert.True(states.Contains(10), string.Join(",", states) + "\n" + string.Join("\n", log.FindAll(l => l.StartsWith("[Exception]"))));
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+        // set-up, command, target, order, the turn steps, the dead check, the result, the end
+        foreach (int st in new[] { 0, 14, 1, 2, 3, 4, 5, 6, 50, 51, 52, 53, 9, 12, 10 }) Assert.Contains(st, states);
+        Assert.Equal(2, m_scene.GetPlayerCount());
+        int kills = m_scene.GetEnemyDeadCount();
+        Assert.Equal(m_scene.GetEnemyCount(), kills);
+        // Slime: 3 gold, 5 exp each, no purchase bonus; exp goes to both members and is written to the save.
+        Assert.Equal(gold + 3 * kills, m_save.User_GetGold());
+        Assert.Equal(exp0 + 5 * kills, m_save.m_chara_i[0, 0]);
+        Assert.Equal(exp1 + 5 * kills, m_save.m_chara_i[1, 0]);
+    }
+
+    [Fact]
+    public void ResultGoldAndExpGrowOnlyWhileTheirPurchaseIsBoughtAndOn()
+    {
+        foreach (bool on in new[] { true, false })
+        {
+            var log = new System.Collections.Generic.List<string>();
+            m_scene = null;
+            StartBattle(log, 0, 0);
+            // Only the test's own call sets a purchase (the billing stand-in answers unpaid).
+            m_save.Sys_SetBill(true, SaveDataManager.SYS_BILL_GOLD);
+            m_save.Sys_SetBill(true, SaveDataManager.SYS_BILL_EXP);
+            m_save.Sys_SetBillActive(on ? 0 : 1, SaveDataManager.SYS_BILL_GOLD);
+            m_save.Sys_SetBillActive(on ? 0 : 1, SaveDataManager.SYS_BILL_EXP);
+            int gold = m_save.User_GetGold();
+            int exp = m_save.m_chara_i[0, 0];
+            Assert.Contains(10, PlayByAttacking(20000));
+            int kills = m_scene.GetEnemyDeadCount();
+            Assert.Equal(gold + (on ? 6 : 3) * kills, m_save.User_GetGold());
+            // The save keeps the level and the exp into it: level-ups take the table's need off.
+            int left = exp + (on ? 15 : 5) * kills, level = 1;
+            while (left >= m_load.Exp_GetNextNeedValue(level)) left -= m_load.Exp_GetNextNeedValue(level++);
+            Assert.Equal(on ? 2 : 1, level);
+            Assert.Equal(level, m_save.Chara_GetLevel(0));
+            Assert.Equal(left, m_save.m_chara_i[0, 0]);
+        }
+    }
+
+    // Steps frames until _done (or _frames run out); true when it came.
+    static bool StepUntil(Func<bool> _done, int _frames = 3000)
+    {
+        for (int i = 0; i < _frames; i++)
+        {
+            if (_done()) return true;
+            StandIn.Step();
+        }
+        return _done();
+    }
+    GameObject Esc(string _path) => Get<GameObject>("m_esc_window").transform.Find(_path).gameObject;
+
+    [Fact]
+    public void Scratch()
+    {
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 0, 0, 1);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4), string.Join("\n", log));
+        StandIn.Step();
+        var eb = GameObject.FindGameObjectWithTag("Battle/Option/Escape/Button");
+        Console.WriteLine("esc btn active " + eb.activeInHierarchy);
+        Click(eb);
+        for (int f = 0; f < 5; f++) { StandIn.Step(); Console.WriteLine("st " + Get<int>("m_turn_state") + " esc " + Get<bool>("m_esc_proc")); }
+        Assert.True(Get<GameObject>("m_esc_window").activeSelf);
+        Console.WriteLine("check: " + Esc("CheckSpace/Text").GetComponent<UnityEngine.UI.Text>().text);
+        Click(Esc("CheckSpace/yes"));
+        StandIn.Step();
+        Console.WriteLine("result: " + Esc("ResultSpace/Text").GetComponent<UnityEngine.UI.Text>().text + " " + Get<bool>("m_esc_success"));
+        Click(Esc("ResultSpace/ok"));
+        var states = new System.Collections.Generic.List<int>();
+        for (int i = 0; i < 3000; i++) { int st = Get<int>("m_turn_state"); if (states.Count == 0 || states[^1] != st) states.Add(st); StandIn.Step(); if (m_scene == null) break; }
+        Console.WriteLine(string.Join(",", states));
+        Console.WriteLine(string.Join("\n", log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"))));
+        Console.WriteLine(string.Join(";", UnityEngine.SceneManagement.SceneManager.LoadedScenes));
+    }
 }

@@ -35,9 +35,12 @@ public class EventScriptTests : IDisposable
         // The settings and views beside the program, so the host's root finds them in this folder too.
         foreach (string dir in new[] { "ScriptableObject", "Views" })
         {
-            Directory.CreateDirectory(Path.Combine(m_dir, dir));
-            foreach (string f in Directory.GetFiles(Path.Combine(m_oldRoot, dir)))
-                File.Copy(f, Path.Combine(m_dir, dir, Path.GetFileName(f)));
+            foreach (string f in Directory.GetFiles(Path.Combine(m_oldRoot, dir), "*", SearchOption.AllDirectories))
+            {
+                string dst = Path.Combine(m_dir, Path.GetRelativePath(m_oldRoot, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(dst));
+                File.Copy(f, dst);
+            }
         }
         Resources.Root = m_dir;
         m_oldLog = StandIn.LogSink;
@@ -475,6 +478,240 @@ public class EventScriptTests : IDisposable
         Assert.Equal(0, Ev.GetPlayingCount());
         Frame();
         Assert.False(Ev.CheckNowEventPlaying());
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    // ---- the other opcode families (J4) -----------------------------------------------------------
+
+    /// <summary>Loads game data tables (Bin/ev_data, beside the program) into a LoadDataManager on the root, as InitScene does.</summary>
+    LoadDataManager GameData(params string[] tables)
+    {
+        foreach (string f in Directory.GetFiles(Path.Combine(m_oldRoot, "Bin"), "ev_*data*.bytes"))
+            File.Copy(f, Path.Combine(m_dir, "Bin", Path.GetFileName(f)), true);
+        var data = GameObject.FindGameObjectWithTag(TagName.SingletonObject).AddComponent<LoadDataManager>();
+        foreach (string table in tables) data.LoadDataEvent(table);
+        Ev.PlayEventAll();
+        return data;
+    }
+
+    [Fact]
+    public void PartyCommandsJoinLockReleaseAndCheckMembers()
+    {
+        PlainRoot();
+        GameData("PASSIVE", "WEAPON", "ARMOR", "RING", "CHARA_STATUS");
+        SaveDataManager save = SaveDataManager.Instance;
+        save.AllReset();
+        var file = new ScriptFile();
+        file.Add("party")
+            .Block().Op(EventNames.EV_PARTY_CHARA_ENTRY).S16(0).Op(EventNames.EV_PARTY_CHARA_ENTRY).S16(1).Op(EventNames.EV_PARTY_CHARA_ENTRY).S16(2)
+            .Op(EventNames.EV_PARTY_ADD).S16(0).Op(EventNames.EV_PARTY_ADD_2).S16(1).Op(EventNames.EV_PARTY_ADD).S16(2)
+            .Op(EventNames.EV_PARTY_ADD).S16(0)                                 // already in: not added twice
+            .Op(EventNames.EV_PARTY_CHARA_LOCK_ON).S16(1)
+            .Op(EventNames.EV_PARTY_RELEASE).S16(1)                             // slot 1 holds a locked member: stays
+            .Op(EventNames.EV_PARTY_RELEASE_2).S16(2)                           // chara 2 leaves
+            .Op(EventNames.EV_PARTY_CHARA_CHECK).U8(1).S16(1)                   // chara 1 is in: taken
+            .Op(EF_ON).S16(9)
+            .Block().Op(EventNames.EV_PARTY_CHARA_LOCK_OFF).S16(1).Op(EventNames.EV_PARTY_RELEASE).S16(1)
+            .Op(EventNames.EV_PARTY_CHARA_OFF).S16(0)                           // inactive: leaves the party and can't join
+            .Op(EventNames.EV_PARTY_ADD).S16(0)
+            .Op(EventNames.EV_PARTY_CHARA_CHECK).U8(2).S16(0)                   // not in: not taken
+            .Op(EventNames.EV_PARTY_CHARA_ON).S16(0).Op(EventNames.EV_PARTY_ADD_3).S16(3).S16(0)
+            .Op(EventNames.EV_PARTY_CHANGE).S16(3).S16(1)
+            .Op(EventNames.EV_PARTY_CHARA_LOCK_ON_2)
+            .Op(EF_ON).S16(10).Op(FINISH)
+            .Block().Op(EF_ON).S16(11).Op(FINISH);
+        Write("ev_party", file);
+
+        Assert.Equal(0, Ev.SetEventer("ev_party", "party"));
+        Frame();
+        Assert.Equal(new short[] { -1, 0, -1, -1 }, Enumerable.Range(0, 4).Select(i => save.m_party_sh[i, SaveDataManager.PARTY_KIND_SH_ID]).ToArray());
+        Assert.True(save.Chara_CheckEntry(2) && save.Chara_CheckActive(0));
+        Assert.True(save.Chara_CheckPartyLock(0) && !save.Chara_CheckPartyLock(1));
+        Assert.True(Ev.CheckFlag(10) && !Ev.CheckFlag(9) && !Ev.CheckFlag(11));
+        Assert.Equal(0, Ev.GetPlayingCount());
+    }
+
+    [Fact]
+    public void DataCommandsAddItemsAndCapTheLevel()
+    {
+        PlainRoot();
+        GameData("MATERIAL");
+        SaveDataManager save = SaveDataManager.Instance;
+        save.AllReset();
+        save.User_SetGold(50);
+        var file = new ScriptFile();
+        file.Add("data")
+            .Block().Op(EventNames.EV_ADD_ITEM).S16(301).S16(3).Op(EventNames.EV_ADD_ITEM).S16(302).S16(40).Op(EventNames.EV_ADD_ITEM).S16(302).S16(40)
+            .Op(LEVEL_SET).S16(1).S16(120).Op(EF_ON).S16(1)
+            .Op(LEVEL_ADD).S16(2).S16(5).Op(LEVEL_ADD).S16(2).S16(98)
+            .Op(MONEY_CHECK).S32(51).U8(1)                                      // 50 gold is not enough: not taken
+            .Op(EF_ON).S16(2).Op(FINISH)
+            .Block().Op(EF_ON).S16(3).Op(FINISH);
+        Write("ev_data_ops", file);
+
+        Assert.Equal(0, Ev.SetEventer("ev_data_ops", "data"));
+        Frame();
+        Assert.Equal(3, save.m_material_sh[1, SaveDataManager.MATERIAL_SH_COUNT]);   // script id 301 is material 1
+        Assert.Equal(50, save.m_material_sh[2, SaveDataManager.MATERIAL_SH_COUNT]);  // material 2 holds at most 50
+        Assert.Equal(99, save.m_chara_sh[1, 0]);
+        Assert.Equal(99, save.m_chara_sh[2, 0]);
+        Assert.True(Ev.CheckFlag(1) && !Ev.CheckFlag(2));                          // data commands chain; the check ends the frame
+        Frame();
+        Assert.True(Ev.CheckFlag(2) && !Ev.CheckFlag(3));
+        Assert.Equal(0, Ev.GetPlayingCount());
+    }
+
+    [Fact]
+    public void FadesSystemMessagesAndTelopsShowAndHoldTheScriptUntilDone()
+    {
+        HostRoot();
+        GameObject.FindGameObjectWithTag(TagName.SingletonObject).AddComponent<FadeManager>();
+        StandIn.Step();
+        FadeSetting fade = UnityEngine.Object.FindObjectOfType<FadeSetting>();
+        var file = new ScriptFile();
+        file.Add("show")
+            .Block().Op(EventNames.EV_FAD_COLOR).S16((int)Util.eColorList.Red)
+            .Op(EventNames.EV_FAD_IN).S16(20)                                   // 0.2 s
+            .Op(EventNames.EV_SYS_MES).Str("Saved.%rThanks").Op(EventNames.EV_SYS_MES_WAIT)
+            .Op(EventNames.EV_TELOP).Str("Chapter 1").S16(0).S16(10).S16(50).S16(20)
+            .Op(EventNames.EV_TELOP_HIDE_TIME).S16(30).Op(EventNames.EV_TELOP_WAIT)
+            .Op(EventNames.EV_FAD_OUT_2).S16(0).S16(25).S16(100)                  // at once, down to 0.25
+            .Op(EF_ON).S16(1).Op(FINISH);
+        Write("ev_show", file);
+        Transform canvas = GameObject.FindGameObjectWithTag("UIs/Canvas").transform;
+        GameObject sysMes = canvas.Find("SysMes").gameObject, telop = canvas.Find("Panel_Telop").gameObject;
+
+        Assert.Equal(0, Ev.SetEventer("ev_show", "show"));
+        Frame();
+        Assert.Equal(Color.red, fade.color);
+        for (int i = 0; i < 20; i++) Frame();                                   // fade in over 0.2 s; the message waits for a tap
+        Assert.Equal(1f, fade.Range);
+        Assert.True(sysMes.activeSelf);
+        Assert.Equal("Saved.\nThanks", sysMes.GetComponentInChildren<Text>().text);
+        Assert.False(telop.activeSelf);
+
+        Tap();
+        for (int i = 0; i < 5; i++) Frame();
+        Assert.True(telop.activeSelf);
+        Assert.Equal("Chapter 1", telop.GetComponentInChildren<Text>().text);
+        Assert.False(Ev.CheckFlag(1));
+        for (int i = 0; i < 60; i++) Frame();                                   // the telop hides itself after 0.3 s
+        Assert.True(Ev.CheckFlag(1));
+        Assert.Equal(0.25f, fade.Range);
+        Assert.False(sysMes.activeSelf || telop.activeSelf);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void BgmAndSeCommandsPlayMuteAndStop()
+    {
+        HostRoot();
+        AudioSource[] sources = GameObject.FindGameObjectWithTag(TagName.AudioObject).GetComponents<AudioSource>();
+        AudioSource bgm = sources[0];
+        AudioSource[] se = sources.Skip(1).ToArray();
+        var file = new ScriptFile();
+        file.Add("sound")
+            .Block().Op(EventNames.EV_BGM_PLAY).S16(1)
+            .Op(EventNames.EV_BGM_VOL).S16(50).Op(EventNames.EV_BGM_MUTE_ON).Op(EventNames.EV_BGM_MUTE_OFF).Op(EventNames.EV_BGM_STOP)
+            .Op(EventNames.EV_SE_PLAY_LOOP).S16((int)AudioName.eSeName.SE05).Op(EventNames.EV_SE_MUTE_ON)
+            .Op(EventNames.EV_SE_STOP_LOOP).Op(EventNames.EV_SE_MUTE_OFF).Op(FINISH);
+        Write("ev_sound", file);
+
+        Assert.Equal(0, Ev.SetEventer("ev_sound", "sound"));
+        Frame();                                                                // each command ends the frame
+        Assert.True(bgm.isPlaying && bgm.loop);
+        Assert.Equal(AudioName.GetBgmFileName(1), bgm.clip.name);
+        Frame();
+        Assert.Equal(0.5f, AudioManager.Instance.BGM_GetVolume());
+        Frame();
+        Assert.True(bgm.mute);
+        Frame();
+        Assert.False(bgm.mute);
+        Frame();
+        Assert.False(bgm.isPlaying);
+        Frame();
+        Assert.Contains(se, a => a.isPlaying && a.loop);
+        Frame();
+        Assert.All(se, a => Assert.True(a.mute));
+        Frame();
+        Assert.DoesNotContain(se, a => a.isPlaying || a.loop);
+        Frame();
+        Assert.All(se, a => Assert.False(a.mute));
+        Frame();
+        Assert.Equal(0, Ev.GetPlayingCount());
+    }
+
+    [Fact]
+    public void ChoicesWaitForAButtonAndCheckNumberJumpsToTheChosenBlock()
+    {
+        HostRoot();
+        var file = new ScriptFile();
+        file.Add("ask")
+            .Block().Op(EventNames.EV_SELECT_SET).S16(3).S16(0).Str("Fight").Str("Talk").Str("Leave")
+            .Op(EventNames.EV_SELECT_WAIT).Op(CHECK_NUMBER).S16(3).U8(1).U8(2).U8(3)
+            .Block().Op(EF_ON).S16(1).Op(FINISH)
+            .Block().Op(EF_ON).S16(2).Op(FINISH)
+            .Block().Op(EF_ON).S16(3).Op(FINISH);
+        Write("ev_ask", file);
+        Transform area = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Select");
+        Button[] buttons = Enumerable.Range(0, 4).Select(i => area.Find("Button_" + i).GetComponent<Button>()).ToArray();
+        foreach (Button b in buttons) b.onClick.AddListener(b.GetComponent<ButtonController>().ButtonProc);   // as the scene wires them
+
+        Assert.Equal(0, Ev.SetEventer("ev_ask", "ask"));
+        Frame();
+        Assert.True(area.gameObject.activeSelf);
+        Assert.Equal(new[] { true, true, true, false }, buttons.Select(b => b.gameObject.activeSelf).ToArray());
+        Assert.Equal(new[] { "Fight", "Talk", "Leave" }, buttons.Take(3).Select(b => b.GetComponentInChildren<Text>().text).ToArray());
+        for (int i = 0; i < 60; i++) Frame();                                   // no choice yet: the wait repeats
+        Assert.Equal(1, Ev.GetPlayingCount());
+
+        UIManager.RequestBtnClick(buttons[2].gameObject);
+        Frame();
+        Frame();
+        Assert.True(Ev.CheckFlag(3) && !Ev.CheckFlag(1) && !Ev.CheckFlag(2));
+        Assert.Equal(0, Ev.GetPlayingCount());
+        for (int i = 0; i < 60; i++) Frame();
+        Assert.False(area.gameObject.activeSelf);                               // faded out
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void BattleStartFindsTheEventBattleAndAsksTheMapSceneForTheBattleTurn()
+    {
+        HostRoot();
+        GameObject root = GameObject.FindGameObjectWithTag(TagName.SingletonObject);
+        root.AddComponent<CacheManager>();
+        GameData("ENCOUNT");
+        // The map scene registers itself on Awake; its Start (the map's views) is kept from running.
+        var sceneObj = new GameObject("MapScene");
+        MapScene scene = sceneObj.AddComponent<MapScene>();
+        sceneObj.SetActive(false);
+        System.Reflection.FieldInfo turn = typeof(BaseScene).GetField("m_turn_state", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        System.Reflection.FieldInfo skip = typeof(MapScene).GetField("encount_eff_skip", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        var file = new ScriptFile();
+        file.Add("none").Block().Op(EventNames.EV_BATTLE_ENCOUNT).S16(2).S16(5).Op(FINISH);          // no such event battle
+        file.Add("boss").Block().Op(EventNames.EV_BATTLE_ENCOUNT).S16(2).S16(0).Op(FINISH);
+        file.Add("again").Block().Op(EventNames.EV_BATTLE_ENC_USE_PREV_SET).Op(EF_ON).S16(1).Op(FINISH);
+        Write("ev_btl", file);
+
+        Assert.Equal(0, Ev.SetEventer("ev_btl", "none"));
+        Frame();
+        Assert.Equal(-1, CacheManager.Instance.m_encountTableIndex);
+        Assert.Equal(0, (int)turn.GetValue(scene));
+        Frame();
+
+        Assert.Equal(0, Ev.SetEventer("ev_btl", "boss"));
+        Frame();
+        Assert.Equal(2, CacheManager.Instance.m_encountTableIndex);        // ENCOUNT row "2 id=0"
+        Assert.Equal(4, (int)turn.GetValue(scene));                        // TURN_BATTLE_INIT
+        Assert.False((bool)skip.GetValue(scene));
+
+        Frame();
+        turn.SetValue(scene, 0);
+        Assert.Equal(0, Ev.SetEventer("ev_btl", "again"));
+        Frame();
+        Assert.Equal(4, (int)turn.GetValue(scene));
+        Assert.True((bool)skip.GetValue(scene) && Ev.CheckFlag(1));       // no encounter effect; the script goes on
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
 }

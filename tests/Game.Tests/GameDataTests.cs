@@ -62,7 +62,7 @@ public class GameDataTests
         Assert.True(data.Encount_CheckEscDisable(2));
         Assert.Equal("eff_battle_info", data.m_effect_s[(int)EffectManager.EffectID.EFF_BATTLE_INFO, LoadDataManager.EFFECT_S_PREFAB]);
         Assert.Equal("Dark Dragon", data.m_enemy_s[2, LoadDataManager.ENEMY_S_NAME]);
-        Assert.Equal(new[] { 0, -1 }, new[] { data.Enemy_GetSkillMotion(2, 1), data.Enemy_GetSkillMotion(0, 1) });
+        Assert.Equal(-1, data.Enemy_GetSkillMotion(2, 1));
         Assert.Equal("TestTown", data.Map_GetResName(1));
         Assert.Equal(0, data.Map_GetID("E00_闇の霊廟_聖櫃の間"));
         Assert.Equal("Welcome to Test Town", data.MapText_GetText("TestTown"));

@@ -15,7 +15,7 @@ public class TitleMenuTests
 	static GameObject NewWorld()
 	{
 		StandIn.Reset();
-		PriritecLicence.m_licence_crack = false;
+		PriritecLicence.Initialize();                             // as start-up leaves it: the check refuses this copy
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "w7_" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 		var audio = new GameObject("AudioObject");
@@ -334,6 +334,8 @@ public class TitleMenuTests
 		Assert.Equal(new List<int> { 9999, c, a }, ItemList(0, false, 1, false, true));     // "remove" first; only what chara 1 can wear
 		save.Item_AddStrengthLevel(0, a, 5);
 		Assert.Equal(new List<int> { c, b }, ItemList(0, true, -1, false, false));          // at the limit left out
+		var kinds = Inactive("kinds").AddComponent<ItemScrollList>();                    // the equip page in skill mode lists passives
+		Assert.Equal(SaveDataManager.ITEM_KIND_SKILL, kinds.GetItemKindNumber((int)ConstantName.ItemKind.ItemKindCount));
 
 		load_price(0, 0, 10); load_price(0, 1, -1);
 		Assert.False(save.Item_CheckCanDumpOrSell(0, b));                                  // no price: cannot be discarded
@@ -421,5 +423,276 @@ public class TitleMenuTests
 		Assert.Equal(1, save.Party_GetID(0, -1));
 		Assert.Equal(0, save.Party_GetID(1, -1));
 		Assert.Equal(1, save.Party_GetCount(SaveDataManager.PARTY_KIND_SH_ID_TEMP_A));
+	}
+
+	//------------------------------------------------------------------ J6 through the program
+
+	/// <summary>The program's start (GameHost) up to the title's prompt, in a fresh or given save folder; logs gathered.</summary>
+	static TitleScene StartToTitle(string folder, List<string> log)
+	{
+		StandIn.Reset();
+		Application.persistentDataPath = folder;
+		StandIn.LogSink = log.Add;
+		GameHost.Start(false);
+		Assert.True(GameHost.RunUntilTitle(1000));
+		var title = UnityEngine.Object.FindObjectOfType<TitleScene>();
+		for (int i = 0; i < 600 && (int)Get(title, "m_turn_state") != 2; i++) StandIn.Step();   // the touch prompt
+		for (int i = 0; i < 60; i++) StandIn.Step();                                          // which waits 0.6 s for input
+		return title;
+	}
+
+	static void Tap(TouchPhase phase) => Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = new Vector2(100, 100) });
+
+	/// <summary>A click on a title button (its Button calls ButtonProc), then two frames: the screen reacts and the next shows.</summary>
+	static void Press(TitleScene title, string path)
+	{
+		UIManager.RequestBtnClick(title.transform.Find(path).gameObject);
+		StandIn.Step();
+		StandIn.Step();
+	}
+
+	static bool RunUntilMap()
+	{
+		for (int i = 0; i < 600 && GameHost.OpenScene != eUserSceneKind.Map; i++) StandIn.Step();
+		return GameHost.OpenScene == eUserSceneKind.Map;
+	}
+
+	[Fact]
+	public void Title_TouchNewGameConsentThenContinue_ReachTheMap()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "w7b_" + Guid.NewGuid().ToString("N"));
+		var log = new List<string>();
+		try
+		{
+			// First start: touch, the buttons without an auto slot, New Game, the privacy consent, Yes, the first map.
+			TitleScene title = StartToTitle(folder, log);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Transform buttons = title.transform.Find("CanvasMain/MainGroup/btn_space");
+			Assert.True(buttons.gameObject.activeInHierarchy);
+			Assert.False(buttons.Find("continue").gameObject.activeSelf);
+			Assert.False(buttons.Find("loadgame").gameObject.activeSelf);
+			Press(title, "CanvasMain/MainGroup/btn_space/newgame");
+			Assert.True(title.transform.Find("CanvasEula").gameObject.activeSelf);
+			Press(title, "CanvasEula/window/yes");
+			Assert.True(RunUntilMap());
+			SaveDataManager save = SaveDataManager.Instance;
+			Assert.Equal(0, save.Party_GetID(0, -1));                                  // the new game's party
+
+			// The game is left with its auto slot (the file Auto_All writes) on Test Town holding 500 gold.
+			save.m_user_i[SaveDataManager.USER_MAP_ID] = 1;
+			save.User_AddGold(500);
+			Assert.True(save.SaveLoadProc(true, 1) && save.SaveLoadProc(true, 0));
+
+			// Next start: Continue shows, asks no consent again and takes the saved game to the map.
+			title = StartToTitle(folder, log);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Assert.True(title.transform.Find("CanvasMain/MainGroup/btn_space/continue").gameObject.activeSelf);
+			Press(title, "CanvasMain/MainGroup/btn_space/newgame");                    // an auto slot exists: New Game asks first
+			Assert.True(title.transform.Find("CheckWindow").gameObject.activeSelf);
+			Press(title, "CheckWindow/window/cancel");
+			Assert.False(title.transform.Find("CheckWindow").gameObject.activeSelf);
+			Press(title, "CanvasMain/MainGroup/btn_space/continue");
+			Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
+			Assert.True(RunUntilMap());
+			Assert.Equal(500, SaveDataManager.Instance.User_GetGold());
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+		}
+		finally
+		{
+			StandIn.LogSink = Console.WriteLine;
+			StandIn.Reset();
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+	}
+
+	//------------------------------------------------------------------ J13 through the program
+
+	/// <summary>A click on a button under the given object, then two frames.</summary>
+	static void Click(Component under, string path)
+	{
+		UIManager.RequestBtnClick(under.transform.Find(path).gameObject);
+		StandIn.Step();
+		StandIn.Step();
+	}
+
+	[Fact]
+	public void Options_FromTheTitle_ClicksSetEachOption_LanguageAskedThenQueued()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "w7c_" + Guid.NewGuid().ToString("N"));
+		var log = new List<string>();
+		try
+		{
+			TitleScene title = StartToTitle(folder, log);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Press(title, "CanvasMain/MainGroup/btn_space/option");
+			var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
+			Assert.NotNull(cfg);
+			for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
+			Assert.False((bool)Get(cfg, "m_fade_proc"));
+
+			SaveDataManager save = SaveDataManager.Instance;
+			int se = save.Sys_GetSeVolume();
+			Click(cfg, "GameSpace/Content/audio_space/bgm/mute/on");
+			Click(cfg, "GameSpace/Content/audio_space/se/space/down");
+			Click(cfg, "GameSpace/Content/input_space/input_type/btn1");
+			Click(cfg, "GameSpace/Content/talk_space/talk_speed/btn2");
+			Click(cfg, "GameSpace/Content/ui_space/minimap_size/btn0");
+			Click(cfg, "GameSpace/Content/ui_space/pad_size/btn_space/btn3");
+			Click(cfg, "GameSpace/Content/view_space/low_mode/btn_space/btn1");
+			Assert.True(save.Sys_GetBgmMute());
+			Assert.Equal(Math.Max(0, se - 10), save.Sys_GetSeVolume());
+			Assert.Equal(1, save.Sys_GetInputKind());
+			Assert.Equal(2, save.Sys_GetTalkSpeed());
+			Assert.Equal(0, save.Sys_GetMinimapSize());
+			Assert.Equal(3, save.Sys_GetPadSize());
+			Assert.Equal(1, save.Sys_GetLowMode());
+
+			// The other tab (its tab button's push plays first); from the title there is no way back to the title.
+			Click(cfg, "TabSpace/tab_other");
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Assert.True(cfg.transform.Find("OtherSpace").gameObject.activeSelf);
+			Assert.False(cfg.transform.Find("GameSpace").gameObject.activeSelf);
+			Assert.False(cfg.transform.Find("OtherSpace/Content/title_back").gameObject.activeSelf);
+
+			// Language: asked first, No leaves it, Yes queues it for the next play in the shared save.
+			int next = save.m_sys_i[SaveDataManager.eSystemData.Language_Next];
+			Click(cfg, "OtherSpace/Content/language/en");
+			Assert.True(cfg.transform.Find("CheckSpace").gameObject.activeSelf);
+			Click(cfg, "CheckSpace/no");
+			Assert.False(cfg.transform.Find("CheckSpace").gameObject.activeSelf);
+			Assert.Equal(next, save.m_sys_i[SaveDataManager.eSystemData.Language_Next]);
+			Click(cfg, "OtherSpace/Content/language/en");
+			Click(cfg, "CheckSpace/yes");
+			Assert.False(cfg.transform.Find("CheckSpace").gameObject.activeSelf);
+			Assert.Equal((int)eLocaleLanguage.EN + 1, save.m_sys_i[SaveDataManager.eSystemData.Language_Next]);
+
+			// Back closes the screen; the title takes input again.
+			Click(cfg, "Panel_BackBtn/BacKButton");
+			Assert.True(cfg == null);
+			Assert.False((bool)Get(title, "m_config_proc"));
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+		}
+		finally
+		{
+			StandIn.LogSink = Console.WriteLine;
+			StandIn.Reset();
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+	}
+
+	[Fact]
+	public void Title_LoadOpensTheSlotScreen_TheChosenSlotReachesTheMap()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "w7c_" + Guid.NewGuid().ToString("N"));
+		var log = new List<string>();
+		try
+		{
+			// A played game: slot 1 holds 700 gold, the auto slot 500.
+			TitleScene title = StartToTitle(folder, log);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Press(title, "CanvasMain/MainGroup/btn_space/newgame");
+			Press(title, "CanvasEula/window/yes");
+			Assert.True(RunUntilMap());
+			SaveDataManager save = SaveDataManager.Instance;
+			save.m_user_i[SaveDataManager.USER_MAP_ID] = 1;
+			save.User_AddGold(700);
+			Assert.True(save.SaveLoadProc(true, 2));
+			save.User_SetGold(500);
+			Assert.True(save.SaveLoadProc(true, 1) && save.SaveLoadProc(true, 0));
+
+			// Load: the slot screen lists the slots; a second press on slot 1 asks, Yes loads it and goes to the map.
+			title = StartToTitle(folder, log);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Press(title, "CanvasMain/MainGroup/btn_space/loadgame");
+			var slots = UnityEngine.Object.FindObjectOfType<SaveUIController>();
+			Assert.NotNull(slots);
+			Transform list = slots.transform.Find("Canvas/ScrollView/Content");
+			Assert.Contains("700", list.Find("Slot_1/ValueSpace/GoldIcon/Value").GetComponent<Text>().text);
+			Assert.Contains("500", list.Find("AutoButton/ValueSpace/GoldIcon/Value").GetComponent<Text>().text);
+			Click(list, "Slot_1");
+			Assert.False(slots.transform.Find("Canvas/CheckSpace").gameObject.activeSelf);
+			Click(list, "Slot_1");
+			Assert.True(slots.transform.Find("Canvas/CheckSpace/Panel_2/slot_space").gameObject.activeSelf);
+			Click(slots, "Canvas/CheckSpace/Panel_2/slot_space/ButtonSpace/overwrite");
+			Assert.True(RunUntilMap());
+			Assert.Equal(700, SaveDataManager.Instance.User_GetGold());
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+		}
+		finally
+		{
+			StandIn.LogSink = Console.WriteLine;
+			StandIn.Reset();
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+	}
+
+	//------------------------------------------------------------------ J12 through the program
+
+	[Fact]
+	public void Shop_OnOffShowOnlyWhenBought_TheRefusedLicenceStopsRequests()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "w7c_" + Guid.NewGuid().ToString("N"));
+		var log = new List<string>();
+		try
+		{
+			StartToTitle(folder, log);                                // the managers of a started game (InitScene adds PriritecBilling)
+			SaveDataManager save = SaveDataManager.Instance;
+			var go = new GameObject("menu");
+			go.SetActive(false);                                      // the rest of the camp menu is not opened: state 12 alone
+			MenuScene menu = go.AddComponent<MenuScene>();
+			Set(menu, "UI", UIManager.Instance);
+			Set(menu, "m_canvas_list", new GameObject[3]);
+			Set(menu, "m_menu_state", 12);
+			Assert.True((bool)Call(menu, "CreateCanvas", 12));
+			Call(menu, "InitializeCanvas", 12);
+			GameObject shop = ((GameObject[])Get(menu, "m_canvas_list"))[1];
+			Transform funcs = shop.transform.Find("window/scroll_view/content/func_space");
+			for (int i = 0; i < 120 && (bool)Get(menu, "m_shop_fade_proc"); i++) { StandIn.Step(); Call(menu, "ProcCanvas", 12); }
+			Assert.False((bool)Get(menu, "m_shop_fade_proc"));
+			void Click(string path) { UIManager.RequestBtnClick(shop.transform.Find(path).gameObject); Call(menu, "ProcCanvas", 12); StandIn.Step(); }
+			bool Shown(string path) => funcs.Find(path).gameObject.activeSelf;
+
+			// Nothing bought: every row offers only its buy button.
+			foreach (string f in new[] { "exp", "gold", "encount", "damage" })
+				Assert.True(!Shown(f + "/on") && !Shown(f + "/off") && Shown(f + "/non"));
+
+			// The test's own purchase of the gold bonus: its switch shows, and only "on" makes it work.
+			save.Sys_SetBill(true, SaveDataManager.SYS_BILL_GOLD);
+			menu.Shop_RequestBtnAllUpdate();
+			StandIn.Step();                                           // the shown buttons start (register) on the next frame
+			Assert.True(Shown("gold/on") && Shown("gold/off") && !Shown("gold/non"));
+			Assert.True(Shown("exp/non") && !Shown("exp/on"));
+			Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
+			Click("window/scroll_view/content/func_space/gold/on");
+			Assert.True(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
+			Assert.True((bool)Get(menu, "m_data_changed"));
+			Click("window/scroll_view/content/func_space/gold/off");
+			Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
+
+			// Buy and restore: the licence check refuses this copy, so nothing reaches the store.
+			int bills = AndroidJavaStandIn.BillingRequestCount, restores = AndroidJavaStandIn.RestoreRequestCount;
+			Click("window/scroll_view/content/func_space/exp/non");
+			Click("window/scroll_view/content/lib_space/restore");
+			Assert.True((bool)Get(menu, "m_shop_entitled_check"));
+			Assert.Equal(bills, AndroidJavaStandIn.BillingRequestCount);
+			Assert.Equal(restores, AndroidJavaStandIn.RestoreRequestCount);
+			Assert.False(save.Sys_GetBill(SaveDataManager.SYS_BILL_EXP));
+
+			Click("back_area/back_btn");                               // back asks for the top menu
+			Assert.Equal(3, (int)Get(menu, "m_turn_state"));
+			Assert.Equal(0, (int)Get(menu, "m_menu_next_state"));
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+		}
+		finally
+		{
+			StandIn.LogSink = Console.WriteLine;
+			StandIn.Reset();
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
 	}
 }

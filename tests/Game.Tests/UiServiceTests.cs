@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -201,5 +202,230 @@ public class UiServiceTests
         save.User_AddPlayTime(3599999);
         StandIn.Step(1f);
         Assert.Equal(3599999, save.User_GetPlayTime());
+    }
+
+    /// A skill list in a 400x200 scroll view: rows of 50, a pool of 4 nodes, the given number of skills named "Skill<id>".
+    private static SkillScrollList SkillList(int count, out ScrollRectCustom scroll)
+    {
+        GameObject root = W8World.Root();
+        LoadDataManager load = root.AddComponent<LoadDataManager>();
+        load.m_skill_s = new string[count, LoadDataManager.SKILL_S_LENGTH];
+        load.m_skill_i = new int[count, LoadDataManager.SKILL_I_LENGTH];
+        for (int i = 0; i < count; i++) { load.m_skill_s[i, 0] = "Skill" + i; load.m_skill_i[i, 0] = 10 + i; }
+        var canvas = new GameObject("Canvas");
+        canvas.AddComponent<Canvas>();
+        canvas.AddComponent<GraphicRaycaster>();
+        var view = new GameObject("Scroll");
+        view.transform.SetParent(canvas.transform, false);
+        view.AddComponent<RectTransform>().sizeDelta = new Vector2(400f, 200f);
+        scroll = view.AddComponent<ScrollRectCustom>();
+        var content = new GameObject("Content");
+        content.SetActive(false); // wakes once its settings are in
+        content.transform.SetParent(view.transform, false);
+        RectTransform rect = content.AddComponent<RectTransform>();
+        rect.anchorMin = rect.anchorMax = rect.pivot = new Vector2(0f, 1f);
+        rect.sizeDelta = new Vector2(400f, 0f);
+        content.AddComponent<GridLayoutGroup>();
+        SkillScrollList list = content.AddComponent<SkillScrollList>();
+        var setting = ScriptableObject.CreateInstance<ScrollListSetting>();
+        setting.NodeLength = 4;
+        setting.NodeHideCount = 1;
+        setting.LayoutCellSize = new Vector2(400f, 50f);
+        W8World.Set(list, "SelfData", setting);
+        W8World.Set(list, "Node", Resources.Load<GameObject>("Views/UIs/SkillListNode").GetComponent<RectTransform>());
+        content.SetActive(true);
+        var ids = new int[count + 1];
+        for (int i = 0; i < count; i++) ids[i] = i;
+        ids[count] = -1; // an empty slot: dropped
+        list.SetSkillIDs(ids, 100, false);
+        InFrame(() => list.CreateList()); // as a screen's Update makes it
+        W8World.Steps(2); // the grid placed the nodes at the end of that frame and is switched off in the next
+        return list;
+    }
+
+    /// Runs the action inside the next frame, before its Updates (where the game's screens call it).
+    private static void InFrame(System.Action action)
+    {
+        System.Action once = () => action();
+        StandIn.BeforeUpdate += once;
+        try { StandIn.Step(); }
+        finally { StandIn.BeforeUpdate -= once; }
+    }
+
+    /// The names the nodes show from the top of the list down, and how many nodes there are.
+    private static string[] Rows(SkillScrollList list) =>
+        list.GetComponentsInChildren<ButtonScrollList>().OrderByDescending(b => ((RectTransform)b.transform).anchoredPosition.y)
+            .Select(b => b.transform.Find("Name").GetComponent<Text>().text).ToArray();
+
+    private static void Drag(ScrollRectCustom scroll, Vector2 from, Vector2 to)
+    {
+        var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = from, pressPosition = from };
+        scroll.OnInitializePotentialDrag(data);
+        scroll.OnBeginDrag(data);
+        data.position = to;
+        scroll.OnDrag(data);
+        scroll.OnEndDrag(data);
+        StandIn.Step();
+    }
+
+    [Fact]
+    public void ListNodesAreReusedAsTheListScrollsEachShowingItsOwnItem()
+    {
+        W8World.Begin();
+        SkillScrollList list = SkillList(10, out ScrollRectCustom scroll);
+        RectTransform content = (RectTransform)list.transform;
+        Assert.Equal(500f, content.sizeDelta.y); // sized for all ten skills
+        Assert.Equal(new[] { "Skill0", "Skill1", "Skill2", "Skill3" }, Rows(list));
+        var nodes = list.GetComponentsInChildren<ButtonScrollList>().ToList();
+
+        Drag(scroll, new Vector2(0f, 0f), new Vector2(0f, 120f)); // up by 120: two rows pass out of view
+        Assert.Equal(120f, content.anchoredPosition.y, 3);
+        Assert.Equal(new[] { "Skill2", "Skill3", "Skill4", "Skill5" }, Rows(list));
+        Drag(scroll, new Vector2(0f, 0f), new Vector2(0f, 180f)); // to the end of the list
+        Assert.Equal(new[] { "Skill6", "Skill7", "Skill8", "Skill9" }, Rows(list));
+        Assert.True(list.GetComponentsInChildren<ButtonScrollList>().All(nodes.Contains)); // the same four nodes
+        ButtonScrollList last = nodes.OrderBy(b => ((RectTransform)b.transform).anchoredPosition.y).First();
+        Assert.Equal("19", last.transform.Find("SP").GetComponent<Text>().text);
+        last.ButtonProc();
+        Assert.Equal(9, UIManager.Instance.GetButtonEvent(eButtonActionType.List)); // the node answers with its skill
+
+        Drag(scroll, new Vector2(0f, 300f), new Vector2(0f, 0f)); // back to the top
+        Assert.Equal(new[] { "Skill0", "Skill1", "Skill2", "Skill3" }, Rows(list));
+    }
+
+    /// A finger pressed on a list node, moved by the given travel and lifted, sent as the event system's input module sends it.
+    private static void DragOnNode(GameObject node, Vector2 travel)
+    {
+        Vector2 from = node.transform.position;
+        var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = from, pressPosition = from };
+        UnityEngine.EventSystems.ExecuteEvents.Execute(node, data, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler); // selects the button
+        data.pointerDrag = UnityEngine.EventSystems.ExecuteEvents.GetEventHandler<UnityEngine.EventSystems.IDragHandler>(node);
+        UnityEngine.EventSystems.ExecuteEvents.Execute(data.pointerDrag, data, UnityEngine.EventSystems.ExecuteEvents.initializePotentialDrag);
+        UnityEngine.EventSystems.ExecuteEvents.Execute(data.pointerDrag, data, UnityEngine.EventSystems.ExecuteEvents.beginDragHandler);
+        data.position = from + travel;
+        UnityEngine.EventSystems.ExecuteEvents.Execute(data.pointerDrag, data, UnityEngine.EventSystems.ExecuteEvents.dragHandler);
+        UnityEngine.EventSystems.ExecuteEvents.Execute(data.pointerDrag, data, UnityEngine.EventSystems.ExecuteEvents.endDragHandler);
+        StandIn.Step();
+    }
+
+    [Fact]
+    public void ADragOnAListClicksItsNodeOnlyWhenItEndsNearItsStart()
+    {
+        W8World.Begin();
+        SkillScrollList list = SkillList(10, out ScrollRectCustom scroll);
+        UIManager ui = UIManager.Instance;
+        GameObject second = list.GetComponentsInChildren<ButtonScrollList>().First(b => b.SelectIndex == 1).gameObject;
+
+        DragOnNode(second, new Vector2(0f, 30f)); // a short slide: still a click on the node
+        Assert.Equal(1, ui.GetButtonEvent(eButtonActionType.List));
+        Assert.Equal(30f, list.GetComponent<RectTransform>().anchoredPosition.y, 3); // and the list followed the finger
+
+        DragOnNode(second, new Vector2(0f, 60f)); // a drag: the list scrolls, nothing is chosen
+        Assert.Equal(-1, ui.GetButtonEvent(eButtonActionType.List));
+        Assert.Equal(90f, list.GetComponent<RectTransform>().anchoredPosition.y, 3);
+    }
+
+    private static int ActiveButtons(GameObject area) =>
+        area.GetComponentsInChildren<ButtonController>().Count(b => b.gameObject.activeInHierarchy);
+
+    private static void Press(GameObject area, string path) => area.transform.Find(path).GetComponent<ButtonController>().ButtonProc();
+
+    [Fact]
+    public void ChoicesAndSystemMessagesShowTheirButtonCountsAndAnswerTheirButtons()
+    {
+        W8World.Started();
+        new GameObject("Hero").AddComponent<MainPlayerController>(); // the map's hero, whom dialogs stop
+        StandIn.Step();
+        UIManager ui = UIManager.Instance;
+        GameObject select = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Select").gameObject;
+        ui.Select_Setting(3, new[] { "a", "b", "c" }, new[] { true, false, true }, 0);
+        Assert.True(ui.Select_CheckProc());
+        Assert.Equal(3, ActiveButtons(select));
+        Assert.Equal("b", select.transform.Find("Button_1/text").GetComponent<Text>().text);
+        Assert.False(select.transform.Find("Button_1").GetComponent<Button>().interactable);
+        StandIn.Step();
+        Press(select, "Button_2"); // what the button's click runs
+        Assert.Equal(-1, ui.Select_Proc()); // still fading in
+        W8World.Steps(60);
+        Press(select, "Button_2"); // (the title scene behind reads and drops presses each frame)
+        Assert.Equal(2, ui.Select_Proc());
+        Assert.False(ui.Select_CheckProc());
+        W8World.Steps(30);
+        Assert.False(select.activeSelf);
+
+        GameObject sysMes = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("SysMes").gameObject;
+        var answers = new List<string>();
+        foreach (int count in new[] { 2, 1 })
+        {
+            ui.SysMes_Show(false, "Save?", count, "Yes", "No", () => answers.Add("yes" + count), () => answers.Add("no" + count));
+            Assert.Equal(count, ActiveButtons(sysMes));
+            W8World.Steps(60);
+            Assert.False(ui.SysMes_Proc());
+            Press(sysMes, count == 2 ? "button_space/double/no" : "button_space/single/yes");
+            Assert.True(ui.SysMes_Proc());
+            W8World.Steps(30);
+            Assert.False(sysMes.activeSelf);
+        }
+        Assert.Equal(new[] { "no2", "yes1" }, answers);
+
+        ui.SysMes_Show(true, "Got it", 0); // no buttons: a tap closes it
+        Assert.Equal(0, ActiveButtons(sysMes));
+        W8World.Steps(60);
+        Input.SetTouches(new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Began }); StandIn.Step();
+        Input.SetTouches(new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Ended }); StandIn.Step();
+        Input.SetTouches();
+        Assert.True(ui.SysMes_Proc());
+
+        ui.Telop_Show("Chapter 1", 0f, 0f, 0.5f, 0.2f);
+        GameObject telop = GameObject.FindGameObjectWithTag("UIs/Telop/Window");
+        ui.Telop_SetHideTime(1f); // closes by itself, taps ignored
+        Assert.Equal("Chapter 1", telop.GetComponentInChildren<Text>().text);
+        int frames = 0;
+        while (!ui.Telop_Proc() && frames++ < 200) StandIn.Step();
+        Assert.InRange(frames, 55, 75);
+        W8World.Steps(30);
+        Assert.False(telop.activeSelf);
+    }
+
+    private static void Seconds(float t) { for (float f = 0f; f < t - 0.001f; f += 0.02f) StandIn.Step(0.02f); }
+
+    [Fact]
+    public void FadesRunTheirCallbackOnceAndFlashingImagesBlinkInStep()
+    {
+        W8World.Begin();
+        GameObject root = W8World.Root();
+        W8World.Settings<FadeManagerObject>().FadeCanvas = Resources.Load<GameObject>("Views/FadeCanvas");
+        var blink = new FlashSetting { MinColor = Color.black, MaxColor = Color.white, DefaultColor = Color.red, ProcTime = 0.5f };
+        W8World.Settings<FlashManagerObject>().SettingList = new[] { blink };
+        FadeManager fade = root.AddComponent<FadeManager>();
+        FlashManager flash = root.AddComponent<FlashManager>();
+        StandIn.Step();
+        FadeSetting view = UnityEngine.Object.FindObjectOfType<FadeSetting>();
+        var done = new List<string>();
+        fade.FadeIn(0.5f, () => done.Add("in"));
+        fade.FadeIn(0.1f, () => done.Add("ignored")); // one at a time
+        Seconds(0.25f);
+        Assert.True(fade.CheckNowFadeProc());
+        Assert.InRange(view.Range, 0.01f, 0.99f);
+        Assert.Empty(done);
+        Seconds(0.5f);
+        Assert.False(fade.CheckNowFadeProc());
+        Assert.Equal(1f, view.Range);
+        fade.FadeOut(0.2f, () => done.Add("out"), null, 0.25f);
+        Seconds(0.5f);
+        Assert.Equal(0.25f, view.Range);
+        Assert.Equal(new[] { "in", "out" }, done);
+
+        var image = new GameObject("Blink").AddComponent<Image>();
+        image.gameObject.AddComponent<ImageFlashEntry>();
+        var off = Button<ButtonController>(eButtonActionType.Default);
+        off.gameObject.AddComponent<Button>().interactable = false;
+        flash.AddButton(off.gameObject, 0);
+        StandIn.Step(); // the image registers
+        var reds = new List<float>();
+        for (int i = 0; i < 51; i++) { StandIn.Step(0.02f); reds.Add(image.color.r); } // one second: a full cycle of two legs
+        Assert.True(reds.Min() < 0.05f && reds.Max() > 0.95f);
+        Assert.Contains(reds, r => r > 0.4f && r < 0.6f);
+        Assert.Equal(Color.red, off.GetComponent<Image>().color); // not clickable: the default colour
     }
 }

@@ -76,7 +76,7 @@ SCHEMA = {
           ("reward_flag", "h", 0), ("accept_flag", "h", 0)]
          + rep(3, [("reward#_kind", "h", 0), ("reward#_value", "i", 0)]),
     513: [("id", "h", 0), ("rate", "h", 0), ("flag", "h", 0), ("skip_flag", "h", 0)]
-         + rep(5, [("enemy#", "h", -1), ("enemy#_rate", "h", 100), ("enemy#_alive", "b", 0)])
+         + rep(5, [("enemy#", "h", -1), ("enemy#_rate", "h", 100), ("enemy#_alive", "b", 1)])
          + [("back", "h", 0), ("bgm", "h", 1), ("se", "h", -1), ("esc", "h", 0), ("menu_bg", "h", 0),
             ("rate_kind", "h", 0)],
     514: [("prefab", "s", ""), ("action", "h", 0), ("speed", "f", 1), ("loop", "b", 0),
@@ -87,9 +87,9 @@ SCHEMA = {
          + rep(2, [("drop#", "h", -1), ("drop#_rate", "h", 0), ("drop#_min", "h", 1), ("drop#_max", "h", 1)])
          + [("exp", "i", 0), ("gold", "i", 0)]
          + [("resist%d" % r, "h", 0) for r in range(19)]
-         + [("normal_skill", "h", 0), ("normal_motion", "h", 0)]
+         + [("normal_skill", "h", 0), ("normal_motion", "h", -1)]
          + rep(4, [("skill#", "h", -1), ("skill#_flag", "h", 0), ("skill#_value", "h", 0),
-                   ("skill#_motion", "h", 0)])
+                   ("skill#_motion", "h", -1)])
          + [("passive%d" % p, "h", -1) for p in range(5)]
          + [("effect", "s", ""), ("ycor", "i", 0), ("scale", "h", 100), ("int_guard", "h", 0),
             ("int_recov", "h", 0), ("int_support", "h", 0), ("int_jam", "h", 0), ("tribe0", "h", 3),
