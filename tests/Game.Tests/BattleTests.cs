@@ -401,6 +401,107 @@ public class BattleTests
     bool m_dummy;
     T Call<T>(string _name, params object[] _args) => (T)Call(_name, _args);
 
+    [Fact]
+    public void PassivesFireOnTheirTimingWhileTheirConditionHoldsUpToTheirLimit()
+    {
+        World();
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 100;
+        m_load.m_enemy_passive[1, 0] = 0;
+        // Passive 0: while its own HP is 50% or more, it gives itself an attack buff (3 turns); no second effect.
+        var sh = m_load.m_passive_sh;
+        sh[0, 1] = (int)BattleScene.ePassiveTiming.BattleStart;
+        sh[0, 3] = (int)BattleScene.ePassiveFlagTarget.Self;
+        sh[0, 4] = (int)BattleScene.ePassiveFlagKind.Hp_Up;
+        sh[0, 5] = 50;
+        var pi = m_load.m_passive_i;
+        pi[0, 0, 0] = (int)BattleScene.eSkillEff.A_Attack_Buff;
+        pi[0, 0, 1] = (int)BattleScene.ePassiveFlagTarget.Self;
+        pi[0, 0, 2] = 100;
+        pi[0, 0, 3] = 3;
+        pi[0, 0, 4] = 1;
+        pi[0, 0, 6] = pi[0, 1, 6] = -1;
+        m_load.m_effect_s = new string[299, K("EFFECT_S_LENGTH")];
+        m_load.m_effect_s[298, 0] = "eff_passive";     // the activation effect
+        Fighters(1, 1);
+        var e = m_enemies[0];
+        bool Fires(BattleScene.ePassiveTiming _timing, int _value)
+        {
+            e.Buff_Release(BattleScene.eBuffKind.Attack_Buff);
+            e.Passive_CommandInitialize();
+            for (int i = 0; i < 5 && !Call<bool>("Passive_Check_All", _timing, _value); i++) { }
+            return e.Buff_CheckActive(BattleScene.eBuffKind.Attack_Buff);
+        }
+
+        Assert.True(Fires(BattleScene.ePassiveTiming.BattleStart, 0));
+        Assert.False(Fires(BattleScene.ePassiveTiming.Turn_0, 0));
+        Assert.False(Fires(BattleScene.ePassiveTiming.Always, 0));
+        // The condition: below half HP it stays off.
+        bool dead = false;
+        e.CalcDamage(m_scene, 60, false, ref dead, false);
+        Assert.False(Fires(BattleScene.ePassiveTiming.BattleStart, 0));
+        e.CalcRecovary(m_scene, 60);
+        // Turn timings with value 2: only turn 2, up to 2, from 2, every 2nd.
+        foreach (var (timing, turns) in new[] {
+            (BattleScene.ePassiveTiming.Turn_0, "-+--"), (BattleScene.ePassiveTiming.Turn_1, "++--"),
+            (BattleScene.ePassiveTiming.Turn_2, "-+++"), (BattleScene.ePassiveTiming.Turn_3, "-+-+") })
+        {
+            sh[0, 1] = (int)timing;
+            sh[0, 2] = 2;
+            for (int t = 1; t <= 4; t++) Assert.True(turns[t - 1] == '+' == Fires(BattleScene.ePassiveTiming.Turn_0, t), timing + " turn " + t);
+        }
+        // A use limit of 1: once per battle; a rate of 0: never.
+        sh[0, 1] = (int)BattleScene.ePassiveTiming.BattleStart;
+        pi[0, 0, 5] = 1;
+        Assert.True(Fires(BattleScene.ePassiveTiming.BattleStart, 0));
+        Assert.False(Fires(BattleScene.ePassiveTiming.BattleStart, 0));
+        pi[0, 0, 5] = 0;
+        pi[0, 0, 2] = 0;
+        Assert.False(Fires(BattleScene.ePassiveTiming.BattleStart, 0));
+    }
+
+    [Fact]
+    public void EnemyAiUsesASkillOnlyWhileItsConditionHoldsTheLastOneFirst()
+    {
+        World();
+        AttackSkill(0);
+        AttackSkill(1);
+        AttackSkill(2);
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 100;
+        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_NORMAL_SKILL_ID] = 0;
+        void EnemySkill(int _slot, int _skill, BattleScene.eSkillUseFlagType _flag, int _value)
+        {
+            m_load.m_enemy_skill[1, _slot, LoadDataManager.ENEMY_SKILL_ID] = _skill;
+            m_load.m_enemy_skill[1, _slot, LoadDataManager.ENEMY_SKILL_FLAG] = (int)_flag;
+            m_load.m_enemy_skill[1, _slot, LoadDataManager.ENEMY_SKILL_FLAG_VALUE] = _value;
+        }
+        EnemySkill(0, 1, BattleScene.eSkillUseFlagType.HpUnder, 50);   // skill 1 at half HP or less
+        EnemySkill(1, 2, BattleScene.eSkillUseFlagType.Turn_2, 3);     // skill 2 from turn 3
+        Fighters(1, 1);
+        var e = m_enemies[0];
+        Call("TurnCalcInitialize");
+        int Pick(int _turn)
+        {
+            Get<int[]>("exInt")[10] = _turn;
+            Call("Auto_CalcAction", 1, false, false);
+            return Call<int>("Auto_GetSkillID");
+        }
+
+        Assert.Equal(0, Pick(1));           // no condition holds: the normal attack
+        bool dead = false;
+        e.CalcDamage(m_scene, 60, false, ref dead, false);
+        Assert.Equal(1, Pick(1));           // HP 40%
+        Assert.Equal(2, Pick(3));           // both hold: the later one in the table
+        e.CalcRecovary(m_scene, 60);
+        Assert.Equal(2, Pick(4));
+        Assert.Equal(0, Pick(2));
+        // A buff condition; silence stops every skill.
+        EnemySkill(0, 1, BattleScene.eSkillUseFlagType.Buff, (int)BattleScene.eBuffKind.Attack_Buff);
+        e.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Buff, 3, 1);
+        Assert.Equal(1, Pick(2));
+        e.Buff_SetActive(m_scene, BattleScene.eBuffKind.Silence, 3, 1);
+        Assert.Equal(0, Pick(3));
+    }
+
     // ---- the battle scene from its prefab (src/Resources/Views/Battle), after the start ----
 
     const string BATTLE_SCENE_PATH = "Views/Battle/BattleScene";
@@ -515,39 +616,207 @@ public class BattleTests
         }
     }
 
-    // Steps frames until _done (or _frames run out); true when it came.
-    static bool StepUntil(Func<bool> _done, int _frames = 3000)
+    [Fact]
+    public void LevelUpsStopAtTheCapAndACappedMemberTakesNoExp()
     {
-        for (int i = 0; i < _frames; i++)
+        // Allen one exp short of level 99, Lia already at 99, against the slimes.
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 0, 0, 1);
+        m_save.m_chara_sh[0, 0] = 98;
+        m_save.m_chara_i[0, 0] = m_load.Exp_GetNextNeedValue(98) - 1;
+        m_save.m_chara_sh[1, 0] = 99;
+        m_save.m_chara_i[1, 0] = 7;
+        int exp0 = m_save.m_chara_i[0, 0];
+        Assert.Contains(10, PlayByAttacking(20000));
+        int kills = m_scene.GetEnemyDeadCount();
+        Assert.Equal(99, m_save.Chara_GetLevel(0));
+        Assert.InRange(m_save.m_chara_i[0, 0], exp0 + 1, exp0 + 5 * kills);   // exp after reaching the cap is not added
+        Assert.Equal(99, m_save.Chara_GetLevel(1));
+        Assert.Equal(7, m_save.m_chara_i[1, 0]);
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
+
+    [Fact]
+    public void MapEncounterRunsTheBattleAndItsEndReturnsToTheMap()
+    {
+        // A new game from the title to its first map.
+        var log = new System.Collections.Generic.List<string>();
+        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
+        StandIn.LogSink = log.Add;
+        GameHost.Start(false);
+        Assert.True(GameHost.RunUntilTitle(1000));
+        var title = UnityEngine.Object.FindObjectOfType<TitleScene>();
+        Assert.True(StepUntil(() => (int)typeof(TitleScene).GetField("m_turn_state", ANY).GetValue(title) == 2, 600));
+        for (int i = 0; i < 60; i++) StandIn.Step();
+        Tap();
+        for (int i = 0; i < 30; i++) StandIn.Step();
+        Click(title.transform.Find("CanvasMain/MainGroup/btn_space/newgame").gameObject);
+        StandIn.Step();
+        StandIn.Step();
+        Click(title.transform.Find("CanvasEula/window/yes").gameObject);
+        Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map, 600));
+        var map = UnityEngine.Object.FindObjectOfType<MapScene>();
+        Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600), string.Join("\n", log));
+
+        // The encounter (row 0, as EncountController picks it) asks the map for the battle turn.
+        m_save = SaveDataManager.Instance;
+        int gold = m_save.User_GetGold();
+        string mapName = CacheManager.Instance.m_mapDataName;
+        Assert.NotEmpty(mapName);
+        CacheManager.Instance.m_encountTableIndex = 0;
+        map.RequestTurnBattleChange(true);
+        Assert.True(StepUntil(() => (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null, 600));
+        Assert.Contains(10, PlayByAttacking(20000));
+        Assert.True(m_save.User_GetGold() > gold);
+        Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map && UnityEngine.Object.FindObjectOfType<BattleScene>() == null, 600));
+        map = UnityEngine.Object.FindObjectOfType<MapScene>();
+        Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600));
+        Assert.Equal(mapName, CacheManager.Instance.m_mapDataName);     // back on the map the battle started from
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
+
+    [Fact]
+    public void EscapeRollsOnBattlePowerIsRefusedInEventBattlesAndAFailureHoldsForTheTurn()
+    {
+        // Allen and Lia against one or two slimes: their power is more than twice the slimes', a sure escape,
+        // back to the map through the battle end, with no result.
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 0, 0, 1);
+        OpenEscape();
+        Assert.True(Power(true) >= 2 * Power(false));
+        Assert.Equal(LocaleTextNames.GetLocaleText(257), EscText("CheckSpace/Text"));
+        int gold = m_save.User_GetGold();
+        Click(Esc("CheckSpace/yes"));
+        StandIn.Step();
+        Assert.Equal(LocaleTextNames.GetLocaleText(260), EscText("ResultSpace/Text"));
+        Click(Esc("ResultSpace/ok"));
+        Assert.True(StepUntil(() => UnityEngine.Object.FindObjectOfType<MapScene>() != null && m_scene == null));
+        Assert.DoesNotContain(12, m_states);
+        Assert.Equal(gold, m_save.User_GetGold());
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+
+        // The dragon's event battle (encounter row 2) refuses: its question is the give-up one, and Yes loses the battle.
+        m_scene = null;
+        StartBattle(log, 2, 0);
+        OpenEscape();
+        Assert.Equal(LocaleTextNames.GetLocaleText(486), EscText("CheckSpace/Text"));
+        Click(Esc("CheckSpace/yes"));
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 13));
+        Assert.Contains(8, m_states);
+
+        // Escape allowed against the dragon: Allen alone has a small chance (power ratio x 50%); the roll fails,
+        // a second try this turn only shows the failure, and the next turn offers the roll again.
+        m_scene = null;
+        StartBattle(log, 2, 0);
+        m_load.m_encount_i[2, 10] = 0;     // ENCOUNT_I_ESC_KIND: the normal roll
+        OpenEscape();
+        Assert.True(Power(true) * 50 < Power(false) * 30);
+        UnityEngine.Random.InitState(1);   // a roll of 30 or more
+        Click(Esc("CheckSpace/yes"));
+        StandIn.Step();
+        Assert.Equal(LocaleTextNames.GetLocaleText(261), EscText("ResultSpace/Text"));
+        Click(Esc("ResultSpace/ok"));
+        StandIn.Step();
+        Assert.Equal(4, Get<int>("m_turn_state"));
+        Assert.False(Get<GameObject>("m_esc_window").activeSelf);
+        Click(GameObject.FindGameObjectWithTag("Battle/Option/Escape/Button"));
+        StandIn.Step();
+        Assert.False(Esc("CheckSpace").activeSelf);
+        Assert.Equal(LocaleTextNames.GetLocaleText(264), EscText("ResultSpace/Text"));
+        Click(Esc("ResultSpace/ok"));
+        StandIn.Step();
+        Assert.Equal(4, Get<int>("m_turn_state"));
+        // Attack for the turn, then escape is offered again.
+        Click(Call<GameObject>("Cmd_GetAttackBtn"));
+        Assert.True(StepUntil(() => { if (Get<int>("m_turn_state") == 5) Click(Get<EnemyUIController[]>("EnemyUIs")[0].GetBtn()); return m_states.Contains(6) && Get<int>("m_turn_state") == 4; }));
+        OpenEscape();
+        Assert.Equal(LocaleTextNames.GetLocaleText(257), EscText("CheckSpace/Text"));
+    }
+
+    [Fact]
+    public void GameOverMenuRevivesRetriesTheSameEnemiesOrGoesToTitle()
+    {
+        var log = new System.Collections.Generic.List<string>();
+        foreach (int choice in new[] { 2, 1, 0 })
         {
+            // Allen alone falls to the dragon (encounter row 2); the menu: 0 title, 1 retry, 2 revive.
+            m_scene = null;
+            StartBattle(log, 2, 0);
+            Assert.Contains(13, PlayByAttacking(20000));
+            Assert.False(m_scene.GetPlayerData(0).CheckAlive());
+            var menu = Get<GameObject>("m_gameover_space");
+            Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 3));
+            Click(menu.transform.Find(new[] { "BtnSpace/title", "BtnSpace/retry", "BtnSpace/revive" }[choice]).gameObject);
+            Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 5));
+            Assert.Equal(LocaleTextNames.GetLocaleText(294 + 2 * choice), GameObject.FindGameObjectWithTag("Battle/Option/Lose/WindowText").GetComponent<UnityEngine.UI.Text>().text);
+            if (choice == 2)
+            {
+                // Back closes the question and returns to the choices.
+                Click(GameObject.FindGameObjectWithTag("Battle/Option/BackButton"));
+                Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 3));
+                Click(menu.transform.Find("BtnSpace/revive").gameObject);
+                Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 5));
+            }
+            var old = m_scene;
+            var ids = (int[])CacheManager.Instance.m_encount_enemy_ids.Clone();
+            Click(menu.transform.Find("Window/yes").gameObject);
+            switch (choice)
+            {
+            case 2:     // revived at full HP, back to the commands of the same battle
+                Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+                var allen = m_scene.GetPlayerData(0);
+                Assert.True(allen.CheckAlive());
+                Assert.Equal(allen.Status_GetHPMax(), allen.Status_GetHP());
+                break;
+            case 1:     // the Battle scene again, against the same enemies
+                Assert.True(StepUntil(() => (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null && m_scene != old
+                    && Get<int>("m_turn_state") == 4));
+                Assert.Equal(ids, CacheManager.Instance.m_encount_enemy_ids);
+                Assert.False(CacheManager.Instance.m_encount_enemy_id_use);
+                Assert.True(m_scene.GetPlayerData(0).CheckAlive());
+                break;
+            case 0:     // the Title scene
+                Assert.True(StepUntil(() => UnityEngine.Object.FindObjectOfType<TitleScene>() != null));
+                Assert.Null(UnityEngine.Object.FindObjectOfType<BattleScene>());
+                break;
+            }
+        }
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
+
+    // Steps frames until _done (or _frames run out), keeping the turn states passed in m_states; true when it came.
+    readonly System.Collections.Generic.List<int> m_states = new System.Collections.Generic.List<int>();
+    bool StepUntil(Func<bool> _done, int _frames = 3000)
+    {
+        for (int i = 0; i <= _frames; i++)
+        {
+            if (m_scene != null)
+            {
+                int st = Get<int>("m_turn_state");
+                if (m_states.Count == 0 || m_states[m_states.Count - 1] != st) m_states.Add(st);
+            }
             if (_done()) return true;
             StandIn.Step();
         }
-        return _done();
+        return false;
+    }
+    // Waits for the command input, then taps Escape.
+    void OpenEscape()
+    {
+        m_states.Clear();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        StandIn.Step();
+        Click(GameObject.FindGameObjectWithTag("Battle/Option/Escape/Button"));
+        StandIn.Step();
+        Assert.True(Get<GameObject>("m_esc_window").activeSelf);
     }
     GameObject Esc(string _path) => Get<GameObject>("m_esc_window").transform.Find(_path).gameObject;
-
-    [Fact]
-    public void Scratch()
+    string EscText(string _path) => Esc(_path).GetComponent<UnityEngine.UI.Text>().text;
+    int Power(bool _players)
     {
-        var log = new System.Collections.Generic.List<string>();
-        StartBattle(log, 0, 0, 1);
-        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4), string.Join("\n", log));
-        StandIn.Step();
-        var eb = GameObject.FindGameObjectWithTag("Battle/Option/Escape/Button");
-        Console.WriteLine("esc btn active " + eb.activeInHierarchy);
-        Click(eb);
-        for (int f = 0; f < 5; f++) { StandIn.Step(); Console.WriteLine("st " + Get<int>("m_turn_state") + " esc " + Get<bool>("m_esc_proc")); }
-        Assert.True(Get<GameObject>("m_esc_window").activeSelf);
-        Console.WriteLine("check: " + Esc("CheckSpace/Text").GetComponent<UnityEngine.UI.Text>().text);
-        Click(Esc("CheckSpace/yes"));
-        StandIn.Step();
-        Console.WriteLine("result: " + Esc("ResultSpace/Text").GetComponent<UnityEngine.UI.Text>().text + " " + Get<bool>("m_esc_success"));
-        Click(Esc("ResultSpace/ok"));
-        var states = new System.Collections.Generic.List<int>();
-        for (int i = 0; i < 3000; i++) { int st = Get<int>("m_turn_state"); if (states.Count == 0 || states[^1] != st) states.Add(st); StandIn.Step(); if (m_scene == null) break; }
-        Console.WriteLine(string.Join(",", states));
-        Console.WriteLine(string.Join("\n", log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"))));
-        Console.WriteLine(string.Join(";", UnityEngine.SceneManagement.SceneManager.LoadedScenes));
+        int sum = 0;
+        if (_players) for (int i = 0; i < m_scene.GetPlayerCount(); i++) sum += m_scene.GetPlayerData(i).GetBattlePower();
+        else for (int i = 0; i < m_scene.GetEnemyCount(); i++) sum += m_scene.GetEnemyData(i).GetBattlePower();
+        return sum;
     }
 }

@@ -115,4 +115,52 @@ public class DebugLicenceTests
         save.SaveLoadProc(false, SaveDataManager.eLoadKindCategory.SHARE, false);
         Assert.False(Review.CheckCanReviewEvent());
     }
+    [Fact]
+    public void SavePageWritesASlotOnTheMapAndLoadPageReadsItBack()
+    {
+        W8World.Started(); // then a new game from the title, as a player starts it, to its first map
+        TitleScene title = Object.FindObjectOfType<TitleScene>();
+        for (int i = 0; i < 600 && W8World.Get<int>(title, "m_turn_state") != 2; i++) StandIn.Step();
+        W8World.Steps(60);
+        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began }); StandIn.Step();
+        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended }); StandIn.Step();
+        Input.SetTouches();
+        W8World.Steps(30);
+        UIManager.RequestBtnClick(title.transform.Find("CanvasMain/MainGroup/btn_space/newgame").gameObject); W8World.Steps(2);
+        UIManager.RequestBtnClick(title.transform.Find("CanvasEula/window/yes").gameObject);
+        for (int i = 0; i < 600 && GameHost.OpenScene != eUserSceneKind.Map; i++) StandIn.Step();
+        W8World.Steps(120);
+        SaveDataManager save = SaveDataManager.Instance;
+        string mapName = CacheManager.Instance.m_mapDataName;
+        Assert.NotEqual("", mapName);
+        var log = new List<string>();
+        StandIn.LogSink = log.Add;
+        try
+        {
+            GameObject.FindGameObjectWithTag(TagName.SingletonObject).AddComponent<DebugManager>();
+            StandIn.Step();
+            save.User_AddGold(700);
+            Assert.False(save.CheckSaveDataExists(4));
+
+            Press("デバッグ");
+            Press("セーブデバッグ");
+            Press("セーブ -マップ以外で使用不可-");
+            StandIn.Step();
+            Press("手動セーブ_3"); // shown as 3, stored as slot 4
+            Assert.True(save.CheckSaveDataExists(4));
+            Press("戻る");
+
+            save.User_AddGold(-700);
+            Assert.Equal(0, save.User_GetGold());
+            Press("ロード -マップ以外で使用不可-");
+            StandIn.Step();
+            CacheManager.Instance.m_mapDataName = "";
+            Press("手動セーブ_3");
+            Assert.Equal(700, save.User_GetGold());
+            W8World.Steps(120);
+        }
+        finally { StandIn.LogSink = System.Console.WriteLine; }
+        Assert.Equal(mapName, CacheManager.Instance.m_mapDataName); // the slot's map loaded again
+        Assert.DoesNotContain(log, l => l.StartsWith("[Exception]"));
+    }
 }

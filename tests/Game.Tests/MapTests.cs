@@ -78,6 +78,11 @@ public class MapTests
 
 	private static Vector3 Pos(World _w) { return _w.Player.transform.position; }
 
+	private static void Near(Vector2 _expected, Vector3 _actual)
+	{
+		Assert.True(Vector2.Distance(_expected, _actual) < 0.001f, "expected " + _expected + ", was " + _actual);
+	}
+
 	private static int TurnState(MapScene _scene)
 	{
 		return (int)typeof(BaseScene).GetField("m_turn_state", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(_scene);
@@ -280,5 +285,326 @@ public class MapTests
 		Assert.Equal(0, counts[4]);
 		Assert.InRange(counts[1], 450, 750);    // about 30 %
 		Assert.InRange(counts[3], 1250, 1550);  // about 70 %
+	}
+
+	// ---- J7: the whole map load (MapScene.Load_MapData as the title starts it) -------------------------------------------
+
+	/// <summary>Runs the map load as TitleScene's new game does (first-play save: the party), one frame for each step it yields.</summary>
+	private static void LoadMap(MapScene _scene, string _map_name, int _location)
+	{
+		SaveDataManager.Instance.Private_FirstPlaySetting();
+		IEnumerator<float> load = _scene.Load_MapData(_map_name, _location, false, false);
+		int frames = 0;
+		while (load.MoveNext())
+		{
+			StandIn.Step();
+			Assert.True(++frames < 600, "the map load stalled");
+		}
+	}
+
+	[Fact]
+	public void MapLoadsWithItsWarpChestZoneEventAndNpc()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMapScene("load");
+		LoadMap(scene, "TestTown", -1);
+		for (int i = 0; i < 30; i++) StandIn.Step();   // the init event, the fade-out, the main turn
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+		Assert.Equal(1, TurnState(scene));
+
+		// Each kind of map object under its tagged parent, set from TestTown's data (warp, chest row 0 at 5,5, zone, sign, NPCs).
+		T[] Under<T>(string _tag) where T : Component { return GameObject.FindGameObjectWithTag(_tag).GetComponentsInChildren<T>(true); }
+		Assert.Equal("TestTown", Assert.Single(Under<WarpContlloer>("Map/WarpData")).GetChangeMapName());
+		Near(new Vector2(1.32f, -1.44f), Assert.Single(Under<TreasureController>("Map/TreasureData")).transform.position);
+		Assert.Single(Under<EncountController>("Map/EncountData"));
+		Near(new Vector2(0.36f, -1.68f), Assert.Single(Under<EventController>("Map/EventData")).transform.position);
+		NPCController[] npcs = Under<NPCController>("Map/NpcData");
+		Assert.Equal(2, npcs.Length);
+		Assert.All(npcs, n => Assert.True(n.gameObject.activeSelf));   // shown again by the map's init event
+
+		// The player at location 0, the chest's icon on the minimap (beside the MAP_ICON marks), the map's data cached.
+		Near(new Vector2(0.60f, -0.72f), CharacterManager.Instance.MainPlayer_GetCtrl().transform.position);
+		Assert.Equal(1, CacheManager.Instance.m_mapDataIndex);
+		Transform icons = scene.transform.Find("MapUI/CanvasMapUI/Panel/minimap_area/small/mask/map_image/other_icon_area");
+		Assert.NotNull(icons.Find("treasure"));
+	}
+
+	/// <summary>The loaded map's NPC with the given id.</summary>
+	private static NPCController Npc(int _id)
+	{
+		foreach (NPCController n in GameObject.FindGameObjectWithTag("Map/NpcData").GetComponentsInChildren<NPCController>())
+		{
+			if (n.GetSelfID() == _id) { return n; }
+		}
+		return null;
+	}
+
+	[Fact]
+	public void NpcsWalkAtRandomInTheirAreaOrAlongTheirRouteAndBlockThePlayer()
+	{
+		MapScene scene = StartMapScene("npc");
+		LoadMap(scene, "TestTown", -1);
+		for (int i = 0; i < 30; i++) StandIn.Step();
+		Random.InitState(11);
+		NPCController walker = Npc(0), route = Npc(1);
+
+		// 12 s: the route NPC stops at its waypoints in order and wraps; the walker takes steps of up to 0.24 in four
+		// directions (less when something blocks it) and stays in its area (cells 2,3..2,5: the centre of its rect).
+		var stops = new List<Vector2>();
+		Vector2 walker_prev = walker.transform.position;
+		int walker_steps = 0;
+		for (int i = 0; i < 720; i++)
+		{
+			StandIn.Step();
+			Vector2 r = route.transform.position;
+			if (!route.Move_CheckMoving() && (stops.Count == 0 || Vector2.Distance(stops[stops.Count - 1], r) > 0.01f)) stops.Add(r);
+			Vector2 w = walker.transform.position;
+			Assert.True(new Rect(0.48f, -1.44f, 0.24f, 0.72f).Contains(w + new Vector2(0f, 0.12f)), "walker left its area: " + w);
+			if (!walker.Move_CheckMoving() && Vector2.Distance(w, walker_prev) > 0.01f)
+			{
+				Vector2 d = w - walker_prev;
+				Assert.True(Mathf.Abs(d.x) < 0.001f && Mathf.Abs(d.y) < 0.25f, "step " + d.x + "," + d.y);
+				walker_prev = w;
+				walker_steps++;
+			}
+		}
+		Assert.True(walker_steps >= 2, "walker steps " + walker_steps);
+		var route_points = new[] { new Vector2(1.80f, -1.44f), new Vector2(1.80f, -1.20f), new Vector2(1.80f, -0.96f) };
+		Assert.True(stops.Count >= 5, "stops " + stops.Count);
+		int first = 0;
+		while (Vector2.Distance(route_points[first], stops[0]) > 0.01f) first++;   // where it was when watching began
+		for (int i = 0; i < 5; i++) Near(route_points[(first + i) % 3], stops[i]);
+
+		// The walker held where it stands: the player walking down its column stops against the walker's rect.
+		while (walker.Move_CheckMoving()) StandIn.Step();
+		walker.Move_SetAutoCancel(true);
+		Vector3 held = walker.transform.position;
+		Input.SetKey(KeyCode.DownArrow, true);
+		for (int i = 0; i < 120; i++) StandIn.Step();
+		Input.SetKey(KeyCode.DownArrow, false);
+		float y = CharacterManager.Instance.MainPlayer_GetCtrl().transform.position.y;
+		Assert.InRange(y, held.y + 0.23f, held.y + 0.28f);   // within a step above its rect; free, it would walk on to -1.68
+		Near(held, walker.transform.position);
+	}
+
+	[Fact]
+	public void ChestRefusesToOpenWhileItsBagIsFullThenGivesItsReward()
+	{
+		MapScene scene = StartMapScene("chest");
+		LoadMap(scene, "TestTown", -1);
+		for (int i = 0; i < 30; i++) StandIn.Step();
+		SaveDataManager save = SaveDataManager.Instance;
+		LoadDataManager data = LoadDataManager.Instance;
+		CharacterManager chara = CharacterManager.Instance;
+		// Chest 0 (cell 5,5) holds one item of id 1 here (a bag 0 reward); bag 0 is full.
+		data.m_treasure_item[0, 0, 0] = 1;
+		data.m_treasure_item[0, 0, 1] = 1;
+		data.m_treasure_item[0, 0, 2] = 1;
+		while (save.Item_CheckEquipFreeSpace(0, 1)) save.Item_NewAdd(0, 1, 1, true);
+		GameObject sys_mes = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("SysMes").gameObject;
+
+		// Below the chest facing up, the check button (circle) opens it.
+		chara.MainPlayer_GetCtrl().SetPosition(new Vector3(1.32f, -1.68f, 0f));   // cell (5,6), as the map load places the player
+		Input.SetKey(KeyCode.UpArrow, true);
+		StandIn.Step();
+		Input.SetKey(KeyCode.UpArrow, false);
+		void Check()
+		{
+			Input.SetKey(KeyCode.Z, true);
+			StandIn.Step();
+			Input.SetKey(KeyCode.Z, false);
+			for (int i = 0; i < 5; i++) StandIn.Step();
+		}
+		Check();
+		Assert.True(sys_mes.activeSelf);
+		Assert.Equal(LocaleTextNames.GetLocaleText(477).Replace("【アイテム】", LocaleTextNames.GetLocaleText(18)), sys_mes.GetComponentInChildren<UnityEngine.UI.Text>().text);
+		Assert.False(save.Treasure_CheckOpen(0));
+
+		// Closed, a slot freed: the chest opens, gives the item and says so.
+		sys_mes.transform.Find("button_space/single/yes").GetComponent<ButtonController>().ButtonProc();
+		for (int i = 0; i < 40; i++) StandIn.Step();
+		Assert.False(sys_mes.activeSelf);
+		save.Item_Release(0, 0);
+		Check();
+		Assert.True(save.Treasure_CheckOpen(0));
+		Assert.True(sys_mes.activeSelf);
+		Assert.Contains(data.Item_GetName(1), sys_mes.GetComponentInChildren<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
+	public void PlayerSentToACellRoundAWallWalksThroughARelayCorner()
+	{
+		// From cell (3,5) to cell (7,2): the straight line crosses the wall block (cells 4..5, 3..4).
+		World w = MakeWorld(0.84f, -1.44f);
+		w.Chara.MainPlayer_GotoMapIndex(7, 2);
+		float corner = 99f;
+		for (int i = 0; i < 600 && w.Chara.MainPlayer_MoveWait(); i++)
+		{
+			Frames(w, 1);
+			Rect rect = w.Chara.GetMainCollRect();
+			Assert.False(rect.Overlaps(new Rect(0.96f, -1.20f, 0.48f, 0.48f)), "walked into the wall at " + Pos(w));
+			corner = Mathf.Min(corner, Vector2.Distance(Pos(w), new Vector2(1.80f, -1.44f)));
+		}
+		Assert.False(w.Chara.MainPlayer_MoveWait());
+		Near(new Vector2(1.80f, -0.72f), Pos(w));   // standing in the cell, as Player_SetPosition(7, 2) places it
+		Assert.True(corner < 0.03f, "passed the corner at " + corner);   // along row 5 first, then up column 7
+	}
+
+	// ---- J11: field shop (the Map scene from its prefab, src/Resources/Views/Map) ---------------------------------------
+
+	/// <summary>Starts the game to the title, loads the Map scene as the host registers it, and returns it.</summary>
+	private static MapScene StartMapScene(string _tag)
+	{
+		Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "map-tests-" + _tag + "-" + System.Guid.NewGuid().ToString("N"));
+		GameHost.Start(false);
+		Assert.True(GameHost.RunUntilTitle(1000));
+		SaveDataManager.Instance.Private_AllInitialize(false);
+		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(eUserSceneKind.Map.GetPath());
+		MapScene scene = null;
+		for (int i = 0; i < 20 && scene == null; i++)
+		{
+			StandIn.Step();
+			scene = Object.FindObjectOfType<MapScene>();
+		}
+		Assert.NotNull(scene);
+		StandIn.Step();
+		return scene;
+	}
+
+	private static T Field<T>(MapScene _scene, string _name)
+	{
+		return (T)typeof(MapScene).GetField(_name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_scene);
+	}
+
+	/// <summary>Taps a shop button (path under the shop canvas) and lets the scene take it in a frame.</summary>
+	private static void Tap(string _path)
+	{
+		GameObject canvas = GameObject.Find("MapScene").transform.Find("CanvasShop").gameObject;
+		Transform target = canvas.transform.Find(_path);
+		Assert.True(target != null, _path);
+		target.GetComponent<ButtonController>().ButtonProc();
+		for (int i = 0; i < 20; i++) StandIn.Step();   // a tab moves up for 0.2 s before its event
+	}
+
+	private static string ShopText(string _tag) { return GameObject.FindGameObjectWithTag(_tag).GetComponent<UnityEngine.UI.Text>().text; }
+
+	[Fact]
+	public void FieldShopSellsMaterialsForGoldThroughItsScreens()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMapScene("shop");
+		SaveDataManager save = SaveDataManager.Instance;
+		save.User_AddGold(100 - save.User_GetGold());
+
+		scene.Shop_RequestProcStart(1);   // as the event script's shop command does: the item shop
+		StandIn.Step();
+		Assert.True(Field<bool>(scene, "m_shop_proc"));
+		Tap("Choise/Buy");
+		Tap("List/Panel/DataListSpace/TabSpace/Tab_3");                       // materials: herb (10 G), slime jelly
+		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
+		Tap("List/Panel/Data/Yes");
+		Assert.Equal(2, Field<int>(scene, "m_shop_proc_kind"));                // count editor
+		Tap("Count/window/ButtonSpace/Button_0/ArrowSpace/Up");
+		Tap("Count/window/ButtonSpace/Button_0/ArrowSpace/Up");
+		Assert.Equal("3", ShopText("Map/Shop/Count/DigitText_1"));
+		Tap("Count/window/Yes");
+		Tap("Check/window/Yes");
+		Assert.Equal(70, save.User_GetGold());
+		Assert.Equal(3, save.m_material_sh[0, 0]);
+		Assert.Equal(1, Field<int>(scene, "m_shop_proc_kind"));                // back in the list
+
+		// Selling two of them back at 5 G each.
+		Tap("back_button_space/BackButton");
+		Tap("Choise/Sell");
+		Tap("List/Panel/DataListSpace/TabSpace/Tab_3");
+		Tap("List/Panel/Data/Yes");
+		Tap("Count/window/ButtonSpace/Button_0/ArrowSpace/Up");
+		Tap("Count/window/Yes");
+		Tap("Check/window/Yes");
+		Assert.Equal(80, save.User_GetGold());
+		Assert.Equal(1, save.m_material_sh[0, 0]);
+
+		Tap("back_button_space/BackButton");
+		Tap("back_button_space/BackButton");
+		Assert.False(Field<bool>(scene, "m_shop_proc"));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]"));
+	}
+
+	/// <summary>Opens shop _shop, buys from tab _tab and asks for the first row.</summary>
+	private static void AskFirstRow(MapScene _scene, int _shop, int _tab)
+	{
+		_scene.Shop_RequestProcStart(_shop);
+		StandIn.Step();
+		Tap("Choise/Buy");
+		if (_tab != 0) Tap("List/Panel/DataListSpace/TabSpace/Tab_" + _tab);
+		Tap("List/Panel/Data/Yes");
+	}
+
+	[Fact]
+	public void FieldShopRefusesWithTheReasonWhenGoldBagOrMaterialLimitIsShort()
+	{
+		MapScene scene = StartMapScene("shop-refuse");
+		SaveDataManager save = SaveDataManager.Instance;
+		int list = 1;
+
+		// Gold: the bronze sword costs 100.
+		save.User_AddGold(99 - save.User_GetGold());
+		AskFirstRow(scene, 0, 0);
+		Assert.Equal(list, Field<int>(scene, "m_shop_proc_kind"));
+		Assert.True(Field<bool>(scene, "m_shop_list_window_proc"));
+		Assert.Equal(LocaleTextNames.GetLocaleText(277), ShopText("Map/Shop/List/Cancel/Text"));
+		Tap("List/Panel/Cancel/Space/Close");
+		Assert.False(Field<bool>(scene, "m_shop_list_window_proc"));
+		Tap("back_button_space/BackButton");
+		Tap("back_button_space/BackButton");
+
+		// Bag: no free weapon slot (gold is enough now).
+		save.User_AddGold(1000);
+		while (save.Item_CheckEquipFreeSpace(0, 1)) save.Item_NewAdd(0, 1, 1, true);
+		AskFirstRow(scene, 0, 0);
+		Assert.Equal(LocaleTextNames.GetLocaleText(278).Replace("【装備】", LocaleTextNames.GetLocaleText(18)), ShopText("Map/Shop/List/Cancel/Text"));
+		Tap("List/Panel/Cancel/Space/Close");
+		Tap("back_button_space/BackButton");
+		Tap("back_button_space/BackButton");
+
+		// Material limit: 99 herbs held.
+		save.Item_NewAdd(4, 0, 99);
+		AskFirstRow(scene, 1, 3);
+		Assert.Equal(LocaleTextNames.GetLocaleText(279), ShopText("Map/Shop/List/Cancel/Text"));
+		Assert.Equal(1099, save.User_GetGold());   // nothing was bought
+	}
+
+	[Fact]
+	public void ShopCountEditorWrapsDownToWhatGoldAndLimitAllow()
+	{
+		MapScene scene = StartMapScene("shop-count");
+		SaveDataManager save = SaveDataManager.Instance;
+		save.User_AddGold(1000 - save.User_GetGold());
+		save.Item_NewAdd(4, 0, 9);                      // herbs: limit 99, 9 held -> at most 90
+		AskFirstRow(scene, 1, 3);
+		Assert.Equal(2, Field<int>(scene, "m_shop_proc_kind"));
+		Assert.Equal(1, Field<int>(scene, "m_shop_proc_count"));
+
+		Tap("Count/window/ButtonSpace/Button_0/ArrowSpace/Down");    // below 1: the most that can be bought
+		Assert.Equal(90, Field<int>(scene, "m_shop_proc_count"));
+		Assert.Equal("0", ShopText("Map/Shop/Count/DigitText_1"));
+		Assert.Equal("9", ShopText("Map/Shop/Count/DigitText_2"));
+		Tap("Count/window/ButtonSpace/Button_1/ArrowSpace/Up");      // +10 over the top stays at the top
+		Assert.Equal(90, Field<int>(scene, "m_shop_proc_count"));
+		Tap("Count/window/ButtonSpace/Button_1/ArrowSpace/Down");    // -10
+		Assert.Equal(80, Field<int>(scene, "m_shop_proc_count"));
+
+		// With 500 G (10 G each) the wrap lands on what the gold pays for.
+		save.User_AddGold(-500);
+		Tap("Count/window/ButtonSpace/Button_2/ArrowSpace/Down");    // -100: clamped to 1
+		Assert.Equal(1, Field<int>(scene, "m_shop_proc_count"));
+		Tap("Count/window/ButtonSpace/Button_0/ArrowSpace/Down");
+		Assert.Equal(50, Field<int>(scene, "m_shop_proc_count"));
+		Tap("Count/window/Yes");
+		Tap("Check/window/Yes");
+		Assert.Equal(0, save.User_GetGold());
+		Assert.Equal(59, save.m_material_sh[0, 0]);
 	}
 }

@@ -325,6 +325,69 @@ public class UiServiceTests
         Assert.Equal(90f, list.GetComponent<RectTransform>().anchoredPosition.y, 3);
     }
 
+    [Fact]
+    public void VirtualPadDragGivesThePlayerADirectionAndReleaseStopsIt()
+    {
+        W8World.Started();
+        SaveDataManager.Instance.Private_AllInitialize(false); // pad input, the pad following the touch
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(eUserSceneKind.Map.GetPath());
+        PadController pad = null;
+        for (int i = 0; i < 300 && pad == null; i++) { StandIn.Step(); pad = Object.FindObjectOfType<PadController>(); }
+        Assert.NotNull(pad); // made by the map's first turn
+        W8World.Steps(120);
+        CharacterManager chara = CharacterManager.Instance;
+        Vector2 Move() => W8World.Get<Vector2>(chara, "m_playerMoveVector");
+
+        var at = new Vector2(400f, 300f);
+        Touch(TouchPhase.Began, at); StandIn.Step();
+        for (int i = 0; i < 10; i++) { Touch(TouchPhase.Moved, at + new Vector2(0f, -300f)); StandIn.Step(); }
+        Assert.Equal(Vector2.down, pad.GetLeverVector());
+        Assert.Equal(Vector2.down, Move()); // MapScene hands the lever to the player's move
+        Assert.True(pad.GetDash());
+        float shown = pad.SelfGroup.alpha; // faded in at the touch
+
+        Touch(TouchPhase.Ended, at + new Vector2(0f, -300f)); StandIn.Step();
+        Input.SetTouches(); StandIn.Step();
+        Assert.Equal(Vector2.zero, Move());
+        W8World.Steps(30);
+        Assert.True(pad.SelfGroup.alpha < shown * 0.6f); // faded back out
+    }
+
+    private static void Key(KeyCode key)
+    {
+        Input.SetKey(key, true); StandIn.Step();
+        Input.SetKey(key, false); StandIn.Step();
+    }
+
+    [Fact]
+    public void PadKeysMoveTheTitleCursorBetweenItsButtonsAndCirclePressesIt()
+    {
+        W8World.Started();
+        TitleScene title = Object.FindObjectOfType<TitleScene>();
+        for (int i = 0; i < 600 && W8World.Get<int>(title, "m_turn_state") != 2; i++) StandIn.Step(); // the touch prompt
+        W8World.Steps(60);
+        Touch(TouchPhase.Began, new Vector2(100f, 100f)); StandIn.Step();
+        Touch(TouchPhase.Ended, new Vector2(100f, 100f)); StandIn.Step();
+        Input.SetTouches();
+        W8World.Steps(30);
+        HardkeyCursolEntry hard = title.GetComponent<HardkeyCursolEntry>();
+        Transform cursor = title.transform.Find("CanvasMain/cursor");
+        var seen = new List<string>();
+        for (int i = 0; i < 4; i++)
+        {
+            Key(KeyCode.DownArrow);
+            int no = hard.m_cur_list[0].m_cur_no;
+            Button at = hard.m_btn_list[0].m_btns[no];
+            Assert.Equal(at.transform.position, cursor.position);
+            seen.Add(at.name);
+        }
+        Assert.Equal(new[] { "option", "newgame", "option", "newgame" }, seen); // hidden ones skipped, wrapping at the end
+        Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
+        Key(KeyCode.Z); // circle: presses the button under the cursor
+        StandIn.Step();
+        Assert.True(title.transform.Find("CanvasEula").gameObject.activeSelf); // new game asks for the privacy consent
+    }
+
     private static int ActiveButtons(GameObject area) =>
         area.GetComponentsInChildren<ButtonController>().Count(b => b.gameObject.activeInHierarchy);
 

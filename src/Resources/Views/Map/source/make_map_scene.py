@@ -161,6 +161,38 @@ root = node("MapScene", [c("MapScene", SelfKind="Map", SelfData=S + "MapSceneObj
              player, node("SubPlayer", [c("RectTransform")], tag="Map/SubPlayer"),
              ui, map_text, bigmap, shop, node("DummySprite", [c("SpriteRenderer")])])
 
+# The camp menu (MenuScene) on the scene's own object, as MapScene.TurnMenu takes it: the space its camp effects are
+# made under and the backdrop sprite, both hidden until the menu opens.
+root["components"].append(c("MenuScene", m_effectSpace="@MenuEffectSpace", m_bgSprite="@MenuBg"))
+root["children"] += [node("MenuEffectSpace", [c("RectTransform")], active=False), node("MenuBg", [c("SpriteRenderer")], active=False)]
+# The party's followers (party order 1-3) under the SubPlayer root, as the map load and the menu's turn find them; each
+# one walks the trail of the one before it (a FollowController on the one ahead), the first the leader's.
+def follower(i):
+    follow = [c("FollowController", FollowTarget="@SubPlayer/Sub_%d" % (i + 1))] if i < 3 else []
+    return node("Sub_%d" % i, [c("DirectionalAnimation", DirectionalAnimController="@SubPlayer/Sub_%d" % i,
+                                 TargetSpriteRenderer="@SubPlayer/Sub_%d/Sprite" % i),
+                               c("DirectionalAnimationController"), c("CharacterMoveCustom"),
+                               c("SubPlayerController", m_parthNumber=i, **({"FollowCtrl": "@SubPlayer/Sub_%d" % i} if follow else {}))]
+                + follow, [node("Sprite", [c("SpriteRenderer")])])
+for ch in root["children"]:
+    if ch["name"] == "SubPlayer":
+        ch["children"] = [follower(i) for i in (1, 2, 3)]
+player["components"].append(c("FollowController", FollowTarget="@SubPlayer/Sub_1"))
+player["components"][3].setdefault("fields", {})["FollowCtrl"] = "@MainPlayer"
+
+# The editor's onClick wiring: each Button's click calls its ButtonController's ButtonProc (so a hard key's
+# UIManager.RequestBtnClick on the map UI reaches it).
+BUTTON_SCRIPTS = ("ButtonController", "ButtonTabAnimation", "ButtonScrollList")
+def wire_clicks(n, path):
+    comps = n.get("components", [])
+    script = next((x["type"] for x in comps if x["type"] in BUTTON_SCRIPTS), None)
+    for comp in comps:
+        if comp["type"] == "Button" and script and path:
+            comp.setdefault("fields", {})["m_OnClick"] = ["@%s:%s.ButtonProc" % (path, script)]
+    for ch in n.get("children", []):
+        wire_clicks(ch, (path + "/" if path else "") + ch["name"])
+wire_clicks(root, "")
+
 import sys
 out = sys.argv[1]
 with open(sys.argv[2], "w", encoding="utf-8") as f:
