@@ -819,4 +819,28 @@ public class BattleTests
         else for (int i = 0; i < m_scene.GetEnemyCount(); i++) sum += m_scene.GetEnemyData(i).GetBattlePower();
         return sum;
     }
+
+    // ---- the last parts (W5d): drops, the situation panel, battle talk, the skill list, auto-battle ----
+
+    [Fact]
+    public void DropsAreRolledAddedToTheSaveAndAnEquipmentDropNeedsBagSpace()
+    {
+        foreach (bool full in new[] { false, true })
+        {
+            // Every slime drops 2 slime jellies (material 1) and an iron sword (weapon 2), both 100%.
+            var log = new System.Collections.Generic.List<string>();
+            m_scene = null;
+            StartBattle(log, 0, 0);
+            int[,] drop = { { 301, 100, 2, 2 }, { 2, 100, 1, 1 } };
+            for (int j = 0; j < 2; j++) for (int c = 0; c < 4; c++) m_load.m_enemy_drop[0, j, c] = drop[j, c];
+            for (int i = 0; i < 100; i++) if (full && m_save.m_weapon_sh[i, 0] == -1) m_save.m_weapon_sh[i, 0] = 0;
+            int jelly = m_save.m_material_sh[1, SaveDataManager.MATERIAL_SH_COUNT];
+            Assert.Contains(10, PlayByAttacking(20000));
+            int kills = m_scene.GetEnemyDeadCount(), swords = 0;
+            for (int i = 0; i < 100; i++) if (m_save.m_weapon_sh[i, 0] == 2) swords++;
+            Assert.Equal(jelly + 2 * kills, m_save.m_material_sh[1, SaveDataManager.MATERIAL_SH_COUNT]);
+            Assert.Equal(full ? 0 : kills, swords);
+            Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+        }
+    }
 }

@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The camp menu (J10): opened from the map as the player does, through MenuScene's own turns and its canvases.</summary>
+public class MenuTests
+{
+	//------------------------------------------------------------------ world
+
+	/// <summary>The game started to the title, the Map scene loaded from its prefab with TestTown, in its main turn.</summary>
+	static MapScene StartMap(string _tag)
+	{
+		Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "menu-tests-" + _tag + "-" + Guid.NewGuid().ToString("N"));
+		GameHost.Start(false);
+		Assert.True(GameHost.RunUntilTitle(1000));
+		SaveDataManager.Instance.Private_AllInitialize(false);
+		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(eUserSceneKind.Map.GetPath());
+		MapScene scene = null;
+		for (int i = 0; i < 20 && scene == null; i++)
+		{
+			StandIn.Step();
+			scene = UnityEngine.Object.FindObjectOfType<MapScene>();
+		}
+		Assert.NotNull(scene);
+		StandIn.Step();
+		SaveDataManager.Instance.Private_FirstPlaySetting();
+		IEnumerator<float> load = scene.Load_MapData("TestTown", -1, false, false);
+		for (int frames = 0; load.MoveNext(); frames++)
+		{
+			StandIn.Step();
+			Assert.True(frames < 600, "the map load stalled");
+		}
+		for (int i = 0; i < 30; i++) StandIn.Step();
+		return scene;
+	}
+
+	static object Get(object o, string name)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
+
+	/// <summary>The map's menu button, then frames until the menu takes input on its top screen.</summary>
+	static MenuScene OpenMenu(MapScene _scene)
+	{
+		_scene.transform.Find("MapUI/CanvasMapUI/Panel/menu_btn").GetComponent<ButtonController>().ButtonProc();
+		MenuScene menu = _scene.GetComponent<MenuScene>();
+		Assert.True(WaitMain(menu), "the menu did not reach its main turn");
+		return menu;
+	}
+
+	static bool WaitMain(MenuScene _menu)
+	{
+		for (int i = 0; i < 200; i++)
+		{
+			StandIn.Step();
+			if (Get(_menu, "exInt") != null && (int)Get(_menu, "m_turn_state") == 2)
+			{
+				StandIn.Step();   // what the screen sets one frame after it shows
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>The canvas of the screen the menu shows now.</summary>
+	static Transform Screen(MenuScene _menu)
+	{
+		GameObject[] list = (GameObject[])Get(_menu, "m_canvas_list");
+		int layer = (int)typeof(MenuScene).GetMethod("GetCanvasLayer", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_menu, new object[] { (int)Get(_menu, "m_menu_state") });
+		return list[layer].transform;
+	}
+
+	/// <summary>A click on a button of the current screen (its Button calls ButtonProc), then frames for the menu to take it.</summary>
+	static void Tap(MenuScene _menu, string _path, int _frames = 3)
+	{
+		Transform target = Screen(_menu).Find(_path);
+		Assert.True(target != null, _path);
+		UIManager.RequestBtnClick(target.gameObject);
+		for (int i = 0; i < _frames; i++) StandIn.Step();
+	}
+
+	static string TagText(string _tag) { return GameObject.FindGameObjectWithTag(_tag).GetComponent<Text>().text; }
+
+	/// <summary>Removes the files written so far, so a test sees what closing the menu writes.</summary>
+	static void ClearSaves()
+	{
+		foreach (string f in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories)) File.Delete(f);
+	}
+
+	static bool MenuOpen(MapScene _scene) { return Get(_scene, "m_menu_ctrl") != null; }
+
+	//------------------------------------------------------------------ J10
+
+	[Fact]
+	public void CampMenuFromTheMapShowsTimeGoldPlaceAndLevels_BackReturnsToTheMap()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("top");
+		SaveDataManager save = SaveDataManager.Instance;
+		save.User_SetGold(1234);
+		save.m_user_i[SaveDataManager.USER_PLAY_TIME] = 3725;
+		save.Chara_SetActive(1);                                  // Lia has joined, at level 7
+		save.m_chara_sh[1, SaveDataManager.CHARA_KIND_SH_LEVEL] = 7;
+
+		MenuScene menu = OpenMenu(scene);
+		Assert.True(MenuOpen(scene));
+		Assert.Equal(save.User_GetPlayTimeString(3725), TagText("Menu/Top/Time"));
+		Assert.Contains("1,234", TagText("Menu/Top/Gold"));
+		Assert.Equal(LoadDataManager.Instance.MapText_GetText("TestTown"), TagText("Menu/Top/Place"));
+		Assert.NotEqual(string.Empty, TagText("Menu/Top/Place"));
+		// Each joined character's level over its camp figure; one not joined (Gard) is hidden.
+		Transform charas = GameObject.FindGameObjectWithTag("Menu/Top/CharaDataSpace").transform;
+		string level = LocaleTextNames.GetLocaleText(255);
+		Assert.Equal(level.Replace("【レベル】", "7"), charas.Find("chara_1/level").GetComponent<Text>().text);
+		Assert.Equal(level.Replace("【レベル】", "1"), charas.Find("chara_0/level").GetComponent<Text>().text);
+		Assert.False(charas.Find("chara_2").gameObject.activeSelf);
+
+		// Back: the menu closes, the map runs again; nothing changed, so nothing is saved.
+		ClearSaves();
+		Tap(menu, "Panel_3/BackButton");
+		Assert.False(MenuOpen(scene));
+		Assert.Equal(1, (int)Get(scene, "m_turn_state"));
+		Assert.Empty(Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void OptionsChangedInTheMenuAreAutosavedWhenItCloses()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("config");
+		SaveDataManager save = SaveDataManager.Instance;
+		MenuScene menu = OpenMenu(scene);
+
+		// System, then options: the options screen over the top menu.
+		Tap(menu, "Panel_1/ButtonSpace/Button_3");
+		Assert.True(GameObject.FindGameObjectWithTag("Menu/Top/SystemSelect").activeSelf);
+		Tap(menu, "Panel_1/SystemSelect/Config");
+		Assert.True(WaitMain(menu));
+		var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
+		for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
+		Tap(menu, "GameSpace/Content/input_space/input_type/btn1");
+		Assert.Equal(1, save.Sys_GetInputKind());
+		Tap(menu, "Panel_BackBtn/BacKButton", 30);
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+
+		// Back closes the system buttons first, then the menu, which saves the changed data.
+		Tap(menu, "Panel_3/BackButton");
+		Assert.False(Screen(menu).Find("Panel_1/SystemSelect").gameObject.activeSelf);
+		Assert.True(MenuOpen(scene));
+		ClearSaves();
+		Tap(menu, "Panel_3/BackButton");
+		Assert.False(MenuOpen(scene));
+		Assert.NotEmpty(Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void EscapeIsOfferedOnlyWhenAllowed_YesLeavesTheMenuForTheSavePoint()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("escape");
+		CacheManager cache = CacheManager.Instance;
+		Button Escape(MenuScene _menu) { return Screen(_menu).Find("Panel_1/ButtonSpace/Button_5").GetComponent<Button>(); }
+
+		// TestTown is a town: escape, not warp; it can be pressed only with an escape point and while flag 261 is off.
+		cache.m_escapeUse = false;
+		MenuScene menu = OpenMenu(scene);
+		Assert.True(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/escape").gameObject.activeSelf);
+		Assert.False(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/warp").gameObject.activeSelf);
+		Assert.False(Escape(menu).interactable);
+		Tap(menu, "Panel_3/BackButton");
+		cache.m_escapeUse = true;
+		EventManager.Instance.ms_EV_EF_ON(261);
+		menu = OpenMenu(scene);
+		Assert.False(Escape(menu).interactable);
+		Tap(menu, "Panel_3/BackButton");
+		EventManager.Instance.ms_EV_EF_OFF(261);
+		menu = OpenMenu(scene);
+		Assert.True(Escape(menu).interactable);
+
+		// Asked first (No keeps the menu), Yes closes the menu and loads the escape point.
+		cache.m_escapeMapName = "TestTown";
+		cache.m_escapeLocationIndex = 0;
+		Tap(menu, "Panel_1/ButtonSpace/Button_5");
+		Assert.True(Screen(menu).Find("escape_space").gameObject.activeSelf);
+		Tap(menu, "escape_space/window/no");
+		Assert.False(Screen(menu).Find("escape_space").gameObject.activeSelf);
+		Tap(menu, "Panel_1/ButtonSpace/Button_5");
+		Tap(menu, "escape_space/window/yes");
+		Assert.False(MenuOpen(scene));
+		Assert.True((bool)Get(scene, "m_load_proc"));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+}
