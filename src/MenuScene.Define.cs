@@ -134,8 +134,9 @@ public partial class MenuScene
     private enum ADV_FLAGS
     {
         // QUESTION: the event flag number that sends equip/passive changes to the check window is not in
-        // the code. 0 is the flag CheckFlag always reports as set, so until it is known the check window opens.
-        G000_CHOICE_BUTTON_JUDGE = 0,
+        // the code. 0 (which CheckFlag always reports as set) locked the changes for good; 279, the flag that
+        // locks the party screen on the top menu, is used until it is known.
+        G000_CHOICE_BUTTON_JUDGE = 279,
     }
 
     /// <summary>SaveDataManager.m_chara_i の列</summary>

@@ -207,6 +207,7 @@ public class AudioLocaleTalkTests
         GameObject root = W8World.Root();
         SaveDataManager save = W8World.Save(root);
         LocaleManager locale = Locale(root, true);
+        SystemLanguage device = Application.systemLanguage;
 
         Application.systemLanguage = SystemLanguage.ChineseTraditional;
         locale.Initialize();
@@ -231,6 +232,65 @@ public class AudioLocaleTalkTests
         locale = Locale(root, false);
         locale.Initialize();
         Assert.Equal(eLocaleLanguage.JP, locale.m_now_language);
+        Application.systemLanguage = device;
+    }
+
+    /// <summary>A view's object as the editor holds it: the locale ids are set before it wakes.</summary>
+    private static GameObject LocaleView()
+    {
+        var go = new GameObject("passive_window", typeof(RectTransform));
+        go.SetActive(false);
+        var text = go.AddComponent<LocaleText>();
+        text.m_textID = 549;
+        text.m_fontSizeID = LocaleFontSizeNames.MENU_CHARA_EQU_HEADER_ID;
+        var rect = go.AddComponent<LocaleRectTransform>();
+        rect.m_size_delta_id = rect.m_anchored_pos_id = LocaleRectNames.MENU_EQU_PASSIVE_WINDOW_ID;
+        go.SetActive(true);
+        return go;
+    }
+
+    private static void StartIn(string dir)
+    {
+        StandIn.Reset();
+        Application.persistentDataPath = dir;
+        GameHost.Start(false);
+        Assert.True(GameHost.RunUntilTitle(1000));
+    }
+
+    [Fact]
+    public void LocaleComponentsTakeTheStartedLanguage_AQueuedChangeAppliesOnTheNextStart()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "w8d-locale-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        SystemLanguage device = Application.systemLanguage;
+        Application.systemLanguage = SystemLanguage.Japanese;
+        try
+        {
+            StartIn(dir);
+            Assert.Equal(eLocaleLanguage.JP, LocaleManager.Instance.m_now_language);
+            GameObject view = LocaleView();
+            Assert.Equal("言語設定", view.GetComponent<LocaleText>().text);
+            Assert.Equal(34, view.GetComponent<LocaleText>().fontSize);
+            Assert.Equal(new Vector2(683.8f, 300.6f), ((RectTransform)view.transform).sizeDelta);
+            Assert.Equal(new Vector2(-485.35f, 354.19f), ((RectTransform)view.transform).anchoredPosition);
+
+            LocaleManager.Instance.SetNextPlayLanguage(eLocaleLanguage.EN);
+            Assert.Equal("言語設定", LocaleView().GetComponent<LocaleText>().text); // this play keeps its language
+
+            StartIn(dir);
+            Assert.Equal(eLocaleLanguage.EN, LocaleManager.Instance.m_now_language);
+            view = LocaleView();
+            Assert.Equal("Language", view.GetComponent<LocaleText>().text);
+            Assert.Equal(30, view.GetComponent<LocaleText>().fontSize);
+            Assert.Equal(new Vector2(683.8f, 345.0f), ((RectTransform)view.transform).sizeDelta);
+            Assert.Equal(new Vector2(-485.35f, 331.99f), ((RectTransform)view.transform).anchoredPosition);
+        }
+        finally
+        {
+            Application.systemLanguage = device;
+            StandIn.Reset();
+            Directory.Delete(dir, true);
+        }
     }
 
     private static TextTyper Typer(out Text text)

@@ -843,4 +843,127 @@ public class BattleTests
             Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
         }
     }
+
+    [Fact]
+    public void SituationPanelShowsStatusBuffsAndTribesUntilTheNextCommand()
+    {
+        // Allen and Lia against the dragon (encounter row 2: one dark dragon, a beast).
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 2, 0, 1);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 1));
+        var allen = m_scene.GetPlayerData(0);
+        allen.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Buff, 3, 1);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        StandIn.Step();
+        // Shown while the situation key (the pad's square: C) is held, as a held press on its button.
+        Input.SetKey(KeyCode.C, true);
+        for (int i = 0; i < 30; i++) StandIn.Step();
+        var status = Get<CanvasGroup>("m_situationStatusCanvas");
+        var buffs = status.transform.parent.Find("SituationBuffCanvas");
+        Assert.True(status.GetComponent<Canvas>().enabled);
+        Assert.Equal(1f, status.alpha);
+        Text(status.transform, "player0/status_space/attack_text", allen.Status_GetAttackValue(m_scene).ToString());
+        Text(status.transform, "player1/status_space/guard_text", m_scene.GetPlayerData(1).Status_GetGuardValue(m_scene).ToString());
+        Text(buffs, "player0/buff_space/buff_1/name", BattleScene.eBuffKind.Attack_Buff.GetName());
+        Text(buffs, "player0/buff_space/buff_1/icon/turn", "3");
+        Text(buffs, "enemy0/tribe/name", BattleScene.eTribeKind.Beast.GetName());
+        Assert.False(buffs.Find("player2").gameObject.activeSelf);     // no third member
+        Assert.Equal(4, Get<int>("m_turn_state"));
+
+        // Let go: the panel fades out, and the commands take input again.
+        Input.SetKey(KeyCode.C, false);
+        for (int i = 0; i < 30; i++) StandIn.Step();
+        Assert.False(status.GetComponent<Canvas>().enabled);
+        Click(Call<GameObject>("Cmd_GetAttackBtn"));
+        StandIn.Step();
+        Assert.Equal(5, Get<int>("m_turn_state"));
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
+    static void Text(Transform _root, string _path, string _text) => Assert.Equal(_text, _root.Find(_path).GetComponent<UnityEngine.UI.Text>().text);
+
+    [Fact]
+    public void BattleTalkFromAPassiveEventShowsBeforeTheCommandsAndWaitsForATap()
+    {
+        // The dragon's passive 2, at the battle's start, runs the event "Battle_dragon_talk" of Bin/ev_battle (its talk).
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 2, 0);
+        m_load.m_enemy_passive[2, 0] = 2;
+        m_load.m_passive_sh[2, 1] = (int)BattleScene.ePassiveTiming.BattleStart;
+        m_load.m_passive_sh[2, 4] = (int)BattleScene.ePassiveFlagKind.Always;
+        m_load.m_passive_i[2, 0, 0] = (int)BattleScene.eSkillEff.B_Event;
+        m_load.m_passive_i[2, 0, 2] = 100;
+        m_load.m_passive_s[2, 1] = "Battle_dragon_talk";
+        m_states.Clear();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 61 || Get<int>("m_turn_state") == 4));
+        Assert.Equal(61, Get<int>("m_turn_state"));
+        var talk = Get<GameObject>("m_talk_canvas");
+        Assert.True(talk.activeSelf);
+        Assert.Equal("Dark Dragon", GameObject.FindGameObjectWithTag("Battle/Talk/Title").GetComponent<UnityEngine.UI.Text>().text);
+        // The text types out and waits for a tap; the tap clears the talk and the battle goes on to the commands.
+        for (int i = 0; i < 120; i++) StandIn.Step();
+        Assert.Equal(61, Get<int>("m_turn_state"));
+        Assert.Equal("Begone, child of man.", GameObject.FindGameObjectWithTag("Battle/Talk/Text").GetComponent<UnityEngine.UI.Text>().text);
+        Tap();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        Assert.False(talk.activeSelf);
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
+
+    [Fact]
+    public void AutoBattleFightsThroughUpdateWithoutCommandsToTheResult()
+    {
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 0, 0, 1);
+        int gold = m_save.User_GetGold();
+        m_states.Clear();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        StandIn.Step();
+        Click(GameObject.FindGameObjectWithTag("Battle/Button/Option/Auto_2"));
+        int frame = 0;
+        Assert.True(StepUntil(() =>
+        {
+            if (Get<int>("m_turn_state") == 12 && Get<int>("m_result_proc") == 2 && ++frame % 30 == 0) Tap();
+            return Get<int>("m_turn_state") == 10;
+        }, 20000), string.Join(",", m_states));
+        Assert.DoesNotContain(5, m_states);     // no target was chosen by hand
+        Assert.Equal(m_scene.GetEnemyCount(), m_scene.GetEnemyDeadCount());
+        Assert.Equal(gold + 3 * m_scene.GetEnemyDeadCount(), m_save.User_GetGold());
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
+
+    [Fact]
+    public void SkillCommandOpensTheListWhereASkillIsChosenThenItsTarget()
+    {
+        // Lia (Fire: 5 SP, power 150) against the slimes.
+        var log = new System.Collections.Generic.List<string>();
+        StartBattle(log, 0, 1);
+        m_states.Clear();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        StandIn.Step();
+        var lia = m_scene.GetPlayerData(0);
+        int sp = lia.Status_GetSP(), hp = m_scene.GetEnemyData(0).Status_GetHP();
+        // The first tap moves the highlight to Skill (once its button has grown), the second opens the list.
+        Click(Call<GameObject>("Cmd_GetSkillBtn"));
+        Assert.True(StepUntil(() => Get<int[]>("exInt")[0] == 1, 60));
+        Assert.False(Get<bool>("m_skill_list_active"));
+        Click(Call<GameObject>("Cmd_GetSkillBtn"));
+        Assert.True(StepUntil(() => Get<GameObject>("m_skillCanvas").activeSelf, 60));
+        StandIn.Step();
+        var content = GameObject.FindGameObjectWithTag("Battle/Option/Skill/ListContent");
+        var fire = Array.Find(content.GetComponentsInChildren<ButtonScrollList>(), b => b.SelectIndex == 1);
+        Assert.NotNull(fire);
+        Text(fire.transform, "Name", "Fire");
+        Text(fire.transform, "SP", "5");
+        // The first row is chosen already, its description shown; tapping the chosen row uses it: the list closes
+        // and the enemy target is chosen.
+        Text(GameObject.FindGameObjectWithTag("Battle/Skill/ViewSpace").transform, "equip_icon/name", "Fire");
+        Click(fire.gameObject);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 5, 30));
+        Assert.False(Get<GameObject>("m_skillCanvas").activeSelf);
+        Click(Get<EnemyUIController[]>("EnemyUIs")[0].GetBtn());
+        Assert.True(StepUntil(() => m_states.Contains(52)));
+        Assert.Equal(sp - 5, lia.Status_GetSP());
+        Assert.True(m_scene.GetEnemyData(0).Status_GetHP() < hp);
+        Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+    }
 }

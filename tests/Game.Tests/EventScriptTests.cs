@@ -714,4 +714,325 @@ public class EventScriptTests : IDisposable
         Assert.True((bool)skip.GetValue(scene) && Ev.CheckFlag(1));       // no encounter effect; the script goes on
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
+
+    // ---- scripts on the loaded map: map change, shop, camera, NPCs, map events (J4 with J7) ---------
+
+    const System.Reflection.BindingFlags NonPublic = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+    static T Field<T>(Type _type, object _obj, string _name) => (T)_type.GetField(_name, NonPublic).GetValue(_obj);
+
+    /// <summary>Every asset beside the program, copied into this test's folder (files the test wrote itself are kept).</summary>
+    void CopyAssets()
+    {
+        foreach (string f in Directory.GetFiles(m_oldRoot, "*", SearchOption.AllDirectories))
+        {
+            string dst = Path.Combine(m_dir, Path.GetRelativePath(m_oldRoot, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(dst));
+            if (!File.Exists(dst)) File.Copy(f, dst);
+        }
+    }
+
+    /// <summary>
+    /// The game started through the title, the Map scene loaded as the host registers it, and TestTown loaded into it as
+    /// a new game's map load runs (its init event shows the NPCs); then the main turn.
+    /// </summary>
+    MapScene MapRoot()
+    {
+        CopyAssets();
+        Application.persistentDataPath = Path.Combine(m_dir, "save");
+        GameHost.Start(false);
+        Assert.True(GameHost.RunUntilTitle(1000));
+        SaveDataManager.Instance.Private_AllInitialize(false);
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(eUserSceneKind.Map.GetPath());
+        MapScene scene = null;
+        for (int i = 0; i < 20 && scene == null; i++)
+        {
+            StandIn.Step();
+            scene = UnityEngine.Object.FindObjectOfType<MapScene>();
+        }
+        StandIn.Step();
+        SaveDataManager.Instance.Private_FirstPlaySetting();
+        IEnumerator<float> load = scene.Load_MapData("TestTown", -1, false, false);
+        for (int i = 0; load.MoveNext(); i++)
+        {
+            StandIn.Step();
+            Assert.True(i < 600, "the map load stalled");
+        }
+        Steps(30);
+        return scene;
+    }
+
+    /// <summary>Frames of the running game: MapScene.Update plays the events.</summary>
+    static void Steps(int _count)
+    {
+        for (int i = 0; i < _count; i++) StandIn.Step();
+    }
+
+    /// <summary>The script and its string table for every language (the started game picks one from the device).</summary>
+    void WriteAllLanguages(string fileName, ScriptFile file)
+    {
+        Write(fileName, file);
+        foreach (string lang in new[] { "en", "tw", "cn" })
+            File.WriteAllBytes(Path.Combine(m_dir, "Bin", "ev_str_" + fileName + "_" + lang + ".bytes"), file.StringBytes());
+    }
+
+    static int TurnState(MapScene _scene) => Field<int>(typeof(BaseScene), _scene, "m_turn_state");
+
+    static Vector3 PlayerPos => CharacterManager.Instance.MainPlayer_GetCtrl().transform.position;
+
+    static void Near(Vector2 _expected, Vector2 _actual)
+    {
+        Assert.True(Vector2.Distance(_expected, _actual) < 0.005f, "expected " + _expected.ToString("F3") + ", was " + _actual.ToString("F3"));
+    }
+
+    [Fact]
+    public void MapChangeCommandsLoadTheNamedMapAtTheGivenLocation()
+    {
+        // This test's own copy of the first map, with a second location (number 3).
+        CopyAssets();
+        File.WriteAllText(Path.Combine(m_dir, "MapData", "E00_闇の霊廟_聖櫃の間.asset"),
+            "{ \"TileSet\": \"MapData/Tile/TestTown_tileset\", \"TileMap\": \"MapData/Tile/TestTown_tilemap\", \"m_mapType\": \"Dungeon\","
+            + " \"LocationDatas\": [ { \"SelfNumber\": 0, \"Direction\": \"Down\", \"Position\": { \"x\": 0.60, \"y\": -0.72 } },"
+            + " { \"SelfNumber\": 3, \"Direction\": \"Left\", \"Position\": { \"x\": 1.80, \"y\": -1.68 } } ],"
+            + " \"WarpDatas\": [], \"EffectDatas\": [], \"m_encountDatas\": [], \"EventDatas\": [], \"NPCDatas\": [] }");
+        var file = new ScriptFile();
+        // 2201 as its handler reads it: map name, location number.
+        file.Add("go").Block().Op(EventNames.EV_MAP_CHANGE_2).Str("E00_闇の霊廟_聖櫃の間").S16(3).Op(EF_ON).S16(901).Op(FINISH);
+        file.Add("back").Block().Op(EventNames.EV_MAP_CHANGE).Str("TestTown").Op(FINISH);
+        WriteAllLanguages("ev_go", file);
+        MapScene scene = MapRoot();
+        Transform npcs = GameObject.FindGameObjectWithTag("Map/NpcData").transform;
+        Assert.Equal(2, npcs.GetComponentsInChildren<NPCController>().Length);
+
+        Assert.Equal(0, Ev.SetEventer("ev_go", "go"));
+        StandIn.Step();
+        Assert.True(Field<bool>(typeof(MapScene), scene, "m_load_proc"));       // the map scene stops for the load
+        Assert.False(Ev.CheckFlag(901));
+        Steps(120);
+        Assert.False(Field<bool>(typeof(MapScene), scene, "m_load_proc"));
+        Assert.Equal("E00_闇の霊廟_聖櫃の間", CacheManager.Instance.m_mapDataName);
+        Assert.Equal(0, CacheManager.Instance.m_mapDataIndex);
+        Near(new Vector2(1.80f, -1.68f), PlayerPos);
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Left, CharacterManager.Instance.MainPlayer_GetCtrl().GetComponent<CreativeSpore.RpgMapEditor.DirectionalAnimationInterface>().AnimDirection);
+        Assert.Empty(npcs.GetComponentsInChildren<NPCController>());
+        Assert.True(Ev.CheckFlag(901));                                           // the script went on after the load
+        Assert.Equal(1, TurnState(scene));
+
+        // Without a location: the map's first one.
+        Assert.Equal(0, Ev.SetEventer("ev_go", "back"));
+        Steps(120);
+        Assert.Equal(1, CacheManager.Instance.m_mapDataIndex);
+        Near(new Vector2(0.60f, -0.72f), PlayerPos);
+        Assert.Equal(2, npcs.GetComponentsInChildren<NPCController>().Length);
+        Assert.Equal(0, Ev.GetPlayingCount());
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void ShopCommandOpensTheFieldShopOfItsNumberAndHoldsTheMapTurn()
+    {
+        var file = new ScriptFile();
+        file.Add("shop").Block().Op(EventNames.EV_MAP_SHOP_ON).S16(1).Op(EF_ON).S16(901).Op(FINISH);
+        WriteAllLanguages("ev_shop", file);
+        MapScene scene = MapRoot();
+        GameObject canvas = scene.transform.Find("CanvasShop").gameObject;
+        Assert.False(canvas.activeSelf);
+
+        Assert.Equal(0, Ev.SetEventer("ev_shop", "shop"));
+        Steps(2);
+        Assert.True(Field<bool>(typeof(MapScene), scene, "m_shop_proc"));
+        Assert.Equal(1, Field<int>(typeof(MapScene), scene, "m_shop_data_index"));   // the item shop
+        Assert.True(canvas.activeSelf);
+        Assert.True(Ev.CheckFlag(901));                                           // the script goes on beside the shop
+        Assert.Equal(0, Ev.GetPlayingCount());
+
+        // While the shop is open the map turn holds: the pad does not move the player.
+        Vector3 before = PlayerPos;
+        Input.SetKey(KeyCode.RightArrow, true);
+        Steps(30);
+        Input.SetKey(KeyCode.RightArrow, false);
+        Near(before, PlayerPos);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void CameraCommandsZoomMoveInsideTheMapAndSwitchTracking()
+    {
+        // Zoom 10 on the 1920 x 1080 screen: a 1.71 x 0.96 view inside TestTown's 2.40 x 1.92.
+        var file = new ScriptFile();
+        file.Add("zoom").Block().Op(EventNames.EV_CAM_ZOOM).S16(500).S16(0).Op(EventNames.EV_CAM_ZOOM).S16(1000).S16(20).Op(FINISH);
+        file.Add("move").Block().Op(EventNames.EV_CAM_MOVE_POSITION_2).S16(0).S16(0).S16(0)     // cell (0,0) at once
+            .Op(EventNames.EV_CAM_MOVE_POSITION).S16(9).S16(7).S16(30).Op(FINISH);             // cell (9,7) over 0.3 s
+        file.Add("track").Block().Op(EventNames.EV_CAM_TRAKING_TARGET).S16(1).S16(1)            // NPC 1
+            .Op(EventNames.EV_CAM_TRAKING_LATE).S16(1).Op(EventNames.EV_CAM_TRAKING_ON).Op(FINISH);
+        file.Add("off").Block().Op(EventNames.EV_CAM_TRAKING_OFF).Op(FINISH);
+        WriteAllLanguages("ev_cam", file);
+        MapRoot();
+        MoveCamera cam = Camera.main.GetComponent<MoveCamera>();
+        Assert.Equal(3.5f, cam.ZoomRate);                                       // the town's zoom, set by the map load
+
+        Assert.Equal(0, Ev.SetEventer("ev_cam", "zoom"));
+        StandIn.Step();
+        Assert.Equal(5f, cam.ZoomRate);                                         // at once
+        Steps(10);
+        Assert.InRange(cam.ZoomRate, 5.5f, 9.5f);                               // fading over 0.2 s
+        Steps(20);
+        Assert.Equal(10f, cam.ZoomRate);
+
+        Assert.Equal(0, Ev.SetEventer("ev_cam", "move"));
+        Steps(2);
+        Assert.False(cam.TrakingSetting.IsMove);                                // a move turns tracking off
+        Rect view = cam.GetCameraRect();
+        Assert.Equal(0f, view.xMin, 3);                                         // cell (0,0) pushed back inside the map
+        Assert.Equal(0f, view.yMax, 3);
+        Steps(8);
+        Assert.InRange(cam.transform.position.x, view.center.x + 0.01f, 2.40f - view.width / 2 - 0.01f);   // on its way
+        Steps(30);
+        view = cam.GetCameraRect();
+        Assert.Equal(2.40f, view.xMax, 3);
+        Assert.Equal(-1.92f, view.yMin, 3);
+
+        // Tracking off: the player walks, the camera stays.
+        Vector3 held = cam.transform.position;
+        CharacterManager.Instance.MainPlayer_GetCtrl().SetPosition(new Vector3(1.20f, -1.68f, 0f));
+        Input.SetKey(KeyCode.LeftArrow, true);
+        Steps(20);
+        Input.SetKey(KeyCode.LeftArrow, false);
+        Assert.Equal(held, cam.transform.position);
+
+        // Tracking on NPC 1 (walking its route at x 1.80; the view's centre can go no further right than 1.55).
+        Assert.Equal(0, Ev.SetEventer("ev_cam", "track"));
+        Steps(30);
+        Transform npc = CharacterManager.Instance.GetCharacterObject(1, 1).transform;
+        Assert.Same(npc, cam.TrakingSetting.TargetObject);
+        Assert.Equal(0.01f, cam.TrakingSetting.LateSpeed);
+        Assert.True(cam.TrakingSetting.IsMove);
+        Assert.Equal(2.40f, cam.GetCameraRect().xMax, 3);
+        Assert.Equal(npc.position.y, cam.transform.position.y, 1);
+        Assert.Equal(0, Ev.SetEventer("ev_cam", "off"));
+        StandIn.Step();
+        Assert.False(cam.TrakingSetting.IsMove);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void NpcCommandsWalkToACellOrAlongADirectionWaitAndTurnToCharacters()
+    {
+        // As the handlers read them: 1227 (EV_C_MOVE) NPC, cell x, y; 1228 (EV_C_MOVE_2) NPC, direction, cells.
+        const int DOWN = 0;
+        var file = new ScriptFile();
+        file.Add("npc").Block()
+            .Op(EventNames.EV_C_AUTO_MOVE_OFF).S16(0).Op(EventNames.EV_C_AUTO_MOVE_OFF).S16(1)
+            .Op(EventNames.EV_C_STOP).S16(0).Op(EventNames.EV_C_POS).S16(0).S16(2).S16(3)   // NPC 0 put on cell (2,3)
+            .Op(EventNames.EV_C_MOVE).S16(1).S16(7).S16(2)                      // NPC 1 walks to cell (7,2)
+            .Op(EventNames.EV_C_MOVE_WAIT).S16(1).Op(EF_ON).S16(901).Op(WAIT).S16(10)
+            .Op(EventNames.EV_C_MOVE_2).S16(1).S16(DOWN).S16(1)                 // one cell down
+            .Op(EventNames.EV_C_MOVE_WAIT).S16(1).Op(EF_ON).S16(902)
+            .Op(EventNames.EV_C_DIR).S16(0).S16(DOWN).Op(EventNames.EV_C_DIR).S16(1).S16(DOWN)
+            .Op(EventNames.EV_C_DIR_PLAYER).S16(0)                              // NPC 0 turns to the player (above it)
+            .Op(EventNames.EV_C_DIR_NPC).S16(1).S16(0)                          // NPC 1 turns to NPC 0 (left of it)
+            .Op(EF_ON).S16(903).Op(FINISH);
+        WriteAllLanguages("ev_npc", file);
+        MapRoot();
+        CharacterManager chara = CharacterManager.Instance;
+        NPCController npc0 = chara.GetCharacterObject(1, 0).GetComponent<NPCController>();
+        NPCController npc1 = chara.GetCharacterObject(1, 1).GetComponent<NPCController>();
+
+        Assert.Equal(0, Ev.SetEventer("ev_npc", "npc"));
+        Steps(10);
+        Near(new Vector2(0.60f, -0.96f), npc0.transform.position);
+        Assert.True(npc1.Move_CheckMoving());
+        Assert.False(Ev.CheckFlag(901));                                        // still walking: the wait holds the script
+        int frames = 0;
+        while (!Ev.CheckFlag(901) && frames++ < 600) StandIn.Step();
+        Near(new Vector2(1.80f, -0.72f), npc1.transform.position);
+        while (!Ev.CheckFlag(903) && frames++ < 600) StandIn.Step();
+        Near(new Vector2(1.80f, -0.96f), npc1.transform.position);
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Up, npc0.GetAnimDirection());
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Left, npc1.GetAnimDirection());
+
+        // Auto moves stay off: the NPCs keep their places.
+        Steps(300);
+        Near(new Vector2(0.60f, -0.96f), npc0.transform.position);
+        Near(new Vector2(1.80f, -0.96f), npc1.transform.position);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void MapEventsStayShutToTheCheckButtonWhileTheLicenceRefusesButStartOnTheirFlags()
+    {
+        var file = new ScriptFile();
+        file.Add("set").Block().Op(EF_ON).S16(60).Op(FINISH);
+        WriteAllLanguages("ev_set", file);
+        MapRoot();
+        Assert.True(PriritecLicence.m_licence_crack);                           // start-up's check refused this copy
+        CharacterManager chara = CharacterManager.Instance;
+        MessageManager talk = MessageManager.Instance;
+
+        // Beside the sign (cell 1,6) facing it, the check button: the touch check is refused.
+        chara.MainPlayer_GetCtrl().SetPosition(new Vector3(0.60f, -1.68f, 0f));
+        Input.SetKey(KeyCode.LeftArrow, true);
+        StandIn.Step();
+        Input.SetKey(KeyCode.LeftArrow, false);
+        Assert.True(chara.GetMainPlayerFrontCheckRect().Overlaps(new Rect(0.24f, -1.68f, 0.24f, 0.24f)));
+        Input.SetKey(KeyCode.Z, true);
+        StandIn.Step();
+        Input.SetKey(KeyCode.Z, false);
+        Steps(5);
+        Assert.False(Ev.IsPlayingEventer("ev_map", "TestTown_sign"));
+        Assert.False(talk.CheckActive());
+
+        // The same event started by its flags (no touch check): it starts when a script sets flag 60, and stops the player.
+        EventController sign = GameObject.FindGameObjectWithTag("Map/EventData").GetComponentInChildren<EventController>();
+        sign.SetEventData(new MapDataEvent
+        {
+            m_dataName = "ev_map", m_fileName = "TestTown_sign", m_position = new Vector2(0.36f, -1.68f), m_playerStop = true,
+            m_useFlag = true, m_flagData = new FlagCheck { m_flags = new[] { 60 }, m_checkKind = FlagCheck.eFlagCheckKind.And },
+        });
+        sign.Initialize(null);
+        Steps(10);
+        Assert.False(Ev.IsPlayingEventer("ev_map", "TestTown_sign"));
+        Assert.Equal(0, Ev.SetEventer("ev_set", "set"));
+        Steps(3);
+        Assert.True(Ev.IsPlayingEventer("ev_map", "TestTown_sign"));
+        Steps(10);
+        Assert.True(talk.CheckActive());
+        Assert.Contains(GameObject.FindGameObjectWithTag("UIs/Talk/Text_Title").GetComponent<Text>().text, new[] { "看板", "Sign", "告示牌" });
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void AreaBannerShowsTheMapNameAfterTheLoadAndTheBigMapOpensAndClosesOnL1()
+    {
+        MapScene scene = MapRoot();
+        string name = LoadDataManager.Instance.m_map_data_s[1, 0];              // TestTown's row
+        CanvasGroup banner = Field<CanvasGroup>(typeof(MapScene), scene, "m_mapTextGroup");
+        int frames = 0;
+        while (!banner.gameObject.activeSelf && frames++ < 300) StandIn.Step();
+        Assert.True(banner.gameObject.activeSelf);
+        Assert.Equal(name, banner.transform.Find("obj_1/text").GetComponent<Text>().text);
+        Steps(200);
+        Assert.False(banner.gameObject.activeSelf);                              // faded in, shown and faded out
+
+        Canvas big = Field<GameObject>(typeof(MapScene), scene, "m_bigmapCanvas").GetComponent<Canvas>();
+        void L1()
+        {
+            Input.SetKey(KeyCode.Q, true);
+            StandIn.Step();
+            Input.SetKey(KeyCode.Q, false);
+            Steps(3);
+        }
+        L1();
+        Assert.True(big.enabled);
+        Assert.Equal(name, big.transform.Find("Panel/big/frame/label").GetComponentInChildren<Text>().text);
+        Vector3 before = PlayerPos;
+        Input.SetKey(KeyCode.RightArrow, true);
+        Steps(20);
+        Input.SetKey(KeyCode.RightArrow, false);
+        Near(before, PlayerPos);                                                // the big map holds the player
+        L1();
+        Assert.False(big.enabled);
+        Assert.False(Field<bool>(typeof(MapScene), scene, "m_bigmap_show"));
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
 }

@@ -205,4 +205,121 @@ public class MenuTests
 		Assert.True((bool)Get(scene, "m_load_proc"));
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
+
+	[Fact]
+	public void StatusPageShowsTheCharactersValues_EquipmentChangeShowsBeforeAndAfterAndEquips()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("chara");
+		SaveDataManager save = SaveDataManager.Instance;
+		LoadDataManager data = LoadDataManager.Instance;
+		int own = save.Item_GetID(SaveDataManager.ITEM_KIND_WEAPON, save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON]);
+		int row_no = 0;   // another weapon Allen can wear
+		while (!data.m_equip_user[0][row_no][0] || data.m_equip_i[0][row_no][0] == own) row_no++;
+		int sword = save.Item_NewAdd(SaveDataManager.ITEM_KIND_WEAPON, data.m_equip_i[0][row_no][0]);
+		MenuScene menu = OpenMenu(scene);
+
+		// Status: Allen's own values, nothing changed by equipment.
+		Tap(menu, "Panel_1/ButtonSpace/Button_0");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(1, (int)Get(menu, "m_menu_state"));
+		Transform page = Screen(menu).Find("Panel_2/PageStatus");
+		Assert.Equal(LoadDataManager.Instance.m_chara_s[0, 0], page.Find("name_bg/name").GetComponent<Text>().text);
+		Assert.Equal(save.Chara_GetHPAtMenu(0, true, -1, -1, -1, false, -1).ToString(), page.Find("hp").GetComponent<Text>().text);
+		Assert.Equal(save.Chara_GetAttackAtMenu(0, true, -1, -1, -1, false, -1).ToString(), page.Find("attack").GetComponent<Text>().text);
+		int bonus = save.Chara_GetAttackAtMenu(0, true, -1, -1, -1, false, -1) - save.Chara_GetAttackAtMenu(0, false, -1, -1, -1, false, -1);
+		Assert.Equal(LocaleTextNames.GetLocaleText(288).Replace("【上昇値】", bonus.ToString()), page.Find("attack_change").GetComponent<Text>().text);
+		Assert.Equal("1/3", TagText("Menu/Char/PageCount"));
+
+		// Equipment change, weapon slot: the list of weapons, the sword's attack before and after.
+		int before = save.Chara_GetAttackAtMenu(0, true, -1, -1, -1);
+		int after = save.Chara_GetAttackAtMenu(0, true, sword, -1, -1);
+		Assert.NotEqual(before, after);
+		Tap(menu, "Panel_2/ChangeButton");
+		Tap(menu, "Panel_2/ValueWindowButton/EquipButton_0");   // the weapon slot, selected first: one tap opens it
+		Assert.True(WaitMain(menu));
+		Assert.Equal(3, (int)Get(menu, "m_menu_state"));
+		Transform attack = Screen(menu).Find("StatusWindow/StatusSpace/status_4");
+		Assert.Equal(before.ToString(), attack.Find("prev").GetComponent<Text>().text);
+		Transform content = GameObject.FindGameObjectWithTag("Menu/Equip/ListContent").transform;
+		ButtonScrollList row = null;
+		foreach (ButtonScrollList r in content.GetComponentsInChildren<ButtonScrollList>())
+			if (r.gameObject.activeInHierarchy && r.transform.Find("Name").GetComponent<Text>().text == save.Item_GetName(SaveDataManager.ITEM_KIND_WEAPON, sword)) row = r;
+		Assert.NotNull(row);
+		UIManager.RequestBtnClick(row.gameObject);
+		for (int i = 0; i < 3; i++) StandIn.Step();
+		Assert.Equal(after.ToString(), attack.Find("after").GetComponent<Text>().text);
+		Assert.NotEqual(sword, save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON]);
+
+		// The second tap equips it and goes back to the character's equipment page, which shows it.
+		UIManager.RequestBtnClick(row.gameObject);
+		Assert.True(WaitMain(menu));
+		Assert.Equal(1, (int)Get(menu, "m_menu_state"));
+		Assert.Equal(sword, save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON]);
+		Assert.Equal(save.Item_GetName(SaveDataManager.ITEM_KIND_WEAPON, sword), Screen(menu).Find("Panel_2/PageEquip/space_1/equip_icon/name").GetComponent<Text>().text);
+		Tap(menu, "Panel_3/BacKButton");                          // leaves the slot choice
+		Assert.True(Screen(menu).Find("Panel_2/DefaultButtonSpace").gameObject.activeSelf);
+		Tap(menu, "Panel_3/BacKButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void ClearedQuestRewardIsRefusedWhileTheBagIsFull_ThenClaimedAndMovesToTheRewardedTab()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("quest");
+		SaveDataManager save = SaveDataManager.Instance;
+		LoadDataManager data = LoadDataManager.Instance;
+		int q = 0, slot = 0;   // a quest with a weapon among its rewards
+		while (!(data.m_quset_reward[q, slot, 0] == 1 && data.m_quset_reward[q, slot, 1] < 100))
+			if (++slot == 3) { slot = 0; q++; }
+		int weapon = data.m_quset_reward[q, slot, 1];
+		int gold = save.User_GetGold();
+		save.Quest_SetReleaseActive(q, true);
+		save.Quest_SetClearActive(q, true);
+		var kept = new List<int>();
+		while (save.Item_CheckEquipFreeSpace(0, 1)) kept.Add(save.Item_NewAdd(0, 1, 1, true));
+		MenuScene menu = OpenMenu(scene);
+
+		Tap(menu, "Panel_1/ButtonSpace/Button_4");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(7, (int)Get(menu, "m_menu_state"));
+		Assert.False(Screen(menu).Find("Panel_2/GetButton").gameObject.activeSelf);          // the claim button is on the cleared tab only
+		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Right", 30);               // to the cleared tab
+		Assert.Equal(1, (int)Get(menu, "m_quest_tab_kind"));
+		Assert.Equal(data.Quest_GetName(q), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);
+		int now = 0, target = 0;
+		save.Quest_CheckClearProgress(q, ref now, ref target);
+		Assert.Equal(LocaleTextNames.GetLocaleText(289).Replace("【現在の経験値】", Math.Max(now, 0).ToString()).Replace("【必要経験値】", Math.Max(target, 1).ToString()),
+			Screen(menu).Find("Panel_1/ViewSpace/quest_data/flag_title/flag_text/gauge_bg/frame/text").GetComponent<Text>().text);
+
+		// The weapon bag is full: refused with the notice, nothing is given.
+		Tap(menu, "Panel_2/GetButton");
+		Assert.True(Screen(menu).Find("check_space").gameObject.activeSelf);
+		Assert.Equal(0, save.m_quest_by[q, SaveDataManager.QUEST_KIND_BY_REWARD]);
+		Assert.Equal(gold, save.User_GetGold());
+		Tap(menu, "check_space/window/ok");
+		Assert.False(Screen(menu).Find("check_space").gameObject.activeSelf);
+
+		// Room made: the reward window shows, the weapon is in the bag and the quest is on the rewarded tab.
+		save.Item_Release(0, kept[kept.Count - 1]);
+		Tap(menu, "Panel_2/GetButton");
+		Assert.True(Screen(menu).Find("GetWindow").gameObject.activeSelf);
+		Assert.Equal(1, save.m_quest_by[q, SaveDataManager.QUEST_KIND_BY_REWARD]);
+		Assert.Equal(weapon, save.Item_GetID(0, kept[kept.Count - 1]));
+		Assert.NotEqual(gold, save.User_GetGold());
+		Tap(menu, "GetWindow/Window/close");
+		Assert.False(Screen(menu).Find("GetWindow").gameObject.activeSelf);
+		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Right", 30);
+		Assert.Equal(2, (int)Get(menu, "m_quest_tab_kind"));
+		Assert.Equal(data.Quest_GetName(q), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);
+		Tap(menu, "Panel_BackBtn/BackButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
 }

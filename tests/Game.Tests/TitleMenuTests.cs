@@ -631,6 +631,171 @@ public class TitleMenuTests
 		}
 	}
 
+	static bool NewsShown(TitleScene title) => (bool)Get(title.GetComponent<PriritecNews>(), "m_show");
+
+	static void PushEscape()
+	{
+		Input.SetKey(KeyCode.Escape, true); StandIn.Step();
+		Input.SetKey(KeyCode.Escape, false); StandIn.Step();
+	}
+
+	[Fact]
+	public void Title_NewsHidesUnderOptions_EscapeAsksToQuit_YesQuits()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "w8d_" + Guid.NewGuid().ToString("N"));
+		var log = new List<string>();
+		try
+		{
+			TitleScene title = StartToTitle(folder, log);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Assert.True(NewsShown(title));                                  // the empty news is up and the title takes input
+			Press(title, "CanvasMain/MainGroup/btn_space/option");
+			Assert.False(NewsShown(title));
+			var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
+			for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
+			Click(cfg, "Panel_BackBtn/BacKButton");
+			Assert.True(NewsShown(title));
+
+			GameObject quit = title.transform.Find("CanvasQuit").gameObject;
+			Assert.False(quit.activeSelf);
+			PushEscape();
+			Assert.True(quit.activeSelf);
+			Press(title, "CanvasQuit/window/cancel");
+			Assert.False(quit.activeSelf);
+			Assert.False(StandIn.QuitRequested);
+			PushEscape();
+			Press(title, "CanvasQuit/window/yes");
+			Assert.True(StandIn.QuitRequested);
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+		}
+		finally
+		{
+			StandIn.LogSink = Console.WriteLine;
+			StandIn.Reset();
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+	}
+
+	[Fact]
+	public void Options_OtherTab_PrivacyAndContactAsked_ReviewStoppedByTheRefusedLicence()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "w8d_" + Guid.NewGuid().ToString("N"));
+		var log = new List<string>();
+		try
+		{
+			TitleScene title = StartToTitle(folder, log);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Press(title, "CanvasMain/MainGroup/btn_space/option");
+			var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
+			for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
+			Click(cfg, "TabSpace/tab_other");
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			log.Clear();
+
+			Click(cfg, "OtherSpace/Content/eula");
+			Assert.Single(log.FindAll(l => l.Contains("PriritecEula: privacy policy")));
+			Click(cfg, "OtherSpace/Content/otoiawase");
+			Click(cfg, "OtherSpace/Content/otoiawase");                     // a second tap within a second is ignored
+			Assert.Single(log.FindAll(l => l.Contains("PriritecOtoiawase")));
+			for (int i = 0; i < 70; i++) StandIn.Step();
+			Click(cfg, "OtherSpace/Content/otoiawase");
+			Assert.Equal(2, log.FindAll(l => l.Contains("PriritecOtoiawase")).Count);
+
+			Assert.True(PriritecLicence.m_licence_crack);
+			Click(cfg, "OtherSpace/Content/review");
+			Assert.Empty(log.FindAll(l => l.Contains("OpenURL")));
+			Assert.False(SaveDataManager.Instance.Sys_GetReviewUsed());
+			Assert.True(cfg.transform.Find("OtherSpace").gameObject.activeSelf);   // the screen goes on
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+		}
+		finally
+		{
+			StandIn.LogSink = Console.WriteLine;
+			StandIn.Reset();
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+	}
+
+	/// <summary>The Map scene on TestTown after a start to the title, as the camp-menu tests open it; then its camp menu.</summary>
+	static MenuScene OpenMapMenu(out MapScene scene)
+	{
+		SaveDataManager.Instance.Private_AllInitialize(false);
+		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(eUserSceneKind.Map.GetPath());
+		scene = null;
+		for (int i = 0; i < 20 && scene == null; i++) { StandIn.Step(); scene = UnityEngine.Object.FindObjectOfType<MapScene>(); }
+		StandIn.Step();
+		SaveDataManager.Instance.Private_FirstPlaySetting();
+		IEnumerator<float> load = scene.Load_MapData("TestTown", -1, false, false);
+		for (int frames = 0; load.MoveNext() && frames < 600; frames++) StandIn.Step();
+		for (int i = 0; i < 30; i++) StandIn.Step();
+		scene.transform.Find("MapUI/CanvasMapUI/Panel/menu_btn").GetComponent<ButtonController>().ButtonProc();
+		MenuScene menu = scene.GetComponent<MenuScene>();
+		MenuWait(menu);
+		return menu;
+	}
+
+	static void MenuWait(MenuScene menu)
+	{
+		for (int i = 0; i < 200 && (Get(menu, "exInt") == null || (int)Get(menu, "m_turn_state") != 2); i++) StandIn.Step();
+		StandIn.Step();
+	}
+
+	static void MenuTap(MenuScene menu, string path)
+	{
+		var list = (GameObject[])Get(menu, "m_canvas_list");
+		foreach (GameObject canvas in list)
+		{
+			Transform at = canvas == null ? null : canvas.transform.Find(path);
+			if (at == null || !at.gameObject.activeInHierarchy) continue;
+			UIManager.RequestBtnClick(at.gameObject);
+			for (int i = 0; i < 3; i++) StandIn.Step();
+			return;
+		}
+		Assert.Fail(path);
+	}
+
+	[Fact]
+	public void Options_FromTheCampMenu_BackToTitleAsksThenSavesAndOpensTheTitle()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "w8d_" + Guid.NewGuid().ToString("N"));
+		var log = new List<string>();
+		try
+		{
+			StartToTitle(folder, log);
+			MenuScene menu = OpenMapMenu(out MapScene map);
+			MenuTap(menu, "Panel_1/ButtonSpace/Button_3");
+			MenuTap(menu, "Panel_1/SystemSelect/Config");
+			MenuWait(menu);
+			var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
+			for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
+			MenuTap(menu, "TabSpace/tab_other");
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Assert.True(cfg.transform.Find("OtherSpace/Content/title_back").gameObject.activeSelf);
+
+			MenuTap(menu, "OtherSpace/Content/title_back");
+			Assert.True(cfg.transform.Find("CheckSpace").gameObject.activeSelf);
+			MenuTap(menu, "CheckSpace/no");
+			Assert.False(cfg.transform.Find("CheckSpace").gameObject.activeSelf);
+			Assert.Equal(eUserSceneKind.Map, GameHost.OpenScene);
+
+			foreach (string f in Directory.GetFiles(folder, "*", SearchOption.AllDirectories)) File.Delete(f);
+			MenuTap(menu, "OtherSpace/Content/title_back");
+			MenuTap(menu, "CheckSpace/yes");
+			for (int i = 0; i < 600 && GameHost.OpenScene != eUserSceneKind.Title; i++) StandIn.Step();
+			Assert.Equal(eUserSceneKind.Title, GameHost.OpenScene);
+			Assert.NotEmpty(Directory.GetFiles(folder, "*", SearchOption.AllDirectories));   // the autosave on leaving
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
+		}
+		finally
+		{
+			StandIn.LogSink = Console.WriteLine;
+			StandIn.Reset();
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+	}
+
 	//------------------------------------------------------------------ J12 through the program
 
 	[Fact]

@@ -109,3 +109,170 @@ with open("WarpListNode.prefab", "w", encoding="utf-8") as f:
     f.write("\n")
 with open("WarpScrollListSetting.asset", "w", encoding="utf-8") as f:
     f.write('{ "ScrollDirection": "Vertical", "ListType": "LimitScroll", "NodeLength": 10, "RowCount": 1, "LayoutCellSize": { "x": 400, "y": 80 } }\n')
+
+#---------------------------------------------------------------- helpers for the pages below
+# The editor's onClick wiring for every Button under a canvas: its click calls the button script's ButtonProc.
+BUTTON_SCRIPTS = ("ButtonController", "ButtonTabAnimation", "ButtonScrollList")
+def wire_clicks(n, path=""):
+    comps = n.get("components", [])
+    script = next((x["type"] for x in comps if x["type"] in BUTTON_SCRIPTS), None)
+    for comp in comps:
+        if comp["type"] == "Button" and script and path:
+            comp.setdefault("fields", {})["m_OnClick"] = ["@%s:%s.ButtonProc" % (path, script)]
+    for ch in n.get("children", []):
+        wire_clicks(ch, (path + "/" if path else "") + ch["name"])
+    return n
+
+def b(name, unique, children=None, tag=None, active=True):
+    """A button (clicks wired afterwards by wire_clicks)."""
+    return node(name, [c("Image"), c("Button"), c("ButtonController", ActionType="Unique", UniqueType=unique, SeCancel=True)],
+                children, tag=tag, active=active)
+
+def scroll_text(name):
+    return node(name, [c("RectTransform"), c("ScrollRectCustom")], [
+        node("content", [c("RectTransform")], [node("text", [c("Text"), c("JpnHyphenation")])])])
+
+def item_view(name, extra=None):
+    """What ItemUIDataView.SetViewData reads under its parent (icon with name/type/value, equipment and other panels)."""
+    icons = [node("icon_%d" % i, [c("RectTransform"), c("EntryController", m_id=i)], [img("frame"), img("chara")]) for i in range(10)]
+    return node(name, children=[
+        node("equip_icon", [c("RectTransform", pivot={"x": 0.5, "y": 1}), c("RawImage")], [text("name"), text("type"), text("value")]),
+        node("equip_space", children=[
+            node("tab_area", children=[node("tab_0", children=[text("title"), text("name")]),
+                                       node("tab_1", children=[text("name")]), node("tab_2", children=[text("name")])]),
+            node("chara_icon_area", children=[node("icons", children=icons)]),
+            scroll_text("scroll_view"),
+            node("cost_space", children=[text("cost_gold"), text("have_gold")])]),
+        node("other_space", children=[scroll_text("scroll_view")])] + (extra or []))
+
+def tutorial():
+    return node("tutorial", children=[node("window", children=[
+        b("ok", "Menu_Common_Yse"),
+        node("scroll_view", [c("RectTransform"), c("ScrollRectCustom", content="@tutorial/window/scroll_view/content")],
+             [node("content", children=[node("text", [c("Text"), c("JpnHyphenation")])])])])])
+
+def hard(cursor_count, btn_lists):
+    return c("HardkeyCursolEntry", m_cur_list=cursors(cursor_count), m_btn_list=[{"m_btns": l} for l in btn_lists])
+
+#---------------------------------------------------------------- character status (MenuScene.Chara_*)
+# Pages: status (EntryController m_id = value kind 0..11, m_kind 0 value / 1 change by equipment, level 0 / exp 2 /
+# gauge 3), equipment (space_1..3: weapon, armour, ring views) and the passives (ValueWindow/chara_passive).
+status = [node("name_bg", [c("Image")], [node("name", [c("Text"), c("EntryController", m_id=0, m_kind=0)])]),
+          node("level", [c("Text"), c("EntryController", m_id=1, m_kind=0)]),
+          node("exp", [c("Text"), c("EntryController", m_id=1, m_kind=2)]),
+          node("exp_bg", [c("RectTransform", sizeDelta={"x": 200, "y": 10})],
+               [node("exp_gauge", [c("Image"), c("EntryController", m_id=1, m_kind=3)])])]
+for i, n in enumerate(["hp", "sp", "avoid", "attack", "guard", "speed", "split", "critical_rate", "critical_damage", "stamina"]):
+    status.append(node(n, [c("Text"), c("EntryController", m_id=i + 2, m_kind=0)]))
+    status.append(node(n + "_change", [c("Text"), c("EntryController", m_id=i + 2, m_kind=1)]))
+equip_page = [item_view("space_%d" % (i + 1), [text("title"), img("line")]) for i in range(3)]
+passive_spaces = [node("space_%d" % (i + 1), children=[text("title"), node("Icon", [c("RawImage")]), text("name"),
+                       node("text", [c("Text"), c("JpnHyphenation")]), text("text_empty"), img("line"),
+                       b("button", "Menu_Common_Slot_%d" % min(i, 1))]) for i in range(4)]
+CH = "Panel_1/chara_icon_space/"
+chara_icons = [node("icon_%d" % i, [c("RectTransform"), c("EntryController", m_id=i)], [img("frame"), img("chara")]) for i in range(10)]
+chara = node("canvas_chara", [c("Canvas"), c("GraphicRaycaster"), hard(5, [
+        ["@Panel_2/DefaultButtonSpace/" + n for n in ("PageButton", "SkillButton", "GodsButton", "StrengthButton")],
+        [], ["@CheckWindow/window/confirm"], [], ["@tutorial/window/ok"]])], [
+    node("chara_space", children=[img("chara_img"), node("loading_space", children=[img("loading"), text("text")])]),
+    node("Panel_1", children=[
+        node("chara_icon_space", children=chara_icons + [
+            node("IconCursol", [c("Image"), c("ImageSelectAnimation", AnimData=S + "ImageSelectSetting",
+                                              m_targetRects=["@" + CH + "icon_%d" % i for i in range(10)])], tag="Menu/Char/IconCursol"),
+            node("arrow_space", children=[b("left", "Menu_Char_Prev"), b("right", "Menu_Char_Next")])])]),
+    node("Panel_2", children=[
+        text("PageCount", "Menu/Char/PageCount"),
+        img("PageCursol", tag="Menu/Char/PageCursol"),
+        img("UnderBand", tag="Menu/Char/UnderBand"),
+        img("BackHide", tag="Menu/Char/BackHide"),
+        node("PageStatus", children=status, tag="Menu/Char/PageStatus"),
+        node("PageEquip", children=equip_page, tag="Menu/Char/PageEquip"),
+        node("ValueWindow", children=[node("chara_passive", [c("RectTransform"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
+                                                                                     TrakingTarget="@Panel_2/ValueWindow/PassiveCursor")],
+                                           passive_spaces), img("PassiveCursor")], tag="Menu/Char/ValueWindow"),
+        img("SlotCursor"),
+        node("ValueWindowButton", [c("RectTransform"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
+                                                         TrakingTarget="@Panel_2/SlotCursor")],
+             [b("EquipButton_%d" % i, "Menu_Common_Slot_%d" % i) for i in range(3)], tag="Menu/Char/ValueWindowButton"),
+        node("DefaultButtonSpace", children=[b("PageButton", "Menu_Char_Change"), b("SkillButton", "Menu_Char_Skill"),
+                                             b("GodsButton", "Menu_Char_Gods"), b("StrengthButton", "Menu_Char_Equip_Strength")],
+             tag="Menu/Char/DefaultButtonSpace"),
+        node("EquipButtonSpace", tag="Menu/Char/EquipButtonSpace"),
+        b("ChangeButton", "Menu_Char_Equip_Change", tag="Menu/Char/ChangeButton")]),
+    node("Panel_3", children=[b("BacKButton", "Menu_Back")]),
+    node("CheckWindow", children=[node("window", children=[text("text"), b("confirm", "Menu_Common_Yse")])], tag="Menu/Char/CheckWindow"),
+    tutorial()] + [img("cursor_%d" % i) for i in range(5)])
+write("canvas_chara", wire_clicks(chara), "The camp menu's character pages (MenuScene.Chara_*): status values, the equipment in use, "
+      "the passives, the character switch arrows and the equipment slot buttons, found by the tags and paths MenuScene uses.")
+
+#---------------------------------------------------------------- one row of the menu's item lists (ItemScrollList's node)
+with open("ItemListNode.prefab", "w", encoding="utf-8") as f:
+    f.write("// One row of the camp menu's item lists (ItemScrollList's node); its click calls its ButtonScrollList.\n")
+    json.dump(node("Node", [c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+                   [text("Name"), node("Icon", [c("RawImage")]), text("Count"), img("New"), node("chara_icon", children=[img("chara")])]),
+              f, ensure_ascii=False, indent=1)
+    f.write("\n")
+
+#---------------------------------------------------------------- equipment change (MenuScene.Equip_*)
+# The owned items of the slot's kind (ItemScrollList, first row "remove"), the chosen item's view, the status before
+# (prev) and with it (after, coloured, with an arrow), the detail window and the "equipped by another" check.
+sta = [node("status_0", children=[text("title")])] + \
+      [node("status_%d" % i, children=[text("title"), text("prev"), text("after"), img("cursol")]) for i in range(1, 11)]
+LS = "Panel/DataListSpace/"
+equip = node("canvas_equip", [c("Canvas"), c("GraphicRaycaster"), hard(2, [[], ["@CheckWindow/Space/window/yes", "@CheckWindow/Space/window/no"]])], [
+    item_view("EquipWindow", [node("passive_text", [c("Text"), c("JpnHyphenation")])]),
+    node("StatusWindow", children=[node("StatusSpace", children=sta)], tag="Menu/Equip/StatusWindow"),
+    node("DataWindow", children=[item_view("EquipWindow")], tag="Menu/Equip/DataWindow"),
+    node("Panel", children=[
+        b("ChangeButton", "Menu_Common_Change"),
+        node("DataListSpace", children=[
+            node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
+                node("Content", [c("RectTransform"), c("GridLayoutGroup"),
+                                 c("ItemScrollList", SelfData=S + "ShopScrollListSetting", Node="Prefabs/Canvas/ItemListNode"),
+                                 c("ButtonItemListControll", AnimData=S + "ImageSelectSetting", TrakingTarget="@" + LS + "ListCursor",
+                                   ChildAnimationTarget="@" + LS + "ListCursor/arrow")], tag="Menu/Equip/ListContent")]),
+            img("ListCursor", children=[img("arrow")])])]),
+    node("Panel_BackBtn", children=[b("BacKButton", "Menu_Back")]),
+    node("CheckWindow", children=[node("Space", children=[node("window", children=[
+        text("Text", "Menu/Equip/CheckWindow/Text"), b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")])],
+        tag="Menu/Equip/CheckWindow/Space")])] + [img("cursor_%d" % i) for i in range(2)])
+write("canvas_equip", wire_clicks(equip), "The camp menu's equipment change (MenuScene.Equip_*): the owned items of the chosen slot's "
+      "kind, the chosen item's view, each status before and with it, the detail and check windows.")
+
+#---------------------------------------------------------------- quests (MenuScene.Quest_*)
+# Tabs 0 in progress / 1 cleared (claim button) / 2 rewarded, the list (QuestScrollList), the chosen quest's text,
+# progress gauge and three rewards, the reward window and the "no room in the bag" notice.
+def rewards(): return [node("icon_%d" % (i + 1), [c("RawImage")], [text("name")]) for i in range(3)]
+qtabs = [node("tab_%d" % i, [c("Image"), c("Button"), c("ButtonTabAnimation", ActionType="Unique", UniqueType="Menu_Common_Tab_%d" % i,
+                                                      SeCancel=True, AnimData=S + "ButtonTabSetting", IsInitPush=(i == 0))],
+              [img("hukidasi", children=[text("text")])] if i < 2 else None) for i in range(3)]
+QL = "Panel_1/DataListSpace/"
+quest = node("canvas_quest", [c("Canvas"), c("GraphicRaycaster"), hard(4, [[], ["@Panel_2/GetButton"], ["@GetWindow/Window/close"],
+                                                                           ["@check_space/window/ok"]])], [
+    node("Panel_1", children=[
+        node("DataListSpace", children=[
+            node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
+                 [b("Left", "Menu_Common_Prev"), b("Right", "Menu_Common_Next")]),
+            node("TabSpace", children=qtabs, tag="Menu/Quest/TabSpace"),
+            node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
+                node("Content", [c("RectTransform"), c("GridLayoutGroup"),
+                                 c("QuestScrollList", SelfData=S + "ShopScrollListSetting", Node="Prefabs/Canvas/QuestListNode"),
+                                 c("ButtonItemListControll", AnimData=S + "ImageSelectSetting", TrakingTarget="@" + QL + "ListCursor",
+                                   ChildAnimationTarget="@" + QL + "ListCursor/arrow")], tag="Menu/Quest/ListContent")]),
+            img("ListCursor", children=[img("arrow")])]),
+        node("ViewSpace", children=[text("Title"), node("quest_data", children=[
+            node("flag_title", children=[node("flag_text", [c("Text")], [
+                node("gauge_bg", [c("RectTransform", sizeDelta={"x": 200, "y": 10})], [img("gauge"), node("frame", children=[text("text")])])])]),
+            node("reward_space", children=rewards())])])]),
+    node("Panel_2", children=[b("GetButton", "Menu_Quest_Get", tag="Menu/Quest/GetButton")]),
+    node("GetWindow", children=[node("Window", children=[node("reward_space", children=rewards()), b("close", "Menu_Common_Yse")])],
+         tag="Menu/Quest/GetWindow"),
+    node("check_space", children=[node("window", children=[text("text"), b("ok", "Menu_Common_Yse")])]),
+    node("Panel_BackBtn", children=[b("BackButton", "Menu_Back")])] + [img("cursor_%d" % i) for i in range(4)])
+write("canvas_quest", wire_clicks(quest), "The camp menu's quests (MenuScene.Quest_*): the three tabs, the list, the chosen quest's "
+      "text, progress and rewards, the claim button, the reward window and the full-bag notice.")
+with open("QuestListNode.prefab", "w", encoding="utf-8") as f:
+    f.write("// One row of the quest list (QuestScrollList's node): name, new mark, kind icon; its click calls its ButtonScrollList.\n")
+    json.dump(node("Node", [c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+                   [text("name"), img("icon"), node("quest_icon", [c("RawImage")])]), f, ensure_ascii=False, indent=1)
+    f.write("\n")

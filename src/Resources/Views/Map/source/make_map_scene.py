@@ -135,7 +135,7 @@ map_text = node("MapText", [c("CanvasGroup")], [img("obj_1", children=[text("tex
 
 bigmap = node("CanvasBigmap", [c("Canvas")], [node("Panel", [c("RectTransform")], [
     node("big", [c("RectTransform")], [
-        node("mask", [c("RectTransform")], [img("map_image", children=[img("player"), node("other_icon_area", [c("RectTransform")])])]),
+        node("mask", [c("RectTransform"), c("RectMask2D")], [img("map_image", children=[img("player"), node("other_icon_area", [c("RectTransform")])])]),
         img("frame", children=[text("label")])]),
     btn("BacKButton", "Menu_Back")])])
 
