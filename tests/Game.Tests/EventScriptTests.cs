@@ -24,6 +24,7 @@ public class EventScriptTests : IDisposable
     readonly string m_dir;
     readonly string m_oldRoot;
     readonly Action<string> m_oldLog;
+    readonly string m_oldDataPath = Application.persistentDataPath;
     readonly List<string> m_log = new List<string>();
 
     public EventScriptTests()
@@ -105,6 +106,7 @@ public class EventScriptTests : IDisposable
         StandIn.Reset();
         Resources.Root = m_oldRoot;
         StandIn.LogSink = m_oldLog;
+        Application.persistentDataPath = m_oldDataPath;
         try { Directory.Delete(m_dir, true); } catch (IOException) { }
     }
 

@@ -322,4 +322,233 @@ public class MenuTests
 		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
+
+	//------------------------------------------------------------------ J10: party, save/load, help, warp (W7g)
+
+	static bool WaitMapLoaded(MapScene _scene)
+	{
+		for (int i = 0; i < 900; i++)
+		{
+			StandIn.Step();
+			if (!(bool)Get(_scene, "m_load_proc")) return true;
+		}
+		return false;
+	}
+
+	[Fact]
+	public void PartyFormationAssignsSwapsAndRemoves_RefusesALockedMemberAndTheLastOne_AndIsClosedWhileFlag279IsOn()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("party");
+		SaveDataManager save = SaveDataManager.Instance;
+		string allen = LoadDataManager.Instance.m_chara_s[0, 0], lia = LoadDataManager.Instance.m_chara_s[1, 0];
+		save.Chara_NewEntry(1);                                   // Lia has joined, outside the party
+		save.Chara_SetActive(1);
+		int[] Party() { return new[] { save.Party_GetID(0, -1), save.Party_GetID(1, -1), save.Party_GetID(2, -1), save.Party_GetID(3, -1) }; }
+
+		// While flag 279 is on the party screen is refused with the notice.
+		EventManager.Instance.ms_EV_EF_ON(279);
+		MenuScene menu = OpenMenu(scene);
+		Tap(menu, "Panel_1/ButtonSpace/Button_2");
+		Assert.True(Screen(menu).Find("check_space").gameObject.activeSelf);
+		Assert.Equal(LocaleTextNames.GetLocaleText(455), Screen(menu).Find("check_space/window/text").GetComponent<Text>().text);
+		Tap(menu, "check_space/window/yes");
+		Assert.False(Screen(menu).Find("check_space").gameObject.activeSelf);
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+		EventManager.Instance.ms_EV_EF_OFF(279);
+
+		Tap(menu, "Panel_1/ButtonSpace/Button_2");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(9, (int)Get(menu, "m_menu_state"));
+		Transform main = Screen(menu).Find("MainSpace/window/CharacterSpace");
+		string Name(int _slot) { return main.Find("chara_" + _slot + "/name").GetComponent<Text>().text; }
+		void Main(int _slot, int _frames = 3) { Tap(menu, "MainSpace/window/ButtonSpace/chara_" + _slot, _frames); }
+		void Backup(int _slot, int _frames = 3) { Tap(menu, "BackupSpace/window/ButtonSpace/chara_" + _slot, _frames); }
+		string Dialog() { return Screen(menu).Find("CheckSpace").gameObject.activeSelf ? Screen(menu).Find("CheckSpace/window/text").GetComponent<Text>().text : null; }
+		Assert.Equal(allen, Name(1));
+		Assert.Equal(LocaleTextNames.GetLocaleText(74), Name(2));
+
+		// Assign: the empty second slot, chosen twice, opens the backup row; Lia, chosen twice, fills it.
+		Main(2); Main(2, 30);
+		Backup(2); Backup(2, 30);
+		Assert.Equal(new[] { 0, 1, -1, -1 }, Party());
+		Assert.Equal(lia, Name(2));
+
+		// A member locked in the party can't be changed.
+		save.Chara_SetPartyLock(0);
+		Main(1); Main(1, 30);
+		Assert.Equal(LocaleTextNames.GetLocaleText(80).Replace("【キャラクター名】", allen), Dialog());
+		Tap(menu, "CheckSpace/window/single/ok");
+		Assert.Null(Dialog());
+		save.Chara_SetPartyLock(0, false);
+
+		// Swap: Allen's slot, then Lia (already in slot 2): the two change places.
+		Main(1, 30);
+		Backup(2, 30);
+		Assert.Equal(new[] { 1, 0, -1, -1 }, Party());
+		Assert.Equal(lia, Name(1));
+		Assert.Equal(allen, Name(2));
+
+		// Remove: Lia's slot, then Lia herself: the slot empties.
+		Main(1, 30);
+		Backup(2, 30);
+		Assert.Equal(new[] { -1, 0, -1, -1 }, Party());
+		Assert.Equal(LocaleTextNames.GetLocaleText(74), Name(1));
+
+		// The last member can't be removed.
+		Main(2); Main(2, 30);
+		Backup(1); Backup(1, 30);
+		Assert.Equal(LocaleTextNames.GetLocaleText(81).Replace("【キャラクター名】", allen), Dialog());
+		Tap(menu, "CheckSpace/window/single/ok");
+		Assert.Equal(new[] { -1, 0, -1, -1 }, Party());
+
+		// Back leaves the backup row, then the screen; closing the menu saves the changed party.
+		Tap(menu, "BackSpace/BacKButton", 30);
+		Tap(menu, "BackSpace/BacKButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+		ClearSaves();
+		Tap(menu, "Panel_3/BackButton");
+		Assert.False(MenuOpen(scene));
+		Assert.NotEmpty(Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void SaveFromTheMenuToAnEmptySlot_LoadItBackFromTheMenuRestoresItOnTheMap()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("save");
+		SaveDataManager save = SaveDataManager.Instance;
+		save.User_SetGold(4321);
+		MenuScene menu = OpenMenu(scene);
+		const string SLOT = "Canvas/ScrollView/Content/Slot_2";
+
+		// System, save: slot 2 is empty; chosen twice it asks, yes writes it and the slot shows it.
+		Tap(menu, "Panel_1/ButtonSpace/Button_3");
+		Tap(menu, "Panel_1/SystemSelect/Save");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(8, (int)Get(menu, "m_menu_state"));
+		Assert.Equal(LocaleTextNames.GetLocaleText(239), Screen(menu).Find("Canvas/HeaderSpace/Text").GetComponent<Text>().text);
+		Assert.Equal(string.Empty, Screen(menu).Find(SLOT + "/ValueSpace/GoldIcon/Value").GetComponent<Text>().text);
+		Tap(menu, SLOT);
+		Tap(menu, SLOT);
+		Assert.True(Screen(menu).Find("Canvas/CheckSpace/Panel_2/dialog_space/Window/save_space").gameObject.activeSelf);
+		Tap(menu, "Canvas/CheckSpace/Panel_2/dialog_space/Window/save_space/yes");
+		Assert.Contains("4,321", Screen(menu).Find(SLOT + "/ValueSpace/GoldIcon/Value").GetComponent<Text>().text);
+		Tap(menu, "Canvas/Panel_3/BacKButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+
+		// System, load: slot 2, chosen twice, asks; yes closes the menu, the slot is read and the map loads from it.
+		save.User_SetGold(5);
+		Tap(menu, "Panel_1/ButtonSpace/Button_3");
+		Tap(menu, "Panel_1/SystemSelect/Load");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(LocaleTextNames.GetLocaleText(240), Screen(menu).Find("Canvas/HeaderSpace/Text").GetComponent<Text>().text);
+		Tap(menu, SLOT);
+		Tap(menu, SLOT);
+		Assert.True(Screen(menu).Find("Canvas/CheckSpace/Panel_2/slot_space").gameObject.activeSelf);
+		Tap(menu, "Canvas/CheckSpace/Panel_2/slot_space/ButtonSpace/overwrite");
+		Assert.False(MenuOpen(scene));
+		Assert.Equal(4321, save.User_GetGold());
+		Assert.True(WaitMapLoaded(scene), "the map did not load from the slot");
+		Assert.Equal(1, CacheManager.Instance.m_mapDataIndex);
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void HelpListOpensTheChosenPageWithItsTitleAndText_BackReturnsToTheListThenTheTop()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("help");
+		MenuScene menu = OpenMenu(scene);
+		Tap(menu, "Panel_1/ButtonSpace/Button_6");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(11, (int)Get(menu, "m_menu_state"));
+		const string LIST = "window/sel_space/scroll_view/content/";
+		string Squeeze(string _s) { return string.Concat(_s.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)); }
+		string Page() { return Squeeze(Screen(menu).Find("window/main_space/scroll_view/content").GetComponentInChildren<Text>().text); }
+
+		// Status help: chosen once it is only selected; twice, its page shows with its title and text.
+		Tap(menu, LIST + "btn_3");
+		Assert.False(Screen(menu).Find("window/main_space").gameObject.activeSelf);
+		Tap(menu, LIST + "btn_3");
+		Assert.True(Screen(menu).Find("window/main_space").gameObject.activeSelf);
+		Assert.False(Screen(menu).Find("window/sel_space").gameObject.activeSelf);
+		Assert.Equal(LocaleTextNames.GetLocaleText(166), Screen(menu).Find("window/main_space/title").GetComponent<Text>().text);
+		Assert.Equal(Squeeze(LocaleTextNames.GetLocaleText(167)), Page());
+
+		// Back to the list; the menu help page has the additional content text put into its own.
+		Tap(menu, "back_space/back_btn");
+		Assert.True(Screen(menu).Find("window/sel_space").gameObject.activeSelf);
+		Tap(menu, LIST + "btn_2");
+		Tap(menu, LIST + "btn_2");
+		Assert.Equal(LocaleTextNames.GetLocaleText(454), Screen(menu).Find("window/main_space/title").GetComponent<Text>().text);
+		Assert.Equal(Squeeze(LocaleTextNames.GetLocaleText(165).Replace("【追加コンテンツ置換】", LocaleTextNames.GetLocaleText(546))), Page());
+		Assert.Equal(1, Screen(menu).Find("window/main_space/scroll_view/content").childCount);
+
+		Tap(menu, "back_space/back_btn");
+		Tap(menu, "back_space/back_btn");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void WarpOnTheFieldListsTheOpenedWarps_TheChosenOneConfirmedLoadsItsMap()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("warp");
+		EventManager ev = EventManager.Instance;
+		LoadDataManager data = LoadDataManager.Instance;
+		CacheManager.Instance.m_mapType = MapDataObject.eMapType.Field;   // as on a field map
+		ev.ms_EV_EF_ON(874);                                                // the warp tutorial was seen
+		Button Warp(MenuScene _menu) { return Screen(_menu).Find("Panel_1/ButtonSpace/Button_5").GetComponent<Button>(); }
+
+		// On the field the button warps; it can't be pressed while flag 262 is on (as at the first play).
+		MenuScene menu = OpenMenu(scene);
+		Assert.True(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/warp").gameObject.activeSelf);
+		Assert.False(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/escape").gameObject.activeSelf);
+		Assert.False(Warp(menu).interactable);
+		Tap(menu, "Panel_3/BackButton");
+
+		// Warps 0 and 1 opened (their flags off): the list shows them, in sort order.
+		ev.ms_EV_EF_OFF(262);
+		ev.ms_EV_EF_OFF(data.m_warp_i[0, LoadDataManager.WARP_I_FLAG]);
+		ev.ms_EV_EF_OFF(data.m_warp_i[1, LoadDataManager.WARP_I_FLAG]);
+		menu = OpenMenu(scene);
+		Assert.True(Warp(menu).interactable);
+		Tap(menu, "Panel_1/ButtonSpace/Button_5");
+		Assert.True(Screen(menu).Find("warp_space/warp_window").gameObject.activeSelf);
+		var rows = new List<ButtonScrollList>();
+		foreach (ButtonScrollList r in Screen(menu).Find("warp_space/warp_window/Scroll View/Content").GetComponentsInChildren<ButtonScrollList>())
+			if (r.gameObject.activeInHierarchy) rows.Add(r);
+		Assert.Equal(new[] { data.m_warp_text[0], data.m_warp_text[1] }, rows.ConvertAll(r => r.transform.Find("text").GetComponent<Text>().text));
+		void Row(int _warp) { UIManager.RequestBtnClick(rows.Find(r => r.SelectIndex == _warp).gameObject); for (int i = 0; i < 3; i++) StandIn.Step(); }
+
+		// The first is selected: another one only moves the choice; chosen again it asks (No goes back to the list).
+		Row(1);
+		Assert.False(Screen(menu).Find("warp_space/check_window").gameObject.activeSelf);
+		Row(1);
+		Assert.True(Screen(menu).Find("warp_space/check_window").gameObject.activeSelf);
+		Assert.Equal(LocaleTextNames.GetLocaleText(430).Replace("【マップ名】", data.m_warp_text[1]),
+			Screen(menu).Find("warp_space/check_window/text").GetComponent<Text>().text);
+		Tap(menu, "warp_space/check_window/no");
+		Assert.True(Screen(menu).Find("warp_space/warp_window").gameObject.activeSelf);
+
+		// Back to the first, confirmed: the menu closes and its map loads.
+		Row(0);
+		Row(0);
+		Tap(menu, "warp_space/check_window/yes");
+		Assert.False(MenuOpen(scene));
+		Assert.True(WaitMapLoaded(scene), "the warp's map did not load");
+		Assert.Equal(data.m_warp_i[0, LoadDataManager.WARP_I_MAP_ID], CacheManager.Instance.m_mapDataIndex);
+		Assert.NotEqual(1, CacheManager.Instance.m_mapDataIndex);
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
 }

@@ -103,8 +103,8 @@ write("canvas_menu_top", top, "The camp menu's top screen (MenuScene.MenuTop_*):
       "MenuScene uses. Each Button's click calls its ButtonController.ButtonProc.")
 
 with open("WarpListNode.prefab", "w", encoding="utf-8") as f:
-    f.write("// One row of the warp list (WarpScrollList's node): its name and icon.\n")
-    json.dump(node("Node", [c("Image"), c("Button"), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+    f.write("// One row of the warp list (WarpScrollList's node): its name and icon; its click calls its ButtonScrollList.\n")
+    json.dump(node("Node", [c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
                    [node("text", [c("Text")], [node("icon", [c("RawImage")])])]), f, ensure_ascii=False, indent=1)
     f.write("\n")
 with open("WarpScrollListSetting.asset", "w", encoding="utf-8") as f:
