@@ -336,7 +336,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void PartyFormationAssignsSwapsAndRemoves_RefusesALockedMemberAndTheLastOne_AndIsClosedWhileFlag279IsOn()
+	public void PartyFormationAssignsSwapsAndRemoves_RefusesLockedLastAndOtherLayoutMembers_ClosedWhileFlag279IsOn()
 	{
 		var log = new List<string>();
 		StandIn.LogSink = log.Add;
@@ -412,6 +412,23 @@ public class MenuTests
 		Tap(menu, "Panel_3/BackButton");
 		Assert.False(MenuOpen(scene));
 		Assert.NotEmpty(Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories));
+
+		// Layout A, edited on the map as an event does: Lia, set in layout B, is refused there.
+		save.Party_TempInitialize(SaveDataManager.PARTY_KIND_SH_ID_TEMP_B, 1);
+		scene.PartyEdit_SetEnable(SaveDataManager.PARTY_KIND_SH_ID_TEMP_A);
+		Transform edit = UnityEngine.Object.FindObjectOfType<PartyUIController>().transform;
+		void Edit(string _path, int _frames = 3)
+		{
+			UIManager.RequestBtnClick(edit.Find(_path).gameObject);
+			for (int i = 0; i < _frames; i++) { Assert.True(scene.PartyEdit_MainProc()); StandIn.Step(); }
+		}
+		Assert.Equal(LocaleTextNames.GetLocaleText(72), edit.Find("BackupSpace/window/CharacterSpace/chara_2/header/text").GetComponent<Text>().text);
+		StandIn.Step();                                           // its buttons start
+		Edit("MainSpace/window/ButtonSpace/chara_1", 30);
+		Edit("BackupSpace/window/ButtonSpace/chara_2");
+		Edit("BackupSpace/window/ButtonSpace/chara_2");
+		Assert.Equal(LocaleTextNames.GetLocaleText(80).Replace("【キャラクター名】", lia), edit.Find("CheckSpace/window/text").GetComponent<Text>().text);
+		Assert.Equal(-1, save.Party_GetID(0, SaveDataManager.PARTY_KIND_SH_ID_TEMP_A));
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 
@@ -549,6 +566,225 @@ public class MenuTests
 		Assert.True(WaitMapLoaded(scene), "the warp's map did not load");
 		Assert.Equal(data.m_warp_i[0, LoadDataManager.WARP_I_MAP_ID], CacheManager.Instance.m_mapDataIndex);
 		Assert.NotEqual(1, CacheManager.Instance.m_mapDataIndex);
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	//------------------------------------------------------------------ J10: strengthen, items, skills (W7f)
+
+	/// <summary>The list row of the current screen that stands for _select (a save slot, a skill or passive number).</summary>
+	static ButtonScrollList Row(MenuScene _menu, int _select)
+	{
+		foreach (ButtonScrollList r in Screen(_menu).GetComponentsInChildren<ButtonScrollList>())
+			if (r.gameObject.activeInHierarchy && r.SelectIndex == _select) return r;
+		return null;
+	}
+
+	static void TapRow(MenuScene _menu, int _select)
+	{
+		UIManager.RequestBtnClick(Row(_menu, _select).gameObject);
+		for (int i = 0; i < 3; i++) StandIn.Step();
+	}
+
+	static string TextAt(MenuScene _menu, string _path) { return Screen(_menu).Find(_path).GetComponent<Text>().text; }
+	static bool Shown(MenuScene _menu, string _path) { return Screen(_menu).Find(_path).gameObject.activeSelf; }
+
+	/// <summary>The first-visit hint: its OK opens after a short wait.</summary>
+	static void CloseTutorial(MenuScene _menu)
+	{
+		Assert.True(Shown(_menu, "tutorial"));
+		StandIn.Step(2f);
+		StandIn.Step();
+		Tap(_menu, "tutorial/window/ok");
+		Assert.False(Shown(_menu, "tutorial"));
+	}
+
+	[Fact]
+	public void StrengthenTakesTheCostFromTheGold_RefusedWhenShort_AtLevelFiveItLeavesTheList()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("strength");
+		SaveDataManager save = SaveDataManager.Instance;
+		LoadDataManager data = LoadDataManager.Instance;
+		int sword = save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON];
+		int row_no = save.Item_GetDataListIndex(SaveDataManager.ITEM_KIND_WEAPON, sword);
+		int cost = data.Equip_GetNeedStrengthGold(0, row_no, 0);
+		save.User_SetGold(cost - 1);
+		MenuScene menu = OpenMenu(scene);
+
+		// Status, then strengthen: Allen's sword first in the weapons list, its cost and the gold owned.
+		Tap(menu, "Panel_1/ButtonSpace/Button_0");
+		Assert.True(WaitMain(menu));
+		Tap(menu, "Panel_2/DefaultButtonSpace/StrengthButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(2, (int)Get(menu, "m_menu_state"));
+		CloseTutorial(menu);
+		string gold = LocaleTextNames.GetLocaleText(423);
+		Assert.Equal(gold.Replace("【金額】", Util.ConvertSeparator_1000(cost)), TextAt(menu, "TopSpace/Panel_2/ViewSpace/equip_space/cost_space/cost_gold"));
+		Assert.Equal(gold.Replace("【金額】", Util.ConvertSeparator_1000(cost - 1)), TextAt(menu, "TopSpace/Panel_2/ViewSpace/equip_space/cost_space/have_gold"));
+
+		// One gold short: the check shows now and next, yes is refused with the notice, nothing changes.
+		TapRow(menu, sword);
+		Assert.True(Shown(menu, "AlreadySpace"));
+		Assert.Equal(save.Item_GetName(0, sword, row_no, true), TextAt(menu, "AlreadySpace/Panel_3/DiscriptionWindow/NextSpace/equip_icon/name"));
+		Tap(menu, "AlreadySpace/Panel_3/yes");
+		Assert.True(Shown(menu, "CheckWindow"));
+		Assert.Equal(cost - 1, save.User_GetGold());
+		Assert.Equal(-1, save.Item_GetStrengthLevel(0, sword));
+		Tap(menu, "CheckWindow/window/ok");
+		Tap(menu, "AlreadySpace/Panel_3/no");
+		Assert.True(Shown(menu, "TopSpace"));
+
+		// Enough gold: the cost is taken, level 1, the result, and the list row shows the new name.
+		save.User_SetGold(cost + 10);
+		TapRow(menu, sword);
+		Tap(menu, "AlreadySpace/Panel_3/yes");
+		Assert.True(Shown(menu, "ResultSpace"));
+		Assert.Equal(10, save.User_GetGold());
+		Assert.Equal(1, save.Item_GetStrengthLevel(0, sword));
+		Tap(menu, "ResultSpace/Panel_4/OK");
+		Assert.Equal(save.Item_GetName(0, sword), Row(menu, sword).transform.Find("Name").GetComponent<Text>().text);
+
+		// From level 4 to 5 costs the fifth step; at 5 the sword is no longer offered.
+		save.Item_AddStrengthLevel(0, sword, 3);
+		save.User_SetGold(100000);
+		TapRow(menu, sword);
+		Tap(menu, "AlreadySpace/Panel_3/yes");
+		Assert.Equal(5, save.Item_GetStrengthLevel(0, sword));
+		Assert.Equal(100000 - data.Equip_GetNeedStrengthGold(0, row_no, 4), save.User_GetGold());
+		Tap(menu, "ResultSpace/Panel_4/OK");
+		Assert.Null(Row(menu, sword));
+		Tap(menu, "Panel_BackBtn/BackButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(1, (int)Get(menu, "m_menu_state"));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void ItemsSortEquippedFirst_DiscardRefusedWhileEquipped_EquipOnACharacter_MaterialBonusList()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("items");
+		SaveDataManager save = SaveDataManager.Instance;
+		LoadDataManager data = LoadDataManager.Instance;
+		int own = save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON];
+		int OwnedRow(Func<int, bool> _pick) { int r = 0; while (!_pick(r) || data.m_equip_i[0][r][0] == save.Item_GetID(0, own)) r++; return r; }
+		int wear = OwnedRow(r => data.m_equip_user[0][r][0]);           // a second weapon Allen can wear
+		int other = OwnedRow(r => !data.m_equip_user[0][r][0]);         // one he cannot
+		Assert.True(data.m_equip_i[0][other][1] < data.m_equip_i[0][wear][1]);
+		int sword = save.Item_NewAdd(0, data.m_equip_i[0][wear][0]);
+		int staff = save.Item_NewAdd(0, data.m_equip_i[0][other][0]);
+		int mat = 0;                                                      // a material that adds attack
+		while ((ItemEffData.eItemEffKind)data.m_material_i[mat, 6] != ItemEffData.eItemEffKind.Attack) mat++;
+		save.Item_NewAdd(SaveDataManager.ITEM_KIND_MATERIAL, mat, 3);
+		MenuScene menu = OpenMenu(scene);
+		void Choose(int _slot) { TapRow(menu, _slot); if ((int)Get(menu, "m_item_proc") != 1) TapRow(menu, _slot); }
+
+		// Weapons: the one in use first, then the others by their data order.
+		Tap(menu, "Panel_1/ButtonSpace/Button_1");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(6, (int)Get(menu, "m_menu_state"));
+		var order = new List<int>();
+		foreach (ButtonScrollList r in Screen(menu).GetComponentsInChildren<ButtonScrollList>()) order.Add(r.SelectIndex);
+		Assert.Equal(new[] { own, staff, sword }, order);
+
+		// The weapon in use can't be discarded.
+		Choose(own);
+		Tap(menu, "SelectSpace/ButtonSpace/dump");
+		Assert.Equal(LocaleTextNames.GetLocaleText(LocaleTextNames.MENU_ITEM_NOT_DUMP_TEXT_1_ID), TextAt(menu, "CheckWindow/window/text"));
+		Tap(menu, "CheckWindow/window/ok");
+		Tap(menu, "Panel_3/BackButton");
+		Assert.Equal(own, save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON]);
+
+		// Equip: only who can wear it is offered, with the attack now and with it; asked, then worn.
+		Choose(sword);
+		Tap(menu, "SelectSpace/ButtonSpace/equip");
+		string E = "equ_space/sel_space/chara_space/chara_";
+		Assert.True(Shown(menu, E + "1"));
+		Assert.False(Shown(menu, E + "3"));                              // Gard has not joined
+		Assert.Equal(save.Chara_GetAttackAtMenu(0, true).ToString(), TextAt(menu, E + "1/now"));
+		Assert.Equal(save.Chara_GetAttackAtMenu(0, true, sword).ToString(), TextAt(menu, E + "1/next"));
+		Tap(menu, E + "1");
+		Assert.True(Shown(menu, "equ_space/check_space"));
+		Tap(menu, "equ_space/check_space/window/yes");
+		Assert.Equal(sword, save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON]);
+		Assert.False(Row(menu, own).transform.Find("chara_icon").gameObject.activeSelf);
+		Tap(menu, "Panel_3/BackButton");
+
+		// Now free, the old weapon is discarded after the question; at level 5 strengthening is refused.
+		Choose(own);
+		Tap(menu, "SelectSpace/ButtonSpace/dump");
+		Assert.True(Shown(menu, "dump_space"));
+		Tap(menu, "dump_space/window/yes");
+		Assert.Equal(-1, save.Item_GetID(0, own));
+		Assert.Null(Row(menu, own));
+		save.Item_AddStrengthLevel(0, sword, 5);
+		Choose(sword);
+		Tap(menu, "SelectSpace/ButtonSpace/strength");
+		Assert.Equal(LocaleTextNames.GetLocaleText(LocaleTextNames.MENU_ITEM_NOT_STR_TEXT_ID), TextAt(menu, "CheckWindow/window/text"));
+		Assert.Equal(6, (int)Get(menu, "m_menu_state"));
+		Tap(menu, "CheckWindow/window/ok");
+		Tap(menu, "Panel_3/BackButton");
+
+		// The tabs wrap (weapons <- passives <- materials); the materials' bonus list counts the three held.
+		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Left", 30);
+		Assert.Equal(4, ((int[])Get(menu, "exInt"))[10]);
+		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Left", 30);
+		Assert.Equal(3, ((int[])Get(menu, "exInt"))[10]);
+		CloseTutorial(menu);
+		Tap(menu, "Panel_1/change_btn");
+		Assert.Equal(ItemEffData.eItemEffKind.Attack.GetEquipText(-1, 3 * data.m_material_i[mat, 8]),
+			TextAt(menu, "mat_space/window/eff_space/scroll_view/content/obj_3"));
+		Tap(menu, "Panel_3/BackButton");
+		Assert.False(Shown(menu, "mat_space"));
+		Tap(menu, "Panel_3/BackButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
+		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
+	}
+
+	[Fact]
+	public void SkillsListWhatTheChosenCharacterHasLearnt_PassivesTabAddsTheEquippedOnes()
+	{
+		var log = new List<string>();
+		StandIn.LogSink = log.Add;
+		MapScene scene = StartMap("skills");
+		SaveDataManager save = SaveDataManager.Instance;
+		LoadDataManager data = LoadDataManager.Instance;
+		save.Chara_NewEntry(1);                                   // Lia joins at level 2
+		save.Chara_SetActive(1);
+		save.m_chara_sh[1, SaveDataManager.CHARA_KIND_SH_LEVEL] = 2;
+		var learnt = new List<int>();
+		var later = new List<int>();
+		for (int r = 0; r < data.m_learn_skill.GetLength(0); r++)
+			if (data.m_learn_skill[r, 0] == 1) (data.m_learn_skill[r, 3] <= 2 ? learnt : later).Add(data.m_learn_skill[r, 2]);
+		Assert.NotEmpty(later);
+		MenuScene menu = OpenMenu(scene);
+		List<int> Rows() { var l = new List<int>(); foreach (ButtonScrollList r in Screen(menu).GetComponentsInChildren<ButtonScrollList>()) l.Add(r.SelectIndex); return l; }
+
+		// Status, the next character (Lia), her skills: only those learnt by level 2, with their SP.
+		Tap(menu, "Panel_1/ButtonSpace/Button_0");
+		Assert.True(WaitMain(menu));
+		Tap(menu, "Panel_1/chara_icon_space/arrow_space/right", 10);
+		Tap(menu, "Panel_2/DefaultButtonSpace/SkillButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(4, (int)Get(menu, "m_menu_state"));
+		Assert.Equal(learnt, Rows());
+		Assert.Equal(data.Skill_GetLostSpValue(learnt[0]).ToString(), Row(menu, learnt[0]).transform.Find("SP").GetComponent<Text>().text);
+		Assert.Equal(data.m_skill_s[learnt[0], 0], TextAt(menu, "Panel/ViewSpace/equip_icon/name"));
+		Assert.True(Shown(menu, "Panel/ViewSpace/skill_space"));
+
+		// The tab wraps to the passives: her equipped passive, its text in the passive view.
+		Tap(menu, "Panel/DataListSpace/ArrowSpace/Left", 30);
+		int passive = save.Chara_GetEquipID(1, SaveDataManager.CHARA_KIND_SH_SKILL_0);
+		Assert.Equal(new List<int> { passive }, Rows());
+		Assert.Equal(data.m_passive_s[passive, 0], TextAt(menu, "Panel/ViewSpace/equip_icon/name"));
+		Assert.True(Shown(menu, "Panel/ViewSpace/passive_space"));
+		Assert.False(Row(menu, passive).transform.Find("SP").gameObject.activeSelf);
+		Tap(menu, "Panel/BackButton");
+		Assert.True(WaitMain(menu));
+		Assert.Equal(1, (int)Get(menu, "m_menu_state"));
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 }
