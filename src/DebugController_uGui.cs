@@ -247,7 +247,7 @@ public class DebugController_uGui : MonoBehaviour {
 				start_index = btn_index+control;
 				if(start_index>=max_flag) break;
 				// Red marks a flag that is set; the button carries group 1 and the flag id, which
-				// Flag_Proc does not act on.
+				// Flag_Proc toggles.
 				CreateButton(scroll, (event_manager.CheckFlag(start_index)) ? GetColor_Red() : GetColor_Gray()
 				,1,start_index,-1
 				,FontSize
@@ -307,6 +307,17 @@ public class DebugController_uGui : MonoBehaviour {
 				
 
 
+				break;
+
+				case 1:
+				var event_manager = SingletonMonoBehaviour<EventManager>.Instance;
+				if(event_manager.CheckFlag(m_btn_proc_temp_2)){
+					event_manager.ms_EV_EF_OFF(m_btn_proc_temp_2);
+				}else{
+					event_manager.ms_EV_EF_ON(m_btn_proc_temp_2);
+				}
+				// The pressed button is recolored in place, as Flag_Create colors it.
+				m_btn_click_temp.image.color = event_manager.CheckFlag(m_btn_proc_temp_2) ? GetColor_Red() : GetColor_Gray();
 				break;
 
 			}

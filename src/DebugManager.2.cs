@@ -556,9 +556,8 @@ public partial class DebugManager : UnityEngine.MonoBehaviour
         });
     }
     /// <summary>
-    /// The red button with the on label is shown while exBool[_bool_index] is true. This method
-    /// never changes the flag, so the on and off actions have to be paired with something that
-    /// updates it.
+    /// The red button with the on label is shown while exBool[_bool_index] is true. A press
+    /// switches the flag and runs the action of the other side.
     /// </summary>
     private void GUI_Button_Switch(int _bool_index, string _on_mes, System.Action _on_method, string _off_mes, System.Action _off_method)
     {
@@ -567,14 +566,16 @@ public partial class DebugManager : UnityEngine.MonoBehaviour
         {
             UseButton(_off_mes, BTN_MAIN_FONT, GetOptionsRect(BTN_MAIN_W, BTN_MAIN_H), () =>
             {
-                _off_method();
+                exBool[_bool_index] = true;
+                _on_method();
             }, Util.eColorList.Gray);
         }
         else
         {
             UseButton(_on_mes, BTN_MAIN_FONT, GetOptionsRect(BTN_MAIN_W, BTN_MAIN_H), () =>
             {
-                _on_method();
+                exBool[_bool_index] = false;
+                _off_method();
             }, Util.eColorList.Red);
         }
     }

@@ -720,6 +720,7 @@ public partial class DebugManager : MonoBehaviour
 						this.UseButton( index.ToString(), 32, this.GetOptionsRect( DebugManager.SCROLL_W / 10 * ( 9f / 10f ), 91 ), () =>
 						{
 							back = true;
+							this.m_other_proc = 4;
 							this.m_other_effect_index = index;
 							this.m_other_effect_ctrl_show = false;
 							this.m_other_effect_play_index = -1;

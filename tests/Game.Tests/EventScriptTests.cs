@@ -644,6 +644,71 @@ public class EventScriptTests : IDisposable
     }
 
     [Fact]
+    public void BgmAndSeLoadCommandsFillAndTrimTheClipCachesAndFadeCommandsFade()
+    {
+        HostRoot();
+        AudioManager audio = AudioManager.Instance;
+        var bgmCache = Field<Dictionary<string, AudioKeepData>>(typeof(AudioManager), audio, "m_bgm_dic");
+        var seCache = Field<Dictionary<string, AudioKeepData>>(typeof(AudioManager), audio, "m_se_dic");
+        AudioSource[] sources = GameObject.FindGameObjectWithTag(TagName.AudioObject).GetComponents<AudioSource>();
+        var file = new ScriptFile();
+        // As the handlers read them: a count, then 108/206 a count and that many ids, 107/205 one id, 110/208 a count.
+        file.Add("bgm").Block().Op(EventNames.EV_BGM_LOAD_COUNT).S16(3).Op(EventNames.EV_BGM_LOAD_MULTI).S16(2).S16(1).S16(2)
+            .Op(EventNames.EV_BGM_LOAD).S16(3).Op(EventNames.EV_BGM_LOAD).S16(4).Op(EventNames.EV_BGM_DELETE).S16(2)
+            .Op(EventNames.EV_BGM_LOAD).S16(5).Op(EventNames.EV_BGM_DELETE_ALL).Op(FINISH);
+        file.Add("se").Block().Op(EventNames.EV_SE_LOAD_COUNT).S16(3).Op(EventNames.EV_SE_DELETE_ALL).Op(EventNames.EV_SE_LOAD_MULTI).S16(2).S16(1).S16(2)
+            .Op(EventNames.EV_SE_LOAD).S16(3).Op(EventNames.EV_SE_LOAD).S16(4).Op(EventNames.EV_SE_DELETE).S16(2)
+            .Op(EventNames.EV_SE_LOAD).S16(5).Op(EventNames.EV_SE_DELETE_ALL).Op(FINISH);
+        // 101: id, fade-in and fade-out speeds; 106: fade-out speed; 202: volume; 200: id (hundredths where a float).
+        file.Add("fade").Block().Op(EventNames.EV_BGM_PLAY_FADE).S16(6).S16(200).S16(100).Op(EventNames.EV_SE_VOL).S16(40)
+            .Op(EventNames.EV_SE_PLAY).S16(7).Op(WAIT).S16(60).Op(EventNames.EV_BGM_STOP_FADE).S16(400).Op(WAIT).S16(30).Op(EF_ON).S16(1).Op(FINISH);
+        Write("ev_cache", file);
+
+        string[] Keys(Dictionary<string, AudioKeepData> _cache) => _cache.Keys.OrderBy(k => k).ToArray();
+        foreach (var (name, cache, n) in new[] { ("bgm", bgmCache, (Func<int, string>)AudioName.GetBgmFileName), ("se", seCache, AudioName.GetSeFileName) })
+        {
+            Assert.Equal(0, Ev.SetEventer("ev_cache", name));
+            Frame();                                                            // each command ends the frame
+            if (name == "se") Frame();
+            Frame();
+            Assert.Equal(new[] { n(1), n(2) }, Keys(cache));
+            Frame();
+            Assert.Equal(new[] { n(1), n(2), n(3) }, Keys(cache));             // room for a third
+            Frame();
+            Assert.Equal(new[] { n(2), n(3), n(4) }, Keys(cache));             // the oldest makes room
+            Frame();
+            Assert.Single(cache);                                               // two more than the room left go
+            Frame();
+            Assert.Equal(2, cache.Count);
+            Assert.Contains(n(5), cache.Keys);
+            Frame();
+            Assert.Empty(cache);
+            Frame();
+            Assert.Equal(0, Ev.GetPlayingCount());
+        }
+
+        Assert.Equal(0, Ev.SetEventer("ev_cache", "fade"));
+        Frame();
+        Frame();
+        Assert.True(sources[0].isPlaying);
+        Assert.Equal(AudioName.GetBgmFileName(6), sources[0].clip.name);
+        Assert.InRange(sources[0].volume, 0.01f, 0.1f);                         // fading in at 2 a second
+        Assert.Equal(0.4f, audio.SE_GetVolume());
+        Assert.All(sources.Skip(1), a => Assert.Equal(0.4f, a.volume));
+        Frame();
+        Assert.Contains(sources.Skip(1), a => a.isPlaying);
+        for (int i = 0; i < 60; i++) Frame();
+        Assert.Equal(1f, sources[0].volume);
+        Frame();
+        Frame();
+        Assert.True(sources[0].isPlaying && sources[0].volume < 1f);           // fading out at 4 a second
+        for (int i = 0; i < 35; i++) Frame();
+        Assert.True(Ev.CheckFlag(1));
+        Assert.False(sources[0].isPlaying);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
     public void ChoicesWaitForAButtonAndCheckNumberJumpsToTheChosenBlock()
     {
         HostRoot();
@@ -957,6 +1022,238 @@ public class EventScriptTests : IDisposable
         Steps(300);
         Near(new Vector2(0.60f, -0.96f), npc0.transform.position);
         Near(new Vector2(1.80f, -0.96f), npc1.transform.position);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void PartyEditCommandsOpenTheScreenOnATempLayoutHoldTheScriptUntilClosedAndCopyItToTheParty()
+    {
+        const int A = SaveDataManager.PARTY_KIND_SH_ID_TEMP_A, B = SaveDataManager.PARTY_KIND_SH_ID_TEMP_B;
+        var file = new ScriptFile();
+        // 3023/3024: character ids ended by -1; 3017 opens layout A, 3020 waits and closes, 3026 copies A to the party.
+        file.Add("temp").Block().Op(EventNames.EV_PARTY_CHARA_ENTRY).S16(1).Op(EventNames.EV_PARTY_CHARA_ENTRY).S16(2)
+            .Op(EventNames.EV_PARTY_TEMP_CLAER)
+            .Op(EventNames.EV_PARTY_INIT_A).S16(1).S16(0).S16(1).S16(-1).Op(EventNames.EV_PARTY_INIT_B).S16(2).S16(-1)
+            .Op(EventNames.EV_PARTY_EDIT_ON_A).Op(EventNames.EV_PARTY_EDIT_WAIT).Op(EventNames.EV_PARTY_COPY_A).Op(EF_ON).S16(901).Op(FINISH);
+        // 3016 opens the party itself; 3021 waits and leaves the screen standing.
+        file.Add("live").Block().Op(EventNames.EV_PARTY_EDIT_ON).Op(EventNames.EV_PARTY_EDIT_WAIT_2).Op(EF_ON).S16(902).Op(FINISH);
+        WriteAllLanguages("ev_edit", file);
+        MapScene scene = MapRoot();
+        SaveDataManager save = SaveDataManager.Instance;
+        save.m_party_sh[3, A] = 2;                                              // left over: the clear drops it
+        save.Chara_SetPartyLock(0, true);
+        int[] Layout(int _kind) => Enumerable.Range(0, 4).Select(i => (int)save.Party_GetID(i, _kind)).ToArray();
+        string lia = LoadDataManager.Instance.m_chara_s[1, 0];
+
+        Assert.Equal(0, Ev.SetEventer("ev_edit", "temp"));
+        Steps(3);
+        Assert.Equal(new[] { 1, 0, -1, -1 }, Layout(A));                       // 1 listed once
+        Assert.Equal(new[] { 2, -1, -1, -1 }, Layout(B));
+        Assert.True(save.Chara_CheckPartyLock(0) && save.Chara_CheckPartyLock(1) && save.Chara_CheckPartyLock(2));
+        PartyUIController edit = UnityEngine.Object.FindObjectOfType<PartyUIController>();
+        Assert.NotNull(edit);
+        Assert.True(scene.PartyEdit_CheckProc());
+        Assert.Equal(lia, edit.transform.Find("MainSpace/window/CharacterSpace/chara_1/name").GetComponent<Text>().text);
+        Steps(30);
+        Assert.False(Ev.CheckFlag(901));                                          // the wait holds the script
+        Assert.Equal(new[] { 0, -1, -1, -1 }, Layout(-1));
+
+        // Back asks first (the event's screen ends through its dialog); yes closes it and the script goes on.
+        UIManager.RequestBtnClick(edit.transform.Find("BackSpace/BacKButton").gameObject);
+        Steps(3);
+        Assert.True(edit.transform.Find("CheckSpace/window/double").gameObject.activeSelf);
+        UIManager.RequestBtnClick(edit.transform.Find("CheckSpace/window/double/yes").gameObject);
+        Steps(3);
+        Assert.True(Ev.CheckFlag(901));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PartyUIController>());
+        Assert.False(scene.PartyEdit_CheckProc());
+        Assert.Equal(new[] { 1, 0, -1, -1 }, Layout(-1));
+
+        Assert.Equal(0, Ev.SetEventer("ev_edit", "live"));
+        Steps(3);
+        edit = UnityEngine.Object.FindObjectOfType<PartyUIController>();
+        Assert.Equal(lia, edit.transform.Find("MainSpace/window/CharacterSpace/chara_1/name").GetComponent<Text>().text);
+        UIManager.RequestBtnClick(edit.transform.Find("BackSpace/BacKButton").gameObject);
+        Steps(3);
+        UIManager.RequestBtnClick(edit.transform.Find("CheckSpace/window/double/yes").gameObject);
+        Steps(3);
+        Assert.True(Ev.CheckFlag(902));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<PartyUIController>());   // 3021 leaves it standing
+        Assert.False(scene.PartyEdit_CheckProc());
+        Assert.Equal(0, Ev.GetPlayingCount());
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void EffectCommandsLoadPlacePlayPauseMoveAndWaitOnAMapEffectAndTheCutsceneEndClearsTheirKind()
+    {
+        // As the handlers read them: 2203-2205 slot, EFFECT row, cell x, y; 2206-2208 and 2210 slot; 2209 slot, time,
+        // cell x, y; 2211 slot, action; 2213 slot, shift x, y (hundredths of a cell).
+        var file = new ScriptFile();
+        file.Add("eff").Block()
+            .Op(EventNames.EV_MAP_EFF_LOAD).S16(0).S16(11).S16(2).S16(3)               // the camp fire (loops) at cell (2,3)
+            .Op(EventNames.EV_MAP_EFF_PLAY).S16(0).Op(EventNames.EV_MAP_EFF_PAUSE_ON).S16(0).Op(WAIT).S16(10)
+            .Op(EventNames.EV_MAP_EFF_PAUSE_OFF).S16(0).Op(EventNames.EV_MAP_EFF_SHIFT_POS).S16(0).S16(100).S16(-50)
+            .Op(EventNames.EV_MAP_EFF_ALL_HIDE).Op(WAIT).S16(10)
+            .Op(EventNames.EV_MAP_EFF_ALL_SHOW).Op(EventNames.EV_MAP_EFF_MOVE).S16(0).S16(20).S16(5).S16(1).Op(WAIT).S16(30)
+            .Op(EventNames.EV_MAP_EFF_CHANGE).S16(0).S16(2)
+            .Op(EventNames.EV_MAP_EFF_LOAD_3).S16(1).S16(20).S16(0).S16(0)            // a one-shot fire
+            .Op(EventNames.EV_MAP_EFF_LOAD_2).S16(2).S16(21).S16(1).S16(1)            // kind 21: outlives the cutscene end
+            .Op(EventNames.EV_MAP_EFF_PLAY).S16(1).Op(EventNames.EV_MAP_EFF_END_WAIT).S16(1).Op(EF_ON).S16(901)
+            .Op(WAIT).S16(10).Op(EventNames.EV_C_EV_END_FADOUT_SKIP).Op(EF_ON).S16(902).Op(FINISH);
+        WriteAllLanguages("ev_eff", file);
+        MapRoot();
+        SS6_EffectManager effects = SS6_EffectManager.Instance;
+        int[] slots = Field<int[]>(typeof(EventManager), Ev, "m_map_eff_indexs");
+        GameObject Slot(int _slot, int _kind) => effects.GetGameObject(slots[_slot], _kind);
+        Script_SpriteStudio6_Root Ctrl(int _slot, int _kind) => Slot(_slot, _kind).GetComponentInChildren<Script_SpriteStudio6_Root>();
+        // One of the map's own effects, entered as the map load enters them, for 2222/2223.
+        GameObject own = new GameObject("own");
+        own.AddComponent<Script_SpriteStudio6_Root>();
+        var ownData = new CharacterManager.cMapEffData { m_create_index = effects.Create(SS6_EffectManager.SCENE_KIND_MAP, own, GameObject.FindGameObjectWithTag("Map/EffectData").transform, false, Vector3.zero, Vector3.one, 0, 0) };
+        CharacterManager.Instance.Effect_Entry(ownData);
+
+        Assert.Equal(0, Ev.SetEventer("ev_eff", "eff"));
+        void Until(Func<bool> _state, string _what)
+        {
+            for (int i = 0; !_state(); i++) { Assert.True(i < 120, _what); StandIn.Step(); }
+        }
+        Until(() => slots[0] != -1, "made after its prefab loads");
+        Assert.Equal("Map/EffectData", Slot(0, 20).transform.parent.tag);
+        Near(new Vector2(0.60f, -0.84f), Slot(0, 20).transform.position);
+        Assert.True(Ctrl(0, 20).FlagHideForce);                                 // hidden until played
+        Until(() => !Ctrl(0, 20).FlagHideForce, "played");
+        Until(() => Ctrl(0, 20).FlagHideForce, "paused");
+        Steps(5);
+        Near(new Vector2(0.60f, -0.84f), Slot(0, 20).transform.position);
+        Until(() => !Ctrl(0, 20).FlagHideForce, "resumed");
+        Until(() => !own.activeSelf, "the map's effects hidden");
+        Near(new Vector2(0.84f, -0.96f), Slot(0, 20).transform.position);      // shifted a cell right, half a cell down
+        Until(() => own.activeSelf, "the map's effects shown");
+        Until(() => Ctrl(0, 20).IndexAnimation == 2, "its action changed");
+        Near(new Vector2(1.32f, -0.36f), Slot(0, 20).transform.position);      // moved to cell (5,1) before
+        Until(() => slots[1] != -1 && slots[2] != -1, "two more made");
+        Assert.False(Ev.CheckFlag(901));
+        Until(() => Ev.CheckFlag(901), "the one-shot ended");
+        GameObject kept = Slot(2, 21);
+        Near(new Vector2(0.36f, -0.36f), kept.transform.position);
+        Until(() => Ev.CheckFlag(902), "the cutscene end");
+        Assert.Equal(new[] { -1, -1 }, new[] { slots[0], slots[1] });          // kind 20 cleared, kind 21 kept
+        Assert.Same(kept, Slot(2, 21));
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void MapCommandsPlayTheMapBgmUpdateQuestsAskForAReviewHoldOnTheSaveScreenAndGoToTheTitle()
+    {
+        var file = new ScriptFile();
+        file.Add("misc").Block().Op(EventNames.EV_MAP_BGM_PLAY).Op(EventNames.EV_MAP_QUEST_UPDATE).Op(EventNames.EV_MAP_QUEST_SHOW_LABEL)
+            .Op(EventNames.EV_MAP_CHECK_SKIP_REVIEW).U8(1)                      // a review can be asked: not taken
+            .Op(EventNames.EV_MAP_REVIEW_ON).Op(EventNames.EV_MAP_REVIEW_WAIT).Op(EF_ON).S16(901)
+            .Op(EventNames.EV_MAP_SAVE_UI_ON).S16(0).Op(EventNames.EV_MAP_SAVE_BACK_ALPHA).S16(50).Op(EventNames.EV_MAP_SAVE_UI_WAIT)
+            .Op(EF_ON).S16(902).Op(FINISH)
+            .Block().Op(EF_ON).S16(903).Op(FINISH);
+        file.Add("asked").Block().Op(EventNames.EV_MAP_CHECK_SKIP_REVIEW).U8(1).Op(EF_ON).S16(904).Op(FINISH)
+            .Block().Op(EventNames.EV_MAP_REVIEW_ON).Op(EventNames.EV_MAP_REVIEW_WAIT).Op(EventNames.EV_MAP_GOTO_TITLE).Op(FINISH);
+        WriteAllLanguages("ev_misc", file);
+        MapScene scene = MapRoot();
+        SaveDataManager save = SaveDataManager.Instance;
+        AudioManager.Instance.BGM_Stop();
+        Array.Clear(save.m_quest_by);
+        Transform canvas = GameObject.FindGameObjectWithTag("UIs/Canvas").transform;
+        GameObject sysMes = canvas.Find("SysMes").gameObject;
+        CanvasGroup banner = Field<CanvasGroup>(typeof(MapScene), scene, "m_mapTextGroup");
+        Steps(300);
+        Assert.False(banner.gameObject.activeSelf);
+
+        Assert.Equal(0, Ev.SetEventer("ev_misc", "misc"));
+        Steps(4);
+        AudioSource bgm = GameObject.FindGameObjectWithTag(TagName.AudioObject).GetComponent<AudioSource>();
+        Assert.True(bgm.isPlaying);
+        Assert.Equal(AudioName.BGM00, bgm.clip.name);                          // TestTown's row: bgm=0
+        Assert.Equal(new[] { 1, 1, 1 }, Enumerable.Range(0, 3).Select(q => (int)save.m_quest_by[q, SaveDataManager.QUEST_KIND_BY_RELEASE]).ToArray());
+        int frames = 0;
+        while (!sysMes.activeSelf && frames++ < 120) StandIn.Step();
+        Assert.Equal(LocaleTextNames.GetLocaleText(520), sysMes.GetComponentInChildren<Text>().text);
+        Steps(60);
+        Assert.False(Ev.CheckFlag(901) || Ev.CheckFlag(903));                  // the wait holds while it asks
+        sysMes.transform.Find("button_space/double/yes").GetComponent<ButtonController>().ButtonProc();
+        while (!Ev.CheckFlag(901) && frames++ < 300) StandIn.Step();
+        Assert.True(Ev.CheckFlag(901));
+        Assert.False(save.Sys_GetReviewUsed());                                 // the refused licence asks no store
+
+        while (!scene.Save_CheckProc() && frames++ < 300) StandIn.Step();
+        Steps(2);
+        SaveUIController saveUi = UnityEngine.Object.FindObjectOfType<SaveUIController>();
+        Assert.Equal(0.5f, saveUi.transform.Find("BackHideFilter").GetComponent<Image>().color.a);
+        Steps(30);
+        Assert.False(Ev.CheckFlag(902));
+        UIManager.RequestBtnClick(saveUi.transform.Find("Canvas/Panel_3/BacKButton").gameObject);
+        Steps(3);
+        Assert.True(Ev.CheckFlag(902) && !Ev.CheckFlag(903));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SaveUIController>());
+        Assert.False(scene.Save_CheckProc());
+        while (!banner.gameObject.activeSelf && frames++ < 300) StandIn.Step();
+        Assert.True(banner.transform.Find("obj_2").gameObject.activeSelf);      // after the script: the new quests' notice
+        Assert.False(banner.transform.Find("obj_1").gameObject.activeSelf);     // without the map's name
+
+        // Once asked, 2224 jumps; the jumped-to block asks nothing more and goes to the title.
+        save.Sys_SetReviewUsed(true);
+        Assert.Equal(0, Ev.SetEventer("ev_misc", "asked"));
+        Steps(3);
+        Assert.False(Ev.CheckFlag(904));
+        Assert.False(sysMes.activeSelf);
+        for (frames = 0; UnityEngine.Object.FindObjectOfType<TitleScene>() == null; frames++)
+        {
+            Assert.True(frames < 600, "the title did not load");
+            StandIn.Step();
+        }
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void CutsceneCommandsFadeHideTheCharactersShowTheNamedNpcsAndRestoreAllAtTheEnd()
+    {
+        // 1218-1224 list NPC numbers ended by -1.
+        var file = new ScriptFile();
+        file.Add("cut").Block().Op(EventNames.EV_C_INPUT_DISABLE).Op(EventNames.EV_C_EV_INIT).Op(EventNames.EV_C_EV_INIT_WAIT).Op(EF_ON).S16(901)
+            .Op(EventNames.EV_C_ACTIVE_ON_2).S16(0).S16(1).S16(-1).Op(EventNames.EV_C_ACTIVE_OFF).S16(1)
+            .Op(EventNames.EV_C_IMAGE_OFF_2).S16(0).S16(-1).Op(WAIT).S16(5).Op(EventNames.EV_C_IMAGE_ON).S16(0)
+            .Op(EventNames.EV_C_EV_START).Op(EventNames.EV_C_EV_START_WAIT).Op(EF_ON).S16(902)
+            .Op(EventNames.EV_C_EV_END).Op(EventNames.EV_C_EV_END_WAIT).Op(EF_ON).S16(903).Op(EventNames.EV_C_INPUT_ENABLE).Op(FINISH);
+        WriteAllLanguages("ev_cut", file);
+        MapRoot();
+        CharacterManager chara = CharacterManager.Instance;
+        NPCController npc0 = chara.GetCharacterObject(1, 0).GetComponent<NPCController>();
+        NPCController npc1 = chara.GetCharacterObject(1, 1).GetComponent<NPCController>();
+        SpriteRenderer hero = chara.MainPlayer_GetCtrl().GetComponent<CreativeSpore.RpgMapEditor.DirectionalAnimationInterface>().TargetSpriteRenderer;
+        SpriteRenderer image0 = npc0.GetComponent<CreativeSpore.RpgMapEditor.DirectionalAnimationInterface>().TargetSpriteRenderer;
+        FadeSetting fade = UnityEngine.Object.FindObjectOfType<FadeSetting>();
+        void Until(Func<bool> _state, string _what)
+        {
+            for (int i = 0; !_state(); i++) { Assert.True(i < 120, _what); StandIn.Step(); }
+        }
+
+        Assert.Equal(0, Ev.SetEventer("ev_cut", "cut"));
+        StandIn.Step();
+        Assert.True(Ev.CheckInputStop() && Ev.Chara_CheckCharaEventNowProc());
+        Assert.True(npc1.gameObject.activeSelf);                               // still fading in
+        Until(() => Ev.CheckFlag(901), "the fade in");
+        Assert.Equal(1f, fade.Range);
+        Assert.False(hero.enabled);                                             // all hidden by the fade's end ...
+        Assert.True(npc0.gameObject.activeSelf && npc1.gameObject.activeSelf);   // ... and the listed NPCs shown in that frame
+        Steps(2);
+        Assert.True(npc0.gameObject.activeSelf);
+        Assert.False(npc1.gameObject.activeSelf);                              // shown, then hidden again
+        Assert.Equal(0f, image0.color.a);
+        Until(() => image0.color.a == 1f, "the image shown");
+        Until(() => Ev.CheckFlag(902), "the fade out");
+        Assert.Equal(0f, fade.Range);
+        Assert.True(Ev.Chara_CheckCharaEventNowProc());
+        Until(() => Ev.CheckFlag(903), "the end");
+        Assert.True(hero.enabled && npc0.gameObject.activeSelf && npc1.gameObject.activeSelf);   // as before the cutscene
+        Assert.False(Ev.CheckInputStop() || Ev.Chara_CheckCharaEventNowProc());
+        Assert.Equal(0, Ev.GetPlayingCount());
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
 
