@@ -95,7 +95,7 @@ public partial class BattleScene : BaseScene
 
         int push_index = -1;
 
-        var event_btn_i = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique);
+        var event_btn_i = SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent();
         var event_btn = (eButtonUniqueType)event_btn_i;
         switch (event_btn)
         {
@@ -502,7 +502,7 @@ public partial class BattleScene : BaseScene
                 if (GamePadController.PUSH_CROSS_ONE())
                 { UIManager.RequestBtnClick(Tuto_GetWindow().transform.Find(TUTO_WINDOW_BTN).gameObject); }
 
-                var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique);
+                var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent();
                 switch (event_btn)
                 {
                     case eButtonUniqueType.Menu_Common_Yse:
@@ -966,7 +966,7 @@ public partial class BattleScene : BaseScene
                 else
                 {
                     m_result_hard.RequestProc(0, 0, false);
-                    var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique);
+                    var event_btn = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent();
                     switch (event_btn)
                     {
                         case eButtonUniqueType.Menu_Common_Yse:

@@ -576,15 +576,16 @@ public partial class DebugManager : MonoBehaviour {
 									UseHorizontalScope( null, () =>
 										{
 											for( int j = 0 ; j < 2 && i < battle_scene_player_count ; j++ ) {
+												int temp = i;
 												UseButton( (i + 1) + " : " + scene.GetPlayerData(i).GetName(), 32, GetOptionsRect(BTN_MAIN_W, BTN_MAIN_H), () =>
 													{
 														// With kind None, all of the target's effects are
 														// cleared. Any other kind is applied through
 														// Buff_SetActive.
 														if( m_buff_kind == BattleScene.eBuffKind.None ) {
-															scene.GetPlayerData(i).Buff_AllRelease();
+															scene.GetPlayerData(temp).Buff_AllRelease();
 														} else {
-															scene.GetPlayerData(i).Buff_SetActive(scene, m_buff_kind, 3, 100);
+															scene.GetPlayerData(temp).Buff_SetActive(scene, m_buff_kind, 3, 100);
 														}
 													}, Util.eColorList.Red);
 												i++;
@@ -610,12 +611,13 @@ public partial class DebugManager : MonoBehaviour {
 									UseHorizontalScope( null, () =>
 										{
 											for( int j = 0 ; j < 2 && i < battle_scene_enemy_count ; j++ ) {
+												int temp = i;
 												UseButton( (i + 1) + " : " + scene.GetEnemyData(i).GetName(), 32, GetOptionsRect(BTN_MAIN_W, BTN_MAIN_H), () =>
 													{
 														if( m_buff_kind == BattleScene.eBuffKind.None ) {
-															scene.GetEnemyData(i).Buff_AllRelease();
+															scene.GetEnemyData(temp).Buff_AllRelease();
 														} else {
-															scene.GetEnemyData(i).Buff_SetActive(scene, m_buff_kind, 3, 100);
+															scene.GetEnemyData(temp).Buff_SetActive(scene, m_buff_kind, 3, 100);
 														}
 													}, Util.eColorList.Blue );
 												i++;
@@ -736,6 +738,7 @@ public partial class DebugManager : MonoBehaviour {
 					}
 
 					int chara_id = save.m_party_sh[i,0];
+					int temp = i;
 
 					UseHorizontalScope( null, () =>
 						{
@@ -787,7 +790,7 @@ public partial class DebugManager : MonoBehaviour {
 
 											if( chara_id == -1 || save.Chara_CheckPartyLock(chara_id) == false ) {
 												m_party_proc = 3;
-												m_party_select_index = i;
+												m_party_select_index = temp;
 											}
 
 											break;
@@ -858,30 +861,31 @@ public partial class DebugManager : MonoBehaviour {
 									}
 								}
 
+								int temp = i;
 								UseButton( text, 32, GetOptionsRect(BTN_MAIN_W, BTN_MAIN_H), () =>
 									{
 										back_flag = true;
 
 										// A click on an inactive character does nothing except end
 										// drawing for this frame.
-										if( i != -1 && save.Chara_CheckActive(i) == false ) {
+										if( temp != -1 && save.Chara_CheckActive(temp) == false ) {
 											return;
 										}
 
 										m_party_proc = 1;
 
-										if( i == -1 ) {
+										if( temp == -1 ) {
 											save.Party_Release( m_party_select_index, false, -1 );
 										} else {
 											// If the character already holds another slot, the two
 											// slots swap numbers instead of the character being
 											// entered twice.
-											int ent = save.Party_CheckEntryChara( i, -1, -1 );
+											int ent = save.Party_CheckEntryChara( temp, -1, -1 );
 
 											if( ent != -1 ) {
 												save.Party_ChangeNumber( m_party_select_index, ent );
 											} else {
-												save.Party_Entry( m_party_select_index, i );
+												save.Party_Entry( m_party_select_index, temp );
 											}
 										}
 

@@ -585,13 +585,14 @@ public partial class DebugManager : MonoBehaviour
             // Buttons for 10% to 100% of max HP.
             for (int i = 1; i <= 10; ++i)
             {
+                int temp = i;
                 UseButton(i * 10 + "%", 32, GetOptionsRect(132.192f, 104f), () =>
                 {
                     back = true;
                     int hpdmi = data.Status_GetHPMax();
                     // The value is truncated toward zero and clamped to the range 0 to max. For
                     // example, max 95 at 30% gives 95 × 0.3 = 28.5, which becomes 28.
-                    int now_hp = Mathf.Clamp((int)(hpdmi * (i / 10f)), 0, hpdmi);
+                    int now_hp = Mathf.Clamp((int)(hpdmi * (temp / 10f)), 0, hpdmi);
                     data.Status_SetHp(now_hp);
                     // UI 更新
                     if (m_status_select_player)
@@ -643,9 +644,10 @@ public partial class DebugManager : MonoBehaviour
             value = _value_1;
             for (int i = 0; i < _length; ++i)
             {
+                int temp = value;
                 UseButton("-" + value, 32, GetOptionsRect(BTN_MAIN_W / 5f, 104f), () =>
                 {
-                    _method.Invoke(-value);
+                    _method.Invoke(-temp);
                     result = true;
                 }, Util.eColorList.Gray, TextAnchor.MiddleCenter, false);
                 // Integer division, so if _length has more steps than _value_1 has digits, the
@@ -660,9 +662,10 @@ public partial class DebugManager : MonoBehaviour
             value = _value_2;
             for (int i = 0; i < _length; ++i)
             {
+                int temp = value;
                 UseButton("+" + value, 32, GetOptionsRect(BTN_MAIN_W / 5f, 104f), () =>
                 {
-                    _method.Invoke(+value);
+                    _method.Invoke(+temp);
                     result = true;
                 }, Util.eColorList.Gray, TextAnchor.MiddleCenter, false);
                 value *= 10;
@@ -788,13 +791,14 @@ public partial class DebugManager : MonoBehaviour
             // the skill list.
             for (int i = 0; i < 7; ++i)
             {
+                int temp = i;
                 UseButton(skill_ids[i].ToString(), 32, GetOptionsRect(BTN_MAIN_W / 5f, 117f), () =>
                 {
                     result = true;
                     skill_proc_kind = 1;
                     skill_select_player = _self_player;
                     skill_select_player_index = _self_index;
-                    skill_select_array_index = i;
+                    skill_select_array_index = temp;
                 }, Util.eColorList.Gray, TextAnchor.MiddleCenter, false);
             }
         });
@@ -833,6 +837,7 @@ public partial class DebugManager : MonoBehaviour
                         skill_text = i + "_" + _data.m_skill_s[i, 0];
                     }
 
+                    int temp = i;
                     UseButton(skill_text, 32, GetOptionsRect(BTN_MAIN_W * 0.4f, 117f), () =>
                     {
                         // Returns to the slot list right after a skill is picked.
@@ -852,7 +857,7 @@ public partial class DebugManager : MonoBehaviour
                         if (success)
                         {
                             // The table row index is stored as the skill ID.
-                            data.Skill_SetID(skill_select_array_index, i);
+                            data.Skill_SetID(skill_select_array_index, temp);
                         }
                     }, Util.eColorList.Gray, TextAnchor.MiddleCenter, false);
                     ++i;
@@ -991,13 +996,14 @@ public partial class DebugManager : MonoBehaviour
             int[] passive_ids = _player_data.Passive_GetIDs();
             for (int i = 0; i < 5; ++i)
             {
+                int temp = i;
                 UseButton(passive_ids[i].ToString(), 32, GetOptionsRect(BTN_MAIN_W / 5f, 117f), () =>
                 {
                     result = true;
                     passive_proc_kind = 1;
                     passive_select_player = _self_player;
                     passive_select_player_index = _self_index;
-                    passive_select_array_index = i;
+                    passive_select_array_index = temp;
                 }, Util.eColorList.Gray, TextAnchor.MiddleCenter, false);
             }
         });
@@ -1035,6 +1041,7 @@ public partial class DebugManager : MonoBehaviour
                         passive_text = i + "_" + _data.m_passive_s[i, 0];
                     }
 
+                    int temp = i;
                     UseButton(passive_text, 32, GetOptionsRect(BTN_MAIN_W * 0.4f, 117f), () =>
                     {
                         passive_proc_kind = 0;
@@ -1049,7 +1056,7 @@ public partial class DebugManager : MonoBehaviour
                         }
 
                         // Writes the table row index, or −1, into the chosen passive slot.
-                        data.Passive_SetID(passive_select_array_index, i);
+                        data.Passive_SetID(passive_select_array_index, temp);
                     }, Util.eColorList.Gray, TextAnchor.MiddleCenter, false);
                     ++i;
                 }

@@ -220,6 +220,7 @@ public partial class DebugManager : MonoBehaviour
 						}
 
 						bool flg = save.Item_CheckNowEquipUser( this.m_item_kind, i );
+						int temp = i;
 						this.UseButton( id + "_" + info_text + ( flg ? "（装備中）" : string.Empty ),
 						32, this.GetOptionsRect( DebugManager.BTN_MAIN_W * 0.55f, DebugManager.BTN_MAIN_H * ( 9f / 10f ) ),
 						() =>
@@ -227,9 +228,9 @@ public partial class DebugManager : MonoBehaviour
 							// The equipped state is checked again at click time, because the label
 							// colour was decided when the row was drawn; equipped items are never
 							// released from here.
-							if ( save.Item_CheckNowEquipUser( this.m_item_kind, i ) )       return;
+							if ( save.Item_CheckNowEquipUser( this.m_item_kind, temp ) )       return;
 							back = true;
-							save.Item_Release( this.m_item_kind, i );
+							save.Item_Release( this.m_item_kind, temp );
 						}, flg ? Util.eColorList.Orange : Util.eColorList.LightGray );
 					}
 				} );
@@ -531,19 +532,18 @@ public partial class DebugManager : MonoBehaviour
 			// buttons per row, each ten times the last, starting from FLAG_DRAW_MAX_COUNT.
 			int length = 9999999.ToString().Length - 2;
 
-			int work_add = 0;
-
 			this.UseHorizontalScope( null, () =>
 			{
 				int value = FLAG_DRAW_MAX_COUNT;
 				for ( int n = 0; n < length; ++n )
 				{
+					// value is multiplied after each button, so each lambda keeps its own copy, the
+					// step on its label. The gold is added in the lambda, as a pad press runs it
+					// in the next Update.
+					int temp = value;
 					this.UseButton( "+" + value, 32, this.GetOptionsRect( DebugManager.BTN_MAIN_W * 0.275f, BTN_MAIN_H ), () =>
 					{
-						// value is declared once outside the loop and multiplied after each
-						// button, so every button's lambda sees the value after the loop ends, not
-						// the one on its label.
-						work_add = value;
+						save.User_AddGold( temp );
 					}, Util.eColorList.Gray );
 					value *= 10;
 				}
@@ -554,16 +554,14 @@ public partial class DebugManager : MonoBehaviour
 				int value = FLAG_DRAW_MAX_COUNT;
 				for ( int n = 0; n < length; ++n )
 				{
+					int temp = value;
 					this.UseButton( "-" + value, 32, this.GetOptionsRect( DebugManager.BTN_MAIN_W * 0.275f, BTN_MAIN_H ), () =>
 					{
-						work_add = value * -1;
+						save.User_AddGold( temp * -1 );
 					}, Util.eColorList.Gray );
 					value *= 10;
 				}
 			} );
-
-			//値が変更された場合
-			if ( work_add != 0 )    save.User_AddGold( work_add );
 
 		} );
 	}
@@ -582,19 +580,18 @@ public partial class DebugManager : MonoBehaviour
 			// on up to 1000000.
 			int length = ( (60 * 60 * 1000) - 10 ).ToString().Length + 1 - 2;
 
-			int work_add = 0;
-
 			this.UseHorizontalScope(null, () =>
 			{
-				// value is reset to 10 before each row, but the lambdas capture this one shared
-				// variable, so a click reads its value after drawing, not the step shown on the
-				// label.
+				// value is reset to 10 before each row and shared by both rows, so each lambda
+				// keeps its own copy, the step on its label, and adds it itself (a pad press runs
+				// it in the next Update).
 				value = 10;
 				for (int n = 0; n < length; ++n)
 				{
+					int temp = value;
 					this.UseButton("+" + value, 32, this.GetOptionsRect(DebugManager.BTN_MAIN_W * 0.275f, BTN_MAIN_H), () =>
 					{
-						work_add = value;
+						save.User_AddPlayTime(temp);
 					}, Util.eColorList.Gray);
 					value *= 10;
 				}
@@ -605,16 +602,14 @@ public partial class DebugManager : MonoBehaviour
 				value = 10;
 				for (int n = 0; n < length; ++n)
 				{
+					int temp = value;
 					this.UseButton("-" + value, 32, this.GetOptionsRect(DebugManager.BTN_MAIN_W * 0.275f, BTN_MAIN_H), () =>
 					{
-						work_add = value * -1;
+						save.User_AddPlayTime(temp * -1);
 					}, Util.eColorList.Gray);
 					value *= 10;
 				}
 			});
-
-			//値が変更された場合
-			if (work_add != 0)      save.User_AddPlayTime(work_add);
 
 		});
 	}

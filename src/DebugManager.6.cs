@@ -145,6 +145,7 @@ public partial class DebugManager : MonoBehaviour
                                 else{ color = Util.eColorList.Gray; }
                             }
 
+                            int temp = i;
                             UseButton(text,32,GetOptionsRect(BTN_MAIN_W * 0.2f, 91.0f),() =>
                             {
                                 // Setting back stops drawing the remaining buttons this frame once
@@ -153,39 +154,39 @@ public partial class DebugManager : MonoBehaviour
                                 back = true;
                                 // Negative i is only ever -2 or -1 here, so i == -2 means switch
                                 // every quest on and -1 means switch every quest off.
-                                if(i < 0)
+                                if(temp < 0)
                                 {
                                     for(int a=0; a<length; a++)
                                     {
                                         switch(m_quest_quest_kind)
                                         {
-                                        case 0: save.Quest_SetReleaseActive(a, i == -2); break;
-                                        case 1: save.Quest_SetClearActive(a, i == -2); break;
-                                        case 2: save.Quest_SetRewardActive(a, i == -2);  break;
+                                        case 0: save.Quest_SetReleaseActive(a, temp == -2); break;
+                                        case 1: save.Quest_SetClearActive(a, temp == -2); break;
+                                        case 2: save.Quest_SetRewardActive(a, temp == -2);  break;
                                         // The check kind has no setter on the save manager, so its
                                         // byte is written directly: 1 for on and 0 for off.
-                                        case 3: save.m_quest_by[a, kind] = (i == -2)? (byte)1 : (byte)0; break;
+                                        case 3: save.m_quest_by[a, kind] = (temp == -2)? (byte)1 : (byte)0; break;
                                         }
                                     }
                                 }
-                                else if(save.m_quest_by[i, kind] == (int)SaveDataManager.EQuestStatus.Clear)
+                                else if(save.m_quest_by[temp, kind] == (int)SaveDataManager.EQuestStatus.Clear)
                                 {
                                     switch(m_quest_quest_kind)
                                     {
-                                    case 0: save.Quest_SetReleaseActive(i, false); break;
-                                    case 1: save.Quest_SetClearActive(i, false); break;
-                                    case 2: save.Quest_SetRewardActive(i, false);  break;
-                                    case 3: save.m_quest_by[i, kind] = (byte)SaveDataManager.EQuestStatus.Non; break;
+                                    case 0: save.Quest_SetReleaseActive(temp, false); break;
+                                    case 1: save.Quest_SetClearActive(temp, false); break;
+                                    case 2: save.Quest_SetRewardActive(temp, false);  break;
+                                    case 3: save.m_quest_by[temp, kind] = (byte)SaveDataManager.EQuestStatus.Non; break;
                                     }
                                 }
                                 else
                                 {
                                     switch(m_quest_quest_kind)
                                     {
-                                    case 0: save.Quest_SetReleaseActive(i, true); break;
-                                    case 1: save.Quest_SetClearActive(i, true); break;
-                                    case 2: save.Quest_SetRewardActive(i, true);  break;
-                                    case 3: save.m_quest_by[i, kind] = (byte)SaveDataManager.EQuestStatus.Clear; break;
+                                    case 0: save.Quest_SetReleaseActive(temp, true); break;
+                                    case 1: save.Quest_SetClearActive(temp, true); break;
+                                    case 2: save.Quest_SetRewardActive(temp, true);  break;
+                                    case 3: save.m_quest_by[temp, kind] = (byte)SaveDataManager.EQuestStatus.Clear; break;
                                     }
                                 }
                             },color);

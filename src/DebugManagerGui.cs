@@ -197,6 +197,7 @@ public partial class DebugManager : MonoBehaviour
             // accept both.
             for( int i=0; i<2; ++i )
             {
+                int temp = i;
                 UseButton( _player_data.Status_GetTribe( i ).GetName() , 32 ,
                     GetOptionsRect( 257.03998f , 117.0f ) , () =>
                 {
@@ -204,10 +205,8 @@ public partial class DebugManager : MonoBehaviour
                     tribe_proc_kind = 1;
                     tribe_select_player = _self_player;
                     tribe_select_player_index = _self_index;
-                    // i is the loop variable, captured by the lambda. This is correct only if the
-                    // button invokes the callback during its own call, before i changes. Deferring
-                    // the callback would record 2.
-                    tribe_select_array_index = i;
+                    // The copy of i, since a pad press runs this callback in the next Update.
+                    tribe_select_array_index = temp;
                 } ,
                 Util.eColorList.Gray,
                 TextAnchor.MiddleCenter );
@@ -705,14 +704,14 @@ public partial class DebugManager : MonoBehaviour
                             if( is_back ) { return; }
 
                             string text = data.m_encount_i[ table_list[ j ] , 0 ] + " : " + data.m_encount_i[ table_list[ j ] , 1 ];
+                            // The row is copied: j moves on and table_list is refilled for the next
+                            // controller before a pad press runs the callback in the next Update.
+                            int temp = table_list[ j ];
                             UseButton( text , 32 , 
                                 GetOptionsRect( BTN_MAIN_W , 117.0f ) , () =>
                             {
                                 is_back = true;
-                                // j is read inside the callback rather than copied. It is correct
-                                // only while the button calls back synchronously during its draw,
-                                // before ++j runs.
-                                SingletonMonoBehaviour<CacheManager>.Instance.m_encountTableIndex = table_list[ j ];
+                                SingletonMonoBehaviour<CacheManager>.Instance.m_encountTableIndex = temp;
                                 Encount_SelectBack();
                             } ,
                             Util.eColorList.Gray ,
@@ -1023,15 +1022,14 @@ public partial class DebugManager : MonoBehaviour
         {
             UseHorizontalScope( null , () =>
             {
-                // toggle is captured by every callback in this scope and reassigned before each
-                // button. It is correct only while the callbacks run during their own button's
-                // call.
+                // toggle is reassigned before each button, so the callbacks read the setting again
+                // (a pad press runs them in the next Update).
                 toggle = m_field_pad.GetFiexdMode();
                 UseButton( toggle ? "位置 固定" : "位置 非固定" , 32 , 
                     GetOptionsRect( BTN_MAIN_W , BTN_MAIN_H ) , () =>
                 {
                     bool the_bool = true;
-                    m_field_pad.SetFiexdMode( toggle ^ the_bool );
+                    m_field_pad.SetFiexdMode( m_field_pad.GetFiexdMode() ^ the_bool );
                 } ,
                 toggle ? Util.eColorList.Blue : Util.eColorList.Aqua ,
                 TextAnchor.MiddleCenter );
@@ -1054,7 +1052,7 @@ public partial class DebugManager : MonoBehaviour
                     GetOptionsRect( BTN_MAIN_W , BTN_MAIN_H ) , () =>
                 {
                     bool the_bool = true;
-                    m_field_pad.GetSelfData().UseFadeIn = toggle ^ the_bool;
+                    m_field_pad.GetSelfData().UseFadeIn ^= the_bool;
                 } ,
                 toggle ? Util.eColorList.Blue : Util.eColorList.Aqua ,
                 TextAnchor.MiddleCenter );
@@ -1064,7 +1062,7 @@ public partial class DebugManager : MonoBehaviour
                     GetOptionsRect( BTN_MAIN_W , BTN_MAIN_H ) , () =>
                 {
                     bool the_bool = true;
-                    m_field_pad.GetSelfData().UseFadeOut = toggle ^ the_bool;
+                    m_field_pad.GetSelfData().UseFadeOut ^= the_bool;
                 } ,
                 toggle ? Util.eColorList.Blue : Util.eColorList.Aqua ,
                 TextAnchor.MiddleCenter );
