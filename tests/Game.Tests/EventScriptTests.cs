@@ -1334,4 +1334,328 @@ public class EventScriptTests : IDisposable
         Assert.False(Field<bool>(typeof(MapScene), scene, "m_bigmap_show"));
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
+    // ---- the last named opcodes: talk portraits, telops and fades, character, battle and party commands (J4) ----
+
+    static Script_SpriteStudio6_Root Portrait(string _guide)
+    {
+        Transform parent = GameObject.FindGameObjectWithTag(_guide).transform;
+        return parent.childCount == 0 ? null : parent.GetChild(0).GetComponent<Script_SpriteStudio6_Root>();
+    }
+
+    void Until(Func<bool> _state, string _what, int _frames = 300)
+    {
+        for (int i = 0; !_state(); i++) { Assert.True(i < _frames, _what); StandIn.Step(); }
+    }
+
+    [Fact]
+    public void TalkCommandsEnterPortraitsByTheTableDimShakeFadeAndHideThemWithTheWindow()
+    {
+        // 301: portrait id, action, side, text (the name from the talk table); 302: id, title, action, side, text;
+        // 303/304: side, time; 305: side, time; 306/307: time (hundredths of a second).
+        var file = new ScriptFile();
+        file.Add("talk").Block()
+            .Op(EventNames.EV_TALK_2).S16(0).S16(0).S16(0).Str("Hi%k").Op(EF_ON).S16(901)
+            .Op(EventNames.EV_TALK_3).S16(1).Str("Stranger").S16(0).S16(1).Str("Hello%k").Op(EF_ON).S16(902)
+            .Op(EventNames.EV_TALK_C_SHAKE).S16(1).S16(50)
+            .Op(EventNames.EV_TALK_C_FAD_OUT).S16(0).S16(20).Op(EventNames.EV_TALK_C_FAD_IN).S16(0).S16(20).Op(WAIT).S16(20).Op(EF_ON).S16(903).Op(WAIT).S16(10)
+            .Op(EventNames.EV_TALK_WINDOW_OFF).S16(20).Op(WAIT).S16(30).Op(EF_ON).S16(904).Op(WAIT).S16(5)
+            .Op(EventNames.EV_TALK_WINDOW_ON).S16(20).Op(WAIT).S16(30).Op(EF_ON).S16(905).Op(WAIT).S16(5)
+            .Op(TALK).Str("Guide").Str("Bye%F").Op(EF_ON).S16(906).Op(FINISH);
+        WriteAllLanguages("ev_face", file);
+        MapRoot();
+        MessageManagerObject data = Field<MessageManagerObject>(typeof(MessageManager), MessageManager.Instance, "SelfData");
+        data.m_charaShakeCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+
+        Assert.Equal(0, Ev.SetEventer("ev_face", "talk"));
+        Until(() => Ev.CheckFlag(901), "the first line");
+        Text title = GameObject.FindGameObjectWithTag("UIs/Talk/Text_Title").GetComponent<Text>();
+        GameObject window = GameObject.FindGameObjectWithTag("UIs/Talk/Window");
+        Script_SpriteStudio6_Root left = Portrait("UIs/Talk/Guid_Left");
+        Assert.NotNull(left);
+        Assert.Equal(LoadDataManager.Instance.m_talk_s[0, 0], title.text);
+        Until(() => Ev.CheckFlag(902), "the second line");
+        Script_SpriteStudio6_Root right = Portrait("UIs/Talk/Guid_Right");
+        Assert.NotNull(right);
+        Assert.Equal("Stranger", title.text);
+        Assert.Equal(Library_SpriteStudio6.KindOperationBlend.MIX, left.AdditionalColorCreate().Operation);   // the listener dims
+        Assert.Same(left, Portrait("UIs/Talk/Guid_Left"));
+
+        var rect = (RectTransform)right.transform;
+        float far = rect.anchoredPosition.x;
+        bool hidden = false;
+        while (!Ev.CheckFlag(903))
+        {
+            StandIn.Step();
+            far = Mathf.Max(far, rect.anchoredPosition.x);
+            hidden |= left.FlagHideForce;
+        }
+        Assert.True(hidden);                                                    // faded out, then in again: 303 waits for 304
+        Assert.Equal(1f, left.AlphaCorrect);
+        Assert.False(left.FlagHideForce);
+        Assert.Same(left, Portrait("UIs/Talk/Guid_Left"));                      // a forced fade keeps the portrait
+
+        Until(() => Ev.CheckFlag(904), "the window off");
+        Assert.Equal(0.05f, far - rect.anchoredPosition.x, 3);                  // shaken, and back in place
+        Assert.False(window.activeSelf);
+        Assert.True(left.FlagHideForce && right.FlagHideForce);
+        Until(() => Ev.CheckFlag(905), "the window on");
+        Assert.True(window.activeSelf);
+        Assert.False(left.FlagHideForce || right.FlagHideForce);
+
+        Until(() => MessageManager.Instance.CheckNowWaiting(), "the last line");
+        Assert.False(Ev.CheckFlag(906));
+        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began });
+        StandIn.Step();
+        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended });
+        StandIn.Step();
+        Input.SetTouches();
+        Until(() => Ev.CheckFlag(906), "the tap");
+        Steps(30);
+        Assert.Null(Portrait("UIs/Talk/Guid_Left"));
+        Assert.Null(Portrait("UIs/Talk/Guid_Right"));
+        Assert.False(window.activeSelf);
+        Assert.Equal(0, Ev.GetPlayingCount());
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void TelopCommandsPlaceColourAndFadeTheWindowAndFadeCommandsFadeBetweenTheirBounds()
+    {
+        HostRoot();
+        GameObject.FindGameObjectWithTag(TagName.SingletonObject).AddComponent<FadeManager>();
+        StandIn.Step();
+        FadeSetting fade = UnityEngine.Object.FindObjectOfType<FadeSetting>();
+        // 901: text, x, y, w, h (hundredths of the screen), colour; 902 adds an alpha; 1002: time, from, to (percent).
+        var file = new ScriptFile();
+        file.Add("show").Block()
+            .Op(EventNames.EV_FAD_IN_2).S16(20).S16(10).S16(60)
+            .Op(EventNames.EV_TELOP_2).Str("Left%rside").S16(10).S16(20).S16(50).S16(30).S16((int)Util.eColorList.Green)
+            .Op(EventNames.EV_TELOP_WAIT)
+            .Op(EventNames.EV_TELOP_3).Str("Faint").S16(0).S16(0).S16(50).S16(20).S16((int)Util.eColorList.Red).S16(50)
+            .Op(EventNames.EV_TELOP_HIDE_TIME).S16(30).Op(EventNames.EV_TELOP_WAIT)
+            .Op(EventNames.EV_FAD_OUT).S16(20).Op(WAIT).S16(20).Op(EF_ON).S16(1).Op(FINISH);
+        Write("ev_telop", file);
+        GameObject telop = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Panel_Telop").gameObject;
+        var rect = telop.GetComponent<RectTransform>();
+
+        Assert.Equal(0, Ev.SetEventer("ev_telop", "show"));
+        Frame();
+        Assert.InRange(fade.Range, 0.1f, 0.59f);                                // from 0.1 ...
+        Frame();
+        Assert.True(telop.activeSelf);
+        Assert.Equal("Left\nside", telop.GetComponentInChildren<Text>().text);
+        Assert.Equal(Color.green, telop.GetComponent<Image>().color);
+        Assert.Equal(5f, rect.sizeDelta.x / rect.anchoredPosition.x, 3);       // x 0.1, width 0.5
+        Assert.Equal(2f / 3f, rect.anchoredPosition.y / rect.sizeDelta.y, 3);  // y 0.2, height 0.3
+        for (int i = 0; i < 60; i++) Frame();
+        Assert.Equal(0.6f, fade.Range);                                         // ... to 0.6
+        Assert.Equal("Left\nside", telop.GetComponentInChildren<Text>().text); // the first telop waits for a tap
+
+        Tap();
+        for (int i = 0; i < 3; i++) Frame();
+        Assert.Equal("Faint", telop.GetComponentInChildren<Text>().text);
+        Assert.Equal(new Color(1f, 0f, 0f, 0.5f), telop.GetComponent<Image>().color);
+        Assert.Equal(0f, rect.anchoredPosition.x);
+        Assert.Equal(0.6f, fade.Range);
+        for (int i = 0; i < 17; i++) Frame();                                   // hides itself after 0.3 s
+        Assert.True(telop.activeSelf);
+        Assert.Equal(0.6f, fade.Range);
+        for (int i = 0; i < 8; i++) Frame();
+        Assert.InRange(fade.Range, 0.01f, 0.59f);                               // then fades out over 0.2 s
+        Assert.False(Ev.CheckFlag(1));
+        for (int i = 0; i < 20; i++) Frame();
+        Assert.True(Ev.CheckFlag(1));
+        Assert.Equal(0f, fade.Range);
+        Assert.False(telop.activeSelf);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void CharacterCommandsWalkTheHeroAndNpcsWithAndWithoutFixedFacingsAndSetSpeedsSpritesCollisionAndPlaces()
+    {
+        // Directions as eAnimDir: 0 down, 2 right, 4 up, 6 left. Cells as in TestTown (wall block on 4..5, 3..4).
+        const int DOWN = 0, RIGHT = 2, UP = 4, LEFT = 6;
+        var file = new ScriptFile();
+        // 1202/1204: cell x, y; 1203/1205: direction, cells; 1204/1205 add a facing held while walking; 1249: cell x, y.
+        file.Add("hero").Block()
+            .Op(EventNames.EV_C_AUTO_MOVE_OFF).S16(0).Op(EventNames.EV_C_STOP).S16(0).Op(EventNames.EV_C_POS).S16(0).S16(8).S16(6)
+            .Op(EventNames.EV_C_PLAYER_POS).S16(1).S16(1).Op(EF_ON).S16(900).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_PLAYER_MOVE_2).S16(RIGHT).S16(3).Op(EventNames.EV_C_PLAYER_MOVE_WAIT).Op(EF_ON).S16(901).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_PLAYER_MOVE_4).S16(LEFT).S16(1).S16(UP).Op(EventNames.EV_C_PLAYER_MOVE_WAIT).Op(EF_ON).S16(902).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_PLAYER_MOVE_3).S16(3).S16(5).S16(LEFT).Op(EventNames.EV_C_PLAYER_MOVE_WAIT).Op(EF_ON).S16(903).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_PLAYER_MOVE).S16(3).S16(1).Op(WAIT).S16(10).Op(EventNames.EV_C_PLAYER_STOP)
+            .Op(EventNames.EV_C_PLAYER_MOVE_WAIT).Op(EF_ON).S16(904).Op(FINISH);
+        // 1229/1230 as 1227/1228 with a facing (-1: none); 1233/1235/1237 turn with a motion; 1241/1247 speeds in
+        // hundredths; 1248 NPC, x, y (hundredths of a cell); 1244/1245 only pass their operands by.
+        file.Add("npc").Block()
+            .Op(EventNames.EV_C_AUTO_MOVE_OFF).S16(1).Op(EventNames.EV_C_STOP).S16(1)
+            .Op(EventNames.EV_C_POS_2).S16(1).S16(0).Op(EF_ON).S16(911)
+            .Op(EventNames.EV_C_POS).S16(0).S16(2).S16(4).Op(EventNames.EV_C_PLAYER_POS).S16(1).S16(1)
+            .Op(EventNames.EV_C_POS).S16(1).S16(7).S16(5).Op(EventNames.EV_C_MOVE_SPEED).S16(1).S16(100)
+            .Op(EventNames.EV_C_MOVE_3).S16(1).S16(7).S16(2).S16(DOWN).Op(EventNames.EV_C_MOVE_WAIT).S16(1).Op(EF_ON).S16(912).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_MOVE_4).S16(1).S16(LEFT).S16(2).S16(RIGHT).Op(EventNames.EV_C_MOVE_WAIT).S16(1).Op(EF_ON).S16(913).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_COLL_OFF).S16(1).Op(EventNames.EV_C_MOVE_3).S16(1).S16(5).S16(2).S16(-1)
+            .Op(EventNames.EV_C_MOVE_WAIT).S16(1).Op(EF_ON).S16(914).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_COLL_ON).S16(1).Op(EventNames.EV_C_DIR).S16(1).S16(UP)
+            .Op(EventNames.EV_C_DIR_2).S16(0).S16(DOWN).S16(0).Op(EF_ON).S16(916).Op(WAIT).S16(2)
+            .Op(EventNames.EV_C_DIR_2_NPC).S16(1).S16(0).S16(0).Op(EventNames.EV_C_DIR_2_PLAYER).S16(0).S16(0)
+            .Op(EventNames.EV_C_SET_ANIM_SPEED).S16(0).S16(150)
+            .Op(EventNames.EV_C_SHIFT_SPRITE).S16(0).S16(50).S16(-100).Op(EventNames.EV_C_SHIFT_SPRITE).S16(0).S16(50).S16(50)
+            .Op(EventNames.EV_C_CREATE_S).S16(0).Str("npc").S16(0).Op(EventNames.EV_C_CREATE_M).S16(0).Str("a").S16(0).Str("b").S16(0)
+            .Op(EF_ON).S16(917)
+            .Op(EventNames.EV_C_PARTY_POS_TO_NPC).S16(1).Op(EF_ON).S16(918)
+            .Op(EventNames.EV_C_EV_AFTER).Op(EventNames.EV_C_EV_AFTER_WAIT).Op(EF_ON).S16(919)
+            .Op(EventNames.EV_C_POS).S16(1).S16(7).S16(4).Op(EventNames.EV_C_AUTO_MOVE_ON).S16(1).Op(FINISH);
+        WriteAllLanguages("ev_walk", file);
+        MapRoot();
+        CharacterManager chara = CharacterManager.Instance;
+        MainPlayerController hero = chara.MainPlayer_GetCtrl();
+        var heroAnim = hero.GetComponent<CreativeSpore.RpgMapEditor.DirectionalAnimationInterface>();
+        NPCController npc0 = chara.GetCharacterObject(1, 0).GetComponent<NPCController>();
+        NPCController npc1 = chara.GetCharacterObject(1, 1).GetComponent<NPCController>();
+        var anim0 = npc0.GetComponent<CreativeSpore.RpgMapEditor.DirectionalAnimationInterface>();
+        FadeSetting fade = UnityEngine.Object.FindObjectOfType<FadeSetting>();
+        Vector2 Cell(int _x, int _y) => new Vector2(_x * 0.24f + 0.12f, -(_y + 1) * 0.24f);
+
+        Assert.Equal(0, Ev.SetEventer("ev_walk", "hero"));
+        Until(() => Ev.CheckFlag(900), "placed");
+        Near(Cell(1, 1), PlayerPos);
+        Until(() => Ev.CheckFlag(901), "walked right");
+        Near(Cell(4, 1), PlayerPos);
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Right, heroAnim.AnimDirection);
+        // While walking with a facing given, the hero keeps it; the arrival turns it to its way.
+        Until(() => hero.TargetMove_CheckProc(), "stepping left");
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Up, heroAnim.AnimDirection);
+        Until(() => Ev.CheckFlag(902), "stepped left");
+        Near(Cell(3, 1), PlayerPos);
+        Until(() => hero.TargetMove_CheckProc() && PlayerPos.y < Cell(3, 2).y, "walking down");
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Left, heroAnim.AnimDirection);
+        Until(() => Ev.CheckFlag(903), "walked to the cell");
+        Near(Cell(3, 5), PlayerPos);
+        Until(() => Ev.CheckFlag(904), "stopped");
+        Assert.InRange(PlayerPos.y, Cell(3, 4).y + 0.01f, Cell(3, 2).y - 0.01f);              // stopped on its way up
+        Vector3 held = PlayerPos;
+        Steps(10);
+        Near(held, PlayerPos);
+
+        Assert.Equal(0, Ev.SetEventer("ev_walk", "npc"));
+        Until(() => Ev.CheckFlag(911), "placed on NPC 0");
+        Near(Cell(8, 6), npc1.transform.position);
+        int frames = 0;
+        for (; !Ev.CheckFlag(912); frames++) { Assert.True(frames < 120); StandIn.Step(); }
+        Assert.InRange(frames, 40, 55);                                        // 0.72 at 1.0 a second (0.5 by the map)
+        Near(Cell(7, 2), npc1.transform.position);
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Down, npc1.GetAnimDirection());   // walked up facing down
+        Until(() => Ev.CheckFlag(913), "walked left");
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Right, npc1.GetAnimDirection());
+        Assert.InRange(npc1.transform.position.x, Cell(5, 2).x + 0.1f, Cell(7, 2).x - 0.1f);    // stopped at the wall block
+        Until(() => Ev.CheckFlag(914), "walked on without collision");
+        Near(Cell(5, 2), npc1.transform.position);
+        Until(() => Ev.CheckFlag(916), "turned");
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Up, npc1.GetAnimDirection());
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Down, npc0.GetAnimDirection());
+        Vector3 sprite0 = anim0.TargetSpriteRenderer.transform.localPosition;
+        Until(() => Ev.CheckFlag(917), "turned, sped and shifted");
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Left, npc1.GetAnimDirection());     // to NPC 0 (left and below)
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Up, npc0.GetAnimDirection());       // to the hero on 1,1
+        Assert.Equal(1.5f, anim0.AnimSpeed);
+        Near((Vector2)sprite0 + new Vector2(0.12f, -0.24f), anim0.TargetSpriteRenderer.transform.localPosition);   // once only
+        Until(() => Ev.CheckFlag(918), "the party on NPC 1");
+        Near(npc1.transform.position, PlayerPos);
+        Assert.Equal(CreativeSpore.RpgMapEditor.eAnimDir.Left, heroAnim.AnimDirection);
+        Assert.True(fade.Range < 1f);
+        Until(() => Ev.CheckFlag(919), "faded in");
+        Assert.Equal(1f, fade.Range);
+        Until(() => Ev.GetPlayingCount() == 0, "the end");
+        Near(Cell(7, 4), npc1.transform.position);
+        Until(() => npc1.Move_CheckMoving(), "walking its route again");
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
+
+    [Fact]
+    public void PartyLockReleaseFreesEveryMemberAndTheSlotCheckJumpsOnlyForTheCharacterInThatSlot()
+    {
+        PlainRoot();
+        GameData("PASSIVE", "WEAPON", "ARMOR", "RING", "CHARA_STATUS");
+        SaveDataManager save = SaveDataManager.Instance;
+        save.AllReset();
+        // 3015: block, character id, party slot.
+        var file = new ScriptFile();
+        file.Add("slot")
+            .Block().Op(EventNames.EV_PARTY_CHARA_ENTRY).S16(0).Op(EventNames.EV_PARTY_CHARA_ENTRY).S16(1)
+            .Op(EventNames.EV_PARTY_ADD).S16(0).Op(EventNames.EV_PARTY_ADD).S16(1)
+            .Op(EventNames.EV_PARTY_CHARA_LOCK_ON).S16(0).Op(EventNames.EV_PARTY_CHARA_LOCK_ON).S16(1)
+            .Op(EventNames.EV_PARTY_CHARA_LOCK_OFF_2)
+            .Op(EventNames.EV_PARTY_CHARA_CHECK_2).U8(1).S16(1).S16(0)          // chara 1 is not in slot 0: not taken
+            .Op(EventNames.EV_PARTY_CHARA_CHECK_2).U8(2).S16(1).S16(1)          // it is in slot 1: taken
+            .Op(EF_ON).S16(9).Op(FINISH)
+            .Block().Op(EF_ON).S16(10).Op(FINISH)
+            .Block().Op(EF_ON).S16(11).Op(FINISH);
+        Write("ev_slot", file);
+
+        Assert.Equal(0, Ev.SetEventer("ev_slot", "slot"));
+        Frame();
+        Assert.True(Ev.CheckFlag(11));
+        Assert.False(Ev.CheckFlag(9) || Ev.CheckFlag(10));
+        Assert.False(save.Chara_CheckPartyLock(0) || save.Chara_CheckPartyLock(1));
+        Assert.Equal(new short[] { 0, 1 }, new[] { save.m_party_sh[0, SaveDataManager.PARTY_KIND_SH_ID], save.m_party_sh[1, SaveDataManager.PARTY_KIND_SH_ID] });
+        Assert.Equal(0, Ev.GetPlayingCount());
+    }
+
+    [Fact]
+    public void BattleCommandsSetTheEventBattleShowTheEncounterEffectStartItAndInTheBattleSetStatusAndWait()
+    {
+        // On the map: 3105 the event battle's keys (as 3100) without starting it; 3106/3107 the encounter effect and its
+        // end; 3108 starts the battle set before. In the battle, the dragon's passive 2 runs "set" of Bin/ev_battle.
+        var file = new ScriptFile();
+        file.Add("fight").Block().Op(EventNames.EV_BATTLE_SET_ONLY).S16(2).S16(0).Op(EF_ON).S16(901).Op(WAIT).S16(5)
+            .Op(EventNames.EV_BATTLE_SHOW_ENC_EFF).Op(EventNames.EV_BATTLE_WAIT_ENC_EFF).Op(EF_ON).S16(902)
+            .Op(EventNames.EV_BATTLE_ENC_USE_PREV_SET).Op(FINISH);
+        WriteAllLanguages("ev_fight", file);
+        // 3101: target kind (0 player id, 1 player slot, 2 enemy), key (-1: the whole side), status (0 HP, 2 attack,
+        // 10 HP in percent of max), mode (0 set, else add), value (4 bytes); 3109: time (hundredths of a second).
+        var battle = new ScriptFile();
+        battle.Add("set").Block()
+            .Op(EventNames.EV_BATTLE_SET_DATA).S16(1).S16(0).S16(0).S16(0).S32(5)
+            .Op(EventNames.EV_BATTLE_SET_DATA).S16(0).S16(0).S16(0).S16(1).S32(3)
+            .Op(EventNames.EV_BATTLE_SET_DATA).S16(0).S16(5).S16(0).S16(0).S32(1)          // no player with id 5
+            .Op(EventNames.EV_BATTLE_SET_DATA).S16(0).S16(-1).S16(2).S16(0).S32(77)
+            .Op(EventNames.EV_BATTLE_SET_DATA).S16(2).S16(-1).S16(10).S16(0).S32(50)
+            .Op(EventNames.EV_BATTLE_SET_WAIT).S16(100).Op(FINISH);
+        WriteAllLanguages("ev_battle", battle);
+        MapScene map = MapRoot();
+        LoadDataManager data = LoadDataManager.Instance;
+        data.m_enemy_passive[2, 0] = 2;
+        data.m_passive_sh[2, 1] = (int)BattleScene.ePassiveTiming.BattleStart;
+        data.m_passive_sh[2, 4] = (int)BattleScene.ePassiveFlagKind.Always;
+        data.m_passive_i[2, 0, 0] = (int)BattleScene.eSkillEff.B_Event_NonView;
+        data.m_passive_i[2, 0, 2] = 100;
+        data.m_passive_s[2, 1] = "set";
+        int[] slots = Field<int[]>(typeof(EventManager), Ev, "m_map_eff_indexs");
+        int State(BaseScene _scene) => Field<int>(typeof(BaseScene), _scene, "m_turn_state");
+
+        CacheManager.Instance.m_encountTableIndex = -1;
+        Assert.Equal(0, Ev.SetEventer("ev_fight", "fight"));
+        Until(() => Ev.CheckFlag(901), "set");
+        Assert.Equal(2, CacheManager.Instance.m_encountTableIndex);            // ENCOUNT row "2 id=0"
+        Steps(3);
+        Assert.Equal(1, State(map));                                            // no battle yet
+        Until(() => slots[0] != -1, "the encounter effect");
+        GameObject effect = SS6_EffectManager.Instance.GetGameObject(slots[0], 20);
+        Near(Camera.main.transform.position, effect.transform.position);        // at the view's centre
+        Assert.False(Ev.CheckFlag(902));
+        Until(() => Ev.CheckFlag(902), "its end");
+        BattleScene scene = null;
+        Until(() => (scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null, "the battle", 600);
+
+        Until(() => scene.GetEnemyCount() > 0 && scene.GetEnemyData(0).Status_GetHP() != scene.GetEnemyData(0).Status_GetHPMax(), "the set-up");
+        Assert.Equal(600 / 2, scene.GetEnemyData(0).Status_GetHP());            // the dragon, at half its HP
+        Assert.Equal(8, scene.GetPlayerData(0).Status_GetHP());                 // set to 5, then 3 added
+        Assert.Equal(77, scene.GetPlayerData(0).Status_GetDefaultAttack());
+        int held = 0;
+        for (; State(scene) == 99; held++) { Assert.True(held < 600); StandIn.Step(); }
+        Assert.InRange(held, 58, 62);                                           // the battle view holds for the 1 s wait
+        Until(() => State(scene) == 4, "the commands", 600);
+        Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
+    }
 }

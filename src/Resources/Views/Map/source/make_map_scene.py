@@ -165,6 +165,9 @@ root = node("MapScene", [c("MapScene", SelfKind="Map", SelfData=S + "MapSceneObj
 # made under and the backdrop sprite, both hidden until the menu opens.
 root["components"].append(c("MenuScene", m_effectSpace="@MenuEffectSpace", m_bgSprite="@MenuBg"))
 root["children"] += [node("MenuEffectSpace", [c("RectTransform")], active=False), node("MenuBg", [c("SpriteRenderer")], active=False)]
+# The talk portraits' position guides, which MessageManager finds by tag on the map.
+root["children"].append(node("Guide", [c("RectTransform")], [node("Talk_Chara_" + side, [c("RectTransform")], tag="Map/Guide/Talk_Chara_" + side)
+                                                          for side in ("Left", "Right")]))
 # The party's followers (party order 1-3) under the SubPlayer root, as the map load and the menu's turn find them; each
 # one walks the trail of the one before it (a FollowController on the one ahead), the first the leader's.
 def follower(i):
