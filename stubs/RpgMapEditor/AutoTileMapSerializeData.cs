@@ -12,7 +12,6 @@ namespace CreativeSpore.RpgMapEditor
 		public class TileLayer
 		{
 			public string Name = string.Empty;
-			public bool Visible = true;
 			public eLayerType LayerType = eLayerType.Ground;
 			public int[] Tiles = new int[0];
 		}

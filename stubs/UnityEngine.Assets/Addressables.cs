@@ -21,7 +21,6 @@ namespace UnityEngine.ResourceManagement
     public interface IResourceLocation
     {
         string InternalId { get; }
-        string ProviderId { get; }
     }
 
     internal sealed class ResourceLocation : IResourceLocation

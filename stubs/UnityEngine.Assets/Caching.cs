@@ -52,8 +52,6 @@ namespace UnityEngine
         public bool Equals(Cache other) => string.Equals(m_Path, other.m_Path, StringComparison.Ordinal);
         public override bool Equals(object obj) => obj is Cache c && Equals(c);
         public override int GetHashCode() => m_Path == null ? 0 : m_Path.GetHashCode();
-        public static bool operator ==(Cache a, Cache b) => a.Equals(b);
-        public static bool operator !=(Cache a, Cache b) => !a.Equals(b);
     }
 
     public static class Caching

@@ -59,11 +59,6 @@ namespace UnityEngine
             return FromBytes(MD5.HashData(Encoding.UTF8.GetBytes(data ?? string.Empty)));
         }
 
-        public static Hash128 Compute(byte[] data)
-        {
-            return FromBytes(MD5.HashData(data ?? Array.Empty<byte>()));
-        }
-
         public bool Equals(Hash128 other)
         {
             return m_u32_0 == other.m_u32_0 && m_u32_1 == other.m_u32_1 && m_u32_2 == other.m_u32_2 && m_u32_3 == other.m_u32_3;
@@ -80,8 +75,5 @@ namespace UnityEngine
             if (c == 0) c = m_u32_3.CompareTo(other.m_u32_3);
             return c;
         }
-
-        public static bool operator ==(Hash128 a, Hash128 b) => a.Equals(b);
-        public static bool operator !=(Hash128 a, Hash128 b) => !a.Equals(b);
     }
 }

@@ -79,12 +79,6 @@ namespace UnityEngine
             return op;
         }
 
-        /// <summary>True for a loaded prefab (or a part of one): it belongs to no scene.</summary>
-        internal static bool IsTemplate(GameObject go)
-        {
-            return (object)go != null && go.IsAssetTree;
-        }
-
         private static void Forget()
         {
             s_loaded.Clear();

@@ -54,8 +54,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>The path of the scene loaded last (null before any).</summary>
         public static string LastLoadedScene { get; private set; }
 
-        public static int sceneCount => s_scenes.Count;
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (sceneName == null || !Registry.ContainsKey(sceneName))
@@ -133,6 +131,7 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single)
             {
                 foreach (var go in SceneRoots(id => true)) Object.DestroyImmediate(go);
+                Time.ResetLevelTime();
                 s_scenes.Clear();
                 s_paths.Clear();
                 s_active = null;

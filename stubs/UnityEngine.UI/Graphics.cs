@@ -35,17 +35,6 @@ namespace UnityEngine.UI
         }
 
         public int currentVertCount { get { return m_Vertices.Count; } }
-        public int currentIndexCount { get { return m_Indices.Count; } }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i)
-        {
-            vertex = m_Vertices[i];
-        }
-
-        public void SetUIVertex(UIVertex vertex, int i)
-        {
-            m_Vertices[i] = vertex;
-        }
 
         public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
         {
@@ -321,13 +310,6 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        [SerializeField] private bool m_Maskable = true;
-
-        public bool maskable
-        {
-            get { return m_Maskable; }
-            set { m_Maskable = value; }
-        }
     }
 
     //------------------------------------------------------------------

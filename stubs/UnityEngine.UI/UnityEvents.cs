@@ -50,12 +50,6 @@ namespace UnityEngine.Events
             if (call != null) m_Calls.Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            int i = m_Calls.IndexOf(call);
-            if (i >= 0) m_Calls.RemoveAt(i);
-        }
-
         /// <summary>Removes every listener added from script.</summary>
         public void RemoveAllListeners()
         {
@@ -78,7 +72,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
@@ -91,7 +84,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {
@@ -104,7 +96,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0, T1 arg1)
         {

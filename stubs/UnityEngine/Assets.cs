@@ -13,9 +13,6 @@ namespace UnityEngine
         public virtual int width { get => m_width; set => m_width = value; }
         public virtual int height { get => m_height; set => m_height = value; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-        public Vector2 texelSize => new Vector2(m_width == 0 ? 0f : 1f / m_width, m_height == 0 ? 0f : 1f / m_height);
     }
 
     public sealed class Texture2D : Texture
@@ -25,7 +22,6 @@ namespace UnityEngine
 
         public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
         public int mipmapCount { get; private set; } = 1;
-        public bool isReadable => true;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
@@ -38,16 +34,6 @@ namespace UnityEngine
         }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
-
-        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.Fill(Color.white); t.name = "UnityWhite"; return t; } }
-        public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.Fill(Color.black); t.name = "UnityBlack"; return t; } }
-
-        void Fill(Color c)
-        {
-            m_pixels = new Color32[m_width * m_height];
-            Color32 c32 = c;
-            for (int i = 0; i < m_pixels.Length; i++) m_pixels[i] = c32;
-        }
 
         Color32[] Pixels
         {
@@ -64,47 +50,8 @@ namespace UnityEngine
             Pixels[y * m_width + x] = color;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            if (m_width == 0 || m_height == 0) return new Color(0f, 0f, 0f, 0f);
-            x = Mathf.Clamp(x, 0, m_width - 1);
-            y = Mathf.Clamp(y, 0, m_height - 1);
-            return Pixels[y * m_width + x];
-        }
-
-        public Color[] GetPixels()
-        {
-            Color32[] p = Pixels;
-            var result = new Color[p.Length];
-            for (int i = 0; i < p.Length; i++) result[i] = p[i];
-            return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            Color32[] p = Pixels;
-            for (int i = 0; i < p.Length && i < colors.Length; i++) p[i] = colors[i];
-        }
-
-        public Color32[] GetPixels32() => (Color32[])Pixels.Clone();
-
-        public void SetPixels32(Color32[] colors)
-        {
-            Color32[] p = Pixels;
-            Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
-        }
-
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-        public bool Resize(int width, int height)
-        {
-            m_width = width;
-            m_height = height;
-            m_pixels = null;
-            return true;
-        }
 
         /// <summary>Takes the size from a PNG or JPEG header and keeps the bytes; pixels are not decoded (stay blank).</summary>
         public bool LoadImage(byte[] data) => LoadImage(data, false);
@@ -125,8 +72,6 @@ namespace UnityEngine
             m_encoded = data;
             return true;
         }
-
-        public byte[] EncodeToPNG() => m_encoded;
 
         static bool TryReadImageSize(byte[] d, out int w, out int h)
         {
@@ -164,12 +109,10 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Rect textureRect => rect;
-        public Vector2 textureRectOffset => Vector2.zero;
         /// <summary>Pivot in pixels, as Unity reports it.</summary>
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
         public Vector4 border { get; private set; }
-        public bool packed => false;
 
         public Bounds bounds
         {
@@ -206,29 +149,17 @@ namespace UnityEngine
         public Font() { }
         public Font(string name) { this.name = name; }
 
-        public bool dynamic { get; set; } = true;
-        public int fontSize { get; set; }
         public Material material { get; set; }
-        public string[] fontNames { get; set; } = new string[0];
-
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font(fontname) { fontSize = size };
-        public static string[] GetOSInstalledFontNames() => new string[0];
-        public bool HasCharacter(char c) => true;
     }
 
     public enum AudioDataLoadState { Unloaded = 0, Loading = 1, Loaded = 2, Failed = 3 }
 
     public sealed class AudioClip : Object
     {
-        float[] m_data;
-
         public int samples { get; private set; }
         public int channels { get; private set; } = 1;
         public int frequency { get; private set; } = 44100;
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
-        public bool loadInBackground { get; set; }
-        public bool preloadAudioData { get; set; } = true;
-        public AudioDataLoadState loadState => AudioDataLoadState.Loaded;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
@@ -240,52 +171,14 @@ namespace UnityEngine
                 frequency = Math.Max(1, frequency),
             };
         }
-
-        public bool SetData(float[] data, int offsetSamples)
-        {
-            if (m_data == null) m_data = new float[samples * channels];
-            Array.Copy(data, 0, m_data, Math.Min(offsetSamples * channels, m_data.Length), Math.Min(data.Length, Math.Max(0, m_data.Length - offsetSamples * channels)));
-            return true;
-        }
-
-        public bool GetData(float[] data, int offsetSamples)
-        {
-            if (m_data == null) { Array.Clear(data, 0, data.Length); return true; }
-            int start = Math.Min(offsetSamples * channels, m_data.Length);
-            Array.Copy(m_data, start, data, 0, Math.Min(data.Length, m_data.Length - start));
-            return true;
-        }
-
-        public bool LoadAudioData() => true;
-        public bool UnloadAudioData() => true;
     }
 
     public sealed class Shader : Object
     {
-        static readonly Dictionary<string, int> s_propertyIds = new Dictionary<string, int>();
-
         Shader() { }
 
         /// <summary>Every shader name resolves to a plain placeholder shader with that name.</summary>
         public static Shader Find(string name) => name == null ? null : new Shader { name = name };
-
-        public static int PropertyToID(string name)
-        {
-            lock (s_propertyIds)
-            {
-                if (!s_propertyIds.TryGetValue(name, out int id)) { id = s_propertyIds.Count + 1; s_propertyIds[name] = id; }
-                return id;
-            }
-        }
-
-        internal static string NameOf(int id)
-        {
-            lock (s_propertyIds)
-                foreach (KeyValuePair<string, int> kv in s_propertyIds) if (kv.Value == id) return kv.Key;
-            return "#" + id;
-        }
-
-        public bool isSupported => true;
     }
 
     public class Material : Object
@@ -312,27 +205,11 @@ namespace UnityEngine
         public int renderQueue { get; set; } = -1;
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
         public void SetColor(string name, Color value) => m_colors[name] = value;
-        public void SetColor(int nameID, Color value) => SetColor(Shader.NameOf(nameID), value);
         public Color GetColor(string name) => m_colors.TryGetValue(name, out Color c) ? c : (name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f));
-        public Color GetColor(int nameID) => GetColor(Shader.NameOf(nameID));
         public void SetFloat(string name, float value) => m_floats[name] = value;
-        public void SetFloat(int nameID, float value) => SetFloat(Shader.NameOf(nameID), value);
-        public float GetFloat(string name) => m_floats.TryGetValue(name, out float f) ? f : 0f;
-        public float GetFloat(int nameID) => GetFloat(Shader.NameOf(nameID));
-        public void SetInt(string name, int value) => m_floats[name] = value;
-        public int GetInt(string name) => (int)GetFloat(name);
         public void SetTexture(string name, Texture value) => m_textures[name] = value;
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.NameOf(nameID), value);
-        public Texture GetTexture(string name) => m_textures.TryGetValue(name, out Texture t) ? t : null;
-        public Texture GetTexture(int nameID) => GetTexture(Shader.NameOf(nameID));
-        public void SetVector(string name, Vector4 value) => m_vectors[name] = value;
-        public Vector4 GetVector(string name) => m_vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero;
-        public bool HasProperty(string name) => m_colors.ContainsKey(name) || m_floats.ContainsKey(name) || m_textures.ContainsKey(name) || m_vectors.ContainsKey(name);
-        public void EnableKeyword(string keyword) { }
-        public void DisableKeyword(string keyword) { }
     }
 
     public class TextAsset : Object
@@ -357,7 +234,6 @@ namespace UnityEngine
             }
         }
 
-        public long dataSize => m_bytes.Length;
         public override string ToString() => text;
     }
 
@@ -366,24 +242,6 @@ namespace UnityEngine
         public ScriptableObject() { }
 
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(className, false);
-                if (t != null) return CreateInstance(t);
-            }
-            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type[] types;
-                try { types = a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
-                foreach (Type t in types)
-                    if (t != null && t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
-            }
-            Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name.");
-            return null;
-        }
 
         public static ScriptableObject CreateInstance(Type type)
         {
@@ -426,38 +284,11 @@ namespace UnityEngine
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-        public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
-        public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
-
         public Keyframe[] keys
         {
             get => m_keys.ToArray();
             set { m_keys = new List<Keyframe>(value ?? new Keyframe[0]); m_keys.Sort((a, b) => a.time.CompareTo(b.time)); }
         }
-
-        public int length => m_keys.Count;
-        public Keyframe this[int index] => m_keys[index];
-
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
-        {
-            for (int i = 0; i < m_keys.Count; i++)
-            {
-                if (m_keys[i].time == key.time) return -1;
-                if (m_keys[i].time > key.time) { m_keys.Insert(i, key); return i; }
-            }
-            m_keys.Add(key);
-            return m_keys.Count - 1;
-        }
-
-        public int MoveKey(int index, Keyframe key)
-        {
-            RemoveKey(index);
-            return AddKey(key);
-        }
-
-        public void RemoveKey(int index) => m_keys.RemoveAt(index);
 
         /// <summary>Hermite interpolation between keys with their tangents; clamped outside the keys.</summary>
         public float Evaluate(float time)
@@ -483,11 +314,5 @@ namespace UnityEngine
             float tangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
         }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-            => new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-            => new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
     }
 }

@@ -6,15 +6,12 @@ namespace UnityEngine
     public sealed class AudioListener : AudioBehaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public sealed class AudioSource : AudioBehaviour
     {
         bool m_playing;
-        bool m_paused;
-        float m_startTime;    // unscaled time when the current play started (adjusted on pause)
-        float m_pausedAt;
+        float m_startTime;    // unscaled time when the current play started
         float m_oneShotEnd = float.NegativeInfinity;
 
         public AudioClip clip { get; set; }
@@ -23,16 +20,10 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public int priority { get; set; } = 128;
-        public float panStereo { get; set; }
-        public float spatialBlend { get; set; }
-        public bool bypassEffects { get; set; }
-        public bool ignoreListenerPause { get; set; }
-        public bool ignoreListenerVolume { get; set; }
 
         float Now => Time.unscaledTime;
 
-        float Elapsed => ((m_paused ? m_pausedAt : Now) - m_startTime) * System.Math.Abs(pitch);
+        float Elapsed => (Now - m_startTime) * System.Math.Abs(pitch);
 
         bool MainPlaying
         {
@@ -44,8 +35,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>True after Play until Stop or, for a non-looping clip, until its length has elapsed; paused sources are not playing.</summary>
-        public bool isPlaying => (!m_paused && MainPlaying) || Now < m_oneShotEnd;
+        /// <summary>True after Play until Stop or, for a non-looping clip, until its length has elapsed.</summary>
+        public bool isPlaying => MainPlaying || Now < m_oneShotEnd;
 
         /// <summary>Playback position in seconds.</summary>
         public float time
@@ -59,26 +50,16 @@ namespace UnityEngine
             }
             set
             {
-                m_startTime = (m_paused ? m_pausedAt : Now) - value / (pitch == 0f ? 1f : System.Math.Abs(pitch));
+                m_startTime = Now - value / (pitch == 0f ? 1f : System.Math.Abs(pitch));
             }
-        }
-
-        public int timeSamples
-        {
-            get => (object)clip == null ? 0 : (int)(time * clip.frequency);
-            set { if ((object)clip != null) time = (float)value / clip.frequency; }
         }
 
         public void Play()
         {
             if ((object)clip == null) return;
             m_playing = true;
-            m_paused = false;
             m_startTime = Now;
         }
-
-        public void Play(ulong delay) => Play();
-        public void PlayDelayed(float delay) => Play();
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 
@@ -93,22 +74,7 @@ namespace UnityEngine
         public void Stop()
         {
             m_playing = false;
-            m_paused = false;
             m_oneShotEnd = float.NegativeInfinity;
-        }
-
-        public void Pause()
-        {
-            if (!m_playing || m_paused) return;
-            m_paused = true;
-            m_pausedAt = Now;
-        }
-
-        public void UnPause()
-        {
-            if (!m_paused) return;
-            m_startTime += Now - m_pausedAt;
-            m_paused = false;
         }
 
         void OnEnable()

@@ -20,29 +20,12 @@ namespace UnityEngine
         public Transform transform => m_gameObject?.m_transform;
 
         public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
-        public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
 
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
-        public Component GetComponent(string type) => m_gameObject.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => m_gameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => m_gameObject.GetComponents(results);
-        public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
         public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => m_gameObject.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type t) => m_gameObject.GetComponentInChildren(t, false);
-        public Component GetComponentInChildren(Type t, bool includeInactive) => m_gameObject.GetComponentInChildren(t, includeInactive);
         public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(List<T> results) => m_gameObject.GetComponentsInChildren(false, results);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => m_gameObject.GetComponentsInChildren(includeInactive, result);
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => m_gameObject.GetComponentsInChildren(t, includeInactive);
-        public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>(false);
-        public T GetComponentInParent<T>(bool includeInactive) => m_gameObject.GetComponentInParent<T>(includeInactive);
-        public Component GetComponentInParent(Type t) => m_gameObject.GetComponentInParent(t);
-        public T[] GetComponentsInParent<T>() => m_gameObject.GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive) => m_gameObject.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -102,37 +85,10 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
-        public static void print(object message) => Debug.Log(message);
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             return StandIn.StartCoroutine(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var mi = GetType().GetMethod(methodName,
-                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            if (mi == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            object[] args = mi.GetParameters().Length == 0 ? null : new[] { value };
-            var routine = mi.Invoke(this, System.Reflection.BindingFlags.DoNotWrapExceptions, null, args, null) as IEnumerator;
-            if (routine == null) return null;
-            return StandIn.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine == null) return;
-            StandIn.StopCoroutines(this, c => ReferenceEquals(c.m_root, routine));
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -140,10 +96,6 @@ namespace UnityEngine
             if (routine == null) return;
             StandIn.StopCoroutines(this, c => ReferenceEquals(c, routine));
         }
-
-        public void StopCoroutine(string methodName) => StandIn.StopCoroutines(this, c => c.m_methodName == methodName);
-
-        public void StopAllCoroutines() => StandIn.StopCoroutines(this, null);
 
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
 
@@ -169,10 +121,5 @@ namespace UnityEngine
                 if (repeatRate > 0f) yield return new WaitForSeconds(repeatRate); else yield return null;
             }
         }
-
-        public void CancelInvoke() => StandIn.StopCoroutines(this, c => c.m_methodName != null && c.m_methodName.StartsWith("\u0001Invoke:"));
-        public void CancelInvoke(string methodName) => StandIn.StopCoroutines(this, c => c.m_methodName == "\u0001Invoke:" + methodName);
-        public bool IsInvoking(string methodName) => StandIn.HasCoroutine(this, "\u0001Invoke:" + methodName);
-        public bool IsInvoking() => StandIn.HasCoroutine(this, null);
     }
 }

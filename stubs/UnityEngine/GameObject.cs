@@ -144,19 +144,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components)
-                if (!c.m_destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -192,19 +179,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            foreach (GameObject g in StandIn.DepthFirst(this))
-            {
-                if (!includeInactive && !g.activeInHierarchy) continue;
-                Component c = g.GetComponent(type);
-                if ((object)c != null) return c;
-            }
-            return null;
-        }
-
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -213,8 +187,6 @@ namespace UnityEngine
             GetComponentsInChildren(includeInactive, list);
             return list.ToArray();
         }
-
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
 
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
@@ -225,56 +197,6 @@ namespace UnityEngine
                 foreach (Component c in g.m_components)
                     if (!c.m_destroyed && c is T t) results.Add(t);
             }
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            foreach (GameObject g in StandIn.DepthFirst(this))
-            {
-                if (!includeInactive && !g.activeInHierarchy) continue;
-                foreach (Component c in g.m_components)
-                    if (!c.m_destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
-
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-            {
-                if (!includeInactive && !t.m_gameObject.activeInHierarchy) continue;
-                T c = t.m_gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-            {
-                if (!t.m_gameObject.activeInHierarchy) continue;
-                Component c = t.m_gameObject.GetComponent(type);
-                if ((object)c != null) return c;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-            {
-                if (!includeInactive && !t.m_gameObject.activeInHierarchy) continue;
-                foreach (Component c in t.m_gameObject.m_components)
-                    if (!c.m_destroyed && c is T x) list.Add(x);
-            }
-            return list.ToArray();
         }
 
         // ---- Find -------------------------------------------------------------------------------
@@ -306,16 +228,6 @@ namespace UnityEngine
             foreach (GameObject g in StandIn.SceneGameObjects())
                 if (g.m_tag == tag && g.activeInHierarchy) return g;
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject g in StandIn.SceneGameObjects())
-                if (g.m_tag == tag && g.activeInHierarchy) list.Add(g);
-            return list.ToArray();
         }
     }
 }

@@ -11,15 +11,8 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
-        public float pressure { get; set; }
-        public float maximumPossiblePressure { get; set; }
         public TouchType type { get; set; }
-        public float radius { get; set; }
     }
 
     public class Input
@@ -79,22 +72,8 @@ namespace UnityEngine
         // ---- game side ----------------------------------------------------------------------------
 
         public static bool GetKey(KeyCode key) => s_keysFrame.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => s_keysFrame.Contains(key) && !s_keysPrev.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !s_keysFrame.Contains(key) && s_keysPrev.Contains(key);
-
-        public static bool anyKey => s_keysFrame.Count > 0 || System.Array.IndexOf(s_mouseFrame, true) >= 0;
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (KeyCode k in s_keysFrame) if (!s_keysPrev.Contains(k)) return true;
-                for (int i = 0; i < s_mouseFrame.Length; i++) if (s_mouseFrame[i] && !s_mousePrev[i]) return true;
-                return false;
-            }
-        }
 
         public static float GetAxis(string axisName) => s_axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         public static bool GetMouseButton(int button) => button >= 0 && button < s_mouseFrame.Length && s_mouseFrame[button];
         public static bool GetMouseButtonDown(int button) => button >= 0 && button < s_mouseFrame.Length && s_mouseFrame[button] && !s_mousePrev[button];
@@ -102,12 +81,9 @@ namespace UnityEngine
 
         /// <summary>Pointer position in pixels (settable by the host).</summary>
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get; set; }
 
         public static int touchCount => s_touches.Length;
-        public static Touch[] touches => (Touch[])s_touches.Clone();
         public static Touch GetTouch(int index) => s_touches[index];
-        public static bool touchSupported { get; set; } = true;
         public static bool multiTouchEnabled { get; set; } = true;
 
         public static string[] GetJoystickNames() => (string[])s_joysticks.Clone();

@@ -43,8 +43,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() => m_instanceId;
-
         internal void NewInstanceId() { m_instanceId = ++s_nextInstanceId; }
 
         internal Object CloneShallow() => (Object)MemberwiseClone();
@@ -81,8 +79,6 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => StandIn.DestroyNow(obj);
         public static void DestroyImmediate(Object obj) => StandIn.DestroyNow(obj);
         [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj, float t) => StandIn.QueueDestroy(obj, t);
-        [Obsolete("use Object.Destroy instead.")]
         public static void DestroyObject(Object obj) => StandIn.QueueDestroy(obj, 0f);
 
         public static void DontDestroyOnLoad(Object target)
@@ -99,17 +95,9 @@ namespace UnityEngine
 
         // ---- Instantiate ------------------------------------------------------------------------
 
-        public static Object Instantiate(Object original) => StandIn.Clone(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => StandIn.Clone(original, parent, false, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => StandIn.Clone(original, parent, instantiateInWorldSpace, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => StandIn.Clone(original, null, true, (position, rotation));
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => StandIn.Clone(original, parent, true, (position, rotation));
-
         public static T Instantiate<T>(T original) where T : Object => (T)StandIn.Clone(original, null, false, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)StandIn.Clone(original, parent, false, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)StandIn.Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)StandIn.Clone(original, null, true, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)StandIn.Clone(original, parent, true, (position, rotation));
 
         // ---- Find -------------------------------------------------------------------------------
 
@@ -119,26 +107,6 @@ namespace UnityEngine
         {
             foreach (Object o in StandIn.EnumerateSceneObjects(type, false)) return o;
             return null;
-        }
-
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
-        {
-            foreach (Object o in StandIn.EnumerateSceneObjects(typeof(T), includeInactive)) return (T)o;
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (Object o in StandIn.EnumerateSceneObjects(typeof(T), false)) list.Add((T)o);
-            return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (Object o in StandIn.EnumerateSceneObjects(type, false)) list.Add(o);
-            return list.ToArray();
         }
     }
 }

@@ -9,12 +9,7 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         /// <summary>Normalised viewport rectangle on the screen.</summary>
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
@@ -38,19 +33,6 @@ namespace UnityEngine
         }
 
         public static Camera current => null;
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                var list = new List<Camera>();
-                foreach (Object o in StandIn.EnumerateSceneObjects(typeof(Camera), false))
-                    if (((Camera)o).m_enabled) list.Add((Camera)o);
-                return list.ToArray();
-            }
-        }
-
-        public static int allCamerasCount => allCameras.Length;
 
         // Half extents of the view at distance z in camera space.
         Vector2 HalfExtents(float z)
@@ -91,8 +73,6 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
-
-        public void Render() { }
     }
 
     public sealed class Canvas : Behaviour
@@ -102,15 +82,9 @@ namespace UnityEngine
 
         public RenderMode renderMode { get => m_renderMode; set { m_renderMode = value; FitToScreen(); } }
         public Camera worldCamera { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public bool overrideSorting { get; set; }
-        public bool pixelPerfect { get; set; }
         public float referencePixelsPerUnit { get; set; } = 100f;
         public float scaleFactor { get => m_scaleFactor; set { m_scaleFactor = value <= 0f ? 1f : value; FitToScreen(); } }
-        public int renderOrder => 0;
 
         public bool isRootCanvas
         {
@@ -121,22 +95,6 @@ namespace UnityEngine
                 return true;
             }
         }
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (Transform t = transform.m_parent; (object)t != null; t = t.m_parent)
-                {
-                    Canvas c = t.m_gameObject.GetComponent<Canvas>();
-                    if ((object)c != null) root = c;
-                }
-                return root;
-            }
-        }
-
-        public static void ForceUpdateCanvases() { }
 
         static Material s_defaultMaterial;
 
@@ -188,10 +146,6 @@ namespace UnityEngine
         Material[] m_materials = new Material[0];
 
         public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && (object)m_gameObject != null && m_gameObject.activeInHierarchy;
-        public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         public Material sharedMaterial
         {
@@ -200,7 +154,6 @@ namespace UnityEngine
         }
 
         public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-        public Material[] sharedMaterials { get => (Material[])m_materials.Clone(); set => m_materials = value ?? new Material[0]; }
         public Material[] materials { get => (Material[])m_materials.Clone(); set => m_materials = value ?? new Material[0]; }
 
         /// <summary>World-space bounds; a plain renderer is a point at its transform.</summary>
@@ -209,15 +162,10 @@ namespace UnityEngine
 
     public sealed class MeshRenderer : Renderer { }
 
-    public enum SpriteDrawMode { Simple = 0, Sliced = 1, Tiled = 2 }
-
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public SpriteDrawMode drawMode { get; set; }
         public Vector2 size { get; set; }
 
         public override Bounds bounds
@@ -240,9 +188,6 @@ namespace UnityEngine
         public Vector4 tangent;
         public Color32 color;
         public Vector4 uv0;
-        public Vector4 uv1;
-        public Vector4 uv2;
-        public Vector4 uv3;
 
         public static UIVertex simpleVert = new UIVertex
         {
@@ -268,20 +213,12 @@ namespace UnityEngine
             return cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, camLocal.z));
         }
 
-        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
-        {
-            worldPoint = ScreenToPlane(rect, screenPoint, cam);
-            return true;
-        }
-
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
             Vector3 p = rect.InverseTransformPoint(ScreenToPlane(rect, screenPoint, cam));
             localPoint = new Vector2(p.x, p.y);
             return true;
         }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
 
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {

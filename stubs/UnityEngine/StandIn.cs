@@ -149,13 +149,6 @@ namespace UnityEngine
         static readonly List<(Object obj, float due)> s_destroyQueue = new List<(Object, float)>();
         static readonly List<ScriptableObject> s_scriptableObjects = new List<ScriptableObject>();
 
-        /// <summary>Every live (not destroyed) GameObject, prefab assets included, in creation order.</summary>
-        internal static IEnumerable<GameObject> AllGameObjects()
-        {
-            for (int i = 0; i < s_gameObjects.Count; i++)
-                if (!s_gameObjects[i].m_destroyed) yield return s_gameObjects[i];
-        }
-
         /// <summary>Live GameObjects that are in a scene (not prefab assets).</summary>
         internal static IEnumerable<GameObject> SceneGameObjects()
         {
@@ -471,15 +464,6 @@ namespace UnityEngine
             foreach (Coroutine c in s_coroutines)
                 if (!c.m_done && ReferenceEquals(c.m_owner, owner) && (match == null || match(c)))
                     c.m_done = true;
-        }
-
-        internal static bool HasCoroutine(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine c in s_coroutines)
-                if (!c.m_done && ReferenceEquals(c.m_owner, owner)
-                    && (methodName != null ? c.m_methodName == methodName : c.m_methodName != null && c.m_methodName.StartsWith("\u0001Invoke:")))
-                    return true;
-            return false;
         }
 
         static void RunCoroutines(bool endOfFrame)
