@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Library_SpriteStudio6;
-using Library_SpriteStudio6.Control;
 using RedBlueGames.Tools.TextTyper;
 using UnityEngine;
 using UnityEngine.UI;
@@ -96,7 +94,7 @@ internal static class W8World
     }
 }
 
-/// J14 music and sound, J15 locale, J16 talk window.
+/// J14 music and sound, J15 locale, J16 talk window (its portraits through the talk opcodes: EventScriptTests).
 public class AudioLocaleTalkTests
 {
     private static AudioSource[] Sources() => GameObject.FindGameObjectWithTag("AudioObject").GetComponents<AudioSource>();
@@ -386,75 +384,5 @@ public class AudioLocaleTalkTests
         Assert.False(talk.CheckActive());
         Assert.Equal(string.Empty, message.text);
         Assert.False(window.activeSelf);
-    }
-
-    private static Script_SpriteStudio6_Root Portrait(string guide)
-    {
-        Transform parent = GameObject.FindGameObjectWithTag(guide).transform;
-        return parent.childCount == 0 ? null : parent.GetChild(0).GetComponent<Script_SpriteStudio6_Root>();
-    }
-
-    /// As EventManager's talk command: the portrait is preloaded (polled), entered, then the message opens the window.
-    private static void Speak(MessageManager talk, int id, int pos, string text)
-    {
-        string effect = LoadDataManager.Instance.m_talk_s[id, 1];
-        int frames = 0;
-        while (talk.Chara_EffPreLoad(effect, id, pos) && frames++ < 10) StandIn.Step();
-        Assert.True(frames < 10);
-        talk.Chara_EntryData(id, pos, 0);
-        talk.SetMessage(string.Empty, text);
-    }
-
-    [Fact]
-    public void PortraitsEnterDimTheOtherSpeakerShakeFadeAndLeaveWithTheWindow()
-    {
-        W8World.Started();
-        // What the map scene holds: the camera the portraits track and the guides they are placed by.
-        new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-        W8World.Tagged("Map/Guide/Talk_Chara_Left").AddComponent<RectTransform>();
-        W8World.Tagged("Map/Guide/Talk_Chara_Right").AddComponent<RectTransform>();
-        MessageManager talk = MessageManager.Instance;
-        MessageManagerObject data = W8World.Get<MessageManagerObject>(talk, "SelfData");
-        data.m_charaDarkColor = new Color(0.3f, 0.3f, 0.3f);
-        data.m_charaShakeCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
-
-        Speak(talk, 0, 0, "Hi%k"); // %k ends the line and keeps the window
-        Script_SpriteStudio6_Root left = Portrait("UIs/Talk/Guid_Left");
-        Assert.NotNull(left);
-        Assert.True(left.FlagHideForce); // enters at alpha 0
-        Assert.True(talk.Chara_CheckNowProc(0));
-        W8World.Steps(20);
-        Assert.False(talk.Chara_CheckNowProc(-1));
-        Assert.Equal(1f, left.AlphaCorrect);
-        Assert.True(left.transform.localScale.x < 0f); // the left one is mirrored
-
-        Speak(talk, 1, 1, "Hello%k");
-        W8World.Steps(20);
-        Script_SpriteStudio6_Root right = Portrait("UIs/Talk/Guid_Right");
-        Assert.Equal(1f, right.AlphaCorrect);
-        AdditionalColor dark = left.AdditionalColorCreate();
-        Assert.Equal(KindOperationBlend.MIX, dark.Operation); // the listener is dimmed
-        Assert.Equal(data.m_charaDarkColor, dark.ColorOverall);
-
-        var rect = (RectTransform)right.transform;
-        Vector2 home = rect.anchoredPosition;
-        talk.Chara_Shake(1, 0.5f);
-        StandIn.Step();
-        Assert.Equal(home.x + 0.05f, rect.anchoredPosition.x, 3);
-        W8World.Steps(40);
-        Assert.Equal(home, rect.anchoredPosition);
-
-        talk.Chara_Fade(false, 0, 0.2f);
-        W8World.Steps(20);
-        Assert.True(left.FlagHideForce);
-        Assert.NotNull(Portrait("UIs/Talk/Guid_Left")); // a forced fade keeps the portrait
-        talk.Chara_Fade(true, 0, 0.2f);
-        W8World.Steps(20);
-        Assert.Equal(1f, left.AlphaCorrect);
-
-        talk.SetMessage(string.Empty, "Bye%F"); // the window closes: both portraits fade out and go
-        W8World.Steps(40);
-        Assert.Null(Portrait("UIs/Talk/Guid_Left"));
-        Assert.Null(Portrait("UIs/Talk/Guid_Right"));
     }
 }

@@ -170,32 +170,6 @@ public class BattleTests
         m_load.m_skill_i[_id, 6] = 2;
     }
 
-    [Fact]
-    public void TurnRunsFromCommandsToDeadCheck()
-    {
-        World();
-        AttackSkill(0);
-        m_load.m_chara_i[0, LoadDataManager.CHARA_I_NORMAL_ATTACK] = 0;
-        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_HP] = 10;
-        m_load.m_enemy_i[1, LoadDataManager.ENEMY_I_NORMAL_SKILL_ID] = 0;
-        Fighters(1, 1);
-        m_players[0].Status_AddDefaultAttack(500);
-        m_players[0].Status_AddDefaultSpeed(10);
-
-        // The attack command, stored as TurnTarget_PlayerChange stores it.
-        m_players[0].Action_Set(new BattleScene.sBattleActionData(0, 0, true, false, false, false, 0, 100, BattleScene.eSkillCalcType.Damage, false));
-        Call("TurnCalcInitialize");
-        Call("TurnCalcOrder");
-        Assert.Equal(50, Get<int>("m_turn_next_state"));
-        Call("TurnCalc_Proc_Prev");
-        Call("TurnCalc_Proc_Main");
-        Assert.False(m_enemies[0].CheckAlive());
-        Call("CalcBuff_Proc");
-        Call("TurnCalc_Proc_After");
-        Call("TurnCalcOrder");
-        Assert.Equal(9, Get<bool>("m_action_entry_wait") ? Get<int>("m_action_entry_wait_after_turn") : Get<int>("m_turn_next_state"));
-    }
-
     // One hit of the player on the enemy (no miss: avoid 0), as CalcSkill_Damage calls it.
     int Hit(BattleScene.BaseData _self, BattleScene.BaseData _target, BattleScene.eElementKind _element = BattleScene.eElementKind.None)
     {

@@ -89,11 +89,17 @@ public class DebugLicenceTests
         {
             PriritecLicence.Initialize();
             Assert.True(PriritecLicence.m_licence_crack);
+            AndroidJavaStandIn.SetBought("kemcoit01350001"); // the test's own purchase (the exp bonus) in the store
             PriritecBilling billing = root.AddComponent<PriritecBilling>();
             StandIn.Step();
             billing.RequestBilling();
             billing.RequestRestore();
+            billing.CheckEntitledItem();
+            StandIn.SendApplicationFocus(true);
             Assert.False(W8World.Get<bool>(billing, "m_need_entitled"));
+            Assert.Equal(0, AndroidJavaStandIn.BillingRequestCount); // nothing reaches the store ...
+            Assert.Equal(0, AndroidJavaStandIn.RestoreRequestCount);
+            Assert.False(save.Sys_GetBill(SaveDataManager.SYS_BILL_EXP)); // ... and the bought bonus is not taken
             Review.RequestReview(true, true);
             Assert.DoesNotContain(log, l => l.Contains("OpenURL"));
             Assert.False(save.Sys_GetReviewUsed());
@@ -120,18 +126,7 @@ public class DebugLicenceTests
     [Fact]
     public void SavePageWritesASlotOnTheMapAndLoadPageReadsItBack()
     {
-        W8World.Started(); // then a new game from the title, as a player starts it, to its first map
-        TitleScene title = Object.FindObjectOfType<TitleScene>();
-        for (int i = 0; i < 600 && W8World.Get<int>(title, "m_turn_state") != 2; i++) StandIn.Step();
-        W8World.Steps(60);
-        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began }); StandIn.Step();
-        Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended }); StandIn.Step();
-        Input.SetTouches();
-        W8World.Steps(30);
-        UIManager.RequestBtnClick(title.transform.Find("CanvasMain/MainGroup/btn_space/newgame").gameObject); W8World.Steps(2);
-        UIManager.RequestBtnClick(title.transform.Find("CanvasEula/window/yes").gameObject);
-        for (int i = 0; i < 600 && GameHost.OpenScene != eUserSceneKind.Map; i++) StandIn.Step();
-        W8World.Steps(120);
+        ToFirstMap();
         SaveDataManager save = SaveDataManager.Instance;
         string mapName = CacheManager.Instance.m_mapDataName;
         Assert.NotEqual("", mapName);
@@ -484,5 +479,44 @@ public class DebugLicenceTests
         UIManager.RequestBtnClick(UguiButton(ctrl.transform.GetChild(1), "閉じる").gameObject);
         StandIn.Step();
         Assert.Equal(1, ctrl.transform.childCount);
+    }
+
+    /// One press and release of a pad key (the keyboard keys of GamePadController's key set).
+    private static void Pad(KeyCode key, int times = 1)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Input.SetKey(key, true); StandIn.Step();
+            Input.SetKey(key, false); StandIn.Step();
+        }
+    }
+
+    /// Chosen with the pad, a button acts on its own index in the next Update.
+    [Fact]
+    public void PadActsOnTheChosenQuestAndGoldStep()
+    {
+        W8World.Started();
+        GameObject.FindGameObjectWithTag(TagName.SingletonObject).AddComponent<DebugManager>();
+        StandIn.Step();
+        SaveDataManager save = SaveDataManager.Instance;
+        int clear = (int)SaveDataManager.EQuest.QuestClear;
+        Tap("デバッグ");
+        Tap("クエスト・実績 デバッグ"); // a new page: the cursor starts on button 1
+        Tap("クエスト達成状況");          // buttons: back, all on, all off, quest 0, quest 1, ...
+        Pad(KeyCode.RightArrow, 3);
+        Pad(KeyCode.Z);
+        Assert.Equal(1, save.m_quest_by[1, clear]);
+        Assert.Equal(0, save.m_quest_by[0, clear]);
+        Assert.Equal(0, save.m_quest_by[2, clear]);
+        Tap("戻る");
+        Tap("戻る");
+
+        Tap("その他のデータ");
+        Tap("お金");
+        int gold = save.User_GetGold();
+        Pad(KeyCode.DownArrow); // the next row: the gold line, then the "+" steps
+        Pad(KeyCode.RightArrow, 2);
+        Pad(KeyCode.Z);
+        Assert.Equal(gold + 1000, save.User_GetGold());
     }
 }

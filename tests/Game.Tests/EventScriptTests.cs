@@ -301,24 +301,6 @@ public class EventScriptTests : IDisposable
     }
 
     [Fact]
-    public void CheckNumberJumpsToTheBlockOfTheChosenEntry()
-    {
-        PlainRoot();
-        var file = new ScriptFile();
-        file.Add("pick")
-            .Block().Op(CHECK_NUMBER).S16(3).U8(1).U8(3).U8(2)
-            .Block().Op(EF_ON).S16(1).Op(FINISH)
-            .Block().Op(EF_ON).S16(2).Op(FINISH)
-            .Block().Op(EF_ON).S16(3).Op(FINISH);
-        Write("ev_pick", file);
-
-        Ev.SetJumpNumber(1);
-        Assert.Equal(0, Ev.SetEventer("ev_pick", "pick"));
-        Frame();
-        Assert.Equal(new[] { false, false, true }, new[] { Ev.CheckFlag(1), Ev.CheckFlag(2), Ev.CheckFlag(3) });
-    }
-
-    [Fact]
     public void CallsNestAndReturnInOrderAndAReturnWithNothingCalledRestarts()
     {
         PlainRoot();
@@ -715,7 +697,7 @@ public class EventScriptTests : IDisposable
         var file = new ScriptFile();
         file.Add("ask")
             .Block().Op(EventNames.EV_SELECT_SET).S16(3).S16(0).Str("Fight").Str("Talk").Str("Leave")
-            .Op(EventNames.EV_SELECT_WAIT).Op(CHECK_NUMBER).S16(3).U8(1).U8(2).U8(3)
+            .Op(EventNames.EV_SELECT_WAIT).Op(CHECK_NUMBER).S16(3).U8(1).U8(3).U8(2)   // choice n: the block of entry n
             .Block().Op(EF_ON).S16(1).Op(FINISH)
             .Block().Op(EF_ON).S16(2).Op(FINISH)
             .Block().Op(EF_ON).S16(3).Op(FINISH);
@@ -735,7 +717,7 @@ public class EventScriptTests : IDisposable
         UIManager.RequestBtnClick(buttons[2].gameObject);
         Frame();
         Frame();
-        Assert.True(Ev.CheckFlag(3) && !Ev.CheckFlag(1) && !Ev.CheckFlag(2));
+        Assert.True(Ev.CheckFlag(2) && !Ev.CheckFlag(1) && !Ev.CheckFlag(3));   // the third entry: block 2
         Assert.Equal(0, Ev.GetPlayingCount());
         for (int i = 0; i < 60; i++) Frame();
         Assert.False(area.gameObject.activeSelf);                               // faded out
@@ -1372,12 +1354,14 @@ public class EventScriptTests : IDisposable
         GameObject window = GameObject.FindGameObjectWithTag("UIs/Talk/Window");
         Script_SpriteStudio6_Root left = Portrait("UIs/Talk/Guid_Left");
         Assert.NotNull(left);
+        Assert.True(left.transform.localScale.x < 0f);                         // the left one is mirrored
         Assert.Equal(LoadDataManager.Instance.m_talk_s[0, 0], title.text);
         Until(() => Ev.CheckFlag(902), "the second line");
         Script_SpriteStudio6_Root right = Portrait("UIs/Talk/Guid_Right");
         Assert.NotNull(right);
         Assert.Equal("Stranger", title.text);
         Assert.Equal(Library_SpriteStudio6.KindOperationBlend.MIX, left.AdditionalColorCreate().Operation);   // the listener dims
+        Assert.Equal(data.m_charaDarkColor, left.AdditionalColorCreate().ColorOverall);
         Assert.Same(left, Portrait("UIs/Talk/Guid_Left"));
 
         var rect = (RectTransform)right.transform;

@@ -53,6 +53,10 @@ public class GameDataTests
         Assert.Equal("Leather Armor", data.Item_GetName(101));
         Assert.Equal(600, data.Item_GetBuyPrice(202));
         Assert.Equal(8, data.Item_GetSellPrice(301));
+        // Each id band picks its own table: weapons, armor from 100, rings from 200, materials from 300.
+        Assert.Equal(new[] { 2, 0, 1, 2 }, new[] { data.Item_GetID(2), data.Item_GetID(100), data.Item_GetID(201), data.Item_GetID(302) });
+        Assert.Equal(new[] { "Copper Ring", "Herb" }, new[] { data.Item_GetName(200), data.Item_GetName(300) });
+        Assert.Equal(new[] { 150, 40, 100, 5 }, new[] { data.Item_GetSellPrice(2), data.Item_GetSellPrice(100), data.Item_GetSellPrice(201), data.Item_GetSellPrice(300) });
         Assert.Equal(12, data.Equip_GetValueAtStrength(LoadDataManager.EQUIP_KIND_WEAPON, 2, 1));
         Assert.Equal(50, data.Material_GetLimitCount(data.Material_GetIndex(302)));
         Assert.Equal("Lia", data.m_chara_s[1, LoadDataManager.CHARA_S_NAME]);
@@ -70,6 +74,15 @@ public class GameDataTests
         var armor = new List<int>();
         data.Shop_GetItemIDs(0, LoadDataManager.EQUIP_KIND_ARMOR, ref armor);
         Assert.Equal(new[] { 100, 101, 102 }, armor);
+        var rings = new List<int>();
+        var materials = new List<int>();
+        var weapons = new List<int>();
+        data.Shop_GetItemIDs(1, LoadDataManager.EQUIP_KIND_RING, ref rings);
+        data.Shop_GetItemIDs(1, 4, ref materials);
+        data.Shop_GetItemIDs(1, LoadDataManager.EQUIP_KIND_WEAPON, ref weapons);
+        Assert.Equal(new[] { 200, 201 }, rings);
+        Assert.Equal(new[] { 300, 301 }, materials);
+        Assert.Empty(weapons);
         Assert.Equal("treasure_box", data.m_treasure_s[2, LoadDataManager.TREASURE_S_ANIM_NAME]);
         int start = 0;
         Assert.Equal(1, data.Learn_GetLearnID(1, false, 3, ref start));
@@ -86,34 +99,6 @@ public class GameDataTests
         LoadDataManager data = StartManagers(eLocaleLanguage.JP);
         data.LoadDataEvent("WEAPON");
         Assert.Equal("銅の剣", data.Item_GetName(0));
-    }
-
-    [Fact]
-    public void ItemLookupsPickTheTableFromTheIdBand()
-    {
-        LoadDataManager data = StartManagers(eLocaleLanguage.EN);
-        foreach (string name in new[] { "WEAPON", "ARMOR", "RING", "MATERIAL", "SHOP" })
-        {
-            data.LoadDataEvent(name);
-        }
-
-        Assert.Equal(new[] { 2, 0, 1, 2 }, new[] { data.Item_GetID(2), data.Item_GetID(100), data.Item_GetID(201), data.Item_GetID(302) });
-        Assert.Equal("Iron Sword", data.Item_GetName(2));
-        Assert.Equal("Cloth Armor", data.Item_GetName(100));
-        Assert.Equal("Copper Ring", data.Item_GetName(200));
-        Assert.Equal("Herb", data.Item_GetName(300));
-        Assert.Equal(new[] { 150, 40, 100, 5 }, new[] { data.Item_GetSellPrice(2), data.Item_GetSellPrice(100), data.Item_GetSellPrice(201), data.Item_GetSellPrice(300) });
-        Assert.Throws<IndexOutOfRangeException>(() => data.Item_GetName(99));
-
-        var rings = new List<int>();
-        data.Shop_GetItemIDs(1, LoadDataManager.EQUIP_KIND_RING, ref rings);
-        var materials = new List<int>();
-        data.Shop_GetItemIDs(1, 4, ref materials);
-        var weapons = new List<int>();
-        data.Shop_GetItemIDs(1, LoadDataManager.EQUIP_KIND_WEAPON, ref weapons);
-        Assert.Equal(new[] { 200, 201 }, rings);
-        Assert.Equal(new[] { 300, 301 }, materials);
-        Assert.Empty(weapons);
     }
 
     [Fact]

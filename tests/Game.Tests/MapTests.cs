@@ -141,9 +141,9 @@ public class MapTests
 	}
 
 	[Fact]
-	public void WarpsAndMapEventsStayShutWhileTheLicenceIsRefused()
+	public void WarpsStayShutWhileTheLicenceIsRefused()
 	{
-		World w = MakeWorld(1.92f + 0.12f, -1.68f);   // standing on TestTown's warp and event rects
+		World w = MakeWorld(1.92f + 0.12f, -1.68f);   // standing on TestTown's warp rect (map events: EventScriptTests)
 		PriritecLicence.Initialize();   // the stand-in refuses, as at start-up
 
 		MapDataObject map_data = w.Cache.GetMapData("TestTown");
@@ -151,14 +151,6 @@ public class MapTests
 		warp.SetWrapData(map_data.WarpDatas[0]);
 		Assert.True(map_data.WarpDatas[0].CollisionData.Overlaps(w.Chara.GetMainCollRect()));
 		Assert.False(warp.CheckCollision(w.Chara.GetMainCollRect()));
-
-		var ev_data = map_data.EventDatas[0];
-		ev_data.m_collTrigger = MapDataEvent.eCollTriggerKind.Player;
-		ev_data.m_position = new Vector2(2.04f, -1.68f);
-		var ev = new GameObject("Event").AddComponent<EventController>();
-		ev.SetEventData(ev_data);
-		ev.Initialize(null);
-		Assert.False(ev.CheckEventer(EventManager.Instance));
 
 		// A frame of the map: no map change is asked for, the player keeps its place.
 		Frames(w, 1);

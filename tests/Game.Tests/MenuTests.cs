@@ -635,12 +635,12 @@ public class MenuTests
 		Tap(menu, "AlreadySpace/Panel_3/no");
 		Assert.True(Shown(menu, "TopSpace"));
 
-		// Enough gold: the cost is taken, level 1, the result, and the list row shows the new name.
-		save.User_SetGold(cost + 10);
+		// Just the cost is enough: it is taken, level 1, the result, and the list row shows the new name.
+		save.User_SetGold(cost);
 		TapRow(menu, sword);
 		Tap(menu, "AlreadySpace/Panel_3/yes");
 		Assert.True(Shown(menu, "ResultSpace"));
-		Assert.Equal(10, save.User_GetGold());
+		Assert.Equal(0, save.User_GetGold());
 		Assert.Equal(1, save.Item_GetStrengthLevel(0, sword));
 		Tap(menu, "ResultSpace/Panel_4/OK");
 		Assert.Equal(save.Item_GetName(0, sword), Row(menu, sword).transform.Find("Name").GetComponent<Text>().text);

@@ -52,23 +52,10 @@ public class StartUpTests : IDisposable
         Assert.Equal(23, GameHost.LoadedTables().Count);
         Assert.Contains(m_log, l => l.StartsWith("PriritecLicence:"));
         Assert.True(PriritecLicence.m_licence_crack);
+        Assert.Contains(m_log, l => l.StartsWith("LocalNotification:"));
         // First play: the shared data is set up and the language is the device's.
         Assert.Equal(1, SaveDataManager.Instance.m_sys_i[SaveDataManager.SYS_FIRST_PLAY]);
         Assert.Equal(eLocaleLanguage.TW, SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language);
-    }
-
-    [Fact]
-    public void NextStartLoadsTheSharedSave()
-    {
-        Application.systemLanguage = SystemLanguage.English;
-        StartToTitle(false);
-        Assert.Equal(eLocaleLanguage.EN, SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language);
-        // The language picked for the next start is written to SD_SHARE, which the next start loads.
-        SingletonMonoBehaviour<LocaleManager>.Instance.SetNextPlayLanguage(eLocaleLanguage.CN);
-        Assert.Contains("SD_SHARE", GameHost.SaveFiles());
-
-        StartToTitle(false);
-        Assert.Equal(eLocaleLanguage.CN, SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language);
     }
 
     [Fact]

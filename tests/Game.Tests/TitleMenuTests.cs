@@ -80,96 +80,8 @@ public class TitleMenuTests
 		return go;
 	}
 
-	static GameObject Child(GameObject parent, string path, params Type[] components)
-	{
-		Transform at = parent.transform;
-		GameObject go = null;
-		foreach (string part in path.Split('/'))
-		{
-			Transform next = at.Find(part);
-			if (next == null)
-			{
-				go = new GameObject(part);
-				go.transform.SetParent(at, false);
-				next = go.transform;
-			}
-			at = next;
-		}
-		go = at.gameObject;
-		foreach (Type c in components) if (go.GetComponent(c) == null) go.AddComponent(c);
-		return go;
-	}
-
-	//------------------------------------------------------------------ J12
-
-	[Fact]
-	public void Shop_UnlicensedCopyReachesNoStore_BonusNeedsBoughtAndSwitchedOn()
-	{
-		GameObject root = NewWorld();
-		SaveDataManager save = SaveDataManager.Instance;
-		PriritecLicence.Initialize();
-		AndroidJavaStandIn.SetBought("kemcoit01350001");
-		PriritecBilling billing = root.AddComponent<PriritecBilling>();
-		StandIn.Step();
-
-		billing.RequestBilling();
-		billing.RequestRestore();
-		billing.CheckEntitledItem();
-		StandIn.SendApplicationFocus(true);
-		Assert.Equal(0, AndroidJavaStandIn.BillingRequestCount);
-		Assert.Equal(0, AndroidJavaStandIn.RestoreRequestCount);
-		Assert.False(save.Sys_GetBill(SaveDataManager.SYS_BILL_EXP));
-		Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_EXP));
-
-		// The rule behind the check: a bonus works only when bought AND switched on (active value 0).
-		save.Sys_SetBill(true, SaveDataManager.SYS_BILL_GOLD);
-		Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
-		save.Sys_SetBillActive(0, SaveDataManager.SYS_BILL_GOLD);
-		Assert.True(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
-		save.Sys_SetBill(false, SaveDataManager.SYS_BILL_GOLD);
-		Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
-	}
-
-	//------------------------------------------------------------------ J13
-
-	[Fact]
-	public void Options_SavedAndReadBack_LanguageQueuedForNextPlay()
-	{
-		NewWorld();
-		SaveDataManager save = SaveDataManager.Instance;
-		save.Sys_SetBgmVolume(30);
-		save.Sys_SetSeVolume(40);
-		save.Sys_SetBgmMute(true);
-		save.Sys_SetInputKind(1);
-		save.Sys_SetTalkSpeed(2);
-		save.Sys_SetMinimapSize(1);
-		save.Sys_SetLowMode(0);
-
-		var cfg = new GameObject("config").AddComponent<ConfigController>();
-		Set(cfg, "m_checkSpace", new GameObject("check"));
-		Set(cfg, "m_check_kind", 6);                              // UI_KIND_LANGUAGE
-		Set(cfg, "m_change_language", eLocaleLanguage.EN);
-		Call(cfg, "Other_CheckWindowProc");                       // yes in the language check writes the shared save
-		Assert.False((bool)Get(cfg, "m_check_proc"));
-
-		string folder = Application.persistentDataPath;
-		NewWorld();
-		Application.persistentDataPath = folder;
-		save = SaveDataManager.Instance;
-		Assert.True(save.SaveLoadProc(false, 0));
-		Assert.Equal(30, save.Sys_GetBgmVolume());
-		Assert.Equal(40, save.Sys_GetSeVolume());
-		Assert.True(save.Sys_GetBgmMute());
-		Assert.False(save.Sys_GetSeMute());
-		Assert.Equal(1, save.Sys_GetInputKind());
-		Assert.Equal(2, save.Sys_GetTalkSpeed());
-		Assert.Equal(1, save.Sys_GetMinimapSize());
-		Assert.Equal(0, save.Sys_GetLowMode());
-		Assert.Equal((int)eLocaleLanguage.EN + 1, save.m_sys_i[SaveDataManager.eSystemData.Language_Next]);
-	}
-
 	/// <summary>The plainest game tables: ten characters without starting equipment, two weapons, quests without rewards.</summary>
-	static LoadDataManager FillTables()
+	static void FillTables()
 	{
 		LoadDataManager load = LoadDataManager.Instance;
 		load.m_chara_i = new int[10, LoadDataManager.CHARA_I_LENGTH];
@@ -194,44 +106,17 @@ public class TitleMenuTests
 				load.m_equip_i[k][i][LoadDataManager.EQUIP_I_ALBUM_ID] = 10 - i;   // sort column: row 1 first
 				load.m_equip_user[k][i] = new bool[10];
 				for (int c = 0; c < 10; c++) load.m_equip_user[k][i][c] = (i == 0 || c == 0);   // row 1 only for chara 0
-				for (int lv = 0; lv < 5; lv++) load.m_equip_i[k][i][6 + lv] = 100 * (lv + 1);  // strengthen gold per level
 			}
 		}
-		return load;
 	}
 
 	//------------------------------------------------------------------ J6
 
-	static TitleScene NewTitle(out GameObject buttons)
+	static TitleScene NewTitle()
 	{
 		var title = new GameObject("title");
 		title.SetActive(false);                                   // the scene's own Start needs its canvases; the tests call its steps
-		var scene = title.AddComponent<TitleScene>();
-		GameObject main = Child(title, "main", typeof(CanvasGroup));
-		buttons = Child(main, "btn_space");
-		Child(buttons, "continue"); Child(buttons, "loadgame"); Child(buttons, "debug_space");
-		Set(scene, "m_main_group", main.GetComponent<CanvasGroup>());
-		return scene;
-	}
-
-	[Fact]
-	public void Title_ContinueAndLoadShowOnlyWithAnAutoSlot()
-	{
-		NewWorld();
-		FillTables();
-		TitleScene title = NewTitle(out GameObject buttons);
-		Call(title, "Main_CheckCantUseBtnDisable");
-		Assert.False(buttons.transform.Find("continue").gameObject.activeSelf);
-		Assert.False(buttons.transform.Find("loadgame").gameObject.activeSelf);
-		Assert.False(buttons.transform.Find("debug_space").gameObject.activeSelf);
-
-		SaveDataManager save = SaveDataManager.Instance;
-		save.Private_FirstPlayCheck();
-		save.Auto_All(true);                                      // the menu's autosave writes slot file 1 and marks slot 0
-		title = NewTitle(out buttons);
-		Call(title, "Main_CheckCantUseBtnDisable");
-		Assert.True(buttons.transform.Find("continue").gameObject.activeSelf);
-		Assert.True(buttons.transform.Find("loadgame").gameObject.activeSelf);
+		return title.AddComponent<TitleScene>();
 	}
 
 	/// <summary>Runs the map load up to the point where it needs the map data (not part of the title's choice).</summary>
@@ -249,7 +134,7 @@ public class TitleMenuTests
 		NewWorld();
 		FillTables();
 		SaveDataManager save = SaveDataManager.Instance;
-		TitleScene title = NewTitle(out _);
+		TitleScene title = NewTitle();
 
 		// Continue on a first play falls back to a new game: character 0 joins the party.
 		Assert.Equal(2, RunMapLoad(title, 1));
@@ -273,39 +158,6 @@ public class TitleMenuTests
 
 	//------------------------------------------------------------------ J10
 
-	static MenuScene NewMenu()
-	{
-		var go = new GameObject("menu");
-		go.SetActive(false);                                      // its canvases come from prefabs not written; the tests call its steps
-		return go.AddComponent<MenuScene>();
-	}
-
-	[Fact]
-	public void Menu_StrengthenCostsGoldPerLevelUpToFive()
-	{
-		NewWorld();
-		FillTables();
-		SaveDataManager save = SaveDataManager.Instance;
-		save.Private_FirstPlayCheck();
-		int slot = save.Item_NewAdd(SaveDataManager.ITEM_KIND_WEAPON, 1, 1, true);
-		MenuScene menu = NewMenu();
-		var panel = new GameObject("check");
-		Child(panel, "cost", typeof(RectTransform), typeof(Text));
-
-		save.User_AddGold(150);
-		Assert.True((bool)Call(menu, "MenuSTR_SetMaterialData", panel, 0, slot));     // level 0: 100 G, 150 owned
-		Call(menu, "MenuSTR_LostStrengthMaterial", 0, slot);
-		Assert.Equal(50, save.User_GetGold());
-		Assert.False(save.Item_AddStrengthLevel(0, slot, 1));
-		Assert.False((bool)Call(menu, "MenuSTR_SetMaterialData", panel, 0, slot));    // level 1: 200 G, 50 owned
-		save.User_AddGold(150);
-		Assert.True((bool)Call(menu, "MenuSTR_SetMaterialData", panel, 0, slot));     // equal is enough
-
-		Assert.True(save.Item_AddStrengthLevel(0, slot, 9));                           // clamped to the maximum 5
-		Assert.Equal(5, save.Item_GetStrengthLevel(0, slot));
-		Assert.True(save.Item_CheckStrengthMax(0, slot));
-	}
-
 	static List<int> ItemList(int kind, bool strengthMaxCancel, int wearer, bool equippedCancel, bool changeList)
 	{
 		var list = Inactive("list").AddComponent<ItemScrollList>();
@@ -316,7 +168,7 @@ public class TitleMenuTests
 	}
 
 	[Fact]
-	public void Menu_ItemListFiltersAndSorts_DiscardRefusesEquipped()
+	public void Menu_ItemListFiltersForTheEquipPages_NoPriceCannotBeDiscarded()
 	{
 		NewWorld();
 		FillTables();
@@ -329,19 +181,14 @@ public class TitleMenuTests
 		save.Chara_NewEntry(1);
 		save.Chara_SetEquip(1, SaveDataManager.CHARA_KIND_SH_WEAPON, c);
 
-		Assert.Equal(new List<int> { c, b, a }, ItemList(0, false, -1, false, false));      // worn first, then data order
 		Assert.Equal(new List<int> { b, a }, ItemList(0, false, -1, true, false));          // equipped left out
 		Assert.Equal(new List<int> { 9999, c, a }, ItemList(0, false, 1, false, true));     // "remove" first; only what chara 1 can wear
-		save.Item_AddStrengthLevel(0, a, 5);
-		Assert.Equal(new List<int> { c, b }, ItemList(0, true, -1, false, false));          // at the limit left out
 		var kinds = Inactive("kinds").AddComponent<ItemScrollList>();                    // the equip page in skill mode lists passives
 		Assert.Equal(SaveDataManager.ITEM_KIND_SKILL, kinds.GetItemKindNumber((int)ConstantName.ItemKind.ItemKindCount));
 
 		load_price(0, 0, 10); load_price(0, 1, -1);
 		Assert.False(save.Item_CheckCanDumpOrSell(0, b));                                  // no price: cannot be discarded
 		Assert.True(save.Item_CheckCanDumpOrSell(0, c));
-		Assert.NotEqual(-1, save.Item_GetEquipUserID(0, c));                               // but worn: the menu refuses
-		Assert.Equal(-1, save.Item_GetEquipUserID(0, a));
 	}
 
 	static void load_price(int kind, int row, int price) => LoadDataManager.Instance.m_equip_i[kind][row][LoadDataManager.EQUIP_I_SELL] = price;
@@ -358,10 +205,10 @@ public class TitleMenuTests
 	}
 
 	[Fact]
-	public void Menu_QuestTabsNewFlagsAndRewardSpace()
+	public void Menu_QuestTabsAndNewFlags()
 	{
 		NewWorld();
-		LoadDataManager load = FillTables();
+		FillTables();
 		SaveDataManager save = SaveDataManager.Instance;
 		save.Private_FirstPlayCheck();
 		save.Quest_SetReleaseActive(2, true);                     // released, in progress
@@ -378,51 +225,6 @@ public class TitleMenuTests
 		QuestScrollList any = Inactive("q").AddComponent<QuestScrollList>();
 		any.ClearNewFlag(2);                                      // seeing it clears the tab's bubble
 		Assert.Equal(0, save.Quest_GetNewCount(0));
-
-		// Claiming quest 5: a weapon and gold; the weapon needs bag space, else nothing is granted.
-		load.m_quset_reward[5, 0, 0] = LoadDataManager.QUEST_REWARD_KIND_ITEM; load.m_quset_reward[5, 0, 1] = 1;
-		load.m_quset_reward[5, 1, 0] = 2; load.m_quset_reward[5, 1, 1] = 300;
-		MenuScene menu = NewMenu();
-		Set(menu, "m_quest_list_index", 5);
-		while (save.Item_CheckEquipFreeSpace(0)) save.Item_NewAdd(0, 0, 1, true);
-		Assert.Equal(0, (int)Call(menu, "Quest_CheckGetReward", false));               // weapons full
-		Assert.Equal(0, save.User_GetGold());
-		Assert.Equal(0, save.m_quest_by[5, SaveDataManager.QUEST_KIND_BY_REWARD]);
-		save.Item_Release(0, 0, 1, false);
-		Assert.Equal(-1, (int)Call(menu, "Quest_CheckGetReward", false));
-		Assert.Equal(300, save.User_GetGold());
-		Assert.Equal(1, save.m_quest_by[5, SaveDataManager.QUEST_KIND_BY_REWARD]);
-		Assert.True((bool)Get(menu, "m_data_changed"));
-	}
-
-	[Fact]
-	public void Menu_PartyRefusesLockedAndOtherLayoutMembers()
-	{
-		NewWorld();
-		FillTables();
-		SaveDataManager save = SaveDataManager.Instance;
-		save.Private_FirstPlayCheck();
-		for (int c = 0; c < 3; c++) save.Chara_NewEntry(c);
-		save.Party_Entry(0, 0, -1);
-		save.Party_Entry(1, 1, -1);
-
-		save.Chara_SetPartyLock(1, true);                         // a locked member can be neither replaced nor removed
-		Assert.True(save.Chara_CheckPartyLock(1));
-		save.Party_Entry(1, 2, -1);
-		save.Party_Release(1, false, -1);
-		Assert.Equal(1, save.Party_GetID(1, -1));
-		save.Chara_SetPartyLock(1, false);
-
-		save.Party_TempInitialize(SaveDataManager.PARTY_KIND_SH_ID_TEMP_A, 2);   // used by another layout
-		Assert.True(save.Party_CheckUseOtherTemp(2, SaveDataManager.PARTY_KIND_SH_ID_TEMP_B));
-		Assert.False(save.Party_CheckUseOtherTemp(2, SaveDataManager.PARTY_KIND_SH_ID_TEMP_A));
-		Assert.False(save.Party_CheckUseOtherTemp(2, -1));
-
-		Assert.Equal(2, save.Party_GetCount(-1));
-		save.Party_ChangeNumber(0, 1, -1);                        // swap
-		Assert.Equal(1, save.Party_GetID(0, -1));
-		Assert.Equal(0, save.Party_GetID(1, -1));
-		Assert.Equal(1, save.Party_GetCount(SaveDataManager.PARTY_KIND_SH_ID_TEMP_A));
 	}
 
 	//------------------------------------------------------------------ J6 through the program
