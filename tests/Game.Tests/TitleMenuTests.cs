@@ -243,6 +243,12 @@ public class TitleMenuTests
 		return title;
 	}
 
+	/// <summary>Touch to start, then let the title's menu fade in.</summary>
+	static void TouchToStart()
+	{
+		Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+		for (int i = 0; i < 30; i++) StandIn.Step();
+	}
 	static void Tap(TouchPhase phase) => Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = new Vector2(100, 100) });
 
 	/// <summary>A click on a title button (its Button calls ButtonProc), then two frames: the screen reacts and the next shows.</summary>
@@ -268,8 +274,7 @@ public class TitleMenuTests
 		{
 			// First start: touch, the buttons without an auto slot, New Game, the privacy consent, Yes, the first map.
 			TitleScene title = StartToTitle(folder, log);
-			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
-			for (int i = 0; i < 30; i++) StandIn.Step();
+			TouchToStart();
 			Transform buttons = title.transform.Find("CanvasMain/MainGroup/btn_space");
 			Assert.True(buttons.gameObject.activeInHierarchy);
 			Assert.False(buttons.Find("continue").gameObject.activeSelf);
@@ -288,8 +293,7 @@ public class TitleMenuTests
 
 			// Next start: Continue shows, asks no consent again and takes the saved game to the map.
 			title = StartToTitle(folder, log);
-			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
-			for (int i = 0; i < 30; i++) StandIn.Step();
+			TouchToStart();
 			Assert.True(title.transform.Find("CanvasMain/MainGroup/btn_space/continue").gameObject.activeSelf);
 			Press(title, "CanvasMain/MainGroup/btn_space/newgame");                    // an auto slot exists: New Game asks first
 			Assert.True(title.transform.Find("CheckWindow").gameObject.activeSelf);
@@ -327,8 +331,7 @@ public class TitleMenuTests
 		try
 		{
 			TitleScene title = StartToTitle(folder, log);
-			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
-			for (int i = 0; i < 30; i++) StandIn.Step();
+			TouchToStart();
 			Press(title, "CanvasMain/MainGroup/btn_space/option");
 			var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
 			Assert.NotNull(cfg);
@@ -394,8 +397,7 @@ public class TitleMenuTests
 		{
 			// A played game: slot 1 holds 700 gold, the auto slot 500.
 			TitleScene title = StartToTitle(folder, log);
-			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
-			for (int i = 0; i < 30; i++) StandIn.Step();
+			TouchToStart();
 			Press(title, "CanvasMain/MainGroup/btn_space/newgame");
 			Press(title, "CanvasEula/window/yes");
 			Assert.True(RunUntilMap());
@@ -408,8 +410,7 @@ public class TitleMenuTests
 
 			// Load: the slot screen lists the slots; a second press on slot 1 asks, Yes loads it and goes to the map.
 			title = StartToTitle(folder, log);
-			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
-			for (int i = 0; i < 30; i++) StandIn.Step();
+			TouchToStart();
 			Press(title, "CanvasMain/MainGroup/btn_space/loadgame");
 			var slots = UnityEngine.Object.FindObjectOfType<SaveUIController>();
 			Assert.NotNull(slots);
@@ -449,8 +450,7 @@ public class TitleMenuTests
 		try
 		{
 			TitleScene title = StartToTitle(folder, log);
-			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
-			for (int i = 0; i < 30; i++) StandIn.Step();
+			TouchToStart();
 			Assert.True(NewsShown(title));                                  // the empty news is up and the title takes input
 			Press(title, "CanvasMain/MainGroup/btn_space/option");
 			Assert.False(NewsShown(title));
@@ -487,8 +487,7 @@ public class TitleMenuTests
 		try
 		{
 			TitleScene title = StartToTitle(folder, log);
-			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
-			for (int i = 0; i < 30; i++) StandIn.Step();
+			TouchToStart();
 			Press(title, "CanvasMain/MainGroup/btn_space/option");
 			var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
 			for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();

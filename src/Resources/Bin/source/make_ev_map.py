@@ -42,31 +42,36 @@ EVENTERS = [
 ]
 
 
-def script():
-    names = bytes([len(EVENTERS)]) + b"".join(n.encode("utf-8") + b"\n" for n, _ in EVENTERS)
-    data_start = len(names) + 6 * len(EVENTERS)
+def script(eventers):
+    names = bytes([len(eventers)]) + b"".join(n.encode("utf-8") + b"\n" for n, _ in eventers)
+    data_start = len(names) + 6 * len(eventers)
     table, data = b"", b""
-    for _, code in EVENTERS:
+    for _, code in eventers:
         body = struct.pack(">HH", 1, 0) + code          # one block, starting at the first command
         table += struct.pack(">IH", data_start + len(data) - len(names) + 1, len(body))
         data += body
     return names + table + data
 
 
-def strings(lang):
-    out = bytes(11) + struct.pack(">I", len(STRINGS))
-    for s in STRINGS:
+def strings(string_list, lang):
+    out = bytes(11) + struct.pack(">I", len(string_list))
+    for s in string_list:
         b = s[lang].encode("utf-8")
         out += struct.pack(">H", len(b) + 1) + b + b"\0"
     return out
 
 
-def main():
-    with open(os.path.join(BIN, "ev_map.bytes"), "wb") as f:
-        f.write(script())
+def write(file, eventers, string_list):
+    """Writes Bin/<file>.bytes and its string tables Bin/ev_str_<file>_<lang>.bytes."""
+    with open(os.path.join(BIN, file + ".bytes"), "wb") as f:
+        f.write(script(eventers))
     for lang in LANGS:
-        with open(os.path.join(BIN, "ev_str_ev_map_%s.bytes" % lang), "wb") as f:
-            f.write(strings(lang))
+        with open(os.path.join(BIN, "ev_str_%s_%s.bytes" % (file, lang)), "wb") as f:
+            f.write(strings(string_list, lang))
+
+
+def main():
+    write("ev_map", EVENTERS, STRINGS)
 
 
 if __name__ == "__main__":
