@@ -190,11 +190,12 @@ def wire_clicks(n, path):
     comps = n.get("components", [])
     script = next((x["type"] for x in comps if x["type"] in BUTTON_SCRIPTS), None)
     for comp in comps:
-        if comp["type"] == "Button" and script and path:
+        if comp["type"] == "Button" and script:
             comp.setdefault("fields", {})["m_OnClick"] = ["@%s:%s.ButtonProc" % (path, script)]
     for ch in n.get("children", []):
         wire_clicks(ch, (path + "/" if path else "") + ch["name"])
 wire_clicks(root, "")
+wire_clicks(node_template, "")
 
 import sys
 out = sys.argv[1]
