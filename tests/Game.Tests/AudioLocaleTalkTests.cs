@@ -240,7 +240,6 @@ public class AudioLocaleTalkTests
         go.SetActive(false);
         var text = go.AddComponent<LocaleText>();
         text.m_textID = 549;
-        text.m_fontSizeID = LocaleFontSizeNames.MENU_CHARA_EQU_HEADER_ID;
         var rect = go.AddComponent<LocaleRectTransform>();
         rect.m_size_delta_id = rect.m_anchored_pos_id = LocaleRectNames.MENU_EQU_PASSIVE_WINDOW_ID;
         go.SetActive(true);
@@ -255,6 +254,11 @@ public class AudioLocaleTalkTests
         Assert.True(GameHost.RunUntilTitle(1000));
     }
 
+    /// <summary>The font size of a tag in the shipped help list (the camp menu's help), made as the menu makes it.</summary>
+    private static int HelpTagFontSize() =>
+        UnityEngine.Object.Instantiate(CacheManager.Instance.GetPrefabCanvas(CacheManager.ePrefabCanvas.Help)).transform
+            .Find("window/sel_space/scroll_view/content/btn_0/text").GetComponent<LocaleText>().fontSize;
+
     [Fact]
     public void LocaleComponentsTakeTheStartedLanguage_AQueuedChangeAppliesOnTheNextStart()
     {
@@ -268,7 +272,7 @@ public class AudioLocaleTalkTests
             Assert.Equal(eLocaleLanguage.JP, LocaleManager.Instance.m_now_language);
             GameObject view = LocaleView();
             Assert.Equal("言語設定", view.GetComponent<LocaleText>().text);
-            Assert.Equal(34, view.GetComponent<LocaleText>().fontSize);
+            Assert.Equal(42, HelpTagFontSize());
             Assert.Equal(new Vector2(683.8f, 300.6f), ((RectTransform)view.transform).sizeDelta);
             Assert.Equal(new Vector2(-485.35f, 354.19f), ((RectTransform)view.transform).anchoredPosition);
 
@@ -279,7 +283,7 @@ public class AudioLocaleTalkTests
             Assert.Equal(eLocaleLanguage.EN, LocaleManager.Instance.m_now_language);
             view = LocaleView();
             Assert.Equal("Language", view.GetComponent<LocaleText>().text);
-            Assert.Equal(30, view.GetComponent<LocaleText>().fontSize);
+            Assert.Equal(32, HelpTagFontSize());
             Assert.Equal(new Vector2(683.8f, 345.0f), ((RectTransform)view.transform).sizeDelta);
             Assert.Equal(new Vector2(-485.35f, 331.99f), ((RectTransform)view.transform).anchoredPosition);
         }

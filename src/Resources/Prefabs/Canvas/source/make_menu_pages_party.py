@@ -67,7 +67,7 @@ HELP = [("help_world", 162, 163), ("help_field", 453, 164), ("help_menu", 454, 1
         ("help_hint_1", 449, 450), ("help_hint_2", 451, 452)]   # page, title text id, body text id (LocaleTextNames.HELP_*)
 SEL = "window/sel_space/"
 help_btns = [node("btn_%d" % i, [c("Image"), c("Button"), c("ButtonController", ActionType="Select", SelectIndex=i, SeCancel=True)],
-                  [node("text", [c("LocaleText", m_textID=t)])]) for i, (_, t, _) in enumerate(HELP)]
+                  [node("text", [c("LocaleText", m_textID=t, m_fontSizeID=0)])]) for i, (_, t, _) in enumerate(HELP)]
 helpc = node("canvas_help", [c("Canvas"), c("GraphicRaycaster"), hard(1, [["@" + SEL + "scroll_view/content/btn_%d" % i for i in range(len(HELP))]])], [
     node("window", children=[
         node("sel_space", children=[
