@@ -731,12 +731,12 @@ public partial class DebugManager : MonoBehaviour
                 text = load.m_map_data_s[index, 1];
                 UseButton(text, BTN_MAIN_FONT, GetOptionsRect(1469.12f, BTN_MAIN_H), () =>
                 {
-                    // The map prefab is loaded first, and the scene's map ID is set only after the
+                    // The map data is loaded first, and the scene's map ID is set only after the
                     // load reports success. A null result only logs and leaves the current map in
                     // place.
                     Util.ResourceLoadNoCache resLoad = gameObject.GetComponent<Util.ResourceLoadNoCache>();
                     List<Util.ResourceLoadData> loads = new List<Util.ResourceLoadData>();
-                    loads.Add(new Util.ResourceLoadData(load.m_map_data_s[index, 1], Util.ResourcesLoad.eType.PreFab));
+                    loads.Add(new Util.ResourceLoadData(MAP_RES_PATH + "/" + load.m_map_data_s[index, 1], Util.ResourcesLoad.eType.MapData));
 
                     resLoad.Load(loads.ToArray(), (UnityEngine.Object[] objs) =>
                     {

@@ -1,7 +1,7 @@
 /// <summary>
 /// サブシーン管理
-/// Holds the map id that the next scene load starts on. The debug map page sets it after the map
-/// prefab has loaded; the id is the row of LoadDataManager.m_map_data_s.
+/// Hands a map id (a row of LoadDataManager.m_map_data_s) to the open map scene, which changes to that row's map as the
+/// event map change command does. The debug map page sets it after the row's map data has loaded.
 /// </summary>
 public class SubSceneManager
 {
@@ -22,22 +22,15 @@ public class SubSceneManager
 		}
 	}
 
-	//! ロードするマップID（-1で指定なし）
-	private int m_scene_load_map_id = -1;
-
 	/// <summary>
-	/// シーンロード時のマップIDを設定
+	/// シーンロード時のマップIDを設定 (with no map scene open, nothing changes)
 	/// </summary>
 	public void SetSceneLoadMapID(int _map_id)
 	{
-		m_scene_load_map_id = _map_id;
-	}
-
-	/// <summary>
-	/// シーンロード時のマップIDを取得（-1で指定なし）
-	/// </summary>
-	public int GetSceneLoadMapID()
-	{
-		return m_scene_load_map_id;
+		MapScene scene = SingletonMonoBehaviour<UserSceneManager>.Instance.GetScene<MapScene>();
+		if ((bool)scene)
+		{
+			scene.Load_RequestMapChange(SingletonMonoBehaviour<LoadDataManager>.Instance.m_map_data_s[_map_id, LoadDataManager.MAP_DATA_S_RES]);
+		}
 	}
 }

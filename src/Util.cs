@@ -52,7 +52,7 @@ public static class Util
 	{
 		public enum eType
 		{
-			PreFab,
+			MapData,
 		}
 	}
 
@@ -82,8 +82,8 @@ public static class Util
 			{
 				switch( _datas[i].m_type )
 				{
-				case ResourcesLoad.eType.PreFab:
-					objs[i] = Resources.Load<GameObject>( _datas[i].m_path );
+				case ResourcesLoad.eType.MapData:
+					objs[i] = Resources.Load<MapDataObject>( _datas[i].m_path );
 					break;
 				}
 				if( objs[i] == null )

@@ -82,14 +82,14 @@ internal static class W8World
 
     public static void Steps(int n) { for (int i = 0; i < n; i++) StandIn.Step(); }
 
-    /// <summary>The game started by the host (GameHost) up to the Title scene, saving into a fresh temp folder.</summary>
-    public static void Started()
+    /// <summary>The game started by the host (GameHost, --debug when asked) up to the Title scene, saving into a fresh temp folder.</summary>
+    public static void Started(bool debug = false)
     {
         StandIn.Reset();
         string dir = Path.Combine(Path.GetTempPath(), "w8-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Application.persistentDataPath = dir;
-        GameHost.Start(false);
+        GameHost.Start(debug);
         Assert.True(GameHost.RunUntilTitle(1000));
     }
 }

@@ -333,10 +333,10 @@ public class DebugLicenceTests
         Assert.Equal(10, W8World.Get<int>(scene, "m_turn_state")); // the battle's end turn
     }
 
-    /// A new game from the title, as a player starts it, to its first map.
-    private static void ToFirstMap()
+    /// A new game from the title, as a player starts it (--debug when asked), to its first map.
+    private static void ToFirstMap(bool debug = false)
     {
-        W8World.Started();
+        W8World.Started(debug);
         TitleScene title = Object.FindObjectOfType<TitleScene>();
         for (int i = 0; i < 600 && W8World.Get<int>(title, "m_turn_state") != 2; i++) StandIn.Step();
         W8World.Steps(60);
@@ -353,10 +353,9 @@ public class DebugLicenceTests
     [Fact]
     public void MapPagesSwitchMoveCameraPadViewAndEncounterAndOpenTheEffectPreview()
     {
-        ToFirstMap();
+        ToFirstMap(true);
         GameObject root = GameObject.FindGameObjectWithTag(TagName.SingletonObject);
-        DebugManager debug = root.AddComponent<DebugManager>();
-        StandIn.Step();
+        DebugManager debug = root.GetComponent<DebugManager>(); // added by the debug start's scene
         Tap("デバッグ");
 
         CharacterManager chara = CharacterManager.Instance;
@@ -392,10 +391,19 @@ public class DebugLicenceTests
         Tap(fixd ? "位置 固定" : "位置 非固定");
         Assert.Equal(!fixd, pad.GetFiexdMode());
         Tap("戻る");
-        Tap("戻る");
+        LoadDataManager data = LoadDataManager.Instance;
+        foreach (int map in new[] { 1, 0 }) // the map page's switch, chosen twice: two maps load
+        {
+            if (map == 0) Tap("フィールドデバッグ");
+            Tap("マップデバッグ");
+            Tap("マップ変更");
+            Tap(data.m_map_data_s[map, LoadDataManager.MAP_DATA_S_RES]);
+            W8World.Steps(120);
+            Assert.Equal(data.m_map_data_s[map, LoadDataManager.MAP_DATA_S_RES], CacheManager.Instance.m_mapDataName);
+            Assert.Equal(map, CacheManager.Instance.m_mapDataIndex);
+        }
 
-        LoadDataManager data = LoadDataManager.Instance; // an encounter zone of the first table, as a map's data places it
-        int row = 0;
+        int row = 0; // an encounter zone of the first table, as a map's data places it
         new GameObject("zone").AddComponent<EncountController>().SetEncountData(new MapDataEncount { m_encountTableNumber = data.m_encount_i[row, 0] });
         while (data.m_encount_i[row + 1, 0] == data.m_encount_i[0, 0]) row++; // its last row
         Tap("エンカウント デバッグ");
