@@ -466,7 +466,8 @@ public class DebugController_uGui : MonoBehaviour {
 			case TURN_INIT:
 			{
 				//ここでは画面生成を行う
-				eButtonUniqueType type = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique);
+				// Read without clearing, so the scenes' own unique buttons still reach them; only Debug_On is cleared below.
+				eButtonUniqueType type = (eButtonUniqueType)SingletonMonoBehaviour<UIManager>.Instance.GetButtonEvent(eButtonActionType.Unique, true);
 				// Holding L1, R1 and triangle together opens the menu as well as the UI event.
 				if(GamePadController.PRESS_L1() && GamePadController.PRESS_R1() && GamePadController.PRESS_TRIANGLE()){
 					type = eButtonUniqueType.Debug_On;

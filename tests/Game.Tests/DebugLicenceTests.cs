@@ -424,46 +424,18 @@ public class DebugLicenceTests
         Tap("次のページ"); // back on the list
     }
 
-    /// A prefab asset of the uGui debug menu's parts, as the inspector hands them to DebugController_uGui.
-    private static GameObject UguiPart(string name, GameObject parent, params System.Type[] components)
-    {
-        GameObject go = parent == null ? StandIn.CreatePrefab(name) : new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.AddComponent<RectTransform>();
-        foreach (System.Type t in components) go.AddComponent(t);
-        return go;
-    }
-
     private static UnityEngine.UI.Button UguiButton(Transform layer, string label) =>
         layer.GetComponentsInChildren<UnityEngine.UI.Button>().First(b => b.transform.Find("text").GetComponent<UnityEngine.UI.Text>().text == label);
 
     [Fact]
     public void UguiFlagPageTogglesAnEventFlagAndItsButtonAndPagesWrap()
     {
-        W8World.Begin();
-        GameObject root = W8World.Root();
-        root.AddComponent<EventManager>();
-        W8World.Save(root);
+        W8World.Started(true); // the debug start's scene holds the uGui menu
         EventManager ev = EventManager.Instance;
-        var ctrl = new GameObject("DebugController").AddComponent<DebugController_uGui>();
-        ctrl.m_layer = UguiPart("layer", null);
-        var cursor = UguiPart("cursor", ctrl.m_layer, typeof(UnityEngine.UI.Image));
-        var hard = ctrl.m_layer.AddComponent<HardkeyCursolEntry>();
-        hard.m_cur_list = new[] { new HardkeyCursolEntry.cCursorEntry { m_cur_obj = cursor.GetComponent<UnityEngine.UI.Image>(), m_sc = ScriptableObject.CreateInstance<Hardkey_CursorSC>() } };
-        hard.m_btn_list = new[] { new HardkeyCursolEntry.cBtnEntry() };
-        ctrl.m_panel = UguiPart("panel", null, typeof(UnityEngine.UI.GridLayoutGroup));
-        ctrl.m_scroll_view = UguiPart("scroll", null, typeof(ScrollRectCustom));
-        UguiPart("panel", ctrl.m_scroll_view, typeof(UnityEngine.UI.GridLayoutGroup));
-        ctrl.m_btn = UguiPart("btn", null, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
-        ctrl.m_btn.GetComponent<UnityEngine.UI.Button>().image = ctrl.m_btn.GetComponent<UnityEngine.UI.Image>();
-        UguiPart("text", ctrl.m_btn, typeof(UnityEngine.UI.Text));
-
-        var open = new GameObject("debug_on").AddComponent<ButtonController>(); // a scene's debug button
-        open.ActionType = eButtonActionType.Unique;
-        open.UniqueType = eButtonUniqueType.Debug_On;
-        open.SeCancel = true;
-        StandIn.Step();
-        open.ButtonProc();
+        DebugController_uGui ctrl = Object.FindObjectOfType<DebugController_uGui>();
+        foreach (KeyCode key in new[] { KeyCode.Q, KeyCode.W, KeyCode.V }) Input.SetKey(key, true); // L1 + R1 + triangle
+        W8World.Steps(2);
+        foreach (KeyCode key in new[] { KeyCode.Q, KeyCode.W, KeyCode.V }) Input.SetKey(key, false);
         StandIn.Step();
         UIManager.RequestBtnClick(UguiButton(ctrl.transform.GetChild(0), "フラグ管理").gameObject);
         StandIn.Step();
