@@ -333,10 +333,10 @@ public class DebugLicenceTests
         Assert.Equal(10, W8World.Get<int>(scene, "m_turn_state")); // the battle's end turn
     }
 
-    /// A new game from the title, as a player starts it, to its first map.
-    private static void ToFirstMap()
+    /// A new game from the title, as a player starts it (--debug when asked), to its first map.
+    private static void ToFirstMap(bool debug = false)
     {
-        W8World.Started();
+        W8World.Started(debug);
         TitleScene title = Object.FindObjectOfType<TitleScene>();
         for (int i = 0; i < 600 && W8World.Get<int>(title, "m_turn_state") != 2; i++) StandIn.Step();
         W8World.Steps(60);
@@ -353,10 +353,9 @@ public class DebugLicenceTests
     [Fact]
     public void MapPagesSwitchMoveCameraPadViewAndEncounterAndOpenTheEffectPreview()
     {
-        ToFirstMap();
+        ToFirstMap(true);
         GameObject root = GameObject.FindGameObjectWithTag(TagName.SingletonObject);
-        DebugManager debug = root.AddComponent<DebugManager>();
-        StandIn.Step();
+        DebugManager debug = root.GetComponent<DebugManager>(); // added by the debug start's scene
         Tap("デバッグ");
 
         CharacterManager chara = CharacterManager.Instance;
@@ -392,10 +391,19 @@ public class DebugLicenceTests
         Tap(fixd ? "位置 固定" : "位置 非固定");
         Assert.Equal(!fixd, pad.GetFiexdMode());
         Tap("戻る");
-        Tap("戻る");
+        LoadDataManager data = LoadDataManager.Instance;
+        foreach (int map in new[] { 1, 0 }) // the map page's switch, chosen twice: two maps load
+        {
+            if (map == 0) Tap("フィールドデバッグ");
+            Tap("マップデバッグ");
+            Tap("マップ変更");
+            Tap(data.m_map_data_s[map, LoadDataManager.MAP_DATA_S_RES]);
+            W8World.Steps(120);
+            Assert.Equal(data.m_map_data_s[map, LoadDataManager.MAP_DATA_S_RES], CacheManager.Instance.m_mapDataName);
+            Assert.Equal(map, CacheManager.Instance.m_mapDataIndex);
+        }
 
-        LoadDataManager data = LoadDataManager.Instance; // an encounter zone of the first table, as a map's data places it
-        int row = 0;
+        int row = 0; // an encounter zone of the first table, as a map's data places it
         new GameObject("zone").AddComponent<EncountController>().SetEncountData(new MapDataEncount { m_encountTableNumber = data.m_encount_i[row, 0] });
         while (data.m_encount_i[row + 1, 0] == data.m_encount_i[0, 0]) row++; // its last row
         Tap("エンカウント デバッグ");
@@ -416,46 +424,18 @@ public class DebugLicenceTests
         Tap("次のページ"); // back on the list
     }
 
-    /// A prefab asset of the uGui debug menu's parts, as the inspector hands them to DebugController_uGui.
-    private static GameObject UguiPart(string name, GameObject parent, params System.Type[] components)
-    {
-        GameObject go = parent == null ? StandIn.CreatePrefab(name) : new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.AddComponent<RectTransform>();
-        foreach (System.Type t in components) go.AddComponent(t);
-        return go;
-    }
-
     private static UnityEngine.UI.Button UguiButton(Transform layer, string label) =>
         layer.GetComponentsInChildren<UnityEngine.UI.Button>().First(b => b.transform.Find("text").GetComponent<UnityEngine.UI.Text>().text == label);
 
     [Fact]
     public void UguiFlagPageTogglesAnEventFlagAndItsButtonAndPagesWrap()
     {
-        W8World.Begin();
-        GameObject root = W8World.Root();
-        root.AddComponent<EventManager>();
-        W8World.Save(root);
+        W8World.Started(true); // the debug start's scene holds the uGui menu
         EventManager ev = EventManager.Instance;
-        var ctrl = new GameObject("DebugController").AddComponent<DebugController_uGui>();
-        ctrl.m_layer = UguiPart("layer", null);
-        var cursor = UguiPart("cursor", ctrl.m_layer, typeof(UnityEngine.UI.Image));
-        var hard = ctrl.m_layer.AddComponent<HardkeyCursolEntry>();
-        hard.m_cur_list = new[] { new HardkeyCursolEntry.cCursorEntry { m_cur_obj = cursor.GetComponent<UnityEngine.UI.Image>(), m_sc = ScriptableObject.CreateInstance<Hardkey_CursorSC>() } };
-        hard.m_btn_list = new[] { new HardkeyCursolEntry.cBtnEntry() };
-        ctrl.m_panel = UguiPart("panel", null, typeof(UnityEngine.UI.GridLayoutGroup));
-        ctrl.m_scroll_view = UguiPart("scroll", null, typeof(ScrollRectCustom));
-        UguiPart("panel", ctrl.m_scroll_view, typeof(UnityEngine.UI.GridLayoutGroup));
-        ctrl.m_btn = UguiPart("btn", null, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
-        ctrl.m_btn.GetComponent<UnityEngine.UI.Button>().image = ctrl.m_btn.GetComponent<UnityEngine.UI.Image>();
-        UguiPart("text", ctrl.m_btn, typeof(UnityEngine.UI.Text));
-
-        var open = new GameObject("debug_on").AddComponent<ButtonController>(); // a scene's debug button
-        open.ActionType = eButtonActionType.Unique;
-        open.UniqueType = eButtonUniqueType.Debug_On;
-        open.SeCancel = true;
-        StandIn.Step();
-        open.ButtonProc();
+        DebugController_uGui ctrl = Object.FindObjectOfType<DebugController_uGui>();
+        foreach (KeyCode key in new[] { KeyCode.Q, KeyCode.W, KeyCode.V }) Input.SetKey(key, true); // L1 + R1 + triangle
+        W8World.Steps(2);
+        foreach (KeyCode key in new[] { KeyCode.Q, KeyCode.W, KeyCode.V }) Input.SetKey(key, false);
         StandIn.Step();
         UIManager.RequestBtnClick(UguiButton(ctrl.transform.GetChild(0), "フラグ管理").gameObject);
         StandIn.Step();
