@@ -632,20 +632,41 @@ public class BattleTests
         var map = UnityEngine.Object.FindObjectOfType<MapScene>();
         Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600), string.Join("\n", log));
 
-        // The encounter (row 0, as EncountController picks it) asks the map for the battle turn.
+        // On to TestTown as a warp takes the player there; walking its zone (cells 6..8 of rows 1..2) brings an encounter.
+        map.Load_RequestMapChange("TestTown", 0, true);
+        Assert.True(StepUntil(() => CacheManager.Instance.m_mapDataName == "TestTown" && (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600));
+        void WalkUntilBattle()
+        {
+            Transform player = CharacterManager.Instance.MainPlayer_GetCtrl().transform;
+            KeyCode key = KeyCode.RightArrow;
+            m_scene = null;
+            Assert.True(StepUntil(() =>
+            {
+                if (player.position.x > 1.9f) key = KeyCode.LeftArrow;
+                if (player.position.x < 1.0f) key = KeyCode.RightArrow;
+                Input.SetKey(KeyCode.LeftArrow, key == KeyCode.LeftArrow);
+                Input.SetKey(KeyCode.RightArrow, key == KeyCode.RightArrow);
+                return (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null;
+            }, 6000));
+            Input.SetKey(key, false);
+        }
         m_save = SaveDataManager.Instance;
         int gold = m_save.User_GetGold();
-        string mapName = CacheManager.Instance.m_mapDataName;
-        Assert.NotEmpty(mapName);
-        CacheManager.Instance.m_encountTableIndex = 0;
-        map.RequestTurnBattleChange(true);
-        Assert.True(StepUntil(() => (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null, 600));
+        WalkUntilBattle();
         Assert.Contains(10, PlayByAttacking(20000));
         Assert.True(m_save.User_GetGold() > gold);
         Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map && UnityEngine.Object.FindObjectOfType<BattleScene>() == null, 600));
         map = UnityEngine.Object.FindObjectOfType<MapScene>();
         Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600));
-        Assert.Equal(mapName, CacheManager.Instance.m_mapDataName);     // back on the map the battle started from
+        Assert.Equal("TestTown", CacheManager.Instance.m_mapDataName);     // back on the map the battle started from
+
+        // The map's warp, chest, NPCs and encounter zone came through the battle; walking the zone brings the next one.
+        int Under<T>(string _tag) where T : Component => GameObject.FindGameObjectWithTag(_tag).GetComponentsInChildren<T>(true).Length;
+        Assert.Equal(1, Under<WarpContlloer>("Map/WarpData"));
+        Assert.Equal(1, Under<TreasureController>("Map/TreasureData"));
+        Assert.Equal(2, Under<NPCController>("Map/NpcData"));
+        Assert.Equal(1, Under<EncountController>("Map/EncountData"));
+        WalkUntilBattle();
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
     }
 
