@@ -161,26 +161,29 @@ public class MapTests
 	[Fact]
 	public void CameraFollowsThePlayerButStaysInsideTheMap()
 	{
-		World w = MakeWorld(0.36f, -0.96f);   // near TestTown's left edge (map 2.40 x 1.92 from 0,0)
-		var cam_obj = new GameObject("Main Camera");
-		cam_obj.tag = "MainCamera";
-		cam_obj.transform.position = new Vector3(1.2f, -0.96f, -10f);
-		var cam = cam_obj.AddComponent<Camera>();
-		cam.orthographic = true;
-		var move = cam_obj.AddComponent<MoveCamera>();
-		move.ZoomRate = 8f;   // a view smaller than the map
-		move.SetTrakingTarget(w.Player.transform);
-		Frames(w, 120);
+		// The map scene's own camera on TestTown (map 2.40 x 1.92 from 0,0): the map's zoom shows more than the map, centred on it.
+		MapScene scene = StartMapScene("camera");
+		LoadMap(scene, "TestTown", -1);
+		for (int i = 0; i < 30; i++) StandIn.Step();
+		MoveCamera move = Camera.main.GetComponent<MoveCamera>();
+		Transform player = CharacterManager.Instance.MainPlayer_GetCtrl().transform;
+		Near(new Vector2(1.2f, -0.96f), move.transform.position);
 
+		// A view smaller than the map follows the player walking left, and is pushed back inside at the left edge.
+		move.ZoomRate = 8f;
+		Input.SetKey(KeyCode.LeftArrow, true);
+		for (int i = 0; i < 120; i++) StandIn.Step();
+		Input.SetKey(KeyCode.LeftArrow, false);
 		Rect view = move.GetCameraRect();
 		Assert.True(view.width < 2.4f && view.height < 1.92f, "view " + view);
-		Assert.Equal(0f, view.xMin, 2);                 // pushed back inside at the left edge
-		Assert.InRange(view.center.y, -0.96f - 0.05f, -0.96f + 0.05f);   // follows on the free axis
-
-		// A view wider than the map is centred on it.
-		move.ZoomRate = 1f;
-		Frames(w, 5);
-		Assert.Equal(1.2f, move.GetCameraRect().center.x, 2);
+		Assert.Equal(0f, view.xMin, 2);
+		Assert.InRange(view.center.y, player.position.y - 0.05f, player.position.y + 0.05f);   // follows on the free axis
+		// Walking right to the wall, it follows to the map's right edge.
+		Input.SetKey(KeyCode.RightArrow, true);
+		for (int i = 0; i < 240; i++) StandIn.Step();
+		Input.SetKey(KeyCode.RightArrow, false);
+		Assert.True(player.position.x > 1.9f, "player at " + player.position);
+		Assert.Equal(2.4f, move.GetCameraRect().xMax, 2);
 	}
 
 	// ---- J8: encounter to battle ---------------------------------------------------------------------------------------

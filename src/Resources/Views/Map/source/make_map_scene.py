@@ -156,7 +156,7 @@ root = node("MapScene", [c("MapScene", SelfKind="Map", SelfData=S + "MapSceneObj
                            m_shopCheckWindowObject="@" + SHOP + "/Check", m_shopCountSelectObject="@" + SHOP + "/Count",
                            m_shopListObject="@" + LIST, m_shopHeaderObject="@" + SHOP + "/Header",
                            m_dummy_sprite="@DummySprite")],
-            [node("Main Camera", [c("Camera"), c("MoveCamera")], tag="MainCamera"),
+            [node("Main Camera", [c("Camera"), c("MoveCamera", TrakingSetting={"TargetObject": "@MainPlayer"})], tag="MainCamera"),
              node("AutoTileMap", [c("AutoTileMap", EditorMinimapRender="@AutoTileMap/Minimap")], [node("Minimap", [c("SpriteRenderer")])], tag="Map/AutoTileMap"),
              player, node("SubPlayer", [c("RectTransform")], tag="Map/SubPlayer"),
              ui, map_text, bigmap, shop, node("DummySprite", [c("SpriteRenderer")])])
