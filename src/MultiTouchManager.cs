@@ -189,9 +189,8 @@ public class MultiTouchManager : SingletonMonoBehaviour<MultiTouchManager>
 			}
 			else {
 				m_now_touch = Input.GetTouch( i );
-				// fingerId is used directly as the slot index. With one slot, a finger id other
-				// than 0 would index past the array.
-				touch_no = m_now_touch.fingerId;
+				// The slot is the touch's place in this frame's list; the finger id stays for the UI check.
+				touch_no = i;
 			}
 
 			if( enabled ) {
@@ -204,7 +203,7 @@ public class MultiTouchManager : SingletonMonoBehaviour<MultiTouchManager>
 					}
 				}
 				else {
-					m_touch_temps[i].m_ui_touch_temp = m_event_system.IsPointerOverGameObject( touch_no );
+					m_touch_temps[i].m_ui_touch_temp = m_event_system.IsPointerOverGameObject( m_now_touch.fingerId );
 					if( m_touch_temps[i].m_ui_touch_temp ) {
 						m_touch_temps[i].m_ui_touch = true;
 					}

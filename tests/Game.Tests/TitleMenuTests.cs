@@ -273,8 +273,17 @@ public class TitleMenuTests
 		try
 		{
 			// First start: touch, the buttons without an auto slot, New Game, the privacy consent, Yes, the first map.
+			// The touch is made with two fingers: 0 down, 1 down, 0 up while 1 stays, then 1 up; one slot follows them.
 			TitleScene title = StartToTitle(folder, log);
-			TouchToStart();
+			Touch Finger(int _id, TouchPhase _phase) => new Touch { fingerId = _id, phase = _phase, position = new Vector2(100, 100) };
+			Input.SetTouches(Finger(0, TouchPhase.Began)); StandIn.Step();
+			Input.SetTouches(Finger(0, TouchPhase.Stationary), Finger(1, TouchPhase.Began)); StandIn.Step();
+			Input.SetTouches(Finger(0, TouchPhase.Ended), Finger(1, TouchPhase.Stationary)); StandIn.Step();
+			Input.SetTouches(Finger(1, TouchPhase.Stationary)); StandIn.Step();
+			Input.SetTouches(Finger(1, TouchPhase.Ended)); StandIn.Step();
+			Input.SetTouches();
+			for (int i = 0; i < 30; i++) StandIn.Step();
+			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]")));
 			Transform buttons = title.transform.Find("CanvasMain/MainGroup/btn_space");
 			Assert.True(buttons.gameObject.activeInHierarchy);
 			Assert.False(buttons.Find("continue").gameObject.activeSelf);
