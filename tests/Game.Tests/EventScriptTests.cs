@@ -704,7 +704,6 @@ public class EventScriptTests : IDisposable
         Write("ev_ask", file);
         Transform area = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Select");
         Button[] buttons = Enumerable.Range(0, 4).Select(i => area.Find("Button_" + i).GetComponent<Button>()).ToArray();
-        foreach (Button b in buttons) b.onClick.AddListener(b.GetComponent<ButtonController>().ButtonProc);   // as the scene wires them
 
         Assert.Equal(0, Ev.SetEventer("ev_ask", "ask"));
         Frame();

@@ -416,15 +416,23 @@ public class MapTests
 		Assert.Equal(LocaleTextNames.GetLocaleText(477).Replace("【アイテム】", LocaleTextNames.GetLocaleText(18)), sys_mes.GetComponentInChildren<UnityEngine.UI.Text>().text);
 		Assert.False(save.Treasure_CheckOpen(0));
 
+		// The message's OK, tapped (its Button's own click wiring), closes it.
+		void Ok()
+		{
+			UIManager.RequestBtnClick(sys_mes.transform.Find("button_space/single/yes").gameObject);
+			for (int i = 0; i < 40; i++) StandIn.Step();
+			Assert.False(sys_mes.activeSelf);
+		}
 		// Closed, a slot freed: the chest opens, gives the item and says so.
-		sys_mes.transform.Find("button_space/single/yes").GetComponent<ButtonController>().ButtonProc();
-		for (int i = 0; i < 40; i++) StandIn.Step();
-		Assert.False(sys_mes.activeSelf);
+		Ok();
 		save.Item_Release(0, 0);
 		Check();
 		Assert.True(save.Treasure_CheckOpen(0));
 		Assert.True(sys_mes.activeSelf);
 		Assert.Contains(data.Item_GetName(1), sys_mes.GetComponentInChildren<UnityEngine.UI.Text>().text);
+
+		// OK closes the reward's message too.
+		Ok();
 	}
 
 	[Fact]
@@ -472,13 +480,13 @@ public class MapTests
 		return (T)typeof(MapScene).GetField(_name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_scene);
 	}
 
-	/// <summary>Taps a shop button (path under the shop canvas) and lets the scene take it in a frame.</summary>
+	/// <summary>Taps a shop button (path under the shop canvas) through its Button's click wiring and lets the scene take it.</summary>
 	private static void Tap(string _path)
 	{
 		GameObject canvas = GameObject.Find("MapScene").transform.Find("CanvasShop").gameObject;
 		Transform target = canvas.transform.Find(_path);
 		Assert.True(target != null, _path);
-		target.GetComponent<ButtonController>().ButtonProc();
+		UIManager.RequestBtnClick(target.gameObject);
 		for (int i = 0; i < 20; i++) StandIn.Step();   // a tab moves up for 0.2 s before its event
 	}
 
@@ -498,6 +506,15 @@ public class MapTests
 		Assert.True(Field<bool>(scene, "m_shop_proc"));
 		Tap("Choise/Buy");
 		Tap("List/Panel/DataListSpace/TabSpace/Tab_3");                       // materials: herb (10 G), slime jelly
+		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
+		void Row(int _index)
+		{
+			UIManager.RequestBtnClick(GameObject.FindGameObjectWithTag("Map/Shop/List/List/Content").transform.GetChild(_index).gameObject);
+			for (int i = 0; i < 20; i++) StandIn.Step();
+		}
+		Row(1);                                                                // a tap on the second row chooses it
+		Assert.Equal(301, Field<int>(scene, "m_shop_select_index"));
+		Row(0);
 		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
 		Tap("List/Panel/Data/Yes");
 		Assert.Equal(2, Field<int>(scene, "m_shop_proc_kind"));                // count editor
