@@ -161,26 +161,29 @@ public class MapTests
 	[Fact]
 	public void CameraFollowsThePlayerButStaysInsideTheMap()
 	{
-		World w = MakeWorld(0.36f, -0.96f);   // near TestTown's left edge (map 2.40 x 1.92 from 0,0)
-		var cam_obj = new GameObject("Main Camera");
-		cam_obj.tag = "MainCamera";
-		cam_obj.transform.position = new Vector3(1.2f, -0.96f, -10f);
-		var cam = cam_obj.AddComponent<Camera>();
-		cam.orthographic = true;
-		var move = cam_obj.AddComponent<MoveCamera>();
-		move.ZoomRate = 8f;   // a view smaller than the map
-		move.SetTrakingTarget(w.Player.transform);
-		Frames(w, 120);
+		// The map scene's own camera on TestTown (map 2.40 x 1.92 from 0,0): the map's zoom shows more than the map, centred on it.
+		MapScene scene = StartMapScene("camera");
+		LoadMap(scene, "TestTown", -1);
+		for (int i = 0; i < 30; i++) StandIn.Step();
+		MoveCamera move = Camera.main.GetComponent<MoveCamera>();
+		Transform player = CharacterManager.Instance.MainPlayer_GetCtrl().transform;
+		Near(new Vector2(1.2f, -0.96f), move.transform.position);
 
+		// A view smaller than the map follows the player walking left, and is pushed back inside at the left edge.
+		move.ZoomRate = 8f;
+		Input.SetKey(KeyCode.LeftArrow, true);
+		for (int i = 0; i < 120; i++) StandIn.Step();
+		Input.SetKey(KeyCode.LeftArrow, false);
 		Rect view = move.GetCameraRect();
 		Assert.True(view.width < 2.4f && view.height < 1.92f, "view " + view);
-		Assert.Equal(0f, view.xMin, 2);                 // pushed back inside at the left edge
-		Assert.InRange(view.center.y, -0.96f - 0.05f, -0.96f + 0.05f);   // follows on the free axis
-
-		// A view wider than the map is centred on it.
-		move.ZoomRate = 1f;
-		Frames(w, 5);
-		Assert.Equal(1.2f, move.GetCameraRect().center.x, 2);
+		Assert.Equal(0f, view.xMin, 2);
+		Assert.InRange(view.center.y, player.position.y - 0.05f, player.position.y + 0.05f);   // follows on the free axis
+		// Walking right to the wall, it follows to the map's right edge.
+		Input.SetKey(KeyCode.RightArrow, true);
+		for (int i = 0; i < 240; i++) StandIn.Step();
+		Input.SetKey(KeyCode.RightArrow, false);
+		Assert.True(player.position.x > 1.9f, "player at " + player.position);
+		Assert.Equal(2.4f, move.GetCameraRect().xMax, 2);
 	}
 
 	// ---- J8: encounter to battle ---------------------------------------------------------------------------------------
@@ -413,15 +416,23 @@ public class MapTests
 		Assert.Equal(LocaleTextNames.GetLocaleText(477).Replace("【アイテム】", LocaleTextNames.GetLocaleText(18)), sys_mes.GetComponentInChildren<UnityEngine.UI.Text>().text);
 		Assert.False(save.Treasure_CheckOpen(0));
 
+		// The message's OK, tapped (its Button's own click wiring), closes it.
+		void Ok()
+		{
+			UIManager.RequestBtnClick(sys_mes.transform.Find("button_space/single/yes").gameObject);
+			for (int i = 0; i < 40; i++) StandIn.Step();
+			Assert.False(sys_mes.activeSelf);
+		}
 		// Closed, a slot freed: the chest opens, gives the item and says so.
-		sys_mes.transform.Find("button_space/single/yes").GetComponent<ButtonController>().ButtonProc();
-		for (int i = 0; i < 40; i++) StandIn.Step();
-		Assert.False(sys_mes.activeSelf);
+		Ok();
 		save.Item_Release(0, 0);
 		Check();
 		Assert.True(save.Treasure_CheckOpen(0));
 		Assert.True(sys_mes.activeSelf);
 		Assert.Contains(data.Item_GetName(1), sys_mes.GetComponentInChildren<UnityEngine.UI.Text>().text);
+
+		// OK closes the reward's message too.
+		Ok();
 	}
 
 	[Fact]
@@ -469,13 +480,13 @@ public class MapTests
 		return (T)typeof(MapScene).GetField(_name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_scene);
 	}
 
-	/// <summary>Taps a shop button (path under the shop canvas) and lets the scene take it in a frame.</summary>
+	/// <summary>Taps a shop button (path under the shop canvas) through its Button's click wiring and lets the scene take it.</summary>
 	private static void Tap(string _path)
 	{
 		GameObject canvas = GameObject.Find("MapScene").transform.Find("CanvasShop").gameObject;
 		Transform target = canvas.transform.Find(_path);
 		Assert.True(target != null, _path);
-		target.GetComponent<ButtonController>().ButtonProc();
+		UIManager.RequestBtnClick(target.gameObject);
 		for (int i = 0; i < 20; i++) StandIn.Step();   // a tab moves up for 0.2 s before its event
 	}
 
@@ -495,6 +506,15 @@ public class MapTests
 		Assert.True(Field<bool>(scene, "m_shop_proc"));
 		Tap("Choise/Buy");
 		Tap("List/Panel/DataListSpace/TabSpace/Tab_3");                       // materials: herb (10 G), slime jelly
+		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
+		void Row(int _index)
+		{
+			UIManager.RequestBtnClick(GameObject.FindGameObjectWithTag("Map/Shop/List/List/Content").transform.GetChild(_index).gameObject);
+			for (int i = 0; i < 20; i++) StandIn.Step();
+		}
+		Row(1);                                                                // a tap on the second row chooses it
+		Assert.Equal(301, Field<int>(scene, "m_shop_select_index"));
+		Row(0);
 		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
 		Tap("List/Panel/Data/Yes");
 		Assert.Equal(2, Field<int>(scene, "m_shop_proc_kind"));                // count editor
