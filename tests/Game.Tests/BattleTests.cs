@@ -536,6 +536,8 @@ public class BattleTests
                 for (int e = 0; e < m_scene.GetEnemyCount(); e++)
                     if (m_scene.GetEnemyData(e).CheckAlive()) { Click(Get<EnemyUIController[]>("EnemyUIs")[e].GetBtn()); break; }
             if (now == 12 && Get<int>("m_result_proc") == 2 && i % 30 == 0) Tap();
+            if (now == 12 && Get<int>("m_result_proc") == 5 && !Get<bool>("m_result_dialog_wait") && i % 30 == 0)   // a learning dialog
+                Click(Get<CanvasGroup>("m_result_dialog_group").transform.Find("window/confirm").gameObject);
             StandIn.Step();
         }
         return states;
@@ -611,7 +613,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void MapEncounterRunsTheBattleAndItsEndReturnsToTheMap()
+    public void StartEventsFightStartsTheEventBattleAndItsEndReturnsToTheMap()
     {
         // A new game from the title to its first map.
         var log = new System.Collections.Generic.List<string>();
@@ -629,23 +631,30 @@ public class BattleTests
         StandIn.Step();
         Click(title.transform.Find("CanvasEula/window/yes").gameObject);
         Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map, 600));
-        var map = UnityEngine.Object.FindObjectOfType<MapScene>();
-        Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600), string.Join("\n", log));
 
-        // The encounter (row 0, as EncountController picks it) asks the map for the battle turn.
-        m_save = SaveDataManager.Instance;
-        int gold = m_save.User_GetGold();
+        // E00's start event asks (after Lia's line, tapped through); "Fight" starts the dragon's event battle (encounter row 2).
+        Transform select = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Select");
+        Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
         string mapName = CacheManager.Instance.m_mapDataName;
         Assert.NotEmpty(mapName);
-        CacheManager.Instance.m_encountTableIndex = 0;
-        map.RequestTurnBattleChange(true);
+        Tap();
+        Assert.True(StepUntil(() => select.gameObject.activeSelf, 120));
+        Click(select.Find("Button_0").gameObject);
         Assert.True(StepUntil(() => (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null, 600));
+        Assert.Equal(2, CacheManager.Instance.m_encountTableIndex);
+
+        // Won (the dragon weakened), the battle's end returns to the map it started from, where the event asks again.
+        m_save = SaveDataManager.Instance;
+        int gold = m_save.User_GetGold();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        m_scene.GetEnemyData(0).Status_SetHp(1);
         Assert.Contains(10, PlayByAttacking(20000));
-        Assert.True(m_save.User_GetGold() > gold);
+        Assert.Equal(gold + 200, m_save.User_GetGold());
         Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map && UnityEngine.Object.FindObjectOfType<BattleScene>() == null, 600));
-        map = UnityEngine.Object.FindObjectOfType<MapScene>();
-        Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600));
-        Assert.Equal(mapName, CacheManager.Instance.m_mapDataName);     // back on the map the battle started from
+        Assert.Equal(mapName, CacheManager.Instance.m_mapDataName);
+        Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
+        Tap();
+        Assert.True(StepUntil(() => select.gameObject.activeSelf, 120));
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
     }
 

@@ -127,8 +127,24 @@ public class DebugLicenceTests
     public void SavePageWritesASlotOnTheMapAndLoadPageReadsItBack()
     {
         ToFirstMap();
+        // Through E00's start event ("Go on": to Test Town, where the shop opens; left), so no event runs over the load.
+        void TapTalk()
+        {
+            for (int i = 0; i < 600 && !(MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting()); i++) StandIn.Step();
+            Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began }); StandIn.Step();
+            Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended }); StandIn.Step();
+            Input.SetTouches();
+        }
+        TapTalk();
+        Transform select = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Select");
+        for (int i = 0; i < 120 && !select.gameObject.activeSelf; i++) StandIn.Step();
+        UIManager.RequestBtnClick(select.Find("Button_1").gameObject);
+        TapTalk();
+        W8World.Steps(300);
+        for (int i = 0; i < 2; i++) { UIManager.RequestBtnClick(GameObject.Find("MapScene/CanvasShop/back_button_space/BackButton")); W8World.Steps(20); }
         SaveDataManager save = SaveDataManager.Instance;
         string mapName = CacheManager.Instance.m_mapDataName;
+        Assert.Equal("TestTown", mapName);
         Assert.NotEqual("", mapName);
         var log = new List<string>();
         StandIn.LogSink = log.Add;
@@ -148,12 +164,12 @@ public class DebugLicenceTests
             Press("戻る");
 
             save.User_AddGold(-700);
-            Assert.Equal(0, save.User_GetGold());
+            Assert.Equal(500, save.User_GetGold());
             Press("ロード -マップ以外で使用不可-");
             StandIn.Step();
             CacheManager.Instance.m_mapDataName = "";
             Press("手動セーブ_3");
-            Assert.Equal(700, save.User_GetGold());
+            Assert.Equal(1200, save.User_GetGold());
             W8World.Steps(120);
         }
         finally { StandIn.LogSink = System.Console.WriteLine; }

@@ -286,9 +286,44 @@ public class TitleMenuTests
 			SaveDataManager save = SaveDataManager.Instance;
 			Assert.Equal(0, save.Party_GetID(0, -1));                                  // the new game's party
 
-			// The game is left with its auto slot (the file Auto_All writes) on Test Town holding 500 gold.
-			save.m_user_i[SaveDataManager.USER_MAP_ID] = 1;
-			save.User_AddGold(500);
+			// E00's start event: Lia's line types out and waits for a tap, then the choice; "Go on" (the other answer
+			// fights: BattleTests) gives the flag, 500 gold and three herbs, opens the escape and warp locks and the warps,
+			// and takes the party to Test Town, where the weapon shop opens.
+			EventManager ev = EventManager.Instance;
+			MessageManager talk = MessageManager.Instance;
+			for (int i = 0; i < 600 && !(talk.CheckActive() && talk.CheckNowWaiting()); i++) StandIn.Step();
+			Assert.Equal(LoadDataManager.Instance.m_talk_s[1, 0], GameObject.FindGameObjectWithTag("UIs/Talk/Text_Title").GetComponent<Text>().text);
+			Assert.StartsWith("The dark dragon sleeps beyond", GameObject.FindGameObjectWithTag("UIs/Talk/Text_Message").GetComponent<Text>().text);
+			Assert.False(ev.CheckFlag(20));
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			Transform select = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Select");
+			for (int i = 0; i < 120 && !select.gameObject.activeSelf; i++) StandIn.Step();
+			Assert.Equal("Go on", select.Find("Button_1").GetComponentInChildren<Text>().text);
+			UIManager.RequestBtnClick(select.Find("Button_1").gameObject);
+			for (int i = 0; i < 600 && !(talk.CheckActive() && talk.CheckNowWaiting()); i++) StandIn.Step();
+			Assert.True(ev.CheckFlag(20) && !ev.CheckFlag(261) && !ev.CheckFlag(262) && !ev.CheckFlag(11) && !ev.CheckFlag(13));
+			Assert.Equal(500, save.User_GetGold());
+			Assert.Equal(3, save.m_material_sh[0, SaveDataManager.MATERIAL_SH_COUNT]);
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			var map = UnityEngine.Object.FindObjectOfType<MapScene>();
+			for (int i = 0; i < 600 && !(bool)Get(map, "m_shop_proc"); i++) StandIn.Step();
+			Assert.Equal("TestTown", CacheManager.Instance.m_mapDataName);
+			for (int i = 0; i < 120; i++) StandIn.Step();
+
+			// The shop: buy the bronze sword (100 gold), then leave it for the map.
+			Transform shop = map.transform.Find("CanvasShop");
+			void Shop(string _path) { UIManager.RequestBtnClick(shop.Find(_path).gameObject); for (int i = 0; i < 20; i++) StandIn.Step(); }
+			Shop("Choise/Buy");
+			Shop("List/Panel/Data/Yes");
+			Shop("Check/window/Yes");
+			Assert.Equal(400, save.User_GetGold());
+			Shop("back_button_space/BackButton");
+			Shop("back_button_space/BackButton");
+			Assert.False((bool)Get(map, "m_shop_proc"));
+			for (int i = 0; i < 60; i++) StandIn.Step();
+			Assert.Equal(1, (int)Get(map, "m_turn_state"));                          // the map's main turn
+
+			// The game is left with its auto slot (the file Auto_All writes) on Test Town holding 400 gold.
 			Assert.True(save.SaveLoadProc(true, 1) && save.SaveLoadProc(true, 0));
 
 			// Next start: Continue shows, asks no consent again and takes the saved game to the map.
@@ -302,7 +337,8 @@ public class TitleMenuTests
 			Press(title, "CanvasMain/MainGroup/btn_space/continue");
 			Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
 			Assert.True(RunUntilMap());
-			Assert.Equal(500, SaveDataManager.Instance.User_GetGold());
+			Assert.Equal(400, SaveDataManager.Instance.User_GetGold());
+			Assert.True(EventManager.Instance.CheckFlag(20));
 			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
 		}
 		finally
