@@ -532,6 +532,7 @@ public class BattleTests
             if (states.Count == 0 || states[states.Count - 1] != now) states.Add(now);
             if (now == 10 || now == 13) break;
             if (now == 4) Click(Call<GameObject>("Cmd_GetAttackBtn"));
+            if (now == 61 && i % 30 == 0) Tap();
             if (now == 5)
                 for (int e = 0; e < m_scene.GetEnemyCount(); e++)
                     if (m_scene.GetEnemyData(e).CheckAlive()) { Click(Get<EnemyUIController[]>("EnemyUIs")[e].GetBtn()); break; }
@@ -613,7 +614,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void StartEventsFightStartsTheEventBattleAndItsEndReturnsToTheMap()
+    public void StartEventsFightStartsTheEventBattleWithTheDragonsTalkAndItsEndReturnsToTheMap()
     {
         // A new game from the title to its first map.
         var log = new System.Collections.Generic.List<string>();
@@ -642,6 +643,8 @@ public class BattleTests
         Click(select.Find("Button_0").gameObject);
         Assert.True(StepUntil(() => (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null, 600));
         Assert.Equal(2, CacheManager.Instance.m_encountTableIndex);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 61));                   // the dragon's talk (its passive)
+        Assert.Equal("Dark Dragon", GameObject.FindGameObjectWithTag("Battle/Talk/Title").GetComponent<UnityEngine.UI.Text>().text);
 
         // Won (the dragon weakened), the battle's end returns to the map it started from, where the event asks again.
         m_save = SaveDataManager.Instance;
@@ -777,6 +780,7 @@ public class BattleTests
             {
                 int st = Get<int>("m_turn_state");
                 if (m_states.Count == 0 || m_states[m_states.Count - 1] != st) m_states.Add(st);
+                if (st == 61 && i % 30 == 29 && !_done()) Tap();   // a battle talk (the dragon's) waits for a tap
             }
             if (_done()) return true;
             StandIn.Step();
@@ -867,15 +871,9 @@ public class BattleTests
     [Fact]
     public void BattleTalkFromAPassiveEventShowsBeforeTheCommandsAndWaitsForATap()
     {
-        // The dragon's passive 2, at the battle's start, runs the event "Battle_dragon_talk" of Bin/ev_battle (its talk).
+        // The dragon's passive 3, at the battle's start, runs the event "Battle_dragon_talk" of Bin/ev_battle (its talk).
         var log = new System.Collections.Generic.List<string>();
         StartBattle(log, 2, 0);
-        m_load.m_enemy_passive[2, 0] = 2;
-        m_load.m_passive_sh[2, 1] = (int)BattleScene.ePassiveTiming.BattleStart;
-        m_load.m_passive_sh[2, 4] = (int)BattleScene.ePassiveFlagKind.Always;
-        m_load.m_passive_i[2, 0, 0] = (int)BattleScene.eSkillEff.B_Event;
-        m_load.m_passive_i[2, 0, 2] = 100;
-        m_load.m_passive_s[2, 1] = "Battle_dragon_talk";
         m_states.Clear();
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 61 || Get<int>("m_turn_state") == 4));
         Assert.Equal(61, Get<int>("m_turn_state"));
