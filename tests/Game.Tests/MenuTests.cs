@@ -11,8 +11,8 @@ public class MenuTests
 {
 	//------------------------------------------------------------------ world
 
-	/// <summary>The game started to the title, the Map scene loaded from its prefab with TestTown, in its main turn.</summary>
-	static MapScene StartMap(string _tag)
+	/// <summary>The game started to the title, the Map scene loaded from its prefab with TestTown (or _map), in its main turn.</summary>
+	static MapScene StartMap(string _tag, string _map = "TestTown")
 	{
 		Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "menu-tests-" + _tag + "-" + Guid.NewGuid().ToString("N"));
 		GameHost.Start(false);
@@ -28,7 +28,7 @@ public class MenuTests
 		Assert.NotNull(scene);
 		StandIn.Step();
 		SaveDataManager.Instance.Private_FirstPlaySetting();
-		IEnumerator<float> load = scene.Load_MapData("TestTown", -1, false, false);
+		IEnumerator<float> load = scene.Load_MapData(_map, -1, false, false);
 		for (int frames = 0; load.MoveNext(); frames++)
 		{
 			StandIn.Step();
@@ -177,6 +177,7 @@ public class MenuTests
 		Button Escape(MenuScene _menu) { return Screen(_menu).Find("Panel_1/ButtonSpace/Button_5").GetComponent<Button>(); }
 
 		// TestTown is a town: escape, not warp; it can be pressed only with an escape point and while flag 261 is off.
+		Assert.True(cache.m_escapeUse);
 		cache.m_escapeUse = false;
 		MenuScene menu = OpenMenu(scene);
 		Assert.True(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/escape").gameObject.activeSelf);
@@ -192,9 +193,7 @@ public class MenuTests
 		menu = OpenMenu(scene);
 		Assert.True(Escape(menu).interactable);
 
-		// Asked first (No keeps the menu), Yes closes the menu and loads the escape point.
-		cache.m_escapeMapName = "TestTown";
-		cache.m_escapeLocationIndex = 0;
+		// Asked first (No keeps the menu), Yes closes the menu and loads the escape point: the grassland, a field map.
 		Tap(menu, "Panel_1/ButtonSpace/Button_5");
 		Assert.True(Screen(menu).Find("escape_space").gameObject.activeSelf);
 		Tap(menu, "escape_space/window/no");
@@ -203,6 +202,9 @@ public class MenuTests
 		Tap(menu, "escape_space/window/yes");
 		Assert.False(MenuOpen(scene));
 		Assert.True((bool)Get(scene, "m_load_proc"));
+		Assert.True(WaitMapLoaded(scene), "the escape point did not load");
+		Assert.Equal("F01_草原", cache.m_mapDataName);
+		Assert.Equal(MapDataObject.eMapType.Field, cache.m_mapType);
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 
@@ -520,11 +522,11 @@ public class MenuTests
 	{
 		var log = new List<string>();
 		StandIn.LogSink = log.Add;
-		MapScene scene = StartMap("warp");
+		MapScene scene = StartMap("warp", "F01_草原");                       // the grassland, a field map
 		EventManager ev = EventManager.Instance;
 		LoadDataManager data = LoadDataManager.Instance;
-		CacheManager.Instance.m_mapType = MapDataObject.eMapType.Field;   // as on a field map
 		ev.ms_EV_EF_ON(874);                                                // the warp tutorial was seen
+		ev.ms_EV_EF_ON(20);                                                 // E00's start event was gone through
 		Button Warp(MenuScene _menu) { return Screen(_menu).Find("Panel_1/ButtonSpace/Button_5").GetComponent<Button>(); }
 
 		// On the field the button warps; it can't be pressed while flag 262 is on (as at the first play).
@@ -565,7 +567,17 @@ public class MenuTests
 		Assert.False(MenuOpen(scene));
 		Assert.True(WaitMapLoaded(scene), "the warp's map did not load");
 		Assert.Equal(data.m_warp_i[0, LoadDataManager.WARP_I_MAP_ID], CacheManager.Instance.m_mapDataIndex);
-		Assert.NotEqual(1, CacheManager.Instance.m_mapDataIndex);
+		Assert.Equal("E00_闇の霊廟_聖櫃の間", CacheManager.Instance.m_mapDataName);
+
+		// The mausoleum (a dungeon) offers escape while flag 261 is off: Yes loads its escape point, Test Town.
+		for (int i = 0; i < 60; i++) StandIn.Step();
+		ev.ms_EV_EF_OFF(261);
+		menu = OpenMenu(scene);
+		Assert.True(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/escape").gameObject.activeSelf);
+		Tap(menu, "Panel_1/ButtonSpace/Button_5");
+		Tap(menu, "escape_space/window/yes");
+		Assert.True(WaitMapLoaded(scene), "the escape point did not load");
+		Assert.Equal("TestTown", CacheManager.Instance.m_mapDataName);
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 
