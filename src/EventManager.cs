@@ -8,14 +8,12 @@ using UnityEngine.AddressableAssets;
 public class EventManager : SingletonMonoBehaviour<EventManager>
 {
 	/// <summary>
-	/// Event flag numbers of the battle tutorials (for CheckFlag and ms_EV_EF_ON).
+	/// Event flag numbers of the battle tutorials (for CheckFlag and ms_EV_EF_ON): set once each has been shown.
 	/// </summary>
 	public enum eEV_FR_OPEN
 	{
-		// QUESTION: the flag numbers of the first-battle tutorial and the first-quest tutorial are not in the code.
-		// 0 is the flag that CheckFlag always reports as set, so both tutorials stay off until the numbers are known.
-		戦闘 = 0,
-		outorg_quest_tutorial_f = 0,
+		戦闘 = 30,
+		outorg_quest_tutorial_f = 31,
 	}
 
 	private EventManagerObject SelfData;

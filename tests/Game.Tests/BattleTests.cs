@@ -493,6 +493,7 @@ public class BattleTests
         m_save = SaveDataManager.Instance;
         m_load = LoadDataManager.Instance;
         m_save.Private_AllInitialize(false);
+        EventManager.Instance.ms_EV_EF_ON((int)EventManager.eEV_FR_OPEN.戦闘);   // past the first battle's tutorial
         for (int i = 0; i < _party.Length; i++)
         {
             m_save.Chara_NewEntry(_party[i]);
@@ -646,10 +647,16 @@ public class BattleTests
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 61));                   // the dragon's talk (its passive)
         Assert.Equal("Dark Dragon", GameObject.FindGameObjectWithTag("Battle/Talk/Title").GetComponent<UnityEngine.UI.Text>().text);
 
+        // The first battle shows its tutorial: each window's OK, once it unlocks, until the commands; then its flag is set.
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 19));
+        var ok = Get<GameObject>("m_tuto_canvas").transform.Find("window/ok").GetComponent<UnityEngine.UI.Button>();
+        Assert.False(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.戦闘));
+        Assert.True(StepUntil(() => { if (ok.gameObject.activeInHierarchy && ok.interactable) Click(ok.gameObject); return Get<int>("m_turn_state") == 4; }));
+        Assert.True(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.戦闘));
+
         // Won (the dragon weakened), the battle's end returns to the map it started from, where the event asks again.
         m_save = SaveDataManager.Instance;
         int gold = m_save.User_GetGold();
-        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
         m_scene.GetEnemyData(0).Status_SetHp(1);
         Assert.Contains(10, PlayByAttacking(20000));
         Assert.Equal(gold + 200, m_save.User_GetGold());
@@ -658,6 +665,14 @@ public class BattleTests
         Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
         Tap();
         Assert.True(StepUntil(() => select.gameObject.activeSelf, 120));
+
+        // Fought again: the dragon talks, and no tutorial comes before the commands.
+        Click(select.Find("Button_0").gameObject);
+        Assert.True(StepUntil(() => (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null, 600));
+        m_states.Clear();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        Assert.Contains(61, m_states);
+        Assert.DoesNotContain(19, m_states);
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
     }
 

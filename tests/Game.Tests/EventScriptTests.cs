@@ -1615,6 +1615,7 @@ public class EventScriptTests : IDisposable
         data.m_passive_i[2, 0, 0] = (int)BattleScene.eSkillEff.B_Event_NonView;
         data.m_passive_i[2, 0, 2] = 100;
         data.m_passive_s[2, 1] = "set";
+        Ev.ms_EV_EF_ON((int)EventManager.eEV_FR_OPEN.戦闘);                     // past the first battle's tutorial
         int[] slots = Field<int[]>(typeof(EventManager), Ev, "m_map_eff_indexs");
         int State(BaseScene _scene) => Field<int>(typeof(BaseScene), _scene, "m_turn_state");
 
