@@ -314,6 +314,8 @@ public class TitleMenuTests
 			Transform shop = map.transform.Find("CanvasShop");
 			void Shop(string _path) { UIManager.RequestBtnClick(shop.Find(_path).gameObject); for (int i = 0; i < 20; i++) StandIn.Step(); }
 			Shop("Choise/Buy");
+			Assert.Equal(LocaleTextNames.GetLocaleText(90),                            // the sword has no effect
+				shop.Find("List/Panel/ViewSpace/ItemDataSpace/equip_space/tab_area/tab_1/name").GetComponent<Text>().text);
 			Shop("List/Panel/Data/Yes");
 			Shop("Check/window/Yes");
 			Assert.Equal(400, save.User_GetGold());
