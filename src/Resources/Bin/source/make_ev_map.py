@@ -13,9 +13,9 @@ Eventers (MapDataObject m_initEventData / EventDatas m_dataName name the file "e
                  (11-13), changes the map to TestTown and there opens field shop 0.
 Layout as EventManager.SetEventer and SetEventStringData read it (big-endian): count byte, names ended by byte 10,
 per eventer a 4-byte offset (from the end of the names, plus one) and a 2-byte size; per eventer a 2-byte block count,
-2-byte block offsets (into the commands), then the commands (2-byte opcode and its arguments). An eventer's code is
-one block, or a list of blocks. String table: 11 header bytes, a 4-byte
-count, per string a 2-byte length and the UTF-8 bytes plus a closing 0; a command holds the 1-based string number.
+2-byte block offsets (into the commands), then the commands (2-byte opcode and its arguments); an eventer's code is
+one block or a list of blocks. String table: 11 header bytes, a 4-byte count, per string a 2-byte length and the UTF-8
+bytes plus a closing 0; a command holds the 1-based string number.
 """
 import os
 import struct
