@@ -493,6 +493,7 @@ public class BattleTests
         m_save = SaveDataManager.Instance;
         m_load = LoadDataManager.Instance;
         m_save.Private_AllInitialize(false);
+        EventManager.Instance.ms_EV_EF_ON((int)EventManager.eEV_FR_OPEN.戦闘);   // past the first battle's tutorial
         for (int i = 0; i < _party.Length; i++)
         {
             m_save.Chara_NewEntry(_party[i]);
@@ -532,10 +533,13 @@ public class BattleTests
             if (states.Count == 0 || states[states.Count - 1] != now) states.Add(now);
             if (now == 10 || now == 13) break;
             if (now == 4) Click(Call<GameObject>("Cmd_GetAttackBtn"));
+            if (now == 61 && i % 30 == 0) Tap();
             if (now == 5)
                 for (int e = 0; e < m_scene.GetEnemyCount(); e++)
                     if (m_scene.GetEnemyData(e).CheckAlive()) { Click(Get<EnemyUIController[]>("EnemyUIs")[e].GetBtn()); break; }
             if (now == 12 && Get<int>("m_result_proc") == 2 && i % 30 == 0) Tap();
+            if (now == 12 && Get<int>("m_result_proc") == 5 && !Get<bool>("m_result_dialog_wait") && i % 30 == 0)   // a learning dialog
+                Click(Get<CanvasGroup>("m_result_dialog_group").transform.Find("window/confirm").gameObject);
             StandIn.Step();
         }
         return states;
@@ -611,7 +615,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void MapEncounterRunsTheBattleAndItsEndReturnsToTheMap()
+    public void StartEventsFightStartsTheDragonsBattleThenTestTownsZoneEncountersAndTheMapKeepsItsObjects()
     {
         // A new game from the title to its first map.
         var log = new System.Collections.Generic.List<string>();
@@ -629,12 +633,50 @@ public class BattleTests
         StandIn.Step();
         Click(title.transform.Find("CanvasEula/window/yes").gameObject);
         Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map, 600));
-        var map = UnityEngine.Object.FindObjectOfType<MapScene>();
-        Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600), string.Join("\n", log));
 
-        // On to TestTown as a warp takes the player there; walking its zone (cells 6..8 of rows 1..2) brings an encounter.
-        map.Load_RequestMapChange("TestTown", 0, true);
-        Assert.True(StepUntil(() => CacheManager.Instance.m_mapDataName == "TestTown" && (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600));
+        // E00's start event asks (after Lia's line, tapped through); "Fight" starts the dragon's event battle (encounter row 2).
+        Transform select = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("Select");
+        Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
+        string mapName = CacheManager.Instance.m_mapDataName;
+        Assert.NotEmpty(mapName);
+        Tap();
+        Assert.True(StepUntil(() => select.gameObject.activeSelf, 120));
+        Click(select.Find("Button_0").gameObject);
+        Assert.True(StepUntil(() => (m_scene = UnityEngine.Object.FindObjectOfType<BattleScene>()) != null, 600));
+        Assert.Equal(2, CacheManager.Instance.m_encountTableIndex);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 61));                   // the dragon's talk (its passive)
+        Assert.Equal("Dark Dragon", GameObject.FindGameObjectWithTag("Battle/Talk/Title").GetComponent<UnityEngine.UI.Text>().text);
+
+        // The first battle shows its tutorial: each window's OK, once it unlocks, until the commands; then its flag is set.
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 19));
+        var ok = Get<GameObject>("m_tuto_canvas").transform.Find("window/ok").GetComponent<UnityEngine.UI.Button>();
+        Assert.False(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.戦闘));
+        Assert.True(StepUntil(() => { if (ok.gameObject.activeInHierarchy && ok.interactable) Click(ok.gameObject); return Get<int>("m_turn_state") == 4; }));
+        Assert.True(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.戦闘));
+
+        // Won (the dragon weakened), the battle's end returns to the map it started from, where the event asks again.
+        m_save = SaveDataManager.Instance;
+        int gold = m_save.User_GetGold();
+        m_scene.GetEnemyData(0).Status_SetHp(1);
+        Assert.Contains(10, PlayByAttacking(20000));
+        Assert.Equal(gold + 200, m_save.User_GetGold());
+        Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map && UnityEngine.Object.FindObjectOfType<BattleScene>() == null, 600));
+        Assert.Equal(mapName, CacheManager.Instance.m_mapDataName);
+        Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
+        Tap();
+        Assert.True(StepUntil(() => select.gameObject.activeSelf, 120));
+
+        // "Go on" takes the party to TestTown, whose shop opens; left, walking its zone (cells 6..8 of rows 1..2)
+        // brings an encounter, with no tutorial before the commands.
+        Click(select.Find("Button_1").gameObject);
+        Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
+        Tap();
+        var map = UnityEngine.Object.FindObjectOfType<MapScene>();
+        Assert.True(StepUntil(() => (bool)typeof(MapScene).GetField("m_shop_proc", ANY).GetValue(map), 600));
+        Assert.Equal("TestTown", CacheManager.Instance.m_mapDataName);
+        for (int i = 0; i < 120; i++) StandIn.Step();
+        Click(map.transform.Find("CanvasShop/back_button_space/BackButton").gameObject);
+        Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600));
         void WalkUntilBattle()
         {
             Transform player = CharacterManager.Instance.MainPlayer_GetCtrl().transform;
@@ -650,9 +692,11 @@ public class BattleTests
             }, 6000));
             Input.SetKey(key, false);
         }
-        m_save = SaveDataManager.Instance;
-        int gold = m_save.User_GetGold();
         WalkUntilBattle();
+        m_states.Clear();
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
+        Assert.DoesNotContain(19, m_states);
+        gold = m_save.User_GetGold();
         Assert.Contains(10, PlayByAttacking(20000));
         Assert.True(m_save.User_GetGold() > gold);
         Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map && UnityEngine.Object.FindObjectOfType<BattleScene>() == null, 600));
@@ -789,6 +833,7 @@ public class BattleTests
             {
                 int st = Get<int>("m_turn_state");
                 if (m_states.Count == 0 || m_states[m_states.Count - 1] != st) m_states.Add(st);
+                if (st == 61 && i % 30 == 29 && !_done()) Tap();   // a battle talk (the dragon's) waits for a tap
             }
             if (_done()) return true;
             StandIn.Step();
@@ -879,15 +924,9 @@ public class BattleTests
     [Fact]
     public void BattleTalkFromAPassiveEventShowsBeforeTheCommandsAndWaitsForATap()
     {
-        // The dragon's passive 2, at the battle's start, runs the event "Battle_dragon_talk" of Bin/ev_battle (its talk).
+        // The dragon's passive 3, at the battle's start, runs the event "Battle_dragon_talk" of Bin/ev_battle (its talk).
         var log = new System.Collections.Generic.List<string>();
         StartBattle(log, 2, 0);
-        m_load.m_enemy_passive[2, 0] = 2;
-        m_load.m_passive_sh[2, 1] = (int)BattleScene.ePassiveTiming.BattleStart;
-        m_load.m_passive_sh[2, 4] = (int)BattleScene.ePassiveFlagKind.Always;
-        m_load.m_passive_i[2, 0, 0] = (int)BattleScene.eSkillEff.B_Event;
-        m_load.m_passive_i[2, 0, 2] = 100;
-        m_load.m_passive_s[2, 1] = "Battle_dragon_talk";
         m_states.Clear();
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 61 || Get<int>("m_turn_state") == 4));
         Assert.Equal(61, Get<int>("m_turn_state"));
