@@ -43,12 +43,8 @@ public class HardkeyCursolEntry : MonoBehaviour
 
 	public HardkeyCursolEntry() {}
 
-	//! 仮の生成（カーソル枠の数だけ覚える。実際の枠はキャンバスの HardkeyCursolEntry から取る）
-	public HardkeyCursolEntry(int _slot_count)
-	{
-		m_slot_count = _slot_count;
-	}
-	private int m_slot_count;
+	//! 仮の生成（カーソル枠の数は使わない。実際の枠はキャンバスの HardkeyCursolEntry から取る）
+	public HardkeyCursolEntry(int _slot_count) {}
 
 
 

@@ -4,7 +4,9 @@ using UnityEngine;
 public static class PriritecLicence
 {
 	/// <summary>True when the copy is not licensed; the game then turns off the features it guards.</summary>
-	public static bool m_licence_crack = false;
+	public static bool m_licence_crack = true;
+
+	static PriritecLicence() { StandIn.OnReset += () => m_licence_crack = true; }
 
 	/// <summary>
 	/// Asks the licence server about this copy. The stand-in has no server to ask, so the answer is

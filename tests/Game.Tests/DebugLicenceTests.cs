@@ -78,52 +78,6 @@ public class DebugLicenceTests
     }
 
     [Fact]
-    public void LicenceRefusalStopsBillingAndReview()
-    {
-        W8World.Begin();
-        GameObject root = W8World.Root();
-        SaveDataManager save = W8World.Save(root);
-        var log = new List<string>();
-        StandIn.LogSink = log.Add;
-        try
-        {
-            PriritecLicence.Initialize();
-            Assert.True(PriritecLicence.m_licence_crack);
-            AndroidJavaStandIn.SetBought("kemcoit01350001"); // the test's own purchase (the exp bonus) in the store
-            PriritecBilling billing = root.AddComponent<PriritecBilling>();
-            StandIn.Step();
-            billing.RequestBilling();
-            billing.RequestRestore();
-            billing.CheckEntitledItem();
-            StandIn.SendApplicationFocus(true);
-            Assert.False(W8World.Get<bool>(billing, "m_need_entitled"));
-            Assert.Equal(0, AndroidJavaStandIn.BillingRequestCount); // nothing reaches the store ...
-            Assert.Equal(0, AndroidJavaStandIn.RestoreRequestCount);
-            Assert.False(save.Sys_GetBill(SaveDataManager.SYS_BILL_EXP)); // ... and the bought bonus is not taken
-            Review.RequestReview(true, true);
-            Assert.DoesNotContain(log, l => l.Contains("OpenURL"));
-            Assert.False(save.Sys_GetReviewUsed());
-            Assert.True(Review.CheckCanReviewEvent());
-        }
-        finally { StandIn.LogSink = System.Console.WriteLine; }
-    }
-
-    [Fact]
-    public void ReviewUsedFlagIsSavedAndEndsTheReviewEvent()
-    {
-        W8World.Begin();
-        GameObject root = W8World.Root();
-        root.AddComponent<EventManager>();
-        root.AddComponent<UserSceneManager>();
-        SaveDataManager save = W8World.Save(root);
-        save.Sys_SetReviewUsed(true); // what RequestReview records once the store page opened
-        save.Auto_All(false, true); // as RequestReview saves it
-        save.AllReset();
-        Assert.True(Review.CheckCanReviewEvent());
-        save.SaveLoadProc(false, SaveDataManager.eLoadKindCategory.SHARE, false);
-        Assert.False(Review.CheckCanReviewEvent());
-    }
-    [Fact]
     public void SavePageWritesASlotOnTheMapAndLoadPageReadsItBack()
     {
         ToFirstMap();

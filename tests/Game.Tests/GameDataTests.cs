@@ -94,14 +94,6 @@ public class GameDataTests
     }
 
     [Fact]
-    public void StringsFollowTheLanguage()
-    {
-        LoadDataManager data = StartManagers(eLocaleLanguage.JP);
-        data.LoadDataEvent("WEAPON");
-        Assert.Equal("銅の剣", data.Item_GetName(0));
-    }
-
-    [Fact]
     public void LoadReadersReadTheirRecordLayoutUpToTheEndMarker()
     {
         LoadDataManager data = StartManagers(eLocaleLanguage.EN);

@@ -640,10 +640,14 @@ public class TitleMenuTests
 			Click("window/scroll_view/content/func_space/gold/off");
 			Assert.False(save.Sys_CheckCanUseBill(SaveDataManager.SYS_BILL_GOLD));
 
-			// Buy and restore: the licence check refuses this copy, so nothing reaches the store.
+			// Buy and restore: the licence check refuses this copy, so nothing reaches the store, and the bonus
+			// bought in the store (the test's own purchase) is not taken when the focus comes back.
 			int bills = AndroidJavaStandIn.BillingRequestCount, restores = AndroidJavaStandIn.RestoreRequestCount;
+			var ids = (string[])typeof(PriritecBilling).GetField("ITEM_IDS", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			AndroidJavaStandIn.SetBought(ids[0]);
 			Click("window/scroll_view/content/func_space/exp/non");
 			Click("window/scroll_view/content/lib_space/restore");
+			StandIn.SendApplicationFocus(true);
 			Assert.True((bool)Get(menu, "m_shop_entitled_check"));
 			Assert.Equal(bills, AndroidJavaStandIn.BillingRequestCount);
 			Assert.Equal(restores, AndroidJavaStandIn.RestoreRequestCount);
