@@ -252,54 +252,34 @@ namespace UnityEngine.UI
     //------------------------------------------------------------------
 
     /// <summary>
-    /// Moves its content by drags and the scroll wheel, with inertia and bounds.
-    /// The bounds follow the lists of the game: content anchored at the top-left of the view, so y runs
-    /// from 0 to (content height - view height) and x from -(content width - view width) to 0.
-    /// Pointer travel is in screen pixels and divided by the canvas scale.
+    /// Moves its content with a drag, on the axes it allows: the content follows the pointer's travel, which is
+    /// in screen pixels and divided by the canvas scale. The game's lists anchor their content at the top-left
+    /// of the view, so unless the movement is unrestricted the content stays between 0 and (content height -
+    /// view height) on y and between -(content width - view width) and 0 on x. Nothing is drawn, so no glide
+    /// or bounce is played after the drag; inertia, decelerationRate and scrollSensitivity are kept for the lists
+    /// that set them.
     /// </summary>
-    public class ScrollRect : UIBehaviour,
-        IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
+    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        public enum MovementType
-        {
-            Unrestricted,
-            Elastic,
-            Clamped
-        }
+        public enum MovementType { Unrestricted, Elastic }
 
         [SerializeField] private RectTransform m_Content;
-        [SerializeField] private bool m_Horizontal = true;
-        [SerializeField] private bool m_Vertical = true;
-        [SerializeField] private MovementType m_MovementType = MovementType.Elastic;
-        [SerializeField] private float m_Elasticity = 0.1f;
-        [SerializeField] private bool m_Inertia = true;
-        [SerializeField] private float m_DecelerationRate = 0.135f;
-        [SerializeField] private float m_ScrollSensitivity = 1.0f;
-        [SerializeField] private RectTransform m_Viewport;
 
-        private Vector2 m_PointerStartCursor = Vector2.zero;
-        private Vector2 m_ContentStartPosition = Vector2.zero;
-        private Vector2 m_Velocity;
-        private Vector2 m_PrevPosition = Vector2.zero;
-        private bool m_Dragging;
+        private bool m_held;
+        private Vector2 m_pointerAtStart;
+        private Vector2 m_contentAtStart;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
-        public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-        public float decelerationRate { get { return m_DecelerationRate; } set { m_DecelerationRate = value; } }
-        public float scrollSensitivity { get { return m_ScrollSensitivity; } set { m_ScrollSensitivity = value; } }
-
-        protected RectTransform viewRect
-        {
-            get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; }
-        }
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
+        public MovementType movementType { get; set; } = MovementType.Elastic;
+        public bool inertia { get; set; } = true;
+        public float decelerationRate { get; set; } = 0.135f;
+        public float scrollSensitivity { get; set; } = 1f;
 
         protected override void OnDisable()
         {
-            m_Dragging = false;
-            m_Velocity = Vector2.zero;
+            m_held = false;
             base.OnDisable();
         }
 
@@ -308,152 +288,47 @@ namespace UnityEngine.UI
             return base.IsActive() && m_Content != null;
         }
 
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            m_Velocity = Vector2.zero;
-        }
+        public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive())
+            m_held = eventData.button == PointerEventData.InputButton.Left && IsActive();
+            if (!m_held)
                 return;
-            m_PointerStartCursor = eventData.position;
-            m_ContentStartPosition = m_Content.anchoredPosition;
-            m_Dragging = true;
+            m_pointerAtStart = eventData.position;
+            m_contentAtStart = m_Content.anchoredPosition;
         }
 
         public virtual void OnDrag(PointerEventData eventData)
         {
-            if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive())
+            if (!m_held || eventData.button != PointerEventData.InputButton.Left || !IsActive())
                 return;
 
-            Vector2 pointerDelta = (eventData.position - m_PointerStartCursor) / CanvasScale();
-            Vector2 position = m_ContentStartPosition + pointerDelta;
-
-            // Past the bounds an elastic list gives way less and less; a clamped one stops.
-            Vector2 offset = CalculateOffset(position - m_Content.anchoredPosition);
-            position += offset;
-            if (m_MovementType == MovementType.Elastic)
-            {
-                Vector2 view = viewRect.rect.size;
-                if (offset.x != 0) position.x = position.x - RubberDelta(offset.x, view.x);
-                if (offset.y != 0) position.y = position.y - RubberDelta(offset.y, view.y);
-            }
-            SetContentAnchoredPosition(position);
+            Vector2 moved = m_contentAtStart + (eventData.position - m_pointerAtStart) / CanvasScale();
+            Vector2 at = m_Content.anchoredPosition;
+            Vector2 spare = m_Content.rect.size - ((RectTransform)transform).rect.size;
+            if (horizontal)
+                at.x = movementType == MovementType.Unrestricted ? moved.x : Mathf.Clamp(moved.x, -Mathf.Max(0, spare.x), 0);
+            if (vertical)
+                at.y = movementType == MovementType.Unrestricted ? moved.y : Mathf.Clamp(moved.y, 0, Mathf.Max(0, spare.y));
+            m_Content.anchoredPosition = at;
         }
 
         public virtual void OnEndDrag(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            m_Dragging = false;
+            if (eventData.button == PointerEventData.InputButton.Left)
+                m_held = false;
         }
 
-        protected virtual void SetContentAnchoredPosition(Vector2 position)
-        {
-            if (!m_Horizontal) position.x = m_Content.anchoredPosition.x;
-            if (!m_Vertical) position.y = m_Content.anchoredPosition.y;
-            if (position != m_Content.anchoredPosition)
-                m_Content.anchoredPosition = position;
-        }
-
-        /// <summary>Inertia after a drag and the elastic return into bounds.</summary>
-        protected virtual void LateUpdate()
-        {
-            if (m_Content == null)
-                return;
-
-            float deltaTime = Time.unscaledDeltaTime;
-            if (deltaTime <= 0)
-                return;
-
-            Vector2 offset = CalculateOffset(Vector2.zero);
-            if (!m_Dragging && (offset != Vector2.zero || m_Velocity != Vector2.zero))
-            {
-                Vector2 position = m_Content.anchoredPosition;
-                for (int axis = 0; axis < 2; axis++)
-                {
-                    if (m_MovementType == MovementType.Elastic && offset[axis] != 0)
-                    {
-                        float speed = m_Velocity[axis];
-                        position[axis] = Mathf.SmoothDamp(m_Content.anchoredPosition[axis], m_Content.anchoredPosition[axis] + offset[axis], ref speed, m_Elasticity, Mathf.Infinity, deltaTime);
-                        if (Mathf.Abs(speed) < 1)
-                            speed = 0;
-                        m_Velocity[axis] = speed;
-                    }
-                    else if (m_Inertia)
-                    {
-                        m_Velocity[axis] *= Mathf.Pow(m_DecelerationRate, deltaTime);
-                        if (Mathf.Abs(m_Velocity[axis]) < 1)
-                            m_Velocity[axis] = 0;
-                        position[axis] += m_Velocity[axis] * deltaTime;
-                    }
-                    else
-                    {
-                        m_Velocity[axis] = 0;
-                    }
-                }
-
-                if (m_MovementType == MovementType.Clamped)
-                    position += CalculateOffset(position - m_Content.anchoredPosition);
-
-                SetContentAnchoredPosition(position);
-            }
-
-            if (m_Dragging && m_Inertia)
-            {
-                Vector2 newVelocity = (m_Content.anchoredPosition - m_PrevPosition) / deltaTime;
-                m_Velocity = Vector2.Lerp(m_Velocity, newVelocity, deltaTime * 10);
-            }
-
-            m_PrevPosition = m_Content.anchoredPosition;
-        }
-
-        /// <summary>How far the content, moved by delta, must come back to be within bounds (zero when unrestricted).</summary>
-        private Vector2 CalculateOffset(Vector2 delta)
-        {
-            Vector2 offset = Vector2.zero;
-            if (m_MovementType == MovementType.Unrestricted || m_Content == null)
-                return offset;
-
-            Vector2 position = m_Content.anchoredPosition + delta;
-            Vector2 view = viewRect.rect.size;
-            Vector2 size = m_Content.rect.size;
-
-            if (m_Horizontal)
-            {
-                float minX = -Mathf.Max(0, size.x - view.x);
-                if (position.x < minX) offset.x = minX - position.x;
-                else if (position.x > 0) offset.x = -position.x;
-            }
-            if (m_Vertical)
-            {
-                float maxY = Mathf.Max(0, size.y - view.y);
-                if (position.y > maxY) offset.y = maxY - position.y;
-                else if (position.y < 0) offset.y = -position.y;
-            }
-            return offset;
-        }
-
-        private static float RubberDelta(float overStretching, float viewSize)
-        {
-            if (viewSize <= 0)
-                return overStretching;
-            return (1 - (1 / ((Mathf.Abs(overStretching) * 0.55f / viewSize) + 1))) * viewSize * Mathf.Sign(overStretching);
-        }
-
+        /// <summary>The scale factor of the outermost canvas above (1 when there is none).</summary>
         private float CanvasScale()
         {
-            Transform t = transform;
             float scale = 1f;
-            while (t != null)
+            for (Transform t = transform; t != null; t = t.parent)
             {
                 Canvas c = t.GetComponent<Canvas>();
                 if (c != null)
                     scale = c.scaleFactor;
-                t = t.parent;
             }
             return scale > 0 ? scale : 1f;
         }
