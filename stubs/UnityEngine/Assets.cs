@@ -18,22 +18,14 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         Color32[] m_pixels;
-        byte[] m_encoded;
-
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-        public int mipmapCount { get; private set; } = 1;
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
+        /// <summary>The format and mipmaps don't matter to a texture that is never drawn.</summary>
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             m_width = Math.Max(0, width);
             m_height = Math.Max(0, height);
-            format = textureFormat;
-            mipmapCount = mipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(m_width, m_height)), 2)) : 1;
         }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
 
         Color32[] Pixels
         {
@@ -53,10 +45,8 @@ namespace UnityEngine
         public void Apply() { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
-        /// <summary>Takes the size from a PNG or JPEG header and keeps the bytes; pixels are not decoded (stay blank).</summary>
-        public bool LoadImage(byte[] data) => LoadImage(data, false);
-
-        public bool LoadImage(byte[] data, bool markNonReadable)
+        /// <summary>Takes the size from a PNG or JPEG header; pixels are not decoded (stay blank).</summary>
+        public bool LoadImage(byte[] data)
         {
             if (data == null || !TryReadImageSize(data, out int w, out int h))
             {
@@ -69,7 +59,6 @@ namespace UnityEngine
             m_width = w;
             m_height = h;
             m_pixels = null;
-            m_encoded = data;
             return true;
         }
 
@@ -111,8 +100,7 @@ namespace UnityEngine
         public Rect textureRect => rect;
         /// <summary>Pivot in pixels, as Unity reports it.</summary>
         public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
-        public Vector4 border { get; private set; }
+        public float pixelsPerUnit { get; } = 100f;
 
         public Bounds bounds
         {
@@ -124,13 +112,8 @@ namespace UnityEngine
             }
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f, 0, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude) => Create(texture, rect, pivot, pixelsPerUnit, extrude, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) => Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, Vector4.zero);
-
-        /// <summary>pivot is normalised (0..1) over rect, as in Unity.</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
+        /// <summary>pivot is normalised (0..1) over rect; 100 pixels to the unit.</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             if ((object)texture == null) return null;
             return new Sprite
@@ -138,8 +121,6 @@ namespace UnityEngine
                 texture = texture,
                 rect = rect,
                 pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-                pixelsPerUnit = pixelsPerUnit <= 0f ? 100f : pixelsPerUnit,
-                border = border,
             };
         }
     }
@@ -147,12 +128,7 @@ namespace UnityEngine
     public sealed class Font : Object
     {
         public Font() { }
-        public Font(string name) { this.name = name; }
-
-        public Material material { get; set; }
     }
-
-    public enum AudioDataLoadState { Unloaded = 0, Loading = 1, Loaded = 2, Failed = 3 }
 
     public sealed class AudioClip : Object
     {
@@ -186,23 +162,10 @@ namespace UnityEngine
         readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
         readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
-        readonly Dictionary<string, Vector4> m_vectors = new Dictionary<string, Vector4>();
 
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            name = source.name;
-            renderQueue = source.renderQueue;
-            m_colors = new Dictionary<string, Color>(source.m_colors);
-            m_floats = new Dictionary<string, float>(source.m_floats);
-            m_textures = new Dictionary<string, Texture>(source.m_textures);
-            m_vectors = new Dictionary<string, Vector4>(source.m_vectors);
-        }
-
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
@@ -266,7 +229,6 @@ namespace UnityEngine
         public float inTangent { get; set; }
         public float outTangent { get; set; }
 
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time;

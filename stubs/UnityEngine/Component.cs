@@ -96,30 +96,5 @@ namespace UnityEngine
             if (routine == null) return;
             StandIn.StopCoroutines(this, c => ReferenceEquals(c, routine));
         }
-
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            StandIn.StartCoroutine(this, InvokeRoutine(methodName, time, repeatRate), "\u0001Invoke:" + methodName);
-        }
-
-        IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
-        {
-            if (time > 0f) yield return new WaitForSeconds(time); else yield return null;
-            while (true)
-            {
-                var mi = GetType().GetMethod(methodName,
-                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
-                    null, Type.EmptyTypes, null);
-                if (mi != null && enabled)
-                {
-                    try { mi.Invoke(this, System.Reflection.BindingFlags.DoNotWrapExceptions, null, null, null); }
-                    catch (Exception e) { Debug.LogException(e, this); }
-                }
-                if (repeatRate < 0f) yield break;
-                if (repeatRate > 0f) yield return new WaitForSeconds(repeatRate); else yield return null;
-            }
-        }
     }
 }

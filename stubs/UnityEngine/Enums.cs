@@ -334,24 +334,9 @@ namespace UnityEngine
         LowerLeft = 6, LowerCenter = 7, LowerRight = 8
     }
 
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+    public enum FilterMode { Point = 0, Bilinear = 1 }
 
-    public enum TextClipping { Overflow = 0, Clip = 1 }
-
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-
-    public enum TextureFormat
-    {
-        Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12,
-        RGBA4444 = 13, BGRA32 = 14, RHalf = 15, RGHalf = 16, RGBAHalf = 17, RFloat = 18, RGFloat = 19, RGBAFloat = 20,
-        ETC_RGB4 = 34, ETC2_RGBA8 = 47, ASTC_4x4 = 48
-    }
-
-    public enum SpriteMeshType { FullRect = 0, Tight = 1 }
+    public enum TextureFormat { RGBA32 = 4 }
 
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
         public string tag { get => m_tag; set => m_tag = value ?? "Untagged"; }
         public bool CompareTag(string tag) => m_tag == tag;
         public int layer { get => m_layer; set => m_layer = value; }
-        public bool isStatic { get; set; }
 
         public bool activeSelf => m_activeSelf;
 

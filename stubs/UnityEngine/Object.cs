@@ -4,19 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
-
     public class Object
     {
         static int s_nextInstanceId;
@@ -40,8 +27,6 @@ namespace UnityEngine
                 else m_name = value ?? "";
             }
         }
-
-        public HideFlags hideFlags { get; set; }
 
         internal void NewInstanceId() { m_instanceId = ++s_nextInstanceId; }
 

@@ -261,8 +261,7 @@ namespace UnityEngine
                     }
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rt != null && (object)go.GetComponent(rt) == null) AddComponent(go, rt);
+                if (req.m_Type0 != null && (object)go.GetComponent(req.m_Type0) == null) AddComponent(go, req.m_Type0);
 
             Component comp;
             GameObject prevOwner = s_constructingOwner;
@@ -644,8 +643,6 @@ namespace UnityEngine
                 m_name = isRoot ? src.m_name + "(Clone)" : src.m_name,
                 tag = src.tag,
                 layer = src.layer,
-                isStatic = src.isStatic,
-                hideFlags = src.hideFlags,
                 m_activeSelf = src.m_activeSelf,
             };
             map[src] = dst;

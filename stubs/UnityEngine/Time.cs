@@ -12,8 +12,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get; private set; }
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         public static float timeScale
         {
@@ -41,8 +39,6 @@ namespace UnityEngine
             s_timeScale = 1f;
             time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f;
             frameCount = 0;
-            fixedDeltaTime = 0.02f;
-            maximumDeltaTime = 0.3333333f;
         }
     }
 }

@@ -55,16 +55,6 @@ namespace UnityEngine
 
         static float Div(float a, float b) => b == 0f ? a : a / b;
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t.m_parent != null) t = t.m_parent;
-                return t;
-            }
-        }
-
         public int childCount => m_children.Count;
 
         public Transform GetChild(int index)
@@ -73,7 +63,7 @@ namespace UnityEngine
             return m_children[index];
         }
 
-        public bool IsChildOf(Transform parent)
+        internal bool IsChildOf(Transform parent)
         {
             for (Transform t = this; (object)t != null; t = t.m_parent)
                 if (ReferenceEquals(t, parent)) return true;
@@ -98,10 +88,7 @@ namespace UnityEngine
             return cur;
         }
 
-        [Obsolete("FindChild has been deprecated. Use Find instead.")]
-        public Transform FindChild(string n) => Find(n);
-
-        public void SetSiblingIndex(int index)
+        void SetSiblingIndex(int index)
         {
             if ((object)m_parent == null) { StandIn.SetRootSiblingIndex(m_gameObject, index); return; }
             var list = m_parent.m_children;
@@ -144,7 +131,7 @@ namespace UnityEngine
             set => m_localRotation = (object)m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value;
         }
 
-        public Vector3 lossyScale => (object)m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
+        internal Vector3 lossyScale => (object)m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
 
         public Vector3 position
         {
@@ -152,12 +139,9 @@ namespace UnityEngine
             set => localPosition = (object)m_parent == null ? value : m_parent.InverseTransformPoint(value);
         }
 
-        public Vector3 right { get => rotation * Vector3.right; }
-        public Vector3 up { get => rotation * Vector3.up; }
+        internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
-
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 local = Quaternion.Inverse(rotation) * (p - position);
             Vector3 s = lossyScale;
@@ -165,13 +149,8 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World = 0, Self = 1 }
-
     public sealed class RectTransform : Transform
     {
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-
         Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
         Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_anchoredPosition;
@@ -214,20 +193,6 @@ namespace UnityEngine
                                            pr.height * (m_anchorMax.y - m_anchorMin.y) + m_sizeDelta.y);
                 return new Rect(-m_pivot.x * size.x, -m_pivot.y * size.y, size.x, size.y);
             }
-        }
-
-        public void GetLocalCorners(Vector3[] fourCornersArray)
-        {
-            if (fourCornersArray == null || fourCornersArray.Length < 4)
-            {
-                Debug.LogError("Calling GetLocalCorners with an array that is null or has less than 4 elements.");
-                return;
-            }
-            Rect r = rect;
-            fourCornersArray[0] = new Vector3(r.x, r.y, 0f);
-            fourCornersArray[1] = new Vector3(r.x, r.yMax, 0f);
-            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-            fourCornersArray[3] = new Vector3(r.xMax, r.y, 0f);
         }
     }
 }
