@@ -258,52 +258,21 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
-        /// Whether a screen point hits this graphic once the filters on it and above it have had their say
-        /// (a raycast filter such as a mask or a canvas group that does not block raycasts).
+        /// Whether a screen point hits this graphic: each enabled raycast filter on it and above it (a mask, a
+        /// button's hit area, a canvas group that may block raycasts) has to let the point through.
         /// </summary>
         public virtual bool Raycast(Vector2 sp, Camera eventCamera)
         {
             if (!isActiveAndEnabled)
                 return false;
-
-            Transform t = transform;
-            bool ignoreParentGroups = false;
-            while (t != null)
-            {
-                Component[] components = t.GetComponents<Component>();
-                bool stop = false;
-                for (int i = 0; i < components.Length; i++)
+            for (Transform t = transform; t != null; t = t.parent)
+                foreach (Component c in t.GetComponents<Component>())
                 {
-                    Component c = components[i];
-                    Canvas cv = c as Canvas;
-                    if (cv != null && cv.overrideSorting)
-                        stop = true;
-
-                    CanvasGroup group = c as CanvasGroup;
-                    if (group != null)
-                    {
-                        if (!group.enabled || ignoreParentGroups)
-                            continue;
-                        if (!group.blocksRaycasts)
-                            return false;
-                        if (group.ignoreParentGroups)
-                            ignoreParentGroups = true;
+                    if (c is Behaviour b && !b.isActiveAndEnabled)
                         continue;
-                    }
-
-                    ICanvasRaycastFilter filter = c as ICanvasRaycastFilter;
-                    if (filter == null)
-                        continue;
-                    Behaviour b = c as Behaviour;
-                    if (b != null && !b.isActiveAndEnabled)
-                        continue;
-                    if (!filter.IsRaycastLocationValid(sp, eventCamera))
+                    if (c is ICanvasRaycastFilter filter && !filter.IsRaycastLocationValid(sp, eventCamera))
                         return false;
                 }
-                if (stop)
-                    return true;
-                t = t.parent;
-            }
             return true;
         }
     }
@@ -620,15 +589,10 @@ namespace UnityEngine.UI
             }
         }
 
+        /// <summary>The canvases are screen overlays: screen points are canvas points, no camera.</summary>
         public override Camera eventCamera
         {
-            get
-            {
-                Canvas c = canvas;
-                if (c == null || c.renderMode == RenderMode.ScreenSpaceOverlay)
-                    return null;
-                return c.worldCamera;
-            }
+            get { return null; }
         }
 
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)

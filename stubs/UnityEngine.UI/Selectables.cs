@@ -48,24 +48,10 @@ namespace UnityEngine.UI
 
         private bool GroupsAllowInteraction()
         {
-            Transform t = transform;
-            while (t != null)
-            {
-                CanvasGroup[] groups = t.GetComponents<CanvasGroup>();
-                bool stop = false;
-                for (int i = 0; i < groups.Length; i++)
-                {
-                    if (!groups[i].enabled)
-                        continue;
-                    if (!groups[i].interactable)
+            for (Transform t = transform; t != null; t = t.parent)
+                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+                    if (group.enabled && !group.interactable)
                         return false;
-                    if (groups[i].ignoreParentGroups)
-                        stop = true;
-                }
-                if (stop)
-                    break;
-                t = t.parent;
-            }
             return true;
         }
 

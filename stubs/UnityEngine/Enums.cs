@@ -337,6 +337,4 @@ namespace UnityEngine
     public enum FilterMode { Point = 0, Bilinear = 1 }
 
     public enum TextureFormat { RGBA32 = 4 }
-
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 }

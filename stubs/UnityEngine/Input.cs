@@ -5,14 +5,11 @@ namespace UnityEngine
 {
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
-    public enum TouchType { Direct = 0, Indirect = 1, Stylus = 2 }
-
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
-        public TouchType type { get; set; }
     }
 
     public class Input
@@ -66,7 +63,6 @@ namespace UnityEngine
             s_touches = new Touch[0];
             s_joysticks = new string[0];
             mousePosition = Vector3.zero;
-            multiTouchEnabled = true;
         }
 
         // ---- game side ----------------------------------------------------------------------------
@@ -84,7 +80,6 @@ namespace UnityEngine
 
         public static int touchCount => s_touches.Length;
         public static Touch GetTouch(int index) => s_touches[index];
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static string[] GetJoystickNames() => (string[])s_joysticks.Clone();
     }

@@ -6,17 +6,13 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
+        /// <summary>The game's cameras are orthographic: the view is orthographicSize high on each side of the centre.</summary>
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
         /// <summary>Normalised viewport rectangle on the screen.</summary>
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
-        public int pixelWidth => Mathf.RoundToInt(Screen.width * rect.width);
-        public int pixelHeight => Mathf.RoundToInt(Screen.height * rect.height);
-        public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight);
-        public float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
+        Rect PixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, Mathf.RoundToInt(Screen.width * rect.width), Mathf.RoundToInt(Screen.height * rect.height));
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
         public static Camera main
@@ -32,20 +28,18 @@ namespace UnityEngine
             }
         }
 
-        public static Camera current => null;
-
-        // Half extents of the view at distance z in camera space.
-        Vector2 HalfExtents(float z)
+        // Half extents of the view in camera space.
+        Vector2 HalfExtents()
         {
-            float halfH = orthographic ? orthographicSize : Mathf.Abs(z) * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            return new Vector2(halfH * aspect, halfH);
+            Rect pr = PixelRect;
+            return new Vector2(pr.height == 0f ? orthographicSize : orthographicSize * pr.width / pr.height, orthographicSize);
         }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Transform t = transform;
             Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
-            Vector2 half = HalfExtents(local.z);
+            Vector2 half = HalfExtents();
             float vx = half.x == 0f ? 0.5f : local.x / (2f * half.x) + 0.5f;
             float vy = half.y == 0f ? 0.5f : local.y / (2f * half.y) + 0.5f;
             return new Vector3(vx, vy, local.z);
@@ -54,20 +48,20 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             Transform t = transform;
-            Vector2 half = HalfExtents(position.z);
+            Vector2 half = HalfExtents();
             Vector3 local = new Vector3((position.x - 0.5f) * 2f * half.x, (position.y - 0.5f) * 2f * half.y, position.z);
             return t.position + t.rotation * local;
         }
 
-        public Vector3 ViewportToScreenPoint(Vector3 position)
+        Vector3 ViewportToScreenPoint(Vector3 position)
         {
-            Rect pr = pixelRect;
+            Rect pr = PixelRect;
             return new Vector3(pr.x + position.x * pr.width, pr.y + position.y * pr.height, position.z);
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position)
+        Vector3 ScreenToViewportPoint(Vector3 position)
         {
-            Rect pr = pixelRect;
+            Rect pr = PixelRect;
             return new Vector3(pr.width == 0f ? 0f : (position.x - pr.x) / pr.width, pr.height == 0f ? 0f : (position.y - pr.y) / pr.height, position.z);
         }
 
@@ -77,12 +71,10 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour
     {
-        RenderMode m_renderMode = RenderMode.ScreenSpaceOverlay;
         float m_scaleFactor = 1f;
 
-        public RenderMode renderMode { get => m_renderMode; set { m_renderMode = value; FitToScreen(); } }
+        /// <summary>Kept for the game; the canvases are screen overlays, so raycasts use no camera.</summary>
         public Camera worldCamera { get; set; }
-        public bool overrideSorting { get; set; }
         public float referencePixelsPerUnit { get; set; } = 100f;
         public float scaleFactor { get => m_scaleFactor; set { m_scaleFactor = value <= 0f ? 1f : value; FitToScreen(); } }
 
@@ -112,10 +104,10 @@ namespace UnityEngine
 
         void OnEnable() => FitToScreen();
 
-        /// <summary>A root screen-space canvas covers the screen: its rect is the screen size (divided by scaleFactor), world units are pixels.</summary>
+        /// <summary>A root canvas covers the screen: its rect is the screen size (divided by scaleFactor), world units are pixels.</summary>
         internal void FitToScreen()
         {
-            if ((object)m_gameObject == null || m_renderMode == RenderMode.WorldSpace || !isRootCanvas) return;
+            if ((object)m_gameObject == null || !isRootCanvas) return;
             if (!(transform is RectTransform rt) || (object)rt.m_parent != null) return;
             rt.anchorMin = Vector2.zero;
             rt.anchorMax = Vector2.zero;
@@ -136,25 +128,14 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
 
         public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => blocksRaycasts;
     }
 
     public class Renderer : Component
     {
-        Material[] m_materials = new Material[0];
-
         public bool enabled { get; set; } = true;
-
-        public Material sharedMaterial
-        {
-            get => m_materials.Length > 0 ? m_materials[0] : null;
-            set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; }
-        }
-
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-        public Material[] materials { get => (Material[])m_materials.Clone(); set => m_materials = value ?? new Material[0]; }
+        public Material material { get; set; }
 
         /// <summary>World-space bounds; a plain renderer is a point at its transform.</summary>
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
@@ -184,16 +165,12 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
-        public Vector4 tangent;
         public Color32 color;
         public Vector4 uv0;
 
         public static UIVertex simpleVert = new UIVertex
         {
             position = Vector3.zero,
-            normal = Vector3.back,
-            tangent = new Vector4(1f, 0f, 0f, -1f),
             color = new Color32(255, 255, 255, 255),
         };
     }
@@ -213,14 +190,14 @@ namespace UnityEngine
             return cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, camLocal.z));
         }
 
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
             Vector3 p = rect.InverseTransformPoint(ScreenToPlane(rect, screenPoint, cam));
             localPoint = new Vector2(p.x, p.y);
             return true;
         }
 
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        internal static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 local);
             return rect.rect.Contains(local);
