@@ -1,4 +1,4 @@
-// Stand-in for the UI graphics (UnityEngine.UI): Graphic, Image, RawImage, Text, VertexHelper, BaseMeshEffect, GraphicRaycaster; meshes are built on Rebuild, nothing is drawn.
+// Stand-in for the UI graphics (UnityEngine.UI): Graphic, Image, RawImage, Text, VertexHelper, BaseMeshEffect, GraphicRaycaster; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -6,93 +6,34 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public enum CanvasUpdate
-    {
-        Prelayout = 0,
-        Layout = 1,
-        PostLayout = 2,
-        PreRender = 3,
-        LatePreRender = 4,
-        MaxUpdateValue = 5
-    }
-
     //------------------------------------------------------------------
     // VertexHelper
     //------------------------------------------------------------------
 
-    /// <summary>A vertex list and a triangle index list, filled by OnPopulateMesh and edited by mesh effects.</summary>
-    public class VertexHelper : IDisposable
+    /// <summary>The triangles of a mesh, three vertices each, as the game's mesh effects read and write them.</summary>
+    public class VertexHelper
     {
-        private readonly List<UIVertex> m_Vertices = new List<UIVertex>();
-        private readonly List<int> m_Indices = new List<int>();
-
-        public VertexHelper() { }
+        private readonly List<UIVertex> m_triangles = new List<UIVertex>();
 
         public void Clear()
         {
-            m_Vertices.Clear();
-            m_Indices.Clear();
-        }
-
-        public int currentVertCount { get { return m_Vertices.Count; } }
-
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
-        {
-            UIVertex v = UIVertex.simpleVert;
-            v.position = position;
-            v.color = color;
-            v.uv0 = uv0;
-            m_Vertices.Add(v);
-        }
-
-        public void AddVert(UIVertex v)
-        {
-            m_Vertices.Add(v);
-        }
-
-        public void AddTriangle(int idx0, int idx1, int idx2)
-        {
-            m_Indices.Add(idx0);
-            m_Indices.Add(idx1);
-            m_Indices.Add(idx2);
-        }
-
-        /// <summary>Four corners in order, split into the triangles (0,1,2) and (2,3,0).</summary>
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int startIndex = currentVertCount;
-            for (int i = 0; i < 4; i++)
-                AddVert(verts[i]);
-            AddTriangle(startIndex, startIndex + 1, startIndex + 2);
-            AddTriangle(startIndex + 2, startIndex + 3, startIndex);
+            m_triangles.Clear();
         }
 
         /// <summary>Adds a list in which every three vertices make one triangle.</summary>
         public void AddUIVertexTriangleStream(List<UIVertex> verts)
         {
-            if (verts == null)
-                return;
-            int start = m_Vertices.Count;
-            for (int i = 0; i < verts.Count; i++)
-            {
-                m_Vertices.Add(verts[i]);
-                m_Indices.Add(start + i);
-            }
+            if (verts != null)
+                m_triangles.AddRange(verts);
         }
 
-        /// <summary>Writes the triangles out as a stream: one vertex per index.</summary>
+        /// <summary>Fills the list with the triangles' vertices, three to a triangle.</summary>
         public void GetUIVertexStream(List<UIVertex> stream)
         {
             if (stream == null)
                 return;
             stream.Clear();
-            for (int i = 0; i < m_Indices.Count; i++)
-                stream.Add(m_Vertices[m_Indices[i]]);
-        }
-
-        public void Dispose()
-        {
-            Clear();
+            stream.AddRange(m_triangles);
         }
     }
 
@@ -100,43 +41,23 @@ namespace UnityEngine.UI
     // Graphic
     //------------------------------------------------------------------
 
-    /// <summary>Base of every UI visual: colour, material, raycast target and the mesh it would draw.</summary>
+    /// <summary>
+    /// Base of every UI visual: colour, material, raycast target. Nothing is drawn, so no mesh is built; the
+    /// mesh hooks (OnPopulateMesh, a mesh effect's ModifyMesh) are there for the game's classes that override them.
+    /// </summary>
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
-        private static Material s_DefaultUI;
+        private static Material s_sharedMaterial;
 
         [SerializeField] protected Material m_Material;
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private bool m_RaycastTarget = true;
 
-        [NonSerialized] private RectTransform m_RectTransform;
-        [NonSerialized] private bool m_VertsDirty;
-        [NonSerialized] private bool m_MaterialDirty;
-        [NonSerialized] private readonly VertexHelper m_VertexHelper = new VertexHelper();
-
-        protected Graphic() { }
-
-        /// <summary>The material used when none is set (one shared material).</summary>
-        public static Material defaultGraphicMaterial
-        {
-            get
-            {
-                if (s_DefaultUI == null)
-                    s_DefaultUI = Canvas.GetDefaultCanvasMaterial();
-                return s_DefaultUI;
-            }
-        }
-
         public virtual Color color
         {
             get { return m_Color; }
-            set
-            {
-                if (m_Color == value) return;
-                m_Color = value;
-                SetVerticesDirty();
-            }
+            set { m_Color = value; }
         }
 
         public virtual bool raycastTarget
@@ -147,114 +68,26 @@ namespace UnityEngine.UI
 
         public RectTransform rectTransform
         {
-            get
-            {
-                if (m_RectTransform == null)
-                    m_RectTransform = transform as RectTransform;
-                return m_RectTransform;
-            }
+            get { return transform as RectTransform; }
         }
 
-        /// <summary>The nearest Canvas on this object or above it.</summary>
-        public Canvas canvas
-        {
-            get
-            {
-                Transform t = transform;
-                while (t != null)
-                {
-                    Canvas c = t.GetComponent<Canvas>();
-                    if (c != null && c.isActiveAndEnabled)
-                        return c;
-                    t = t.parent;
-                }
-                return null;
-            }
-        }
-
-        public virtual Material defaultMaterial
-        {
-            get { return defaultGraphicMaterial; }
-        }
-
+        /// <summary>The material set on it, else one plain material that every graphic shares.</summary>
         public virtual Material material
         {
-            get { return m_Material != null ? m_Material : defaultMaterial; }
-            set
+            get
             {
-                if (m_Material == value) return;
-                m_Material = value;
-                SetMaterialDirty();
+                if (m_Material != null)
+                    return m_Material;
+                if (!s_sharedMaterial)
+                    s_sharedMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
+                return s_sharedMaterial;
             }
+            set { m_Material = value; }
         }
 
-        public virtual void SetAllDirty()
-        {
-            SetVerticesDirty();
-            SetMaterialDirty();
-        }
-
-        public virtual void SetVerticesDirty()
-        {
-            m_VertsDirty = true;
-        }
-
-        public virtual void SetMaterialDirty()
-        {
-            m_MaterialDirty = true;
-        }
-
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            SetAllDirty();
-        }
-
-        /// <summary>The canvas update: before rendering, a dirty mesh is built again.</summary>
-        public virtual void Rebuild(CanvasUpdate update)
-        {
-            if (update != CanvasUpdate.PreRender)
-                return;
-            if (m_VertsDirty)
-            {
-                UpdateGeometry();
-                m_VertsDirty = false;
-            }
-            if (m_MaterialDirty)
-            {
-                m_MaterialDirty = false;
-            }
-        }
-
-        /// <summary>OnPopulateMesh, then every mesh effect on the object in turn.</summary>
-        protected virtual void UpdateGeometry()
-        {
-            m_VertexHelper.Clear();
-            if (rectTransform != null && rectTransform.rect.width >= 0 && rectTransform.rect.height >= 0)
-                OnPopulateMesh(m_VertexHelper);
-
-            BaseMeshEffect[] effects = GetComponents<BaseMeshEffect>();
-            for (int i = 0; i < effects.Length; i++)
-                effects[i].ModifyMesh(m_VertexHelper);
-        }
-
-        /// <summary>One quad over the rect in the graphic's colour.</summary>
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
-            Rect r = GetPixelAdjustedRect();
-            Color32 color32 = color;
             vh.Clear();
-            vh.AddVert(new Vector3(r.xMin, r.yMin), color32, new Vector2(0f, 0f));
-            vh.AddVert(new Vector3(r.xMin, r.yMax), color32, new Vector2(0f, 1f));
-            vh.AddVert(new Vector3(r.xMax, r.yMax), color32, new Vector2(1f, 1f));
-            vh.AddVert(new Vector3(r.xMax, r.yMin), color32, new Vector2(1f, 0f));
-            vh.AddTriangle(0, 1, 2);
-            vh.AddTriangle(2, 3, 0);
-        }
-
-        public Rect GetPixelAdjustedRect()
-        {
-            return rectTransform != null ? rectTransform.rect : new Rect();
         }
 
         /// <summary>
@@ -277,15 +110,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
     //------------------------------------------------------------------
     // Image / RawImage
     //------------------------------------------------------------------
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private float m_FillAmount = 1.0f;
@@ -293,57 +122,27 @@ namespace UnityEngine.UI
         public Sprite sprite
         {
             get { return m_Sprite; }
-            set
-            {
-                if (m_Sprite == value) return;
-                m_Sprite = value;
-                SetAllDirty();
-            }
+            set { m_Sprite = value; }
         }
 
         /// <summary>How much of a filled image shows, 0 to 1.</summary>
         public float fillAmount
         {
             get { return m_FillAmount; }
-            set
-            {
-                float v = Mathf.Clamp01(value);
-                if (m_FillAmount == v) return;
-                m_FillAmount = v;
-                SetVerticesDirty();
-            }
+            set { m_FillAmount = Mathf.Clamp01(value); }
         }
 
-        /// <summary>Sprite pixels per canvas unit.</summary>
-        public float pixelsPerUnit
-        {
-            get
-            {
-                float spritePixelsPerUnit = 100;
-                if (sprite != null)
-                    spritePixelsPerUnit = sprite.pixelsPerUnit;
-                float referencePixelsPerUnit = 100;
-                Canvas c = canvas;
-                if (c != null)
-                    referencePixelsPerUnit = c.referencePixelsPerUnit;
-                return spritePixelsPerUnit / referencePixelsPerUnit;
-            }
-        }
-
-        /// <summary>Sizes the rect to the sprite's pixel size.</summary>
+        /// <summary>Sizes the rect to the sprite's size in pixels (one canvas unit to a pixel).</summary>
         public void SetNativeSize()
         {
             if (sprite == null || rectTransform == null)
                 return;
-            float w = sprite.rect.width / pixelsPerUnit;
-            float h = sprite.rect.height / pixelsPerUnit;
             rectTransform.anchorMax = rectTransform.anchorMin;
-            rectTransform.sizeDelta = new Vector2(w, h);
-            SetAllDirty();
+            rectTransform.sizeDelta = sprite.rect.size;
         }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         [SerializeField] private Texture m_Texture;
         [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
@@ -351,39 +150,14 @@ namespace UnityEngine.UI
         public Texture texture
         {
             get { return m_Texture; }
-            set
-            {
-                if (m_Texture == value) return;
-                m_Texture = value;
-                SetVerticesDirty();
-                SetMaterialDirty();
-            }
+            set { m_Texture = value; }
         }
 
         /// <summary>The part of the texture shown, in 0-1 texture coordinates.</summary>
         public Rect uvRect
         {
             get { return m_UVRect; }
-            set
-            {
-                if (m_UVRect == value) return;
-                m_UVRect = value;
-                SetVerticesDirty();
-            }
-        }
-
-        protected override void OnPopulateMesh(VertexHelper vh)
-        {
-            Rect r = GetPixelAdjustedRect();
-            Color32 color32 = color;
-            Rect uv = m_UVRect;
-            vh.Clear();
-            vh.AddVert(new Vector3(r.xMin, r.yMin), color32, new Vector2(uv.xMin, uv.yMin));
-            vh.AddVert(new Vector3(r.xMin, r.yMax), color32, new Vector2(uv.xMin, uv.yMax));
-            vh.AddVert(new Vector3(r.xMax, r.yMax), color32, new Vector2(uv.xMax, uv.yMax));
-            vh.AddVert(new Vector3(r.xMax, r.yMin), color32, new Vector2(uv.xMax, uv.yMin));
-            vh.AddTriangle(0, 1, 2);
-            vh.AddTriangle(2, 3, 0);
+            set { m_UVRect = value; }
         }
     }
 
@@ -393,9 +167,9 @@ namespace UnityEngine.UI
 
     /// <summary>
     /// A label. With no font renderer, every character is a box half the font size wide and a line is
-    /// 1.2 font sizes high; the preferred size and the mesh both follow that rule.
+    /// 1.2 font sizes high; the preferred size follows that rule.
     /// </summary>
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private const float CHAR_WIDTH_RATE = 0.5f;
         private const float LINE_HEIGHT_RATE = 1.2f;
@@ -411,53 +185,25 @@ namespace UnityEngine.UI
         public virtual string text
         {
             get { return m_Text; }
-            set
-            {
-                if (string.IsNullOrEmpty(value))
-                {
-                    if (string.IsNullOrEmpty(m_Text)) return;
-                    m_Text = "";
-                    SetVerticesDirty();
-                }
-                else if (m_Text != value)
-                {
-                    m_Text = value;
-                    SetVerticesDirty();
-                }
-            }
+            set { m_Text = value ?? ""; }
         }
 
         public Font font
         {
             get { return m_Font; }
-            set
-            {
-                if (m_Font == value) return;
-                m_Font = value;
-                SetAllDirty();
-            }
+            set { m_Font = value; }
         }
 
         public int fontSize
         {
             get { return m_FontSize; }
-            set
-            {
-                if (m_FontSize == value) return;
-                m_FontSize = value;
-                SetVerticesDirty();
-            }
+            set { m_FontSize = value; }
         }
 
         public TextAnchor alignment
         {
             get { return m_Alignment; }
-            set
-            {
-                if (m_Alignment == value) return;
-                m_Alignment = value;
-                SetVerticesDirty();
-            }
+            set { m_Alignment = value; }
         }
 
         private string[] GetLines()
@@ -484,88 +230,15 @@ namespace UnityEngine.UI
         {
             get { return GetLines().Length * m_FontSize * LINE_HEIGHT_RATE; }
         }
-
-        /// <summary>One quad per visible character (corners top-left, top-right, bottom-right, bottom-left), placed by the alignment.</summary>
-        protected override void OnPopulateMesh(VertexHelper vh)
-        {
-            vh.Clear();
-            string[] lines = GetLines();
-            if (lines.Length == 0)
-                return;
-
-            Rect r = GetPixelAdjustedRect();
-            Color32 color32 = color;
-            float charW = m_FontSize * CHAR_WIDTH_RATE;
-            float lineH = m_FontSize * LINE_HEIGHT_RATE;
-            float alignX = ((int)m_Alignment % 3) * 0.5f;
-            float alignY = ((int)m_Alignment / 3) * 0.5f;
-            float top = r.yMax - (r.height - lines.Length * lineH) * alignY;
-
-            UIVertex[] quad = new UIVertex[4];
-            for (int l = 0; l < lines.Length; l++)
-            {
-                string line = lines[l];
-                float left = r.xMin + (r.width - line.Length * charW) * alignX;
-                float yTop = top - l * lineH;
-                float yBottom = yTop - m_FontSize;
-                for (int c = 0; c < line.Length; c++)
-                {
-                    if (char.IsWhiteSpace(line[c]))
-                        continue;
-                    float x0 = left + c * charW;
-                    float x1 = x0 + charW;
-                    quad[0] = MakeVert(x0, yTop, color32, 0f, 1f);
-                    quad[1] = MakeVert(x1, yTop, color32, 1f, 1f);
-                    quad[2] = MakeVert(x1, yBottom, color32, 1f, 0f);
-                    quad[3] = MakeVert(x0, yBottom, color32, 0f, 0f);
-                    vh.AddUIVertexQuad(quad);
-                }
-            }
-        }
-
-        private static UIVertex MakeVert(float x, float y, Color32 color, float u, float v)
-        {
-            UIVertex vert = UIVertex.simpleVert;
-            vert.position = new Vector3(x, y, 0f);
-            vert.color = color;
-            vert.uv0 = new Vector2(u, v);
-            return vert;
-        }
     }
 
     //------------------------------------------------------------------
     // Mesh effects
     //------------------------------------------------------------------
 
-    /// <summary>Edits the mesh of the graphic on the same object after it is built.</summary>
+    /// <summary>Edits the mesh of the graphic on the same object (no mesh is built in the stand-in).</summary>
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        [NonSerialized] private Graphic m_Graphic;
-
-        protected Graphic graphic
-        {
-            get
-            {
-                if (m_Graphic == null)
-                    m_Graphic = GetComponent<Graphic>();
-                return m_Graphic;
-            }
-        }
-
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            if (graphic != null)
-                graphic.SetVerticesDirty();
-        }
-
-        protected override void OnDisable()
-        {
-            if (graphic != null)
-                graphic.SetVerticesDirty();
-            base.OnDisable();
-        }
-
         public abstract void ModifyMesh(VertexHelper vh);
     }
 

@@ -137,7 +137,7 @@ namespace UnityEngine.UI
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
         public enum ScreenMatchMode { MatchWidthOrHeight }
 
-        protected float m_ReferencePixelsPerUnit = 100;
+        protected float m_ReferencePixelsPerUnit = 100;   // set by the game's scalers; sprites are one pixel to a unit here
         protected Vector2 m_ReferenceResolution = new Vector2(800, 600);
         protected ScreenMatchMode m_ScreenMatchMode;
         protected float m_MatchWidthOrHeight = 0;
@@ -158,7 +158,7 @@ namespace UnityEngine.UI
 
         protected override void OnDisable()
         {
-            ScaleCanvas(1f, 100f);
+            ScaleCanvas(1f);
             base.OnDisable();
         }
 
@@ -166,22 +166,21 @@ namespace UnityEngine.UI
         {
             if (uiScaleMode != ScaleMode.ScaleWithScreenSize)
             {
-                ScaleCanvas(1f, 100f);
+                ScaleCanvas(1f);
                 return;
             }
             float byWidth = Screen.width / m_ReferenceResolution.x;
             float byHeight = Screen.height / m_ReferenceResolution.y;
-            ScaleCanvas(Mathf.Lerp(byWidth, byHeight, m_MatchWidthOrHeight), m_ReferencePixelsPerUnit);
+            ScaleCanvas(Mathf.Lerp(byWidth, byHeight, m_MatchWidthOrHeight));
         }
 
-        private void ScaleCanvas(float scale, float pixelsPerUnit)
+        private void ScaleCanvas(float scale)
         {
             Canvas canvas = GetComponent<Canvas>();
             if (canvas == null || !canvas.isRootCanvas)
                 return;
             if (canvas.scaleFactor != scale)
                 canvas.scaleFactor = scale;
-            canvas.referencePixelsPerUnit = pixelsPerUnit;
         }
     }
 }

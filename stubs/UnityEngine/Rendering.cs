@@ -75,7 +75,6 @@ namespace UnityEngine
 
         /// <summary>Kept for the game; the canvases are screen overlays, so raycasts use no camera.</summary>
         public Camera worldCamera { get; set; }
-        public float referencePixelsPerUnit { get; set; } = 100f;
         public float scaleFactor { get => m_scaleFactor; set { m_scaleFactor = value <= 0f ? 1f : value; FitToScreen(); } }
 
         public bool isRootCanvas
@@ -86,14 +85,6 @@ namespace UnityEngine
                     if (t.m_gameObject.GetComponent<Canvas>() != null) return false;
                 return true;
             }
-        }
-
-        static Material s_defaultMaterial;
-
-        public static Material GetDefaultCanvasMaterial()
-        {
-            if (!s_defaultMaterial) s_defaultMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
-            return s_defaultMaterial;
         }
 
         internal override void OnStandInCreated()
