@@ -246,55 +246,24 @@ namespace UnityEngine.UI
     // GraphicRaycaster
     //------------------------------------------------------------------
 
-    /// <summary>Hits the raycast-target graphics of its canvas under a screen point, topmost first.</summary>
+    /// <summary>
+    /// Hits the raycast-target graphics of its canvas under a screen point, topmost first. The canvases are
+    /// screen overlays, so a screen point is a canvas point and no camera is used.
+    /// </summary>
     [RequireComponent(typeof(Canvas))]
     public class GraphicRaycaster : BaseRaycaster
     {
-        [NonSerialized] private Canvas m_Canvas;
-
-        private Canvas canvas
-        {
-            get
-            {
-                if (m_Canvas == null)
-                    m_Canvas = GetComponent<Canvas>();
-                return m_Canvas;
-            }
-        }
-
-        /// <summary>The canvases are screen overlays: screen points are canvas points, no camera.</summary>
-        public override Camera eventCamera
-        {
-            get { return null; }
-        }
-
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
-            if (canvas == null)
-                return;
-
-            Camera cam = eventCamera;
             // Children come in drawing order; the last drawn is on top, so the list is walked backwards.
             Graphic[] graphics = GetComponentsInChildren<Graphic>();
-            int depth = 0;
             for (int i = graphics.Length - 1; i >= 0; i--)
             {
                 Graphic g = graphics[i];
                 if (!g.raycastTarget || !g.isActiveAndEnabled || g.rectTransform == null)
                     continue;
-                if (!RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, eventData.position, cam))
-                    continue;
-                if (!g.Raycast(eventData.position, cam))
-                    continue;
-
-                RaycastResult result = new RaycastResult();
-                result.gameObject = g.gameObject;
-                result.module = this;
-                result.distance = 0;
-                result.index = resultAppendList.Count;
-                result.depth = graphics.Length - depth++;
-                result.screenPosition = eventData.position;
-                resultAppendList.Add(result);
+                if (RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, eventData.position, null) && g.Raycast(eventData.position, null))
+                    resultAppendList.Add(new RaycastResult { gameObject = g.gameObject });
             }
         }
     }

@@ -11,14 +11,10 @@ namespace UnityEngine.UI
 
     /// <summary>A control that can be interactable, selected and pressed.</summary>
     public class Selectable : UIBehaviour,
-        IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler,
-        ISelectHandler, IDeselectHandler
+        IPointerDownHandler, IPointerUpHandler, ISelectHandler, IDeselectHandler
     {
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
-
-        protected bool isPointerDown { get; set; }
-        protected bool hasSelection { get; set; }
 
         /// <summary>The target graphic when it is an Image.</summary>
         public Image image
@@ -63,26 +59,14 @@ namespace UnityEngine.UI
             // Pressing a control selects it.
             if (IsInteractable() && EventSystem.current != null)
                 EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-
-            isPointerDown = true;
         }
 
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            isPointerDown = false;
-        }
+        public virtual void OnPointerUp(PointerEventData eventData) { }
 
-        public virtual void OnSelect(BaseEventData eventData)
-        {
-            hasSelection = true;
-        }
+        /// <summary>Selection draws nothing here; the game's pad cursor calls these to move between buttons.</summary>
+        public virtual void OnSelect(BaseEventData eventData) { }
 
-        public virtual void OnDeselect(BaseEventData eventData)
-        {
-            hasSelection = false;
-        }
+        public virtual void OnDeselect(BaseEventData eventData) { }
     }
 
     //------------------------------------------------------------------
@@ -100,7 +84,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         private void Press()
@@ -122,7 +105,7 @@ namespace UnityEngine.UI
     // Slider
     //------------------------------------------------------------------
 
-    /// <summary>A value kept between minValue and maxValue; a change fires onValueChanged.</summary>
+    /// <summary>A value kept between the prefab's minimum and maximum (whole numbers when it says so); a change fires onValueChanged.</summary>
     public class Slider : Selectable
     {
         [Serializable]
@@ -131,55 +114,27 @@ namespace UnityEngine.UI
         [SerializeField] private float m_MinValue = 0;
         [SerializeField] private float m_MaxValue = 1;
         [SerializeField] private bool m_WholeNumbers = false;
-        [SerializeField] protected float m_Value;
-        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
+        private float m_value;
+        private SliderEvent m_changed = new SliderEvent();
 
-        public float minValue
+        public float value
         {
-            get { return m_MinValue; }
-            set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); }
-        }
-
-        public virtual float value
-        {
-            get { return wholeNumbers ? Mathf.Round(m_Value) : m_Value; }
-            set { Set(value); }
+            get { return m_value; }
+            set
+            {
+                float kept = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+                if (m_WholeNumbers)
+                    kept = Mathf.Round(kept);
+                if (kept == m_value)
+                    return;
+                m_value = kept;
+                m_changed.Invoke(kept);
+            }
         }
 
         public SliderEvent onValueChanged
         {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        private float ClampValue(float input)
-        {
-            float newValue = Mathf.Clamp(input, minValue, maxValue);
-            if (wholeNumbers)
-                newValue = Mathf.Round(newValue);
-            return newValue;
-        }
-
-        protected virtual void Set(float input, bool sendCallback = true)
-        {
-            float newValue = ClampValue(input);
-            if (m_Value == newValue)
-                return;
-            m_Value = newValue;
-            if (sendCallback)
-                m_OnValueChanged.Invoke(newValue);
+            get { return m_changed; }
         }
     }
 
@@ -187,49 +142,14 @@ namespace UnityEngine.UI
     // Scrollbar
     //------------------------------------------------------------------
 
-    /// <summary>A 0-1 position with a handle; a change fires onValueChanged.</summary>
+    /// <summary>A bar with a handle that the pointer presses.</summary>
     public class Scrollbar : Selectable
     {
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float> { }
-
         [SerializeField] private RectTransform m_HandleRect;
-        [SerializeField] private float m_Value;
-        [SerializeField] private float m_Size = 0.2f;
-        [SerializeField] private ScrollEvent m_OnValueChanged = new ScrollEvent();
 
         public RectTransform handleRect
         {
             get { return m_HandleRect; }
-            set { m_HandleRect = value; }
-        }
-
-        public float value
-        {
-            get { return m_Value; }
-            set { Set(value); }
-        }
-
-        /// <summary>The handle's share of the bar, 0 to 1.</summary>
-        public float size
-        {
-            get { return m_Size; }
-            set { m_Size = Mathf.Clamp01(value); }
-        }
-
-        protected virtual void Set(float input, bool sendCallback = true)
-        {
-            float newValue = Mathf.Clamp01(input);
-            if (m_Value == newValue)
-                return;
-            m_Value = newValue;
-            if (sendCallback)
-                m_OnValueChanged.Invoke(newValue);
-        }
-
-        public override void OnPointerDown(PointerEventData eventData)
-        {
-            base.OnPointerDown(eventData);
         }
     }
 

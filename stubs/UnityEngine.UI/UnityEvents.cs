@@ -61,11 +61,6 @@ namespace UnityEngine.Events
         {
             return m_Calls.ToArray();
         }
-
-        public override string ToString()
-        {
-            return base.ToString() + " " + GetType().FullName;
-        }
     }
 
     [Serializable]
