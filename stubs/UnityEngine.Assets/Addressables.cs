@@ -25,9 +25,8 @@ namespace UnityEngine.ResourceManagement
 
     internal sealed class ResourceLocation : IResourceLocation
     {
-        public ResourceLocation(string internalId, string providerId) { InternalId = internalId; ProviderId = providerId; }
+        public ResourceLocation(string internalId) { InternalId = internalId; }
         public string InternalId { get; }
-        public string ProviderId { get; }
         public override string ToString() => InternalId;
     }
 
@@ -112,8 +111,6 @@ namespace UnityEngine.AddressableAssets
     /// </summary>
     public static class Addressables
     {
-        private const string BundleProvider = "UnityEngine.ResourceManagement.ResourceProviders.AssetBundleProvider";
-
         /// <summary>Nothing to fetch before use, so initialisation is done at once.</summary>
         public static bool CheckInitializeIsDone() => true;
 
@@ -154,7 +151,7 @@ namespace UnityEngine.AddressableAssets
             var list = new List<IResourceLocation>();
             if (key == null) return list;
             string file = BundleName(key.ToString()) + "_" + BundleVersion(key.ToString()) + ".bundle";
-            list.Add(new ResourceLocation(Path.Combine(Resources.Root, file), BundleProvider));
+            list.Add(new ResourceLocation(Path.Combine(Resources.Root, file)));
             return list;
         }
 

@@ -51,9 +51,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>The paths of the loaded scenes, in load order.</summary>
         public static ReadOnlyCollection<string> LoadedScenes { get; } = new ReadOnlyCollection<string>(s_paths);
 
-        /// <summary>The path of the scene loaded last (null before any).</summary>
-        public static string LastLoadedScene { get; private set; }
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (sceneName == null || !Registry.ContainsKey(sceneName))
@@ -88,7 +85,6 @@ namespace UnityEngine.SceneManagement
             s_queue.Clear();
             s_active = null;
             s_lastId = 0;
-            LastLoadedScene = null;
         }
 
         /// <summary>One step of the first queued operation.</summary>
@@ -140,7 +136,6 @@ namespace UnityEngine.SceneManagement
             s_scenes.Add(scene);
             s_paths.Add(path);
             if (s_active == null) s_active = scene;
-            LastLoadedScene = path;
             StandIn.ActiveSceneId = scene.Id;
             try { build?.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }

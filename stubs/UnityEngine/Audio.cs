@@ -16,14 +16,13 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool mute { get; set; }
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
 
         float Now => Time.unscaledTime;
 
-        float Elapsed => (Now - m_startTime) * System.Math.Abs(pitch);
+        float Elapsed => Now - m_startTime;
 
         bool MainPlaying
         {
@@ -50,7 +49,7 @@ namespace UnityEngine
             }
             set
             {
-                m_startTime = Now - value / (pitch == 0f ? 1f : System.Math.Abs(pitch));
+                m_startTime = Now - value;
             }
         }
 
@@ -66,8 +65,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if ((object)clip == null) return;
-            float p = pitch == 0f ? 1f : System.Math.Abs(pitch);
-            float end = Now + clip.length / p;
+            float end = Now + clip.length;
             if (end > m_oneShotEnd) m_oneShotEnd = end;
         }
 

@@ -157,13 +157,6 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Color32 color;
-        public Vector4 uv0;
-
-        public static UIVertex simpleVert = new UIVertex
-        {
-            position = Vector3.zero,
-            color = new Color32(255, 255, 255, 255),
-        };
     }
 
     public sealed class RectTransformUtility
