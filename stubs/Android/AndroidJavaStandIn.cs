@@ -22,9 +22,6 @@ namespace UnityEngine
 		public static int BillingRequestCount { get; private set; }
 		/// <summary>Restore requests (requestRestore).</summary>
 		public static int RestoreRequestCount { get; private set; }
-		/// <summary>Last locale handed to the locale library (SetLocale), or null.</summary>
-		public static string DeviceLocale { get; private set; }
-
 		static AndroidJavaStandIn()
 		{
 			StandIn.OnReset += Clear;
@@ -42,7 +39,6 @@ namespace UnityEngine
 			s_entitled.Clear();
 			BillingRequestCount = 0;
 			RestoreRequestCount = 0;
-			DeviceLocale = null;
 		}
 
 		//------------------------------------------------------------------
@@ -119,7 +115,6 @@ namespace UnityEngine
 					((JavaArray)args[0]).Items[(int)args[1]] = args[2];
 					return null;
 				case LOCALE + ".SetLocale":
-					DeviceLocale = (string)args[0];
 					return null;
 			}
 			throw Missing(className, methodName);

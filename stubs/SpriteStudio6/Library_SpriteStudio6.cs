@@ -55,23 +55,6 @@ namespace Library_SpriteStudio6.Data.Animation.Attribute
 	}
 }
 
-namespace Library_SpriteStudio6.Data.Animation
-{
-	/// <summary>
-	/// A user-data key of the animation data (in place of the data files the real player reads):
-	/// which animation and part carry it, at which frame, and its value.
-	/// </summary>
-	[System.Serializable]
-	public class UserDataKey
-	{
-		public int IndexAnimation;
-		public string NameParts = string.Empty;
-		public int IndexParts;
-		public int Frame;
-		public Library_SpriteStudio6.Data.Animation.Attribute.UserData Data;
-	}
-}
-
 namespace SS6PlayerForUnity
 {
 	// The game imports this namespace (BattleScene.13.cs) but uses none of its types; this one

@@ -22,33 +22,17 @@ public class Script_SpriteStudio6_Root : MonoBehaviour
 	/// <summary>Slot number the owner gives this player.</summary>
 	public int SelfListIndex;
 
-	/// <summary>User-data keys of the animations (the stand-in's animation data; empty = none).</summary>
-	public UserDataKey[] UserDataKeys = new UserDataKey[0];
-
 	public FunctionCallBackPlayEnd FunctionPlayEnd;
+	/// <summary>Set by the game; there is no animation data, so no user-data key calls it.</summary>
 	public FunctionCallBackUserData FunctionUserData;
 
 	private AdditionalColor m_additional_color;
 	private bool m_playing;
 	private int m_play_frame;
-	private bool m_keys_passed;
-
-	private void PassUserData()
-	{
-		int animation = IndexAnimation;
-		for (int i = 0; UserDataKeys != null && i < UserDataKeys.Length && FunctionUserData != null; ++i)
-		{
-			UserDataKey key = UserDataKeys[i];
-			if (key == null || key.IndexAnimation != animation) { continue; }
-			UserData data = key.Data;
-			FunctionUserData(this, key.NameParts, key.IndexParts, animation, key.Frame, key.Frame, ref data, false);
-		}
-	}
 
 	public bool AnimationPlay()
 	{
 		m_playing = true;
-		m_keys_passed = false;
 		m_play_frame = Time.frameCount;
 		return true;
 	}
@@ -83,17 +67,9 @@ public class Script_SpriteStudio6_Root : MonoBehaviour
 
 	void Update()
 	{
-		// There are no frames to draw: a play passes its user-data keys once, on the first frame
-		// after it started; a counted play then ends (an endless one keeps playing).
-		if (!m_playing || m_keys_passed || Time.frameCount == m_play_frame)
-		{
-			return;
-		}
-		m_keys_passed = true;
-		int play_frame = m_play_frame;
-		PassUserData();
-		// A call-back may have stopped or restarted the play.
-		if (!m_playing || m_play_frame != play_frame || TimesPlay <= 0)
+		// There are no frames to draw: a counted play ends on the first frame after it started (an
+		// endless one keeps playing).
+		if (!m_playing || Time.frameCount == m_play_frame || TimesPlay <= 0)
 		{
 			return;
 		}

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal Cache(string path) { m_Path = path; }
 
         public bool valid => !string.IsNullOrEmpty(m_Path);
-        public bool ready => valid;
         public string path => m_Path;
 
         /// <summary>Bytes of every file in the cache folder.</summary>

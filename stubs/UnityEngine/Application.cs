@@ -44,7 +44,6 @@ namespace UnityEngine
             Debug.Log("Application.Quit");
         }
 
-        public static void Quit(int exitCode) => Quit();
     }
 
     public class Screen
@@ -66,7 +65,6 @@ namespace UnityEngine
     {
         public UnityException() { }
         public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception innerException) : base(message, innerException) { }
     }
 
     public class Debug
@@ -95,9 +93,5 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Write(LogType.Exception, exception?.ToString() ?? "Null");
         public static void LogException(Exception exception, Object context) => LogException(exception);
 
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Str(message)); }
-        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
-        public static void Assert(bool condition, object message, Object context) { if (!condition) Write(LogType.Assert, Str(message)); }
     }
 }

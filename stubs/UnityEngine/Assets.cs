@@ -1,7 +1,6 @@
 // Stand-in for asset types (UnityEngine): textures, sprites, fonts, clips, materials, shaders, text assets, ScriptableObject, AnimationCurve as plain data holders.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -159,20 +158,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
-        readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
+        readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
 
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+        public Material(Shader shader) { name = shader != null ? shader.name : ""; }
 
-        public Shader shader { get; set; }
-
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-
-        public void SetColor(string name, Color value) => m_colors[name] = value;
-        public Color GetColor(string name) => m_colors.TryGetValue(name, out Color c) ? c : (name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f));
-        public void SetFloat(string name, float value) => m_floats[name] = value;
-        public void SetTexture(string name, Texture value) => m_textures[name] = value;
+        /// <summary>The shader values the game sets, kept by name (nothing draws with them).</summary>
+        public void SetColor(string name, Color value) => m_values[name] = value;
+        public void SetFloat(string name, float value) => m_values[name] = value;
+        public void SetTexture(string name, Texture value) => m_values[name] = value;
     }
 
     public class TextAsset : Object
@@ -180,24 +173,11 @@ namespace UnityEngine
         readonly byte[] m_bytes;
 
         public TextAsset() : this(new byte[0]) { }
-        public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 
         /// <summary>Stand-in constructor: an asset holding these bytes (Resources/Addressables make them).</summary>
         public TextAsset(byte[] bytes) { m_bytes = bytes ?? new byte[0]; }
 
         public byte[] bytes => m_bytes;
-
-        /// <summary>The bytes as text (UTF-8, or UTF-16/32 when a byte order mark says so).</summary>
-        public string text
-        {
-            get
-            {
-                using (var reader = new System.IO.StreamReader(new System.IO.MemoryStream(m_bytes), Encoding.UTF8, true))
-                    return reader.ReadToEnd();
-            }
-        }
-
-        public override string ToString() => text;
     }
 
     public class ScriptableObject : Object

@@ -3,10 +3,7 @@ namespace UnityEngine
 {
     public class AudioBehaviour : Behaviour { }
 
-    public sealed class AudioListener : AudioBehaviour
-    {
-        public static float volume { get; set; } = 1f;
-    }
+    public sealed class AudioListener : AudioBehaviour { }
 
     public sealed class AudioSource : AudioBehaviour
     {

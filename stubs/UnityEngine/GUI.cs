@@ -27,11 +27,6 @@ namespace UnityEngine
             normal = other.normal.Copy();
             hover = other.hover.Copy();
             active = other.active.Copy();
-            border = new RectOffset(other.border.left, other.border.right, other.border.top, other.border.bottom);
-            margin = new RectOffset(other.margin.left, other.margin.right, other.margin.top, other.margin.bottom);
-            padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
-            overflow = new RectOffset(other.overflow.left, other.overflow.right, other.overflow.top, other.overflow.bottom);
-            font = other.font;
             fontSize = other.fontSize;
             alignment = other.alignment;
             fixedWidth = other.fixedWidth;
@@ -42,11 +37,6 @@ namespace UnityEngine
         public GUIStyleState normal { get; set; } = new GUIStyleState();
         public GUIStyleState hover { get; set; } = new GUIStyleState();
         public GUIStyleState active { get; set; } = new GUIStyleState();
-        public RectOffset border { get; set; } = new RectOffset();
-        public RectOffset margin { get; set; } = new RectOffset();
-        public RectOffset padding { get; set; } = new RectOffset();
-        public RectOffset overflow { get; set; } = new RectOffset();
-        public Font font { get; set; }
         public int fontSize { get; set; }
         public TextAnchor alignment { get; set; }
         public float fixedWidth { get; set; }

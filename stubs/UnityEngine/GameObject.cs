@@ -94,8 +94,6 @@ namespace UnityEngine
             RefreshLive();
         }
 
-        [Obsolete("gameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
-        public bool active { get => activeInHierarchy; set => SetActive(value); }
 
         /// <summary>Brings the Awake/OnEnable/OnDisable state of this object and its children in line with activeInHierarchy.</summary>
         internal void RefreshLive()

@@ -138,7 +138,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public Vector2 size { get; set; }
 
         public override Bounds bounds
         {
