@@ -34,22 +34,6 @@ namespace UnityEngine
         /// <summary>True after Play until Stop or, for a non-looping clip, until its length has elapsed.</summary>
         public bool isPlaying => MainPlaying || Now < m_oneShotEnd;
 
-        /// <summary>Playback position in seconds.</summary>
-        public float time
-        {
-            get
-            {
-                if (!m_playing || (object)clip == null) return 0f;
-                float e = Elapsed;
-                if (loop && clip.length > 0f) e %= clip.length;
-                return Mathf.Min(e, clip.length);
-            }
-            set
-            {
-                m_startTime = Now - value;
-            }
-        }
-
         public void Play()
         {
             if ((object)clip == null) return;

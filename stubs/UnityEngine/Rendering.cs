@@ -126,7 +126,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
 
         /// <summary>World-space bounds; a plain renderer is a point at its transform.</summary>
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
