@@ -3,7 +3,10 @@ using UnityEngine;
 
 public static class PriritecLicence
 {
-	/// <summary>True when the copy is not licensed; the game then turns off the features it guards.</summary>
+	/// <summary>
+	/// True when the copy is not licensed; the game then turns off the features it guards. Refused from the
+	/// first read and again after StandIn.Reset.
+	/// </summary>
 	public static bool m_licence_crack = true;
 
 	static PriritecLicence() { StandIn.OnReset += () => m_licence_crack = true; }
