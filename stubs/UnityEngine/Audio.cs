@@ -3,10 +3,7 @@ namespace UnityEngine
 {
     public class AudioBehaviour : Behaviour { }
 
-    public sealed class AudioListener : AudioBehaviour
-    {
-        public static float volume { get; set; } = 1f;
-    }
+    public sealed class AudioListener : AudioBehaviour { }
 
     public sealed class AudioSource : AudioBehaviour
     {
@@ -16,14 +13,13 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool mute { get; set; }
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
 
         float Now => Time.unscaledTime;
 
-        float Elapsed => (Now - m_startTime) * System.Math.Abs(pitch);
+        float Elapsed => Now - m_startTime;
 
         bool MainPlaying
         {
@@ -38,22 +34,6 @@ namespace UnityEngine
         /// <summary>True after Play until Stop or, for a non-looping clip, until its length has elapsed.</summary>
         public bool isPlaying => MainPlaying || Now < m_oneShotEnd;
 
-        /// <summary>Playback position in seconds.</summary>
-        public float time
-        {
-            get
-            {
-                if (!m_playing || (object)clip == null) return 0f;
-                float e = Elapsed;
-                if (loop && clip.length > 0f) e %= clip.length;
-                return Mathf.Min(e, clip.length);
-            }
-            set
-            {
-                m_startTime = Now - value / (pitch == 0f ? 1f : System.Math.Abs(pitch));
-            }
-        }
-
         public void Play()
         {
             if ((object)clip == null) return;
@@ -66,8 +46,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if ((object)clip == null) return;
-            float p = pitch == 0f ? 1f : System.Math.Abs(pitch);
-            float end = Now + clip.length / p;
+            float end = Now + clip.length;
             if (end > m_oneShotEnd) m_oneShotEnd = end;
         }
 

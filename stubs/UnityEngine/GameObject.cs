@@ -50,7 +50,6 @@ namespace UnityEngine
         public string tag { get => m_tag; set => m_tag = value ?? "Untagged"; }
         public bool CompareTag(string tag) => m_tag == tag;
         public int layer { get => m_layer; set => m_layer = value; }
-        public bool isStatic { get; set; }
 
         public bool activeSelf => m_activeSelf;
 
@@ -95,8 +94,6 @@ namespace UnityEngine
             RefreshLive();
         }
 
-        [Obsolete("gameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
-        public bool active { get => activeInHierarchy; set => SetActive(value); }
 
         /// <summary>Brings the Awake/OnEnable/OnDisable state of this object and its children in line with activeInHierarchy.</summary>
         internal void RefreshLive()
