@@ -233,17 +233,22 @@ public class AudioLocaleTalkTests
         Application.systemLanguage = device;
     }
 
-    /// <summary>A view's object as the editor holds it: the locale ids are set before it wakes.</summary>
-    private static GameObject LocaleView()
+    /// <summary>The camp menu's skill detail window (a passive slot's change screen), opened through the menu's buttons from the map.</summary>
+    private static RectTransform SkillDetailWindow()
     {
-        var go = new GameObject("passive_window", typeof(RectTransform));
-        go.SetActive(false);
-        var text = go.AddComponent<LocaleText>();
-        text.m_textID = 549;
-        var rect = go.AddComponent<LocaleRectTransform>();
-        rect.m_size_delta_id = rect.m_anchored_pos_id = LocaleRectNames.MENU_EQU_PASSIVE_WINDOW_ID;
-        go.SetActive(true);
-        return go;
+        MenuScene menu = TitleMenuTests.OpenMapMenu(out MapScene _);
+        Transform Shown(string path) => W8World.Get<GameObject[]>(menu, "m_canvas_list").Select(c => c?.transform.Find(path))
+            .FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy);
+        TitleMenuTests.MenuTap(menu, "Panel_1/ButtonSpace/Button_0");
+        TitleMenuTests.MenuWait(menu);
+        TitleMenuTests.MenuTap(menu, "Panel_2/DefaultButtonSpace/GodsButton");
+        StandIn.Step(2f);   // the first-visit hint's OK opens after a short wait
+        StandIn.Step();
+        TitleMenuTests.MenuTap(menu, "tutorial/window/ok");
+        string slot = Enumerable.Range(1, 4).Select(i => "Panel_2/ValueWindow/chara_passive/space_" + i + "/button").First(p => Shown(p) != null);
+        TitleMenuTests.MenuTap(menu, slot);   // the first slot, selected first: one tap opens it
+        TitleMenuTests.MenuWait(menu);
+        return (RectTransform)Shown("EquipWindow");
     }
 
     private static void StartIn(string dir)
@@ -254,10 +259,10 @@ public class AudioLocaleTalkTests
         Assert.True(GameHost.RunUntilTitle(1000));
     }
 
-    /// <summary>The font size of a tag in the shipped help list (the camp menu's help), made as the menu makes it.</summary>
-    private static int HelpTagFontSize() =>
+    /// <summary>A tag in the shipped help list (the camp menu's help), made as the menu makes it.</summary>
+    private static LocaleText HelpTag() =>
         UnityEngine.Object.Instantiate(CacheManager.Instance.GetPrefabCanvas(CacheManager.ePrefabCanvas.Help)).transform
-            .Find("window/sel_space/scroll_view/content/btn_0/text").GetComponent<LocaleText>().fontSize;
+            .Find("window/sel_space/scroll_view/content/btn_0/text").GetComponent<LocaleText>();
 
     [Fact]
     public void LocaleComponentsTakeTheStartedLanguage_AQueuedChangeAppliesOnTheNextStart()
@@ -270,22 +275,22 @@ public class AudioLocaleTalkTests
         {
             StartIn(dir);
             Assert.Equal(eLocaleLanguage.JP, LocaleManager.Instance.m_now_language);
-            GameObject view = LocaleView();
-            Assert.Equal("言語設定", view.GetComponent<LocaleText>().text);
-            Assert.Equal(42, HelpTagFontSize());
-            Assert.Equal(new Vector2(683.8f, 300.6f), ((RectTransform)view.transform).sizeDelta);
-            Assert.Equal(new Vector2(-485.35f, 354.19f), ((RectTransform)view.transform).anchoredPosition);
+            Assert.Equal("なし", HelpTag().text);
+            Assert.Equal(42, HelpTag().fontSize);
+            RectTransform window = SkillDetailWindow();
+            Assert.Equal(new Vector2(683.8f, 300.6f), window.sizeDelta);
+            Assert.Equal(new Vector2(-485.35f, 354.19f), window.anchoredPosition);
 
             LocaleManager.Instance.SetNextPlayLanguage(eLocaleLanguage.EN);
-            Assert.Equal("言語設定", LocaleView().GetComponent<LocaleText>().text); // this play keeps its language
+            Assert.Equal("なし", HelpTag().text); // this play keeps its language
 
             StartIn(dir);
             Assert.Equal(eLocaleLanguage.EN, LocaleManager.Instance.m_now_language);
-            view = LocaleView();
-            Assert.Equal("Language", view.GetComponent<LocaleText>().text);
-            Assert.Equal(32, HelpTagFontSize());
-            Assert.Equal(new Vector2(683.8f, 345.0f), ((RectTransform)view.transform).sizeDelta);
-            Assert.Equal(new Vector2(-485.35f, 331.99f), ((RectTransform)view.transform).anchoredPosition);
+            Assert.Equal("None", HelpTag().text);
+            Assert.Equal(32, HelpTag().fontSize);
+            window = SkillDetailWindow();
+            Assert.Equal(new Vector2(683.8f, 345.0f), window.sizeDelta);
+            Assert.Equal(new Vector2(-485.35f, 331.99f), window.anchoredPosition);
         }
         finally
         {

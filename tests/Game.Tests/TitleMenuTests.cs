@@ -567,7 +567,7 @@ public class TitleMenuTests
 	}
 
 	/// <summary>The Map scene on TestTown after a start to the title, as the camp-menu tests open it; then its camp menu.</summary>
-	static MenuScene OpenMapMenu(out MapScene scene)
+	internal static MenuScene OpenMapMenu(out MapScene scene)
 	{
 		SaveDataManager.Instance.Private_AllInitialize(false);
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(eUserSceneKind.Map.GetPath());
@@ -584,13 +584,13 @@ public class TitleMenuTests
 		return menu;
 	}
 
-	static void MenuWait(MenuScene menu)
+	internal static void MenuWait(MenuScene menu)
 	{
 		for (int i = 0; i < 200 && (Get(menu, "exInt") == null || (int)Get(menu, "m_turn_state") != 2); i++) StandIn.Step();
 		StandIn.Step();
 	}
 
-	static void MenuTap(MenuScene menu, string path)
+	internal static void MenuTap(MenuScene menu, string path)
 	{
 		var list = (GameObject[])Get(menu, "m_canvas_list");
 		foreach (GameObject canvas in list)
