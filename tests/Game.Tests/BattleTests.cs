@@ -493,7 +493,8 @@ public class BattleTests
         m_save = SaveDataManager.Instance;
         m_load = LoadDataManager.Instance;
         m_save.Private_AllInitialize(false);
-        EventManager.Instance.ms_EV_EF_ON((int)EventManager.eEV_FR_OPEN.戦闘);   // past the first battle's tutorial
+        EventManager.Instance.ms_EV_EF_ON((int)EventManager.eEV_FR_OPEN.戦闘);   // past the first battle's and the first quest's tutorials
+        EventManager.Instance.ms_EV_EF_ON((int)EventManager.eEV_FR_OPEN.outorg_quest_tutorial_f);
         for (int i = 0; i < _party.Length; i++)
         {
             m_save.Chara_NewEntry(_party[i]);
@@ -667,7 +668,7 @@ public class BattleTests
         Assert.True(StepUntil(() => select.gameObject.activeSelf, 120));
 
         // "Go on" takes the party to TestTown, whose shop opens; left, walking its zone (cells 6..8 of rows 1..2)
-        // brings an encounter, with no tutorial before the commands.
+        // brings an encounter with the quests' enemies: their zoom, then the first quest's tutorial, once.
         Click(select.Find("Button_1").gameObject);
         Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
         Tap();
@@ -694,11 +695,18 @@ public class BattleTests
         }
         WalkUntilBattle();
         m_states.Clear();
-        Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
-        Assert.DoesNotContain(19, m_states);
+        Assert.False(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.outorg_quest_tutorial_f));
+        ok = Get<GameObject>("m_tuto_canvas").transform.Find("window/ok").GetComponent<UnityEngine.UI.Button>();
+        Assert.True(StepUntil(() => { if (ok.gameObject.activeInHierarchy && ok.interactable) Click(ok.gameObject); return Get<int>("m_turn_state") == 4; }));
+        Assert.Contains(16, m_states);
+        Assert.Contains(19, m_states);
+        Assert.True(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.outorg_quest_tutorial_f));
         gold = m_save.User_GetGold();
         Assert.Contains(10, PlayByAttacking(20000));
         Assert.True(m_save.User_GetGold() > gold);
+        int kills = 0, target = 0;
+        m_save.Quest_CheckClearProgress(2, ref kills, ref target);              // "Seasoned Fighter" counts the kills
+        Assert.Equal(m_scene.GetEnemyDeadCount(), kills);
         Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map && UnityEngine.Object.FindObjectOfType<BattleScene>() == null, 600));
         map = UnityEngine.Object.FindObjectOfType<MapScene>();
         Assert.True(StepUntil(() => (int)typeof(MapScene).GetField("m_turn_state", ANY).GetValue(map) == 1, 600));

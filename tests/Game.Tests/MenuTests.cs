@@ -290,6 +290,8 @@ public class MenuTests
 		Tap(menu, "Panel_1/ButtonSpace/Button_4");
 		Assert.True(WaitMain(menu));
 		Assert.Equal(7, (int)Get(menu, "m_menu_state"));
+		for (int n = 3; n < SaveDataManager.QUEST_LENGTH; n++)                   // the rows that hold no quest stay shut
+			Assert.Equal(0, save.m_quest_by[n, SaveDataManager.QUEST_KIND_BY_RELEASE] + save.m_quest_by[n, SaveDataManager.QUEST_KIND_BY_CLEAR]);
 		Assert.False(Screen(menu).Find("Panel_2/GetButton").gameObject.activeSelf);          // the claim button is on the cleared tab only
 		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Right", 30);               // to the cleared tab
 		Assert.Equal(1, (int)Get(menu, "m_quest_tab_kind"));

@@ -4,7 +4,8 @@
 Usage: python3 src/Resources/Bin/source/make_ev_data.py
 
 ev_data.txt: "@NAME OPCODE [length=N]" starts a data eventer; each following line is one record:
-an optional leading id, then field=value pairs (fields not written take the defaults below).
+an optional leading id (or "first-last" for a run of like records), then field=value pairs (fields not
+written take the defaults below).
 A string is "jp|en|tw|cn" (one text without "|" serves every language). Lists: items=a:b,c:d.
 EXP takes "first_level exp=a,b,..."; GROW takes "type hp=six band rates atk=... grd=... spd=...".
 
@@ -194,13 +195,16 @@ def parse(path):
                 head[k] = int(v)
             eventers.append(head)
             continue
-        row = {}
+        ids = [None]
         if "=" not in tokens[0]:
-            row["_id"] = int(tokens.pop(0))
-        for tok in tokens:
-            k, v = tok.split("=", 1)
-            row[k] = v
-        eventers[-1]["rows"].append(row)
+            first, _, last = tokens.pop(0).partition("-")
+            ids = range(int(first), int(last or first) + 1)
+        for n in ids:
+            row = {} if n is None else {"_id": n}
+            for tok in tokens:
+                k, v = tok.split("=", 1)
+                row[k] = v
+            eventers[-1]["rows"].append(row)
     return eventers
 
 

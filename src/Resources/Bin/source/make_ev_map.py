@@ -9,7 +9,7 @@ Eventers (MapDataObject m_initEventData / EventDatas m_dataName name the file "e
   E00_start      the new game's map E00, its start event (m_startEventData / m_startEventFile): once flag START_DONE is
                  set it finishes at once. Lia talks (portrait 1 of the talk table) and asks: "Fight" starts the dragon's
                  event battle (ENCOUNT ctrl 2, id 0; back from the battle the event asks again), "Go on" sets
-                 START_DONE, gives gold and herbs, clears the escape and warp locks (flags 261, 262) and the warp flags
+                 START_DONE and ACHIEVE_ON, gives gold and herbs, clears the escape and warp locks (flags 261, 262) and the warp flags
                  (11-13), changes the map to TestTown and there opens field shop 0.
 Layout as EventManager.SetEventer and SetEventStringData read it (big-endian): count byte, names ended by byte 10,
 per eventer a 4-byte offset (from the end of the names, plus one) and a 2-byte size; per eventer a 2-byte block count,
@@ -43,6 +43,7 @@ EV_TALK = 300            # EventNames.EV_TALK: title string, text string
 EV_C_ACTIVE_ON_2 = 1218  # EventNames.EV_C_ACTIVE_ON_2: NPC numbers (signed 16-bit) ending with -1
 
 START_DONE = 20          # flag: E00's start event has been gone through
+ACHIEVE_ON = 850         # flag: the kill and damage records count (SaveDataManager.Achieve_UpdateEnemyKill)
 
 STRINGS = []   # each a dict lang -> text
 
@@ -74,7 +75,7 @@ EVENTERS = [
         + s16(EV_SELECT_SET) + s16(2) + s16(0) + text("戦う", "Fight", "戰鬥", "战斗") + text("先へ進む", "Go on", "繼續前進", "继续前进")
         + s16(EV_SELECT_WAIT) + s16(EV_CHECK_NUMBER) + s16(2) + bytes([1, 2]),
         s16(EV_BATTLE_ENCOUNT) + s16(2) + s16(0) + s16(EV_FINISH),
-        s16(EV_EF_ON) + s16(START_DONE) + s16(EV_MONEY_LOST) + s32(-500) + s16(EV_ADD_ITEM) + s16(300) + s16(3)
+        s16(EV_EF_ON) + s16(START_DONE) + s16(EV_EF_ON) + s16(ACHIEVE_ON) + s16(EV_MONEY_LOST) + s32(-500) + s16(EV_ADD_ITEM) + s16(300) + s16(3)
         + s16(EV_EF_OFF) + s16(261) + s16(EV_EF_OFF) + s16(262) + s16(EV_EF_OFF_RANGE) + s16(11) + s16(13)
         + s16(EV_TALK_2) + s16(1) + s16(0) + s16(0)
         + text("この金と薬草を持っていって。町で装備を整えましょう%w%F", "Take this gold and these herbs. Let's get armed in town.%w%F",
