@@ -259,6 +259,13 @@ public class TitleMenuTests
 		StandIn.Step();
 	}
 
+	/// <summary>One press and release of a pad key (its keyboard key).</summary>
+	static void Pad(KeyCode key)
+	{
+		Input.SetKey(key, true); StandIn.Step();
+		Input.SetKey(key, false); StandIn.Step();
+	}
+
 	static bool RunUntilMap()
 	{
 		for (int i = 0; i < 600 && GameHost.OpenScene != eUserSceneKind.Map; i++) StandIn.Step();
@@ -290,7 +297,14 @@ public class TitleMenuTests
 			Assert.False(buttons.Find("loadgame").gameObject.activeSelf);
 			Press(title, "CanvasMain/MainGroup/btn_space/newgame");
 			Assert.True(title.transform.Find("CanvasEula").gameObject.activeSelf);
-			Press(title, "CanvasEula/window/yes");
+			// The consent's cursor starts on the policy (check) above Yes, beside which No sits; arrows move it, Z presses Yes.
+			var hard = title.GetComponent<HardkeyCursolEntry>();
+			foreach (var (key, at) in new[] { (KeyCode.DownArrow, 1), (KeyCode.RightArrow, 2), (KeyCode.LeftArrow, 1), (KeyCode.UpArrow, 0), (KeyCode.DownArrow, 1) })
+			{
+				Pad(key);
+				Assert.Equal(at, hard.GetCursorNo(1));
+			}
+			Pad(KeyCode.Z);
 			Assert.True(RunUntilMap());
 			SaveDataManager save = SaveDataManager.Instance;
 			Assert.Equal(0, save.Party_GetID(0, -1));                                  // the new game's party
@@ -343,7 +357,9 @@ public class TitleMenuTests
 			Assert.True(title.transform.Find("CanvasMain/MainGroup/btn_space/continue").gameObject.activeSelf);
 			Press(title, "CanvasMain/MainGroup/btn_space/newgame");                    // an auto slot exists: New Game asks first
 			Assert.True(title.transform.Find("CheckWindow").gameObject.activeSelf);
-			Press(title, "CheckWindow/window/cancel");
+			Pad(KeyCode.RightArrow);                                                    // from Yes to the cancel beside it
+			Assert.Equal(1, title.GetComponent<HardkeyCursolEntry>().GetCursorNo(3));
+			Pad(KeyCode.Z);
 			Assert.False(title.transform.Find("CheckWindow").gameObject.activeSelf);
 			Press(title, "CanvasMain/MainGroup/btn_space/continue");
 			Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
