@@ -120,6 +120,15 @@ public class EventScriptTests : IDisposable
         StandIn.Step(deltaTime);
     }
 
+    /// <summary>One press and release of a pad key (its keyboard key), a frame each (on the map its scene runs the scripts).</summary>
+    static void Pad(KeyCode key, bool onMap = false)
+    {
+        Input.SetKey(key, true);
+        if (onMap) StandIn.Step(); else Frame();
+        Input.SetKey(key, false);
+        if (onMap) StandIn.Step(); else Frame();
+    }
+
     // ---- script builder -------------------------------------------------------------------------
 
     /// <summary>One eventer: command bytes (big-endian) and block starts.</summary>
@@ -713,8 +722,14 @@ public class EventScriptTests : IDisposable
         for (int i = 0; i < 60; i++) Frame();                                   // no choice yet: the wait repeats
         Assert.Equal(1, Ev.GetPlayingCount());
 
-        UIManager.RequestBtnClick(buttons[2].gameObject);
-        Frame();
+        // The hard-key cursor starts on the first choice; the arrows move it down and up the column, Z takes the third.
+        HardkeyCursolEntry hard = area.parent.GetComponent<HardkeyCursolEntry>();
+        foreach (var (key, at) in new[] { (KeyCode.DownArrow, 1), (KeyCode.DownArrow, 2), (KeyCode.UpArrow, 1), (KeyCode.DownArrow, 2) })
+        {
+            Pad(key);
+            Assert.Equal(at, hard.GetCursorNo(0));
+        }
+        Pad(KeyCode.Z);
         Frame();
         Assert.True(Ev.CheckFlag(2) && !Ev.CheckFlag(1) && !Ev.CheckFlag(3));   // the third entry: block 2
         Assert.Equal(0, Ev.GetPlayingCount());
@@ -1158,7 +1173,12 @@ public class EventScriptTests : IDisposable
         Assert.Equal(LocaleTextNames.GetLocaleText(520), sysMes.GetComponentInChildren<Text>().text);
         Steps(60);
         Assert.False(Ev.CheckFlag(901) || Ev.CheckFlag(903));                  // the wait holds while it asks
-        sysMes.transform.Find("button_space/double/yes").GetComponent<ButtonController>().ButtonProc();
+        HardkeyCursolEntry hard = canvas.GetComponent<HardkeyCursolEntry>();     // the cursor on Yes, No beside it; Z takes Yes
+        Pad(KeyCode.RightArrow, true);
+        Assert.Equal(1, hard.GetCursorNo(2));
+        Pad(KeyCode.LeftArrow, true);
+        Assert.Equal(0, hard.GetCursorNo(2));
+        Pad(KeyCode.Z, true);
         while (!Ev.CheckFlag(901) && frames++ < 300) StandIn.Step();
         Assert.True(Ev.CheckFlag(901));
         Assert.False(save.Sys_GetReviewUsed());                                 // the refused licence asks no store
