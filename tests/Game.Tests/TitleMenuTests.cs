@@ -336,11 +336,20 @@ public class TitleMenuTests
 			// The shop: buy the bronze sword (100 gold), then leave it for the map.
 			Transform shop = map.transform.Find("CanvasShop");
 			void Shop(string _path) { UIManager.RequestBtnClick(shop.Find(_path).gameObject); for (int i = 0; i < 20; i++) StandIn.Step(); }
-			Shop("Choise/Buy");
+			// Its cursors start on no button: Down takes the one nearest below the screen's centre (Buy), then Sell, Up
+			// goes back; Z presses Buy.
+			var shopHard = shop.GetComponent<HardkeyCursolEntry>();
+			void Keys(int _cursor, params (KeyCode, int)[] _moves)
+			{
+				foreach (var (key, at) in _moves) { Pad(key); Assert.Equal(at, shopHard.GetCursorNo(_cursor)); }
+				Pad(KeyCode.Z);
+				for (int i = 0; i < 20; i++) StandIn.Step();
+			}
+			Keys(0, (KeyCode.DownArrow, 0), (KeyCode.DownArrow, 1), (KeyCode.UpArrow, 0));
 			Assert.Equal(LocaleTextNames.GetLocaleText(90),                            // the sword has no effect
 				shop.Find("List/Panel/ViewSpace/ItemDataSpace/equip_space/tab_area/tab_1/name").GetComponent<Text>().text);
 			Shop("List/Panel/Data/Yes");
-			Shop("Check/window/Yes");
+			Keys(4, (KeyCode.DownArrow, 0));                                            // the check window's Yes
 			Assert.Equal(400, save.User_GetGold());
 			Shop("back_button_space/BackButton");
 			Shop("back_button_space/BackButton");

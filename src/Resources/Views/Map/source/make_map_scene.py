@@ -20,6 +20,10 @@ def text(name, tag=None): return node(name, [c("Text")], tag=tag)
 def img(name, tag=None, children=None): return node(name, [c("Image")], children, tag=tag)
 def btn(name, unique, children=None, tag=None):
     return node(name, [c("Image"), c("Button"), c("ButtonController", ActionType="Unique", UniqueType=unique, SeCancel=True)], children, tag=tag)
+def at(n, x, y):
+    # a place of its own on its canvas, as the hard-key cursor moves by the places of the buttons it lists
+    n["components"].insert(0, c("RectTransform", anchoredPosition={"x": x, "y": y}))
+    return n
 def scroll_text(name):
     # a ScrollRectCustom mask / content / text, as ItemUIDataView's scroll texts read them
     return node(name, [c("RectTransform"), c("ScrollRectCustom")], [
@@ -72,9 +76,9 @@ for d in (1, 2, 3):
     count_view["children"].append(node("DigitArea_%d" % d, [c("CanvasGroup")], [text("digit", tag="Map/Shop/Count/DigitText_%d" % d)],
                                        tag=("Map/Shop/Count/DigitArea_%d" % d) if d > 1 else None))
 count_view["children"] += [text("ConfirmText", "Map/Shop/Count/ConfirmText"), text("BandText", "Map/Shop/Count/BandText"),
-                           text("PriceText", "Map/Shop/Count/PriceText"), btn("Yes", "Menu_Common_Yse")]
+                           text("PriceText", "Map/Shop/Count/PriceText"), at(btn("Yes", "Menu_Common_Yse"), 0, -300)]
 check_view["children"] += [text("QuestionText", "Map/Shop/Check/QuestionText"), text("PriceValue", "Map/Shop/Check/PriceValue"),
-                           btn("Yes", "Menu_Common_Yse", [text("text", "Map/Shop/Check/ConfirmButton")])]
+                           at(btn("Yes", "Menu_Common_Yse", [text("text", "Map/Shop/Check/ConfirmButton")]), 0, -300)]
 
 tabs = [node("Tab_%d" % i, [c("Image"), c("Button"), c("ButtonTabAnimation", ActionType="Unique", UniqueType="Menu_Common_Tab_%d" % i,
                                                              SeCancel=True, AnimData=S + "ButtonTabSetting", IsInitPush=(i == 0))])
@@ -99,8 +103,8 @@ shop_list = node("List", [c("RectTransform")], [
                      tag="Map/Shop/List/List/Content")]),
             img("ListCursor", children=[img("arrow")])]),
         node("Data", [c("RectTransform")], [text("Confirm", "Map/Shop/List/Data/Confirm"), text("PriceText", "Map/Shop/List/Data/PriceText"),
-                                            btn("Yes", "Menu_Common_Yse")]),
-        node("Cancel", [c("RectTransform")], [node("Space", [c("RectTransform")], [text("Text", "Map/Shop/List/Cancel/Text"), btn("Close", "Menu_Back")],
+                                            at(btn("Yes", "Menu_Common_Yse"), 0, -300)]),
+        node("Cancel", [c("RectTransform")], [node("Space", [c("RectTransform")], [text("Text", "Map/Shop/List/Cancel/Text"), at(btn("Close", "Menu_Back"), 0, -300)],
                                                    tag="Map/Shop/List/Cancel/Space")])])])
 
 status = node("Status", [c("RectTransform")], [node("window", [c("RectTransform")], [
@@ -112,11 +116,14 @@ btn_lists = [{"m_btns": ["@%s/Choise/Buy" % SHOP, "@%s/Choise/Sell" % SHOP]}, {"
              {"m_btns": ["@%s/List/Panel/Cancel/Space/Close" % SHOP]}, {"m_btns": ["@%s/Check/window/Yes" % SHOP]},
              {"m_btns": ["@%s/Count/window/Yes" % SHOP]}]
 
-shop = node(SHOP, [c("Canvas"), c("HardkeyCursolEntry", m_cur_list=cursors, m_btn_list=btn_lists)], [
+# The shop canvas covers the screen, as a screen canvas lies (its cursors start on no button: the first arrow key takes the
+# nearest from the screen's centre, so each window's buttons sit below it, the choice's in a column).
+shop = node(SHOP, [c("Canvas"), c("RectTransform", anchoredPosition={"x": 960, "y": 540}, sizeDelta={"x": 1920, "y": 1080}),
+                   c("HardkeyCursolEntry", m_cur_list=cursors, m_btn_list=btn_lists)], [
     node("back_button_space", [c("RectTransform")], [btn("BackButton", "Menu_Back")]),
     text("HaveMoneyText", "Map/Shop/HaveMoneyText"),
     node("Header", [c("RectTransform")]),
-    node("Choise", [c("RectTransform")], [btn("Buy", "Shop_Buy"), btn("Sell", "Shop_Sell")]),
+    node("Choise", [c("RectTransform")], [at(btn("Buy", "Shop_Buy"), 0, -100), at(btn("Sell", "Shop_Sell"), 0, -220)]),
     shop_list,
     node("Count", [c("RectTransform")], [count_view]),
     node("Check", [c("RectTransform")], [check_view]),
