@@ -513,6 +513,15 @@ public class BattleTests
     // A tap on a view's button (the prefab joins each Button's onClick to its ButtonController.ButtonProc).
     static void Click(GameObject _button) => UIManager.RequestBtnClick(_button);
 
+    // One press and release of a pad key (its keyboard key), a frame each.
+    static void Pad(KeyCode _key)
+    {
+        Input.SetKey(_key, true);
+        StandIn.Step();
+        Input.SetKey(_key, false);
+        StandIn.Step();
+    }
+
     // A tap on the screen (down one frame, up the next), as MultiTouchManager reads it.
     static void Tap()
     {
@@ -733,8 +742,12 @@ public class BattleTests
         Assert.True(Power(true) >= 2 * Power(false));
         Assert.Equal(LocaleTextNames.GetLocaleText(257), EscText("CheckSpace/Text"));
         int gold = m_save.User_GetGold();
-        Click(Esc("CheckSpace/yes"));
-        StandIn.Step();
+        var hard = Get<GameObject>("m_esc_window").GetComponent<HardkeyCursolEntry>();   // the cursor on Yes, No beside it
+        Pad(KeyCode.RightArrow);
+        Assert.Equal(1, hard.GetCursorNo(0));
+        Pad(KeyCode.LeftArrow);
+        Assert.Equal(0, hard.GetCursorNo(0));
+        Pad(KeyCode.Z);
         Assert.Equal(LocaleTextNames.GetLocaleText(260), EscText("ResultSpace/Text"));
         Click(Esc("ResultSpace/ok"));
         Assert.True(StepUntil(() => UnityEngine.Object.FindObjectOfType<MapScene>() != null && m_scene == null));
@@ -793,7 +806,9 @@ public class BattleTests
             Assert.False(m_scene.GetPlayerData(0).CheckAlive());
             var menu = Get<GameObject>("m_gameover_space");
             Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 3));
-            Click(menu.transform.Find(new[] { "BtnSpace/title", "BtnSpace/retry", "BtnSpace/revive" }[choice]).gameObject);
+            for (int i = 0; i < choice; i++) Pad(KeyCode.DownArrow);              // the cursor starts on the top one
+            Assert.Equal(choice, menu.GetComponent<HardkeyCursolEntry>().GetCursorNo(0));
+            Pad(KeyCode.Z);
             Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 5));
             Assert.Equal(LocaleTextNames.GetLocaleText(294 + 2 * choice), GameObject.FindGameObjectWithTag("Battle/Option/Lose/WindowText").GetComponent<UnityEngine.UI.Text>().text);
             if (choice == 2)
