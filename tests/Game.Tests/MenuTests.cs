@@ -98,6 +98,19 @@ public class MenuTests
 
 	static bool MenuOpen(MapScene _scene) { return Get(_scene, "m_menu_ctrl") != null; }
 
+	/// <summary>A key pressed for a frame and let go, _times over.</summary>
+	static void Key(KeyCode _key, int _times = 1)
+	{
+		for (int i = 0; i < _times; i++)
+		{
+			Input.SetKey(_key, true); StandIn.Step();
+			Input.SetKey(_key, false); StandIn.Step();
+		}
+	}
+
+	/// <summary>Where the hard-key cursor _cursor of the current screen is: its button's index.</summary>
+	static int CursorAt(MenuScene _menu, int _cursor = 0) { return Screen(_menu).GetComponent<HardkeyCursolEntry>().GetCursorNo(_cursor); }
+
 	//------------------------------------------------------------------ J10
 
 	[Fact]
@@ -131,6 +144,23 @@ public class MenuTests
 		Assert.False(MenuOpen(scene));
 		Assert.Equal(1, (int)Get(scene, "m_turn_state"));
 		Assert.Empty(Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories));
+
+		// By keys: V opens the menu on Status; the arrows go down and up the column of top buttons and wrap round;
+		// Z opens the page under the cursor (items).
+		Key(KeyCode.V);
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, CursorAt(menu));
+		Key(KeyCode.DownArrow, 2);
+		Assert.Equal(2, CursorAt(menu));
+		Key(KeyCode.UpArrow);
+		Assert.Equal(1, CursorAt(menu));
+		Key(KeyCode.UpArrow, 2);
+		Assert.Equal(7, CursorAt(menu));
+		Key(KeyCode.DownArrow, 2);
+		Assert.Equal(1, CursorAt(menu));
+		Key(KeyCode.Z);
+		Assert.True(WaitMain(menu));
+		Assert.Equal(6, (int)Get(menu, "m_menu_state"));
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 

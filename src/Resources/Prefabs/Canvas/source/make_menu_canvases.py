@@ -23,6 +23,17 @@ def img(name, tag=None, children=None, size=None):
     if size: comps.insert(0, c("RectTransform", sizeDelta={"x": size[0], "y": size[1]}))
     return node(name, comps, children, tag=tag)
 
+def at(n, x, y=0):
+    """Puts a node x right of and y up from its parent's centre: the hard-key cursor moves by the buttons' places."""
+    n["components"].insert(0, c("RectTransform", anchoredPosition={"x": x, "y": y}))
+    return n
+
+def pair(yes, no):
+    """A yes / no row: left and right goes between them."""
+    return [at(yes, -150), at(no, 150)]
+
+COLUMN = [c("RectTransform"), c("VerticalLayoutGroup")]   # stacks the children from the top, as the title's btn_space
+
 def btn(path, unique, children=None, tag=None, active=True):
     """A Button whose editor-wired click calls its ButtonController (path: from the canvas root)."""
     name = path.split("/")[-1]
@@ -77,12 +88,12 @@ top = node("canvas_menu_top", [
         {"m_btns": ["@tutorial/window/ok"]}])], [
     btn("CampSpace", "Menu_Top_EffecrRestart"),
     node("CharaDataSpace", [c("CanvasGroup")], chara_data, tag="Menu/Top/CharaDataSpace"),
-    node("Panel_1", children=[node("ButtonSpace", children=buttons), node("SystemSelect", children=sys_btns, tag="Menu/Top/SystemSelect")]),
+    node("Panel_1", children=[node("ButtonSpace", COLUMN, buttons), node("SystemSelect", COLUMN, sys_btns, tag="Menu/Top/SystemSelect")]),
     node("Panel_2", children=[text("Time", "Menu/Top/Time"), text("Gold", "Menu/Top/Gold"), text("Place", "Menu/Top/Place")]),
     node("Panel_3", children=[btn("Panel_3/BackButton", "Menu_Back")]),
     node("check_space", children=[node("window", children=[text("text"), btn("check_space/window/yes", "Menu_Common_Yse", [text("text")])])]),
-    node("escape_space", children=[node("window", children=[text("text"), btn("escape_space/window/yes", "Menu_Common_Yse"),
-                                                            btn("escape_space/window/no", "Menu_Common_No")])]),
+    node("escape_space", children=[node("window", children=[text("text")] + pair(btn("escape_space/window/yes", "Menu_Common_Yse"),
+                                                                                   btn("escape_space/window/no", "Menu_Common_No")))]),
     node("warp_space", children=[
         node("warp_window", children=[
             node("Scroll View", [c("RectTransform"), c("ScrollRectCustom")], [
@@ -91,8 +102,8 @@ top = node("canvas_menu_top", [
                                  c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                    TrakingTarget="@warp_space/warp_window/ListCursor", ChildAnimationTarget="@warp_space/warp_window/ListCursor/arrow")])]),
             img("ListCursor", children=[img("arrow")])]),
-        node("check_window", children=[text("text"), btn("warp_space/check_window/yes", "Menu_Common_Yse"),
-                                       btn("warp_space/check_window/no", "Menu_Common_No")])]),
+        node("check_window", children=[text("text")] + pair(btn("warp_space/check_window/yes", "Menu_Common_Yse"),
+                                                             btn("warp_space/check_window/no", "Menu_Common_No")))]),
     node("tutorial", children=[node("window", children=[
         btn("tutorial/window/ok", "Menu_Common_Yse"),
         node("scroll_view", [c("RectTransform"), c("ScrollRectCustom", content="@tutorial/window/scroll_view/content")],
@@ -187,14 +198,14 @@ chara = node("canvas_chara", [c("Canvas"), c("GraphicRaycaster"), hard(5, [
         img("BackHide", tag="Menu/Char/BackHide"),
         node("PageStatus", children=status, tag="Menu/Char/PageStatus"),
         node("PageEquip", children=equip_page, tag="Menu/Char/PageEquip"),
-        node("ValueWindow", children=[node("chara_passive", [c("RectTransform"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
+        node("ValueWindow", children=[node("chara_passive", [c("RectTransform"), c("VerticalLayoutGroup"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                                                                      TrakingTarget="@Panel_2/ValueWindow/PassiveCursor")],
                                            passive_spaces), img("PassiveCursor")], tag="Menu/Char/ValueWindow"),
         img("SlotCursor"),
         node("ValueWindowButton", [c("RectTransform"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                                          TrakingTarget="@Panel_2/SlotCursor")],
              [b("EquipButton_%d" % i, "Menu_Common_Slot_%d" % i) for i in range(3)], tag="Menu/Char/ValueWindowButton"),
-        node("DefaultButtonSpace", children=[b("PageButton", "Menu_Char_Change"), b("SkillButton", "Menu_Char_Skill"),
+        node("DefaultButtonSpace", COLUMN, [b("PageButton", "Menu_Char_Change"), b("SkillButton", "Menu_Char_Skill"),
                                              b("GodsButton", "Menu_Char_Gods"), b("StrengthButton", "Menu_Char_Equip_Strength")],
              tag="Menu/Char/DefaultButtonSpace"),
         node("EquipButtonSpace", tag="Menu/Char/EquipButtonSpace"),
@@ -234,7 +245,7 @@ equip = node("canvas_equip", [c("Canvas"), c("GraphicRaycaster"), hard(2, [[], [
             img("ListCursor", children=[img("arrow")])])]),
     node("Panel_BackBtn", children=[b("BacKButton", "Menu_Back")]),
     node("CheckWindow", children=[node("Space", children=[node("window", children=[
-        text("Text", "Menu/Equip/CheckWindow/Text"), b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")])],
+        text("Text", "Menu/Equip/CheckWindow/Text")] + pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))],
         tag="Menu/Equip/CheckWindow/Space")])] + [img("cursor_%d" % i) for i in range(2)])
 write("canvas_equip", wire_clicks(equip), "The camp menu's equipment change (MenuScene.Equip_*): the owned items of the chosen slot's "
       "kind, the chosen item's view, each status before and with it, the detail and check windows.")

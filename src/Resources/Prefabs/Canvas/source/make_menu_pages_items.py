@@ -8,7 +8,7 @@ sys.dont_write_bytecode = True
 here = os.getcwd()
 sys.path.insert(0, os.path.join(here, "source"))
 os.chdir(tempfile.mkdtemp())
-from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, item_view, scroll_text, tutorial, S
+from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, item_view, scroll_text, tutorial, S, pair, COLUMN
 os.chdir(here)
 
 def tagged(n, tag):
@@ -56,8 +56,8 @@ strength = node("canvas_strength", [c("Canvas"), c("GraphicRaycaster"), hard(5, 
     node("AlreadySpace", children=[node("Panel_3", children=[
         icon_only("HeaderSpace"),
         node("DiscriptionWindow", children=[item_view("PrevSpace"), item_view("NextSpace"),
-                                            node("cost_space", children=[text("cost_gold"), text("have_gold")])]),
-        b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")])], tag="Menu/Strength/AlreadySpace"),
+                                            node("cost_space", children=[text("cost_gold"), text("have_gold")])])] +
+        pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))], tag="Menu/Strength/AlreadySpace"),
     node("ResultSpace", children=[node("Panel_4", children=[item_view("DescriptionWindow"), b("OK", "Menu_Common_Yse")])],
          tag="Menu/Strength/ResultSpace"),
     node("CheckWindow", children=[node("window", children=[text("text"), b("ok", "Menu_Common_Yse")])],
@@ -87,20 +87,20 @@ item = node("canvas_item", [c("Canvas"), c("GraphicRaycaster"), hard(7, [
                               b("change_btn", "Menu_Common_Change")]),
     node("Panel_2", children=[tagged(item_view("ViewSpace"), "Menu/Item/ViewSpace")]),
     node("SelectSpace", children=[
-        node("ButtonSpace", children=[b("dump", "Menu_Item_Dump"), b("strength", "Menu_Item_Strength"), b("equip", "Menu_Item_Equip")],
+        node("ButtonSpace", COLUMN, [b("dump", "Menu_Item_Dump"), b("strength", "Menu_Item_Strength"), b("equip", "Menu_Item_Equip")],
              tag="Menu/Item/ButtonSpace"),
         node("ButtonSpace_2", tag="Menu/Item/ButtonSpace_2")], tag="Menu/Item/SelectSpace"),
     node("CheckWindow", children=[node("window", children=[text("text", "Menu/Item/Check/Text"), b("ok", "Menu_Common_Yse")])],
          tag="Menu/Item/Check/Window"),
     node("dump_space", children=[node("window", children=icon_only("window")["children"] +
-                                      [b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")])]),
+                                      pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))]),
     node("equ_space", children=[
         node("sel_space", children=[
-            node("chara_space", [c("RectTransform"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
+            node("chara_space", [c("RectTransform"), c("VerticalLayoutGroup"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                                        TrakingTarget="@" + EQ + "cursor", ChildAnimationTarget="@" + EQ + "cursor/arrow")],
                  [equ_row(i) for i in range(10)]),
             img("cursor", children=[img("arrow")])]),
-        node("check_space", children=[node("window", children=[text("text"), b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")])])]),
+        node("check_space", children=[node("window", children=[text("text")] + pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))])]),
     node("mat_space", children=[node("window", children=[node("eff_space", children=[
         node("scroll_view", [c("RectTransform"), c("ScrollRectCustom", content="@mat_space/window/eff_space/scroll_view/content")],
              [node("content", children=[text("obj_%d" % (i + 1)) for i in range(39)])])])])]),

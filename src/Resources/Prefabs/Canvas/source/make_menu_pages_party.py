@@ -8,7 +8,7 @@ sys.dont_write_bytecode = True
 here = os.getcwd()
 sys.path.insert(0, os.path.join(here, "source"))
 os.chdir(tempfile.mkdtemp())
-from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, S
+from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, S, pair
 os.chdir(here)
 
 #---------------------------------------------------------------- party formation (PartyUIController)
@@ -52,7 +52,7 @@ party = node("canvas_party", [
     node("CheckSpace", children=[node("window", children=[
         text("text", "Menu/Party/Check/Text"),
         node("single", children=[b("ok", "Menu_Common_Yse")]),
-        node("double", children=[b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")])])]),
+        node("double", children=pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))])]),
     node("BackSpace", [c("RectTransform"), c("CanvasGroup")], [b("BacKButton", "Menu_Back")])] + [img("cursor_%d" % i) for i in range(2)])
 write("canvas_party", wire_clicks(party), "The party formation screen (PartyUIController): the main row over the backup row of "
       "joined characters, the check dialog, the status window and the back button, found by the fields, tags and paths the "
@@ -72,7 +72,7 @@ helpc = node("canvas_help", [c("Canvas"), c("GraphicRaycaster"), hard(1, [["@" +
     node("window", children=[
         node("sel_space", children=[
             node("scroll_view", [c("RectTransform", sizeDelta={"x": 600, "y": 800}), c("ScrollRectCustom")], [
-                node("content", [c("RectTransform"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
+                node("content", [c("RectTransform"), c("VerticalLayoutGroup"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                                       TrakingTarget="@" + SEL + "ListCursor")], help_btns)]),
             img("ListCursor")]),
         node("main_space", children=[
