@@ -180,7 +180,13 @@ public class MenuTests
 		Assert.True(WaitMain(menu));
 		var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
 		for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
-		Tap(menu, "GameSpace/Content/input_space/input_type/btn1");
+		// By keys: from the music's mute "on", right to its "off", down the rows to the input kind's second choice; Z picks it.
+		Assert.Equal(0, CursorAt(menu));
+		Key(KeyCode.RightArrow);
+		Assert.Equal(1, CursorAt(menu));
+		Key(KeyCode.DownArrow, 2);
+		Assert.Equal(5, CursorAt(menu));
+		Key(KeyCode.Z);
 		Assert.Equal(1, save.Sys_GetInputKind());
 		Tap(menu, "Panel_BackBtn/BacKButton", 30);
 		Assert.True(WaitMain(menu));
