@@ -530,10 +530,11 @@ public class MenuTests
 		string Squeeze(string _s) { return string.Concat(_s.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)); }
 		string Page() { return Squeeze(Screen(menu).Find("window/main_space/scroll_view/content").GetComponentInChildren<Text>().text); }
 
-		// Status help: chosen once it is only selected; twice, its page shows with its title and text.
-		Tap(menu, LIST + "btn_3");
+		// Status help, by keys: the arrows down the list only select it; Z shows its page with its title and text.
+		Key(KeyCode.DownArrow, 3);
+		Assert.Equal(3, CursorAt(menu));
 		Assert.False(Screen(menu).Find("window/main_space").gameObject.activeSelf);
-		Tap(menu, LIST + "btn_3");
+		Key(KeyCode.Z);
 		Assert.True(Screen(menu).Find("window/main_space").gameObject.activeSelf);
 		Assert.False(Screen(menu).Find("window/sel_space").gameObject.activeSelf);
 		Assert.Equal(LocaleTextNames.GetLocaleText(166), Screen(menu).Find("window/main_space/title").GetComponent<Text>().text);

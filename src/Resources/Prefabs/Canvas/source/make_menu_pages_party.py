@@ -71,8 +71,8 @@ help_btns = [node("btn_%d" % i, [c("Image"), c("Button"), c("ButtonController", 
 helpc = node("canvas_help", [c("Canvas"), c("GraphicRaycaster"), hard(1, [["@" + SEL + "scroll_view/content/btn_%d" % i for i in range(len(HELP))]])], [
     node("window", children=[
         node("sel_space", children=[
-            node("scroll_view", [c("RectTransform", sizeDelta={"x": 600, "y": 800}), c("ScrollRectCustom")], [
-                node("content", [c("RectTransform"), c("VerticalLayoutGroup"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
+            node("scroll_view", [c("RectTransform", sizeDelta={"x": 600, "y": 800}), c("ScrollRectCustom", content="@" + SEL + "scroll_view/content")], [
+                node("content", [c("RectTransform", sizeDelta={"x": 600, "y": 100 * len(HELP)}), c("VerticalLayoutGroup"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                                       TrakingTarget="@" + SEL + "ListCursor")], help_btns)]),
             img("ListCursor")]),
         node("main_space", children=[
