@@ -98,6 +98,19 @@ public class MenuTests
 
 	static bool MenuOpen(MapScene _scene) { return Get(_scene, "m_menu_ctrl") != null; }
 
+	/// <summary>A key pressed for a frame and let go, _times over.</summary>
+	static void Key(KeyCode _key, int _times = 1)
+	{
+		for (int i = 0; i < _times; i++)
+		{
+			Input.SetKey(_key, true); StandIn.Step();
+			Input.SetKey(_key, false); StandIn.Step();
+		}
+	}
+
+	/// <summary>Where the hard-key cursor _cursor of the current screen is: its button's index.</summary>
+	static int CursorAt(MenuScene _menu, int _cursor = 0) { return Screen(_menu).GetComponent<HardkeyCursolEntry>().GetCursorNo(_cursor); }
+
 	//------------------------------------------------------------------ J10
 
 	[Fact]
@@ -131,6 +144,23 @@ public class MenuTests
 		Assert.False(MenuOpen(scene));
 		Assert.Equal(1, (int)Get(scene, "m_turn_state"));
 		Assert.Empty(Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories));
+
+		// By keys: V opens the menu on Status; the arrows go down and up the column of top buttons and wrap round;
+		// Z opens the page under the cursor (items).
+		Key(KeyCode.V);
+		Assert.True(WaitMain(menu));
+		Assert.Equal(0, CursorAt(menu));
+		Key(KeyCode.DownArrow, 2);
+		Assert.Equal(2, CursorAt(menu));
+		Key(KeyCode.UpArrow);
+		Assert.Equal(1, CursorAt(menu));
+		Key(KeyCode.UpArrow, 2);
+		Assert.Equal(7, CursorAt(menu));
+		Key(KeyCode.DownArrow, 2);
+		Assert.Equal(1, CursorAt(menu));
+		Key(KeyCode.Z);
+		Assert.True(WaitMain(menu));
+		Assert.Equal(6, (int)Get(menu, "m_menu_state"));
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 
@@ -150,7 +180,13 @@ public class MenuTests
 		Assert.True(WaitMain(menu));
 		var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
 		for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
-		Tap(menu, "GameSpace/Content/input_space/input_type/btn1");
+		// By keys: from the music's mute "on", right to its "off", down the rows to the input kind's second choice; Z picks it.
+		Assert.Equal(0, CursorAt(menu));
+		Key(KeyCode.RightArrow);
+		Assert.Equal(1, CursorAt(menu));
+		Key(KeyCode.DownArrow, 2);
+		Assert.Equal(5, CursorAt(menu));
+		Key(KeyCode.Z);
 		Assert.Equal(1, save.Sys_GetInputKind());
 		Tap(menu, "Panel_BackBtn/BacKButton", 30);
 		Assert.True(WaitMain(menu));
@@ -494,10 +530,11 @@ public class MenuTests
 		string Squeeze(string _s) { return string.Concat(_s.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)); }
 		string Page() { return Squeeze(Screen(menu).Find("window/main_space/scroll_view/content").GetComponentInChildren<Text>().text); }
 
-		// Status help: chosen once it is only selected; twice, its page shows with its title and text.
-		Tap(menu, LIST + "btn_3");
+		// Status help, by keys: the arrows down the list only select it; Z shows its page with its title and text.
+		Key(KeyCode.DownArrow, 3);
+		Assert.Equal(3, CursorAt(menu));
 		Assert.False(Screen(menu).Find("window/main_space").gameObject.activeSelf);
-		Tap(menu, LIST + "btn_3");
+		Key(KeyCode.Z);
 		Assert.True(Screen(menu).Find("window/main_space").gameObject.activeSelf);
 		Assert.False(Screen(menu).Find("window/sel_space").gameObject.activeSelf);
 		Assert.Equal(LocaleTextNames.GetLocaleText(166), Screen(menu).Find("window/main_space/title").GetComponent<Text>().text);
