@@ -180,9 +180,15 @@ public class MenuTests
 		Assert.True(WaitMain(menu));
 		var cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
 		for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
-		// By keys: from the music's mute "on", right to its "off", down the rows to the input kind's second choice; Z picks it.
+		// By keys: from the music's mute "on", left to its volume's +10, which Z presses; right past "on" to its "off",
+		// down the rows to the input kind's second choice; Z picks it.
 		Assert.Equal(0, CursorAt(menu));
-		Key(KeyCode.RightArrow);
+		int bgm = save.Sys_GetBgmVolume();
+		Key(KeyCode.LeftArrow);
+		Assert.Equal(12, CursorAt(menu));
+		Key(KeyCode.Z);
+		Assert.Equal(Math.Min(bgm + 10, 100), save.Sys_GetBgmVolume());
+		Key(KeyCode.RightArrow, 2);
 		Assert.Equal(1, CursorAt(menu));
 		Key(KeyCode.DownArrow, 2);
 		Assert.Equal(5, CursorAt(menu));
