@@ -111,13 +111,13 @@ status = node("Status", [c("RectTransform")], [node("window", [c("RectTransform"
     text("title"), text("non_equ_text"), scroll_text("scroll_view"), node("space", [c("RectTransform")])])])
 
 cursors = [{"m_cur_obj": "@%s/Cursor_%d" % (SHOP, i), "m_sc": S + "Hardkey_CursorSC", "m_start_show": False,
-            "m_start_btn_kind": i, "m_start_btn_index": -1} for i in range(6)]
+            "m_start_btn_kind": i, "m_start_btn_index": 0 if i == 2 else -1} for i in range(6)]
 btn_lists = [{"m_btns": ["@%s/Choise/Buy" % SHOP, "@%s/Choise/Sell" % SHOP]}, {"m_btns": ["@%s/List/Panel/Data/Yes" % SHOP]}, {"m_btns": []},
              {"m_btns": ["@%s/List/Panel/Cancel/Space/Close" % SHOP]}, {"m_btns": ["@%s/Check/window/Yes" % SHOP]},
              {"m_btns": ["@%s/Count/window/Yes" % SHOP]}]
 
-# The shop canvas covers the screen, as a screen canvas lies (its cursors start on no button: the first arrow key takes the
-# nearest from the screen's centre, so each window's buttons sit below it, the choice's in a column).
+# The shop canvas covers the screen, as a screen canvas lies (its cursors, but the list's on its first row, start on no button:
+# the first arrow key takes the nearest from the screen's centre, so each window's buttons sit below it, the choice's in a column).
 shop = node(SHOP, [c("Canvas"), c("RectTransform", anchoredPosition={"x": 960, "y": 540}, sizeDelta={"x": 1920, "y": 1080}),
                    c("HardkeyCursolEntry", m_cur_list=cursors, m_btn_list=btn_lists)], [
     node("back_button_space", [c("RectTransform")], [btn("BackButton", "Menu_Back")]),
