@@ -10,7 +10,8 @@ namespace UnityEngine.UI
 
     /// <summary>
     /// Places its active child rects from its top-left corner, inside the padding. Unity does this in the canvas
-    /// rebuild before drawing; here an enabled group does it every LateUpdate, so turning the group off leaves
+    /// rebuild before drawing, from the frame the group is enabled in; here an enabled group does it every
+    /// LateUpdate and at the end of the frame it is enabled in (before its Start), so turning the group off leaves
     /// the children where they are. The views align their children to the upper left, so childAlignment is kept
     /// for them and places nothing otherwise.
     /// </summary>
@@ -20,6 +21,18 @@ namespace UnityEngine.UI
     {
         public RectOffset padding { get; set; } = new RectOffset();
         public TextAnchor childAlignment { get; set; }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            StartCoroutine(PlaceAtEndOfFrame());
+        }
+
+        private System.Collections.IEnumerator PlaceAtEndOfFrame()
+        {
+            yield return new WaitForEndOfFrame();
+            LateUpdate();
+        }
 
         protected virtual void LateUpdate()
         {

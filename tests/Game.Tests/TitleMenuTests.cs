@@ -333,7 +333,7 @@ public class TitleMenuTests
 			Assert.Equal("TestTown", CacheManager.Instance.m_mapDataName);
 			for (int i = 0; i < 120; i++) StandIn.Step();
 
-			// The shop: buy the bronze sword (100 gold), then leave it for the map.
+			// The shop: buy the oak staff (80 gold), then leave it for the map.
 			Transform shop = map.transform.Find("CanvasShop");
 			void Shop(string _path) { UIManager.RequestBtnClick(shop.Find(_path).gameObject); for (int i = 0; i < 20; i++) StandIn.Step(); }
 			// Its cursors start on no button: Down takes the one nearest below the screen's centre (Buy), then Sell, Up
@@ -348,16 +348,20 @@ public class TitleMenuTests
 			Keys(0, (KeyCode.DownArrow, 0), (KeyCode.DownArrow, 1), (KeyCode.UpArrow, 0));
 			Assert.Equal(LocaleTextNames.GetLocaleText(90),                            // the sword has no effect
 				shop.Find("List/Panel/ViewSpace/ItemDataSpace/equip_space/tab_area/tab_1/name").GetComponent<Text>().text);
-			Shop("List/Panel/Data/Yes");
+			// The list's cursor starts on its first row; Down goes to the second (its rows stand in a column), Z chooses it,
+			// Z again buys it.
+			Keys(2, (KeyCode.DownArrow, 1));
+			Pad(KeyCode.Z);
+			for (int i = 0; i < 20; i++) StandIn.Step();
 			Keys(4, (KeyCode.DownArrow, 0));                                            // the check window's Yes
-			Assert.Equal(400, save.User_GetGold());
+			Assert.Equal(420, save.User_GetGold());
 			Shop("back_button_space/BackButton");
 			Shop("back_button_space/BackButton");
 			Assert.False((bool)Get(map, "m_shop_proc"));
 			for (int i = 0; i < 60; i++) StandIn.Step();
 			Assert.Equal(1, (int)Get(map, "m_turn_state"));                          // the map's main turn
 
-			// The game is left with its auto slot (the file Auto_All writes) on Test Town holding 400 gold.
+			// The game is left with its auto slot (the file Auto_All writes) on Test Town holding 420 gold.
 			Assert.True(save.SaveLoadProc(true, 1) && save.SaveLoadProc(true, 0));
 
 			// Next start: Continue shows, asks no consent again and takes the saved game to the map.
@@ -373,7 +377,7 @@ public class TitleMenuTests
 			Press(title, "CanvasMain/MainGroup/btn_space/continue");
 			Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
 			Assert.True(RunUntilMap());
-			Assert.Equal(400, SaveDataManager.Instance.User_GetGold());
+			Assert.Equal(420, SaveDataManager.Instance.User_GetGold());
 			Assert.True(EventManager.Instance.CheckFlag(20));
 			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
 		}
