@@ -9,8 +9,9 @@ namespace UnityEngine.UI
     //------------------------------------------------------------------
 
     /// <summary>
-    /// Places its active child rects from its top-left corner, inside the padding. Unity does this in the canvas
-    /// rebuild before drawing, from the frame the group is enabled in; here an enabled group does it every
+    /// Places its active child rects (not those destroyed at the end of the frame) from its top-left corner, inside
+    /// the padding. Unity does this in the canvas rebuild before drawing, after the frame's destroys, from the frame
+    /// the group is enabled in; here an enabled group does it every
     /// LateUpdate and at the end of the frame it is enabled in (before its Start), so turning the group off leaves
     /// the children where they are. The views align their children to the upper left, so childAlignment is kept
     /// for them and places nothing otherwise.
@@ -40,7 +41,7 @@ namespace UnityEngine.UI
                 return;
             var shown = new List<RectTransform>();
             foreach (Transform child in transform)
-                if (child is RectTransform rect && child.gameObject.activeInHierarchy)
+                if (child is RectTransform rect && child.gameObject.activeInHierarchy && !StandIn.DestroyQueued(child.gameObject))
                     shown.Add(rect);
             Place(shown);
         }

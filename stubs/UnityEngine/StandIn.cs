@@ -356,6 +356,14 @@ namespace UnityEngine
             s_destroyQueue.Add((obj, t > 0f ? Time.time + t : float.NegativeInfinity));
         }
 
+        /// <summary>True while obj waits to be destroyed at the end of this frame (Unity destroys it before drawing).</summary>
+        internal static bool DestroyQueued(Object obj)
+        {
+            foreach (var (queued, due) in s_destroyQueue)
+                if ((object)queued == obj && due <= Time.time) return true;
+            return false;
+        }
+
         static void ProcessDestroyQueue()
         {
             if (s_destroyQueue.Count == 0) return;

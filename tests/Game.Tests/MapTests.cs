@@ -507,6 +507,10 @@ public class MapTests
 		Tap("Choise/Buy");
 		Tap("List/Panel/DataListSpace/TabSpace/Tab_3");                       // materials: herb (10 G), slime jelly
 		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
+		Transform content = GameObject.FindGameObjectWithTag("Map/Shop/List/List/Content").transform;
+		Assert.Equal(2, content.childCount);                                   // the tab's list, made anew, stands from the top
+		Assert.Equal(0f, ((RectTransform)content.GetChild(0)).anchoredPosition.y);
+		Assert.True(((RectTransform)content.GetChild(1)).anchoredPosition.y < 0f);
 		void Row(int _index)
 		{
 			UIManager.RequestBtnClick(GameObject.FindGameObjectWithTag("Map/Shop/List/List/Content").transform.GetChild(_index).gameObject);

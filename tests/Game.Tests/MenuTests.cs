@@ -699,7 +699,10 @@ public class MenuTests
 		Assert.True(Shown(menu, "ResultSpace"));
 		Assert.Equal(0, save.User_GetGold());
 		Assert.Equal(1, save.Item_GetStrengthLevel(0, sword));
-		Tap(menu, "ResultSpace/Panel_4/OK");
+		Key(KeyCode.DownArrow);                                                 // the first arrow finds the result's OK; Z presses it
+		Key(KeyCode.Z);
+		for (int i = 0; i < 20; i++) StandIn.Step();
+		Assert.False(Shown(menu, "ResultSpace"));
 		Assert.Equal(save.Item_GetName(0, sword), Row(menu, sword).transform.Find("Name").GetComponent<Text>().text);
 
 		// From level 4 to 5 costs the fifth step; at 5 the sword is no longer offered.

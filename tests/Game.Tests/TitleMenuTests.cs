@@ -348,9 +348,9 @@ public class TitleMenuTests
 			Keys(0, (KeyCode.DownArrow, 0), (KeyCode.DownArrow, 1), (KeyCode.UpArrow, 0));
 			Assert.Equal(LocaleTextNames.GetLocaleText(90),                            // the sword has no effect
 				shop.Find("List/Panel/ViewSpace/ItemDataSpace/equip_space/tab_area/tab_1/name").GetComponent<Text>().text);
-			// The list's cursor starts on its first row; Down goes to the second (its rows stand in a column), Z chooses it,
-			// Z again buys it.
-			Keys(2, (KeyCode.DownArrow, 1));
+			// The list's cursor starts on its first row; Down walks its rows (they stand in a column, each pivoting at its
+			// top, as the list's scroll reads them), Up goes back to the second; Z chooses it, Z again buys it.
+			Keys(2, (KeyCode.DownArrow, 1), (KeyCode.DownArrow, 2), (KeyCode.UpArrow, 1));
 			Pad(KeyCode.Z);
 			for (int i = 0; i < 20; i++) StandIn.Step();
 			Keys(4, (KeyCode.DownArrow, 0));                                            // the check window's Yes

@@ -113,9 +113,10 @@ write("canvas_menu_top", top, "The camp menu's top screen (MenuScene.MenuTop_*):
       "camp, the menu and system buttons, the escape / warp windows, the notice window and the tutorial, found by the tags and paths "
       "MenuScene uses. Each Button's click calls its ButtonController.ButtonProc.")
 
+# A list row pivots at its top: ScrollListController.HardkeyScroll measures the next row from there.
 with open("WarpListNode.prefab", "w", encoding="utf-8") as f:
     f.write("// One row of the warp list (WarpScrollList's node): its name and icon; its click calls its ButtonScrollList.\n")
-    json.dump(node("Node", [c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+    json.dump(node("Node", [c("RectTransform", pivot={"x": 0.5, "y": 1}), c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
                    [node("text", [c("Text")], [node("icon", [c("RawImage")])])]), f, ensure_ascii=False, indent=1)
     f.write("\n")
 with open("WarpScrollListSetting.asset", "w", encoding="utf-8") as f:
@@ -219,7 +220,7 @@ write("canvas_chara", wire_clicks(chara), "The camp menu's character pages (Menu
 #---------------------------------------------------------------- one row of the menu's item lists (ItemScrollList's node)
 with open("ItemListNode.prefab", "w", encoding="utf-8") as f:
     f.write("// One row of the camp menu's item lists (ItemScrollList's node); its click calls its ButtonScrollList.\n")
-    json.dump(node("Node", [c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+    json.dump(node("Node", [c("RectTransform", pivot={"x": 0.5, "y": 1}), c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
                    [text("Name"), node("Icon", [c("RawImage")]), text("Count"), img("New"), node("chara_icon", children=[img("chara")])]),
               f, ensure_ascii=False, indent=1)
     f.write("\n")
@@ -284,6 +285,6 @@ write("canvas_quest", wire_clicks(quest), "The camp menu's quests (MenuScene.Que
       "text, progress and rewards, the claim button, the reward window and the full-bag notice.")
 with open("QuestListNode.prefab", "w", encoding="utf-8") as f:
     f.write("// One row of the quest list (QuestScrollList's node): name, new mark, kind icon; its click calls its ButtonScrollList.\n")
-    json.dump(node("Node", [c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+    json.dump(node("Node", [c("RectTransform", pivot={"x": 0.5, "y": 1}), c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
                    [text("name"), img("icon"), node("quest_icon", [c("RawImage")])]), f, ensure_ascii=False, indent=1)
     f.write("\n")

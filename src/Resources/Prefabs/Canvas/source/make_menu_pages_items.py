@@ -126,8 +126,9 @@ skill = node("canvas_skill", [c("Canvas"), c("GraphicRaycaster"), hard(1, [[]])]
 write("canvas_skill", wire_clicks(skill), "The camp menu's skills and passives (MenuScene.Skill_*): the two tabs, the chosen "
       "character's list and the chosen one's details, found by the tags and paths MenuScene uses.")
 
+# A list row pivots at its top: ScrollListController.HardkeyScroll measures the next row from there.
 with open("SkillListNode.prefab", "w", encoding="utf-8") as f:
     f.write("// One row of the skill / passive list (SkillUseScrollList's node): icon, name, SP; its click calls its ButtonScrollList.\n")
-    json.dump(node("Node", [c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+    json.dump(node("Node", [c("RectTransform", pivot={"x": 0.5, "y": 1}), c("Image"), c("Button", m_OnClick=["@:ButtonScrollList.ButtonProc"]), c("ButtonScrollList", ActionType="List", SeCancel=True)],
                    [node("Icon", [c("RawImage")]), text("Name"), text("SP")]), f, ensure_ascii=False, indent=1)
     f.write("\n")

@@ -84,7 +84,8 @@ tabs = [node("Tab_%d" % i, [c("Image"), c("Button"), c("ButtonTabAnimation", Act
                                                              SeCancel=True, AnimData=S + "ButtonTabSetting", IsInitPush=(i == 0))])
         for i in range(4)]
 
-node_template = node("Node", [c("Image"), c("Button"), c("ButtonScrollList", ActionType="List", SeCancel=True)],
+# A list row pivots at its top: ScrollListController.HardkeyScroll measures the next row from there.
+node_template = node("Node", [c("RectTransform", pivot={"x": 0.5, "y": 1}), c("Image"), c("Button"), c("ButtonScrollList", ActionType="List", SeCancel=True)],
                      [text("Name"), img("Icon"), text("Count"), img("New"), node("chara_icon", [c("RectTransform")], [img("chara")])])
 
 shop_list = node("List", [c("RectTransform")], [
