@@ -184,6 +184,17 @@ public class MapTests
 		Input.SetKey(KeyCode.RightArrow, false);
 		Assert.True(player.position.x > 1.9f, "player at " + player.position);
 		Assert.Equal(2.4f, move.GetCameraRect().xMax, 2);
+
+		// The grassland F01 is wider than the field zoom's view: walking right, the camera's x follows the player's.
+		LoadMap(scene, "F01_草原", -1);
+		for (int i = 0; i < 30; i++) StandIn.Step();
+		float start_x = move.transform.position.x;
+		Input.SetKey(KeyCode.RightArrow, true);
+		for (int i = 0; i < 180; i++) StandIn.Step();
+		Input.SetKey(KeyCode.RightArrow, false);
+		for (int i = 0; i < 60; i++) StandIn.Step();   // the camera's short lag
+		Assert.True(move.transform.position.x > start_x + 0.5f, "camera at " + move.transform.position);
+		Assert.InRange(move.transform.position.x, player.position.x - 0.05f, player.position.x + 0.05f);
 	}
 
 	// ---- J8: encounter to battle ---------------------------------------------------------------------------------------
