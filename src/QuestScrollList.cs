@@ -65,10 +65,8 @@ public class QuestScrollList : ScrollListController
 	// クエスト種類（達成条件の種類）
 	private enum eQuestKind
 	{
-		// QUESTION: which clear kinds are the story and the enemy quests is not in the code; until it is
-		// known no kind matches, so every quest shows QUEST_ICON_OTHER.
-		STORY	= -1,
-		ENEMY	= -2,
+		STORY	= LoadDataManager.QUEST_CLEAR_KIND_FLAG,
+		ENEMY	= LoadDataManager.QUEST_CLEAR_KIND_ENEMY_KILL,
 	}
 	
 	// ノード作成時の固有処理

@@ -338,6 +338,9 @@ public class MenuTests
 		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Right", 30);               // to the cleared tab
 		Assert.Equal(1, (int)Get(menu, "m_quest_tab_kind"));
 		Assert.Equal(data.Quest_GetName(q), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);
+		ButtonScrollList qrow = Array.Find(GameObject.FindGameObjectWithTag("Menu/Quest/ListContent").GetComponentsInChildren<ButtonScrollList>(),
+			r => r.gameObject.activeInHierarchy && r.SelectIndex == q);
+		Assert.Equal(90 % 8 * 0.125f, qrow.transform.Find("quest_icon").GetComponent<RawImage>().uvRect.x);   // an enemy quest: the enemy icon, cell 90
 		int now = 0, target = 0;
 		save.Quest_CheckClearProgress(q, ref now, ref target);
 		Assert.Equal(LocaleTextNames.GetLocaleText(289).Replace("【現在の経験値】", Math.Max(now, 0).ToString()).Replace("【必要経験値】", Math.Max(target, 1).ToString()),
