@@ -233,8 +233,9 @@ public class AudioLocaleTalkTests
         Application.systemLanguage = device;
     }
 
-    /// <summary>The camp menu's skill detail window (a passive slot's change screen), opened through the menu's buttons from the map.</summary>
-    private static RectTransform SkillDetailWindow()
+    /// <summary>The camp menu's skill detail window (a passive slot's change screen), opened through the menu's buttons from the map;
+    /// header: the character's first skill panel, on the way.</summary>
+    private static RectTransform SkillDetailWindow(out Transform header)
     {
         MenuScene menu = TitleMenuTests.OpenMapMenu(out MapScene _);
         Transform Shown(string path) => W8World.Get<GameObject[]>(menu, "m_canvas_list").Select(c => c?.transform.Find(path))
@@ -245,6 +246,7 @@ public class AudioLocaleTalkTests
         StandIn.Step(2f);   // the first-visit hint's OK opens after a short wait
         StandIn.Step();
         TitleMenuTests.MenuTap(menu, "tutorial/window/ok");
+        header = Shown("Panel_2/ValueWindow/chara_passive/space_1");
         string slot = Enumerable.Range(1, 4).Select(i => "Panel_2/ValueWindow/chara_passive/space_" + i + "/button").First(p => Shown(p) != null);
         TitleMenuTests.MenuTap(menu, slot);   // the first slot, selected first: one tap opens it
         TitleMenuTests.MenuWait(menu);
@@ -277,9 +279,12 @@ public class AudioLocaleTalkTests
             Assert.Equal(eLocaleLanguage.JP, LocaleManager.Instance.m_now_language);
             Assert.Equal("なし", HelpTag().text);
             Assert.Equal(42, HelpTag().fontSize);
-            RectTransform window = SkillDetailWindow();
+            RectTransform window = SkillDetailWindow(out Transform header);
             Assert.Equal(new Vector2(683.8f, 300.6f), window.sizeDelta);
             Assert.Equal(new Vector2(-485.35f, 354.19f), window.anchoredPosition);
+            Assert.Equal(34, header.Find("title").GetComponent<Text>().fontSize);
+            Assert.Equal(new Vector2(64f, 64f), ((RectTransform)header.Find("Icon")).sizeDelta);
+            Assert.Equal(new Vector2(89.6f, -11.6f), ((RectTransform)header.Find("Icon")).anchoredPosition);
 
             LocaleManager.Instance.SetNextPlayLanguage(eLocaleLanguage.EN);
             Assert.Equal("なし", HelpTag().text); // this play keeps its language
@@ -288,9 +293,12 @@ public class AudioLocaleTalkTests
             Assert.Equal(eLocaleLanguage.EN, LocaleManager.Instance.m_now_language);
             Assert.Equal("None", HelpTag().text);
             Assert.Equal(32, HelpTag().fontSize);
-            window = SkillDetailWindow();
+            window = SkillDetailWindow(out header);
             Assert.Equal(new Vector2(683.8f, 345.0f), window.sizeDelta);
             Assert.Equal(new Vector2(-485.35f, 331.99f), window.anchoredPosition);
+            Assert.Equal(30, header.Find("title").GetComponent<Text>().fontSize);
+            Assert.Equal(new Vector2(64f, 64f), ((RectTransform)header.Find("Icon")).sizeDelta);
+            Assert.Equal(new Vector2(125f, -11.6f), ((RectTransform)header.Find("Icon")).anchoredPosition);
         }
         finally
         {

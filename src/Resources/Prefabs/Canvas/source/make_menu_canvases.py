@@ -168,7 +168,8 @@ def hard(cursor_count, btn_lists):
 
 #---------------------------------------------------------------- character status (MenuScene.Chara_*)
 # Pages: status (EntryController m_id = value kind 0..11, m_kind 0 value / 1 change by equipment, level 0 / exp 2 /
-# gauge 3), equipment (space_1..3: weapon, armour, ring views) and the passives (ValueWindow/chara_passive).
+# gauge 3), equipment (space_1..3: weapon, armour, ring views) and the passives (ValueWindow/chara_passive; each skill
+# panel's header, its title's font size and its icon's size and place, per language: MENU_CHARA_EQU_HEADER_ID).
 status = [node("name_bg", [c("Image")], [node("name", [c("Text"), c("EntryController", m_id=0, m_kind=0)])]),
           node("level", [c("Text"), c("EntryController", m_id=1, m_kind=0)]),
           node("exp", [c("Text"), c("EntryController", m_id=1, m_kind=2)]),
@@ -178,7 +179,8 @@ for i, n in enumerate(["hp", "sp", "avoid", "attack", "guard", "speed", "split",
     status.append(node(n, [c("Text"), c("EntryController", m_id=i + 2, m_kind=0)]))
     status.append(node(n + "_change", [c("Text"), c("EntryController", m_id=i + 2, m_kind=1)]))
 equip_page = [item_view("space_%d" % (i + 1), [text("title"), img("line")]) for i in range(3)]
-passive_spaces = [node("space_%d" % (i + 1), children=[text("title"), node("Icon", [c("RawImage")]), text("name"),
+passive_spaces = [node("space_%d" % (i + 1), children=[node("title", [c("LocaleText", m_fontSizeID=1)]),
+                       node("Icon", [c("RawImage"), c("LocaleRectTransform", m_size_delta_id=0, m_anchored_pos_id=0)]), text("name"),
                        node("text", [c("Text"), c("JpnHyphenation")]), text("text_empty"), img("line"),
                        b("button", "Menu_Common_Slot_%d" % min(i, 1))]) for i in range(4)]
 CH = "Panel_1/chara_icon_space/"
