@@ -8,7 +8,7 @@ sys.dont_write_bytecode = True
 here = os.getcwd()
 sys.path.insert(0, os.path.join(here, "source"))
 os.chdir(tempfile.mkdtemp())
-from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, item_view, scroll_text, tutorial, S, pair, COLUMN
+from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, item_view, scroll_text, tutorial, S, at, pair, COLUMN
 os.chdir(here)
 
 def tagged(n, tag):
@@ -58,7 +58,7 @@ strength = node("canvas_strength", [c("Canvas"), c("GraphicRaycaster"), hard(5, 
         node("DiscriptionWindow", children=[item_view("PrevSpace"), item_view("NextSpace"),
                                             node("cost_space", children=[text("cost_gold"), text("have_gold")])])] +
         pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))], tag="Menu/Strength/AlreadySpace"),
-    node("ResultSpace", children=[node("Panel_4", children=[item_view("DescriptionWindow"), b("OK", "Menu_Common_Yse")])],
+    node("ResultSpace", children=[node("Panel_4", children=[item_view("DescriptionWindow"), at(b("OK", "Menu_Common_Yse"), 0, -200)])],
          tag="Menu/Strength/ResultSpace"),
     node("CheckWindow", children=[node("window", children=[text("text"), b("ok", "Menu_Common_Yse")])],
          tag="Menu/Strength/Already/CheckWindow"),
@@ -66,7 +66,7 @@ strength = node("canvas_strength", [c("Canvas"), c("GraphicRaycaster"), hard(5, 
     tutorial()] + cursor_imgs(5))
 write("canvas_strength", wire_clicks(strength), "The camp menu's strengthen screen (MenuScene.STR_*): the tabs and list of equipment, "
       "the chosen item with its cost and the gold owned, the check with the level now and next, the result and the short-of-gold "
-      "notice, found by the tags and paths MenuScene uses.")
+      "notice, found by the tags and paths MenuScene uses.\n// The result's OK sits below the screen's centre, where the first arrow key's search starts, so the key finds it.")
 
 #---------------------------------------------------------------- items (MenuScene.Item_*)
 # Tabs 0 weapons / 1 armour / 2 rings / 3 materials / 4 passives, the list and the chosen item's view; SelectSpace: what to do
