@@ -676,11 +676,19 @@ public class BattleTests
         Tap();
         Assert.True(StepUntil(() => select.gameObject.activeSelf, 120));
 
-        // "Go on" takes the party to TestTown, whose shop opens; left, walking its zone (cells 6..8 of rows 1..2)
-        // brings an encounter with the quests' enemies: their zoom, then the first quest's tutorial, once.
+        // "Go on" (Lia joins; her two pages tapped, the review prompt declined) takes the party to TestTown, whose shop
+        // opens; left, walking its zone (cells 6..8 of rows 1..2) brings an encounter with the quests' enemies: their
+        // zoom, then the first quest's tutorial, once; the party of two fights it.
         Click(select.Find("Button_1").gameObject);
-        Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
-        Tap();
+        for (int page = 0; page < 2; page++)
+        {
+            Assert.True(StepUntil(() => MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting(), 600));
+            Tap();
+        }
+        Transform sysMes = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("SysMes");
+        Assert.True(StepUntil(() => sysMes.gameObject.activeSelf, 600));
+        for (int i = 0; i < 60; i++) StandIn.Step();
+        Click(sysMes.Find("button_space/double/no").gameObject);
         var map = UnityEngine.Object.FindObjectOfType<MapScene>();
         Assert.True(StepUntil(() => (bool)typeof(MapScene).GetField("m_shop_proc", ANY).GetValue(map), 600));
         Assert.Equal("TestTown", CacheManager.Instance.m_mapDataName);

@@ -81,7 +81,8 @@ public class DebugLicenceTests
     public void SavePageWritesASlotOnTheMapAndLoadPageReadsItBack()
     {
         ToFirstMap();
-        // Through E00's start event ("Go on": to Test Town, where the shop opens; left), so no event runs over the load.
+        // Through E00's start event ("Go on": two pages, the review prompt declined, to Test Town, where the shop opens;
+        // left), so no event runs over the load.
         void TapTalk()
         {
             for (int i = 0; i < 600 && !(MessageManager.Instance.CheckActive() && MessageManager.Instance.CheckNowWaiting()); i++) StandIn.Step();
@@ -94,6 +95,11 @@ public class DebugLicenceTests
         for (int i = 0; i < 120 && !select.gameObject.activeSelf; i++) StandIn.Step();
         UIManager.RequestBtnClick(select.Find("Button_1").gameObject);
         TapTalk();
+        TapTalk();
+        Transform sysMes = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("SysMes");
+        for (int i = 0; i < 600 && !sysMes.gameObject.activeSelf; i++) StandIn.Step();
+        W8World.Steps(60);
+        UIManager.RequestBtnClick(sysMes.Find("button_space/double/no").gameObject);
         W8World.Steps(300);
         for (int i = 0; i < 2; i++) { UIManager.RequestBtnClick(GameObject.Find("MapScene/CanvasShop/back_button_space/BackButton")); W8World.Steps(20); }
         SaveDataManager save = SaveDataManager.Instance;

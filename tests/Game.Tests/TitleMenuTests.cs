@@ -311,7 +311,8 @@ public class TitleMenuTests
 
 			// E00's start event: Lia's line types out and waits for a tap, then the choice; "Go on" (the other answer
 			// fights: BattleTests) gives the flag, 500 gold and three herbs, opens the escape and warp locks and the warps,
-			// and takes the party to Test Town, where the weapon shop opens.
+			// adds Lia to the party, talks two pages under a looped sound, asks for a review and takes the party to Test
+			// Town, where the weapon shop opens.
 			EventManager ev = EventManager.Instance;
 			MessageManager talk = MessageManager.Instance;
 			for (int i = 0; i < 600 && !(talk.CheckActive() && talk.CheckNowWaiting()); i++) StandIn.Step();
@@ -327,7 +328,23 @@ public class TitleMenuTests
 			Assert.True(ev.CheckFlag(20) && !ev.CheckFlag(261) && !ev.CheckFlag(262) && !ev.CheckFlag(11) && !ev.CheckFlag(13));
 			Assert.Equal(500, save.User_GetGold());
 			Assert.Equal(3, save.m_material_sh[0, SaveDataManager.MATERIAL_SH_COUNT]);
+			Assert.Equal(1, save.Party_GetID(1, -1));                                  // Lia, the second member
+			bool Looping() => Array.Exists(GameObject.FindGameObjectWithTag("AudioObject").GetComponents<AudioSource>(),
+				s => s.loop && s.isPlaying && s.clip.name == AudioName.SE47);
+			Assert.True(Looping());
+			Text message = GameObject.FindGameObjectWithTag("UIs/Talk/Text_Message").GetComponent<Text>();
+			Assert.Equal("Take this gold and these herbs.", message.text.TrimEnd());      // English reflow ends a sentence with a space
 			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			for (int i = 0; i < 600 && !talk.CheckNowWaiting(); i++) StandIn.Step();
+			Assert.Equal("I'll come with you. Let's get armed in town.", message.text);   // %c: the second page alone
+			Tap(TouchPhase.Began); StandIn.Step(); Tap(TouchPhase.Ended); StandIn.Step(); Input.SetTouches();
+			// The loop stops; the review prompt's two buttons: No closes it (Yes asks no store while the licence refuses).
+			GameObject sysMes = GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("SysMes").gameObject;
+			for (int i = 0; i < 600 && !sysMes.activeSelf; i++) StandIn.Step();
+			Assert.True(sysMes.activeSelf && !Looping());
+			Assert.Equal(LocaleTextNames.GetLocaleText(520), sysMes.GetComponentInChildren<Text>().text);
+			for (int i = 0; i < 60; i++) StandIn.Step();
+			UIManager.RequestBtnClick(sysMes.transform.Find("button_space/double/no").gameObject);
 			var map = UnityEngine.Object.FindObjectOfType<MapScene>();
 			for (int i = 0; i < 600 && !(bool)Get(map, "m_shop_proc"); i++) StandIn.Step();
 			Assert.Equal("TestTown", CacheManager.Instance.m_mapDataName);
@@ -355,13 +372,21 @@ public class TitleMenuTests
 			for (int i = 0; i < 20; i++) StandIn.Step();
 			Keys(4, (KeyCode.DownArrow, 0));                                            // the check window's Yes
 			Assert.Equal(420, save.User_GetGold());
+			// Its materials tab: herbs (10 gold) bought by count, two.
+			Shop("List/Panel/DataListSpace/TabSpace/Tab_3");
+			Shop("List/Panel/Data/Yes");
+			Shop("Count/window/ButtonSpace/Button_0/ArrowSpace/Up");
+			Shop("Count/window/Yes");
+			Shop("Check/window/Yes");
+			Assert.Equal(5, save.m_material_sh[0, SaveDataManager.MATERIAL_SH_COUNT]);
+			Assert.Equal(400, save.User_GetGold());
 			Shop("back_button_space/BackButton");
 			Shop("back_button_space/BackButton");
 			Assert.False((bool)Get(map, "m_shop_proc"));
 			for (int i = 0; i < 60; i++) StandIn.Step();
 			Assert.Equal(1, (int)Get(map, "m_turn_state"));                          // the map's main turn
 
-			// The game is left with its auto slot (the file Auto_All writes) on Test Town holding 420 gold.
+			// The game is left with its auto slot (the file Auto_All writes) on Test Town holding 400 gold.
 			Assert.True(save.SaveLoadProc(true, 1) && save.SaveLoadProc(true, 0));
 
 			// Next start: Continue shows, asks no consent again and takes the saved game to the map.
@@ -377,7 +402,7 @@ public class TitleMenuTests
 			Press(title, "CanvasMain/MainGroup/btn_space/continue");
 			Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
 			Assert.True(RunUntilMap());
-			Assert.Equal(420, SaveDataManager.Instance.User_GetGold());
+			Assert.Equal(400, SaveDataManager.Instance.User_GetGold());
 			Assert.True(EventManager.Instance.CheckFlag(20));
 			Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
 		}

@@ -10,7 +10,9 @@ Eventers (MapDataObject m_initEventData / EventDatas m_dataName name the file "e
                  set it finishes at once. Lia talks (portrait 1 of the talk table) and asks: "Fight" starts the dragon's
                  event battle (ENCOUNT ctrl 2, id 0; back from the battle the event asks again), "Go on" sets
                  START_DONE and ACHIEVE_ON, gives gold and herbs, clears the escape and warp locks (flags 261, 262) and the warp flags
-                 (11-13), changes the map to TestTown and there opens field shop 0.
+                 (11-13), plays a looped sound (SE 47) while Lia joins (character 1, then the party by id) and talks two
+                 pages (%c), stops it, asks for a review once (skipped once one was used), changes the map to TestTown and there
+                 opens field shop 0 (its equipment and herbs). The shop does not hold the script, so nothing that waits follows it.
 Layout as EventManager.SetEventer and SetEventStringData read it (big-endian): count byte, names ended by byte 10,
 per eventer a 4-byte offset (from the end of the names, plus one) and a 2-byte size; per eventer a 2-byte block count,
 2-byte block offsets (into the commands), then the commands (2-byte opcode and its arguments); an eventer's code is
@@ -35,7 +37,13 @@ EV_TALK_2 = 301          # EventNames.EV_TALK_2: talk table id, action, side (0 
 EV_SELECT_SET = 700      # EventNames.EV_SELECT_SET: count, cursor, the choices' strings
 EV_SELECT_WAIT = 701     # EventNames.EV_SELECT_WAIT: waits for the choice (EV_CHECK_NUMBER jumps on it)
 EV_MAP_CHANGE = 2200     # EventNames.EV_MAP_CHANGE: map name string
-EV_MAP_SHOP_ON = 2202    # EventNames.EV_MAP_SHOP_ON: SHOP row
+EV_MAP_SHOP_ON = 2202    # EventNames.EV_MAP_SHOP_ON: SHOP row (opens the shop beside the running script)
+EV_MAP_REVIEW_ON = 2220  # EventNames.EV_MAP_REVIEW_ON: the two-button system message "write a review?" unless one was used
+EV_MAP_REVIEW_WAIT = 2221  # EventNames.EV_MAP_REVIEW_WAIT: waits while that message is shown
+EV_SE_PLAY_LOOP = 210    # EventNames.EV_SE_PLAY_LOOP: SE number (AudioName.GetSeFileName)
+EV_SE_STOP_LOOP = 211    # EventNames.EV_SE_STOP_LOOP: stops every looped SE
+EV_PARTY_ADD_2 = 3001    # EventNames.EV_PARTY_ADD_2: character id (joins the party's first free slot)
+EV_PARTY_CHARA_ENTRY = 3006  # EventNames.EV_PARTY_CHARA_ENTRY: character id (joins the roster with its start equipment)
 EV_BATTLE_ENCOUNT = 3100  # EventNames.EV_BATTLE_ENCOUNT: ENCOUNT ctrl, id
 EV_MONEY_LOST = 3501     # EventNames.EV_MONEY_LOST: gold (4 bytes; a negative amount gives gold)
 EV_ADD_ITEM = 3502       # EventNames.EV_ADD_ITEM: material id (300-), count
@@ -44,6 +52,8 @@ EV_C_ACTIVE_ON_2 = 1218  # EventNames.EV_C_ACTIVE_ON_2: NPC numbers (signed 16-b
 
 START_DONE = 20          # flag: E00's start event has been gone through
 ACHIEVE_ON = 850         # flag: the kill and damage records count (SaveDataManager.Achieve_UpdateEnemyKill)
+LIA = 1                  # CHARA_STATUS and TALK_ID row of Lia (ev_data.txt)
+LOOP_SE = 47             # the looped sound: "se47"
 
 STRINGS = []   # each a dict lang -> text
 
@@ -77,10 +87,14 @@ EVENTERS = [
         s16(EV_BATTLE_ENCOUNT) + s16(2) + s16(0) + s16(EV_FINISH),
         s16(EV_EF_ON) + s16(START_DONE) + s16(EV_EF_ON) + s16(ACHIEVE_ON) + s16(EV_MONEY_LOST) + s32(-500) + s16(EV_ADD_ITEM) + s16(300) + s16(3)
         + s16(EV_EF_OFF) + s16(261) + s16(EV_EF_OFF) + s16(262) + s16(EV_EF_OFF_RANGE) + s16(11) + s16(13)
-        + s16(EV_TALK_2) + s16(1) + s16(0) + s16(0)
-        + text("この金と薬草を持っていって。町で装備を整えましょう%w%F", "Take this gold and these herbs. Let's get armed in town.%w%F",
-               "帶上這些錢和藥草。到城鎮整頓裝備吧%w%F", "带上这些钱和药草。到城镇整顿装备吧%w%F")
-        + s16(EV_WAIT) + s16(30)                        # the portrait fades out before the map change clears it
+        + s16(EV_SE_PLAY_LOOP) + s16(LOOP_SE) + s16(EV_PARTY_CHARA_ENTRY) + s16(LIA) + s16(EV_PARTY_ADD_2) + s16(LIA)
+        + s16(EV_TALK_2) + s16(LIA) + s16(0) + s16(0)
+        + text("この金と薬草を持っていって。%w%c私も一緒に行くわ。町で装備を整えましょう%w%F",
+               "Take this gold and these herbs.%w%cI'll come with you. Let's get armed in town.%w%F",
+               "帶上這些錢和藥草。%w%c我也和你一起去。到城鎮整頓裝備吧%w%F", "带上这些钱和药草。%w%c我也和你一起去。到城镇整顿装备吧%w%F")
+        + s16(EV_SE_STOP_LOOP) + s16(EV_WAIT) + s16(30)  # the portrait fades out before the map change clears it
+        + s16(EV_MAP_REVIEW_ON) + s16(EV_MAP_REVIEW_WAIT)  # on E00: after the map change the new map's load, waiting for the
+                                                            # script's end, would hold the map turn that answers the message
         + s16(EV_MAP_CHANGE) + text("TestTown", "TestTown", "TestTown", "TestTown") + s16(EV_MAP_SHOP_ON) + s16(0) + s16(EV_FINISH),
         s16(EV_FINISH),
     ]),
