@@ -577,6 +577,7 @@ public class MapTests
 		int list = 1;
 
 		// Gold: the bronze sword costs 100.
+		save.Chara_NewEntry(0);
 		save.User_AddGold(99 - save.User_GetGold());
 		AskFirstRow(scene, 0, 0);
 		Assert.Equal(list, Field<int>(scene, "m_shop_proc_kind"));
@@ -584,6 +585,13 @@ public class MapTests
 		Assert.Equal(LocaleTextNames.GetLocaleText(277), ShopText("Map/Shop/List/Cancel/Text"));
 		Tap("List/Panel/Cancel/Space/Close");
 		Assert.False(Field<bool>(scene, "m_shop_list_window_proc"));
+		// Its change button: the sword's attack against Allen's, in his space of the status window.
+		Tap("List/Panel/ChangeButton");
+		Transform space = GameObject.Find("MapScene").transform.Find("CanvasShop/Status/window/space/space_1");
+		Assert.True(space != null && space.gameObject.activeInHierarchy);
+		Assert.Equal(save.Chara_GetAttackAtMenu(0).ToString(), space.Find("prev").GetComponent<UnityEngine.UI.Text>().text);
+		Tap("back_button_space/BackButton");
+		Assert.False(space.gameObject.activeInHierarchy);
 		Tap("back_button_space/BackButton");
 		Tap("back_button_space/BackButton");
 

@@ -109,7 +109,9 @@ shop_list = node("List", [c("RectTransform")], [
                                                    tag="Map/Shop/List/Cancel/Space")])])])
 
 status = node("Status", [c("RectTransform")], [node("window", [c("RectTransform")], [
-    text("title"), text("non_equ_text"), scroll_text("scroll_view"), node("space", [c("RectTransform")])])])
+    text("title"), text("non_equ_text"), scroll_text("scroll_view"), node("space", [c("RectTransform")], [
+        node("space_%d" % i, [c("RectTransform")], [node("icon", [c("RectTransform")], [img("chara")]), text("prev"), text("next")])
+        for i in range(1, 11)])])])
 
 cursors = [{"m_cur_obj": "@%s/Cursor_%d" % (SHOP, i), "m_sc": S + "Hardkey_CursorSC", "m_start_show": False,
             "m_start_btn_kind": i, "m_start_btn_index": 0 if i == 2 else -1} for i in range(6)]
