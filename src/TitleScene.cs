@@ -276,8 +276,9 @@ public class TitleScene : BaseScene
 		m_config_ctrl.Initialize(() =>
 		{
 			// This close callback clears the flag, frees the instance and shows the news again,
-			// undoing what Config_SetEnable did.
+			// undoing what Config_SetEnable did; the options chosen are written to the shared save.
 			m_config_proc = false;
+			SingletonMonoBehaviour<SaveDataManager>.Instance.SaveLoadProc(true, 0);
 			Config_Destroy();
 			NewsShow();
 		});

@@ -439,8 +439,7 @@ public class TitleMenuTests
 			for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
 			Assert.False((bool)Get(cfg, "m_fade_proc"));
 
-			SaveDataManager save = SaveDataManager.Instance;
-			int se = save.Sys_GetSeVolume();
+			int se = SaveDataManager.Instance.Sys_GetSeVolume();
 			Click(cfg, "GameSpace/Content/audio_space/bgm/mute/on");
 			Click(cfg, "GameSpace/Content/audio_space/se/space/down");
 			Click(cfg, "GameSpace/Content/input_space/input_type/btn1");
@@ -448,6 +447,14 @@ public class TitleMenuTests
 			Click(cfg, "GameSpace/Content/ui_space/minimap_size/btn0");
 			Click(cfg, "GameSpace/Content/ui_space/pad_size/btn_space/btn3");
 			Click(cfg, "GameSpace/Content/view_space/low_mode/btn_space/btn1");
+			// Back writes them to the shared save: the next start keeps them.
+			Click(cfg, "Panel_BackBtn/BacKButton");
+			title = StartToTitle(folder, log);
+			TouchToStart();
+			Press(title, "CanvasMain/MainGroup/btn_space/option");
+			cfg = UnityEngine.Object.FindObjectOfType<ConfigController>();
+			for (int i = 0; i < 120 && (bool)Get(cfg, "m_fade_proc"); i++) StandIn.Step();
+			SaveDataManager save = SaveDataManager.Instance;
 			Assert.True(save.Sys_GetBgmMute());
 			Assert.Equal(Math.Max(0, se - 10), save.Sys_GetSeVolume());
 			Assert.Equal(1, save.Sys_GetInputKind());
