@@ -158,7 +158,7 @@ partial class MenuScene
 
 		m_item_equ_sel_index = content_index;
 
-		m_item_hard.StartCursor((int)eDataCursorNames.Item_Equ_Close, false);
+		m_item_hard.StartCursor((int)eDataCursorNames.Item_Equ_Close, true);
 	}
 
 	void Item_Equ_SetCheckActive(bool _active)

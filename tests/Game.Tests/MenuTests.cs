@@ -775,6 +775,18 @@ public class MenuTests
 		Assert.False(Row(menu, own).transform.Find("chara_icon").gameObject.activeSelf);
 		Tap(menu, "Panel_3/BackButton");
 
+		// Lia joins: the staff is hers alone, so by keys the cursor stands on her row; Z asks, Z (yes) puts it on her.
+		Assert.True(data.m_equip_user[0][other][1]);
+		save.Chara_SetActive(1);
+		Choose(staff);
+		Tap(menu, "SelectSpace/ButtonSpace/equip");
+		Assert.False(Shown(menu, E + "1"));
+		Key(KeyCode.Z);
+		Assert.True(Shown(menu, "equ_space/check_space"));
+		Key(KeyCode.Z);
+		Assert.Equal(staff, save.m_chara_sh[1, SaveDataManager.CHARA_KIND_SH_WEAPON]);
+		Tap(menu, "Panel_3/BackButton");
+
 		// Now free, the old weapon is discarded after the question; at level 5 strengthening is refused.
 		Choose(own);
 		Tap(menu, "SelectSpace/ButtonSpace/dump");
