@@ -717,6 +717,18 @@ public class MenuTests
 		Assert.Equal(100000 - data.Equip_GetNeedStrengthGold(0, row_no, 4), save.User_GetGold());
 		Tap(menu, "ResultSpace/Panel_4/OK");
 		Assert.Null(Row(menu, sword));
+
+		// The rings' tab (weapons wrap left to it): a worn ring's first step costs its gold and raises the HP it gives.
+		int ring = save.Item_NewAdd(SaveDataManager.ITEM_KIND_RING, data.m_equip_i[2][0][0]);
+		save.Chara_SetEquip(0, SaveDataManager.CHARA_KIND_SH_RING, ring);
+		int hp = save.Chara_GetHPAtMenu(0, true), gold_now = save.User_GetGold();
+		Tap(menu, "TopSpace/Panel_1/DataListSpace/ArrowSpace/Left", 30);
+		TapRow(menu, ring);
+		Tap(menu, "AlreadySpace/Panel_3/yes");
+		Assert.Equal(1, save.Item_GetStrengthLevel(2, ring));
+		Assert.Equal(gold_now - data.Equip_GetNeedStrengthGold(2, 0, 0), save.User_GetGold());
+		Assert.True(save.User_GetGold() < gold_now && save.Chara_GetHPAtMenu(0, true) > hp);
+		Tap(menu, "ResultSpace/Panel_4/OK");
 		Tap(menu, "Panel_BackBtn/BackButton");
 		Assert.True(WaitMain(menu));
 		Assert.Equal(1, (int)Get(menu, "m_menu_state"));
