@@ -2095,11 +2095,11 @@ public partial class BattleScene : BaseScene
     }
     private enum eSkillLoadInt
     {
-        Range = LoadDataManager.SKILL_I_TARGET_KIND,
+        Range = LoadDataManager.SKILL_I_TIMING,
     }
     private enum eSkillRangeType
     {
-        Self = 0,   // LoadDataManager.SKILL_I_TARGET_SELF
+        Self = LoadDataManager.SKILL_I_TIMING_DEFAULT,
     }
 
     /// <summary>敵スキル表の列（LoadDataManager.ENEMY_SKILL_*の別名）</summary>

@@ -276,7 +276,7 @@ public partial class BattleScene
 			// 攻撃選択時間で防御していたらダメ
 			if( _tim_def_dif_cancel == true )
 			{
-				// When the defend timing flag is set, only skills whose range is Self stay usable.
+				// Re-picked at the action's own time (the order is set), only default-timing skills stay usable.
 				if( lm.m_skill_i[_id, (int)eSkillLoadInt.Range] != (int)eSkillRangeType.Self )
 					return false;
 			}

@@ -453,10 +453,10 @@ public class BattleTests
         Fighters(1, 1);
         var e = m_enemies[0];
         Call("TurnCalcInitialize");
-        int Pick(int _turn)
+        int Pick(int _turn, bool _at_action = false)
         {
             Get<int[]>("exInt")[10] = _turn;
-            Call("Auto_CalcAction", 1, false, false);
+            Call("Auto_CalcAction", 1, _at_action, false);
             return Call<int>("Auto_GetSkillID");
         }
 
@@ -465,6 +465,10 @@ public class BattleTests
         e.CalcDamage(m_scene, 60, false, ref dead, false);
         Assert.Equal(1, Pick(1));           // HP 40%
         Assert.Equal(2, Pick(3));           // both hold: the later one in the table
+        // Picked again at its action's time (TurnCalc_Proc_Prev), a first-timing skill is left out.
+        m_load.m_skill_i[2, LoadDataManager.SKILL_I_TIMING] = LoadDataManager.SKILL_I_TIMING_FIRST;
+        Assert.Equal(1, Pick(3, true));
+        m_load.m_skill_i[2, LoadDataManager.SKILL_I_TIMING] = LoadDataManager.SKILL_I_TIMING_DEFAULT;
         e.CalcRecovary(m_scene, 60);
         Assert.Equal(2, Pick(4));
         Assert.Equal(0, Pick(2));
