@@ -983,10 +983,14 @@ public class BattleTests
     {
         var log = new System.Collections.Generic.List<string>();
         StartBattle(log, 0, 0, 1);
+        m_save.m_chara_sh[1, 0] = 3;            // Lia knows Heal
         int gold = m_save.User_GetGold();
         m_states.Clear();
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
         StandIn.Step();
+        var allen = m_scene.GetPlayerData(0);
+        bool dead = false;
+        allen.CalcDamage(m_scene, allen.Status_GetHP() - 40, false, ref dead, false);
         Click(GameObject.FindGameObjectWithTag("Battle/Button/Option/Auto_2"));
         int frame = 0;
         Assert.True(StepUntil(() =>
@@ -995,6 +999,7 @@ public class BattleTests
             return Get<int>("m_turn_state") == 10;
         }, 20000), string.Join(",", m_states));
         Assert.DoesNotContain(5, m_states);     // no target was chosen by hand
+        Assert.True(allen.Status_GetHP() > 40);  // below half HP, Lia (recovery intent 2) healed him
         Assert.Equal(m_scene.GetEnemyCount(), m_scene.GetEnemyDeadCount());
         Assert.Equal(gold + 3 * m_scene.GetEnemyDeadCount(), m_save.User_GetGold());
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
