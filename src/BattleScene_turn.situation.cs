@@ -359,7 +359,7 @@ public partial class BattleScene
 		}
 
 		//スキップ
-		if ( MultiTouchManager.Instance.CheckTouch( eTouch.Click ) )
+		if ( MultiTouchManager.Instance.CheckTouch( eTouch.Click ) || GamePadController.PUSH_CIRCLE_ONE() )
 		{
 			m_text_typer.ReleaseWaiting();
 		}

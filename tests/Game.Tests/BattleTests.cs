@@ -968,11 +968,13 @@ public class BattleTests
         var talk = Get<GameObject>("m_talk_canvas");
         Assert.True(talk.activeSelf);
         Assert.Equal("Dark Dragon", GameObject.FindGameObjectWithTag("Battle/Talk/Title").GetComponent<UnityEngine.UI.Text>().text);
-        // The text types out and waits for a tap; the tap clears the talk and the battle goes on to the commands.
+        // The text types out and waits for a tap (or the pad's circle, Z); it clears the talk and the battle goes on to
+        // the commands.
         for (int i = 0; i < 120; i++) StandIn.Step();
         Assert.Equal(61, Get<int>("m_turn_state"));
         Assert.Equal("Begone, child of man.", GameObject.FindGameObjectWithTag("Battle/Talk/Text").GetComponent<UnityEngine.UI.Text>().text);
-        Tap();
+        Pad(KeyCode.Z);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") != 61, 20));
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
         Assert.False(talk.activeSelf);
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
