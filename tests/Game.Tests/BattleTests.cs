@@ -453,10 +453,10 @@ public class BattleTests
         Fighters(1, 1);
         var e = m_enemies[0];
         Call("TurnCalcInitialize");
-        int Pick(int _turn)
+        int Pick(int _turn, bool _at_action = false)
         {
             Get<int[]>("exInt")[10] = _turn;
-            Call("Auto_CalcAction", 1, false, false);
+            Call("Auto_CalcAction", 1, _at_action, false);
             return Call<int>("Auto_GetSkillID");
         }
 
@@ -465,6 +465,10 @@ public class BattleTests
         e.CalcDamage(m_scene, 60, false, ref dead, false);
         Assert.Equal(1, Pick(1));           // HP 40%
         Assert.Equal(2, Pick(3));           // both hold: the later one in the table
+        // Picked again at its action's time (TurnCalc_Proc_Prev), a first-timing skill is left out.
+        m_load.m_skill_i[2, LoadDataManager.SKILL_I_TIMING] = LoadDataManager.SKILL_I_TIMING_FIRST;
+        Assert.Equal(1, Pick(3, true));
+        m_load.m_skill_i[2, LoadDataManager.SKILL_I_TIMING] = LoadDataManager.SKILL_I_TIMING_DEFAULT;
         e.CalcRecovary(m_scene, 60);
         Assert.Equal(2, Pick(4));
         Assert.Equal(0, Pick(2));
@@ -964,11 +968,13 @@ public class BattleTests
         var talk = Get<GameObject>("m_talk_canvas");
         Assert.True(talk.activeSelf);
         Assert.Equal("Dark Dragon", GameObject.FindGameObjectWithTag("Battle/Talk/Title").GetComponent<UnityEngine.UI.Text>().text);
-        // The text types out and waits for a tap; the tap clears the talk and the battle goes on to the commands.
+        // The text types out and waits for a tap (or the pad's circle, Z); it clears the talk and the battle goes on to
+        // the commands.
         for (int i = 0; i < 120; i++) StandIn.Step();
         Assert.Equal(61, Get<int>("m_turn_state"));
         Assert.Equal("Begone, child of man.", GameObject.FindGameObjectWithTag("Battle/Talk/Text").GetComponent<UnityEngine.UI.Text>().text);
-        Tap();
+        Pad(KeyCode.Z);
+        Assert.True(StepUntil(() => Get<int>("m_turn_state") != 61, 20));
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
         Assert.False(talk.activeSelf);
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
@@ -979,10 +985,14 @@ public class BattleTests
     {
         var log = new System.Collections.Generic.List<string>();
         StartBattle(log, 0, 0, 1);
+        m_save.m_chara_sh[1, 0] = 3;            // Lia knows Heal
         int gold = m_save.User_GetGold();
         m_states.Clear();
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
         StandIn.Step();
+        var allen = m_scene.GetPlayerData(0);
+        bool dead = false;
+        allen.CalcDamage(m_scene, allen.Status_GetHP() - 40, false, ref dead, false);
         Click(GameObject.FindGameObjectWithTag("Battle/Button/Option/Auto_2"));
         int frame = 0;
         Assert.True(StepUntil(() =>
@@ -991,6 +1001,7 @@ public class BattleTests
             return Get<int>("m_turn_state") == 10;
         }, 20000), string.Join(",", m_states));
         Assert.DoesNotContain(5, m_states);     // no target was chosen by hand
+        Assert.True(allen.Status_GetHP() > 40);  // below half HP, Lia (recovery intent 2) healed him
         Assert.Equal(m_scene.GetEnemyCount(), m_scene.GetEnemyDeadCount());
         Assert.Equal(gold + 3 * m_scene.GetEnemyDeadCount(), m_save.User_GetGold());
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
