@@ -667,6 +667,9 @@ public class BattleTests
         Assert.False(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.戦闘));
         Assert.True(StepUntil(() => { if (ok.gameObject.activeInHierarchy && ok.interactable) Click(ok.gameObject); return Get<int>("m_turn_state") == 4; }));
         Assert.True(EventManager.Instance.CheckFlag((int)EventManager.eEV_FR_OPEN.戦闘));
+        // The turn order's icons stand at their own guides, Allen's apart from the dragon's.
+        Transform icons = GameObject.FindGameObjectWithTag("Battle/Order/Parent").transform.Find("ImageSpace");
+        Assert.NotEqual(icons.Find("player0").position, icons.Find("enemy0").position);
 
         // Won (the dragon weakened), the battle's end returns to the map it started from, where the event asks again.
         m_save = SaveDataManager.Instance;
