@@ -28,7 +28,11 @@ public class BattleTests
         root.AddComponent<MaterialManager>();
         m_load = root.AddComponent<LoadDataManager>();
         m_save = root.AddComponent<SaveDataManager>();
+        Setting(list, Resources.Load<EventManagerObject>(ScriptableObjectList.RESOURCE_PATH + "EventManagerObject"));
+        Setting(list, Resources.Load<MessageManagerObject>(ScriptableObjectList.RESOURCE_PATH + "MessageManagerObject"));
+        root.AddComponent<BelraLor_System>();
         root.AddComponent<EventManager>();
+        root.AddComponent<MessageManager>();
         root.AddComponent<AudioManager>();
         root.AddComponent<UIManager>();
         root.AddComponent<LocaleManager>();
@@ -431,6 +435,23 @@ public class BattleTests
         pi[0, 0, 5] = 0;
         pi[0, 0, 2] = 0;
         Assert.False(Fires(BattleScene.ePassiveTiming.BattleStart, 0));
+
+        // The shipped passives 0-2 (Bin/ev_data) do what their texts say, always on.
+        LocaleManager.Instance.m_now_language = eLocaleLanguage.EN;
+        m_load.LoadDataEvent("PASSIVE");
+        for (int i = 0; i < 3; i++) m_load.m_enemy_passive[1, i] = i;
+        Fighters(1, 1);
+        e = m_enemies[0];
+        e.Status_AddDefaultAttack(100 - e.Status_GetDefaultAttack());
+        m_players[0].Status_AddDefaultAttack(200 - m_players[0].Status_GetDefaultAttack());
+        UnityEngine.Random.InitState(1);
+        int damage = Hit(m_players[0], e);
+        for (int i = 0; i < 5 && !Call<bool>("Passive_Check_All", BattleScene.ePassiveTiming.Always, 0); i++) { }
+        UnityEngine.Random.InitState(1);
+        Assert.InRange(Hit(m_players[0], e), damage * 9 / 10 - 1, damage * 9 / 10 + 1);
+        e.Status_AddDefaultGuard(100 - e.Status_GetDefaultGuard());
+        Assert.Equal(new[] { "Damage taken -10%", "Attack +" + (e.Status_GetAttackValue(m_scene) - 100) + "%", "Guard +" + (e.Status_GetGuardValue(m_scene) - 100) + "%" },
+            new[] { m_load.Passive_GetText(0), m_load.Passive_GetText(1), m_load.Passive_GetText(2) });
     }
 
     [Fact]
