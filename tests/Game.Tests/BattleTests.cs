@@ -1011,6 +1011,10 @@ public class BattleTests
         Click(Call<GameObject>("Cmd_GetSkillBtn"));
         Assert.True(StepUntil(() => Get<int[]>("exInt")[0] == 1, 60));
         Assert.False(Get<bool>("m_skill_list_active"));
+        var blink = new System.Collections.Generic.HashSet<Color>();   // the highlighted command blinks (the shipped flash settings)
+        for (int i = 0; i < 20; i++) { StandIn.Step(); blink.Add(Call<GameObject>("Cmd_GetSkillBtn").GetComponent<UnityEngine.UI.Image>().color); }
+        Assert.True(blink.Count > 5);
+        Assert.Equal(Color.white, Call<GameObject>("Cmd_GetAttackBtn").GetComponent<UnityEngine.UI.Image>().color);   // the one left, as it was
         Click(Call<GameObject>("Cmd_GetSkillBtn"));
         Assert.True(StepUntil(() => Get<GameObject>("m_skillCanvas").activeSelf, 60));
         StandIn.Step();
