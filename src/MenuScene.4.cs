@@ -433,7 +433,9 @@ public partial class MenuScene : UnityEngine.MonoBehaviour {
 
 		//--------
 
-		m_quest_hard.RequestListPorc(0, 0, () => { return GameObject.FindGameObjectWithTag("Menu/Quest/ListContent").GetComponent<QuestScrollList>(); });
+		// Z with the claim button shown is the claim's: the list's own Z click would cancel it below.
+		m_quest_hard.RequestListPorc(0, 0, () => { return GameObject.FindGameObjectWithTag("Menu/Quest/ListContent").GetComponent<QuestScrollList>(); },
+			GamePadController.PUSH_CIRCLE_ONE() && GetGameObjectToIndex(1).activeSelf);
 
 		//--------
 

@@ -354,9 +354,10 @@ public class MenuTests
 		Tap(menu, "check_space/window/ok");
 		Assert.False(Screen(menu).Find("check_space").gameObject.activeSelf);
 
-		// Room made: the reward window shows, the weapon is in the bag and the quest is on the rewarded tab.
+		// Room made, Z claims: the reward window shows, the weapon is in the bag and the quest is on the rewarded tab.
 		save.Item_Release(0, kept[kept.Count - 1]);
-		Tap(menu, "Panel_2/GetButton");
+		Key(KeyCode.Z);
+		StandIn.Step();
 		Assert.True(Screen(menu).Find("GetWindow").gameObject.activeSelf);
 		Assert.Equal(1, save.m_quest_by[q, SaveDataManager.QUEST_KIND_BY_REWARD]);
 		Assert.Equal(weapon, save.Item_GetID(0, kept[kept.Count - 1]));
