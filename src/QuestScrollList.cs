@@ -156,7 +156,8 @@ public class QuestScrollList : ScrollListController
 					}
 					break;
 				case (int)eQuestListKind.DONE:
-					if (save_data.m_quest_by[ii, (int)eQuestSaveDataIndexKind.CLEAR] == (int)eQuestClearFlagState.NOT)
+					// The cleared tab holds the quests whose reward is still to be claimed; a claimed one is on the rewarded tab.
+					if (save_data.m_quest_by[ii, (int)eQuestSaveDataIndexKind.CLEAR] == (int)eQuestClearFlagState.NOT || save_data.m_quest_by[ii, (int)eQuestSaveDataIndexKind.S_REWORD] == (int)eQuestAchivementFlagState.DONE)
 					{// クリアしてないなら作らない
 						continue;
 					}

@@ -218,7 +218,7 @@ public class TitleMenuTests
 		save.Quest_SetClearActive(7, true);
 		save.Quest_SetRewardActive(7, true);                      // reward taken
 		Assert.Equal(new List<int> { 2 }, QuestList(0));
-		Assert.Equal(new List<int> { 5, 7 }, QuestList(1));
+		Assert.Equal(new List<int> { 5 }, QuestList(1));
 		Assert.Equal(new List<int> { 7 }, QuestList(2));
 
 		Assert.Equal(1, save.Quest_GetNewCount(0));
