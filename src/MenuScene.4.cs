@@ -271,6 +271,7 @@ public partial class MenuScene : UnityEngine.MonoBehaviour {
 		// With no entries, the detail area is hidden and the quest data is never read by _index.
 		data_tr.gameObject.SetActive(_length > 0);
 		if(_length == 0) {
+			GetGameObjectToIndex(1).SetActive(false);	// nothing to claim
 			return;
 		}
 

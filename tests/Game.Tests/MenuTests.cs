@@ -365,6 +365,7 @@ public class MenuTests
 		Tap(menu, "GetWindow/Window/close");
 		Assert.False(Screen(menu).Find("GetWindow").gameObject.activeSelf);
 		Assert.Equal(QuestScrollList.GetListEmptyWhenText(1), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);   // off the cleared tab: no second claim
+		Assert.False(Screen(menu).Find("Panel_2/GetButton").gameObject.activeSelf);                     // nor a claim button over the empty tab
 		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Right", 30);
 		Assert.Equal(2, (int)Get(menu, "m_quest_tab_kind"));
 		Assert.Equal(data.Quest_GetName(q), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);
