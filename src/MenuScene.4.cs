@@ -271,6 +271,7 @@ public partial class MenuScene : UnityEngine.MonoBehaviour {
 		// With no entries, the detail area is hidden and the quest data is never read by _index.
 		data_tr.gameObject.SetActive(_length > 0);
 		if(_length == 0) {
+			GetGameObjectToIndex(1).SetActive(false);	// nothing to claim
 			return;
 		}
 
@@ -433,7 +434,9 @@ public partial class MenuScene : UnityEngine.MonoBehaviour {
 
 		//--------
 
-		m_quest_hard.RequestListPorc(0, 0, () => { return GameObject.FindGameObjectWithTag("Menu/Quest/ListContent").GetComponent<QuestScrollList>(); });
+		// Z with the claim button shown is the claim's: the list's own Z click would cancel it below.
+		m_quest_hard.RequestListPorc(0, 0, () => { return GameObject.FindGameObjectWithTag("Menu/Quest/ListContent").GetComponent<QuestScrollList>(); },
+			GamePadController.PUSH_CIRCLE_ONE() && GetGameObjectToIndex(1).activeSelf);
 
 		//--------
 

@@ -354,15 +354,18 @@ public class MenuTests
 		Tap(menu, "check_space/window/ok");
 		Assert.False(Screen(menu).Find("check_space").gameObject.activeSelf);
 
-		// Room made: the reward window shows, the weapon is in the bag and the quest is on the rewarded tab.
+		// Room made, Z claims: the reward window shows, the weapon is in the bag and the quest is on the rewarded tab.
 		save.Item_Release(0, kept[kept.Count - 1]);
-		Tap(menu, "Panel_2/GetButton");
+		Key(KeyCode.Z);
+		StandIn.Step();
 		Assert.True(Screen(menu).Find("GetWindow").gameObject.activeSelf);
 		Assert.Equal(1, save.m_quest_by[q, SaveDataManager.QUEST_KIND_BY_REWARD]);
 		Assert.Equal(weapon, save.Item_GetID(0, kept[kept.Count - 1]));
 		Assert.NotEqual(gold, save.User_GetGold());
 		Tap(menu, "GetWindow/Window/close");
 		Assert.False(Screen(menu).Find("GetWindow").gameObject.activeSelf);
+		Assert.Equal(QuestScrollList.GetListEmptyWhenText(1), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);   // off the cleared tab: no second claim
+		Assert.False(Screen(menu).Find("Panel_2/GetButton").gameObject.activeSelf);                     // nor a claim button over the empty tab
 		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Right", 30);
 		Assert.Equal(2, (int)Get(menu, "m_quest_tab_kind"));
 		Assert.Equal(data.Quest_GetName(q), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);
