@@ -145,8 +145,8 @@ public static class ConstantName
 	/// </summary>
 	public static Color GetTextColor_StatusUp()
 	{
-		// QUESTION: the rise colour is not in the code; the blue above is used until it is known.
-		return GetTextColor_Blue();
+		// Red, as the battle's status font for a value above its base (BattleScene.3.2.cs).
+		return GetTextColor_Red();
 	}
 
 	/// <summary>
@@ -154,7 +154,7 @@ public static class ConstantName
 	/// </summary>
 	public static Color GetTextColor_StatusDown()
 	{
-		// QUESTION: the fall colour is not in the code; the red above is used until it is known.
-		return GetTextColor_Red();
+		// Blue, as the battle's status font for a value below its base (BattleScene.3.2.cs).
+		return GetTextColor_Blue();
 	}
 }

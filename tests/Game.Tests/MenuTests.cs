@@ -294,6 +294,7 @@ public class MenuTests
 		UIManager.RequestBtnClick(row.gameObject);
 		for (int i = 0; i < 3; i++) StandIn.Step();
 		Assert.Equal(after.ToString(), attack.Find("after").GetComponent<Text>().text);
+		Assert.Equal(after > before ? Color.red : Color.blue, attack.Find("after").GetComponent<Text>().color);   // a rise red, a fall blue (the battle's status fonts)
 		Assert.NotEqual(sword, save.m_chara_sh[0, SaveDataManager.CHARA_KIND_SH_WEAPON]);
 
 		// The second tap equips it and goes back to the character's equipment page, which shows it.
