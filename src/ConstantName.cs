@@ -110,8 +110,8 @@ public static class ConstantName
 	/// </summary>
 	public static Color GetTextColor_Default()
 	{
-		// QUESTION: the prefab's normal text colour is not in the code; white is what the code
-		// uses for the normal (not greyed) state of buttons and icons.
+		// White, as the battle's status font for a value equal to its base (BattleScene.3.2.cs),
+		// where the equip and shop previews use this colour.
 		return Color.white;
 	}
 
