@@ -138,7 +138,7 @@ public class LoadingManager : MonoBehaviour
 	 * @brief	Action無しで表示
 	 * @param	_isGaugeShow	ゲージを表示するか
 	 */
-	// QUESTION: MapScene calls InitAction() with no arguments; whether those loads show the gauge is not in the code (true as TitleScene's map load).
+	// Shown by default, as m_gauge_show starts (MapScene and BattleScene call InitAction() with no arguments).
 	public void InitAction( bool _isGaugeShow = true, bool _isAfterHideCansel = false )
 	{
 		m_load_action = null;
