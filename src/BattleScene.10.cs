@@ -285,6 +285,15 @@ public partial class BattleScene : BaseScene {
 		case (int)sActionViewController.eKind.COMBO:
 			view_name = LocaleTextNames.GetLocaleText((int)LocaleTextNames.eKind.Continuous);
 			break;
+		case (int)sActionViewController.eKind.GUARD:
+			view_name = LocaleTextNames.GetLocaleText(LocaleTextNames.BATTLE_VIEW_GUARD_ID);
+			break;
+		case (int)sActionViewController.eKind.SP_SHORT:
+			view_name = LocaleTextNames.GetLocaleText(LocaleTextNames.BATTLE_VIEW_SP_SHORT_ID);
+			break;
+		case (int)sActionViewController.eKind.SILENCE:
+			view_name = LocaleTextNames.GetLocaleText(LocaleTextNames.BATTLE_VIEW_SILENCE_ID);
+			break;
 		case (int)sActionViewController.eKind.ATTACK:
 			view_name = LocaleTextNames.GetLocaleText((int)LocaleTextNames.eKind.Attack);
 			break;

@@ -2031,6 +2031,9 @@ public partial class BattleScene : BaseScene
             SKILL = ACTION_VIEW_KIND_SKILL,
             PASSIVE = ACTION_VIEW_KIND_PASSIVE,
             BUFF = ACTION_VIEW_KIND_BUFF,
+            GUARD = ACTION_VIEW_KIND_GUARD,
+            SP_SHORT = ACTION_VIEW_KIND_SP_SHORT,
+            SILENCE = ACTION_VIEW_KIND_SILENCE,
             // QUESTION: no caller passes these kinds, so their numbers can't be worked out; they
             // are only kept apart from the ACTION_VIEW_KIND_* values (0 to 9).
             CHECK = 10,

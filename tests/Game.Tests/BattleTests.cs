@@ -339,14 +339,19 @@ public class BattleTests
 
         int sp = p.Status_GetSP();
         Assert.True(sp < 200);
+        // The popup queued last names what stopped the skill.
+        string Popup() => System.Linq.Enumerable.Last(Get<System.Collections.Generic.List<BattleScene.sTurnViewData>>("m_turn_view_list"),
+            v => v.m_view_kind == (int)BattleScene.sTurnViewData.eKind.ACTION_VIEW).m_text;
         Assert.Equal(0, Act(1));             // too little SP: nothing happens
         Assert.Equal(sp, p.Status_GetSP());
+        Assert.Equal(LocaleTextNames.GetLocaleText(LocaleTextNames.BATTLE_VIEW_SP_SHORT_ID), Popup());
         p.Status_AddSP(200 - sp);
         Assert.True(Act(1) > 0);             // paid
         Assert.Equal(0, p.Status_GetSP());
         p.Status_AddSP(200);
         p.Buff_SetActive(m_scene, BattleScene.eBuffKind.Silence, 3, 1);
         Assert.Equal(0, Act(1));             // silenced
+        Assert.Equal(LocaleTextNames.GetLocaleText(LocaleTextNames.BATTLE_VIEW_SILENCE_ID), Popup());
         Assert.Equal(200, p.Status_GetSP());
         Assert.True(Act(0) > 0);             // the normal attack still lands
     }
