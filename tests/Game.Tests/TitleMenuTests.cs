@@ -295,6 +295,7 @@ public class TitleMenuTests
 			Assert.True(buttons.gameObject.activeInHierarchy);
 			Assert.False(buttons.Find("continue").gameObject.activeSelf);
 			Assert.False(buttons.Find("loadgame").gameObject.activeSelf);
+			Assert.Equal(LocaleTextNames.GetLocaleText(LocaleTextNames.TITLE_NEW_GAME_ID), buttons.Find("newgame").GetComponentInChildren<Text>().text);   // its caption, from the view's LocaleText
 			Press(title, "CanvasMain/MainGroup/btn_space/newgame");
 			Assert.True(title.transform.Find("CanvasEula").gameObject.activeSelf);
 			// The consent's cursor starts on the policy (check) above Yes, beside which No sits; arrows move it, Z presses Yes.
