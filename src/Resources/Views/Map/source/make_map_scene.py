@@ -17,6 +17,7 @@ def c(t, **fields):
     return d
 
 def text(name, tag=None): return node(name, [c("Text")], tag=tag)
+def label(name, text_id): return node(name, [c("LocaleText", m_textID=text_id)])   # a static caption: LocaleTextNames id
 def img(name, tag=None, children=None): return node(name, [c("Image")], children, tag=tag)
 def btn(name, unique, children=None, tag=None):
     return node(name, [c("Image"), c("Button"), c("ButtonController", ActionType="Unique", UniqueType=unique, SeCancel=True)], children, tag=tag)
@@ -105,11 +106,11 @@ shop_list = node("List", [c("RectTransform")], [
             img("ListCursor", children=[img("arrow")])]),
         node("Data", [c("RectTransform")], [text("Confirm", "Map/Shop/List/Data/Confirm"), text("PriceText", "Map/Shop/List/Data/PriceText"),
                                             at(btn("Yes", "Menu_Common_Yse"), 0, -300)]),
-        node("Cancel", [c("RectTransform")], [node("Space", [c("RectTransform")], [text("Text", "Map/Shop/List/Cancel/Text"), at(btn("Close", "Menu_Back"), 0, -300)],
+        node("Cancel", [c("RectTransform")], [node("Space", [c("RectTransform")], [text("Text", "Map/Shop/List/Cancel/Text"), at(btn("Close", "Menu_Back", [label("text", 273)]), 0, -300)],
                                                    tag="Map/Shop/List/Cancel/Space")])])])
 
 status = node("Status", [c("RectTransform")], [node("window", [c("RectTransform")], [
-    text("title"), text("non_equ_text"), scroll_text("scroll_view"), node("space", [c("RectTransform")], [
+    text("title"), label("non_equ_text", 469), scroll_text("scroll_view"), node("space", [c("RectTransform")], [
         node("space_%d" % i, [c("RectTransform")], [node("icon", [c("RectTransform")], [img("chara")]), text("prev"), text("next")])
         for i in range(1, 11)])])])
 
@@ -126,14 +127,14 @@ shop = node(SHOP, [c("Canvas"), c("RectTransform", anchoredPosition={"x": 960, "
     node("back_button_space", [c("RectTransform")], [btn("BackButton", "Menu_Back")]),
     text("HaveMoneyText", "Map/Shop/HaveMoneyText"),
     node("Header", [c("RectTransform")]),
-    node("Choise", [c("RectTransform")], [at(btn("Buy", "Shop_Buy"), 0, -100), at(btn("Sell", "Shop_Sell"), 0, -220)]),
+    node("Choise", [c("RectTransform")], [at(btn("Buy", "Shop_Buy", [label("text", 83)]), 0, -100), at(btn("Sell", "Shop_Sell", [label("text", 84)]), 0, -220)]),
     shop_list,
     node("Count", [c("RectTransform")], [count_view]),
     node("Check", [c("RectTransform")], [check_view]),
     status] + [img("Cursor_%d" % i) for i in range(6)])
 
 ui = node("MapUI", [c("CanvasGroup")], [node("CanvasMapUI", [c("Canvas")], [node("Panel", [c("RectTransform")], [
-    btn("check_button", "Map_FrontCheck"), btn("menu_btn", "Map_GotoMenu"),
+    btn("check_button", "Map_FrontCheck"), btn("menu_btn", "Map_GotoMenu", [label("text", 356)]),
     node("minimap_area", [c("RectTransform")], [node("small", [c("RectTransform")], [
         node("mask", [c("RectTransform")], [node("map_image", [c("Image"), c("CanvasGroup"), c("Button"),
                                                                c("ButtonController", ActionType="Unique", UniqueType="Map_Minimap", SeCancel=True)],
