@@ -223,6 +223,7 @@ public class MenuTests
 		cache.m_escapeUse = false;
 		MenuScene menu = OpenMenu(scene);
 		Assert.True(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/escape").gameObject.activeSelf);
+		Assert.Equal(LocaleTextNames.GetLocaleText(LocaleTextNames.MENU_TOP_BTN_ESCAPE_ID), Screen(menu).Find("Panel_1/ButtonSpace/Button_5/escape").GetComponent<Text>().text);
 		Assert.False(Screen(menu).Find("Panel_1/ButtonSpace/Button_5/warp").gameObject.activeSelf);
 		Assert.False(Escape(menu).interactable);
 		Tap(menu, "Panel_3/BackButton");

@@ -18,6 +18,9 @@ def c(t, **fields):
     return d
 
 def text(name, tag=None): return node(name, [c("Text")], tag=tag)
+def label(tid, name="text"):
+    """A static caption: its LocaleText shows LocaleTextNames' text tid in the language running."""
+    return node(name, [c("LocaleText", m_textID=tid)])
 def img(name, tag=None, children=None, size=None):
     comps = [c("Image")]
     if size: comps.insert(0, c("RectTransform", sizeDelta={"x": size[0], "y": size[1]}))
@@ -34,9 +37,10 @@ def pair(yes, no):
 
 COLUMN = [c("RectTransform"), c("VerticalLayoutGroup")]   # stacks the children from the top, as the title's btn_space
 
-def btn(path, unique, children=None, tag=None, active=True):
+def btn(path, unique, children=None, tag=None, active=True, caption=None):
     """A Button whose editor-wired click calls its ButtonController (path: from the canvas root)."""
     name = path.split("/")[-1]
+    if caption is not None: children = (children or []) + [label(caption)]
     return node(name, [c("Image"), c("Button", m_OnClick=["@%s:ButtonController.ButtonProc" % path]),
                        c("ButtonController", ActionType="Unique", UniqueType=unique, SeCancel=True)], children, tag=tag, active=active)
 
@@ -58,18 +62,19 @@ write("canvas_menu_bg", node("canvas_menu_bg", [c("Canvas")], [img("Back")]),
 #---------------------------------------------------------------- the top menu
 # Top buttons: Button_0 status, _1 items, _2 party, _3 system (opens SystemSelect: options, save, load), _4 quests
 # (hukidasi: new quests), _5 escape (dungeons) / warp (field), _6 help, _7 in-app shop; the camp itself restarts the
-# characters' level display.
+# characters' level display. Captions: LocaleTextNames.MENU_TOP_BTN_* (the escape / warp button's own texts).
 top_btns = ["Menu_Top_Chara", "Menu_Top_Item", "Menu_Top_Party", "Menu_Top_System", "Menu_Top_Quest", "Menu_Top_TitleBack",
             "Menu_Top_NULL", "Menu_Top_Shop"]
+top_captions = [347, 348, 349, 352, 350, None, 354, 353]
 B = "Panel_1/ButtonSpace/"
 buttons = []
 for i, u in enumerate(top_btns):
     kids = None
     if i == 4: kids = [img("hukidasi", children=[text("text")])]
-    if i == 5: kids = [text("escape"), text("warp")]
-    buttons.append(btn(B + "Button_%d" % i, u, kids))
-sys_btns = [btn("Panel_1/SystemSelect/" + n, u) for n, u in
-            [("Config", "Menu_Top_Sys_Config"), ("Save", "Menu_Top_Sys_Save"), ("Load", "Menu_Top_Sys_Load")]]
+    if i == 5: kids = [label(351, "escape"), label(355, "warp")]
+    buttons.append(btn(B + "Button_%d" % i, u, kids, caption=top_captions[i]))
+sys_btns = [btn("Panel_1/SystemSelect/" + n, u, caption=t) for n, u, t in
+            [("Config", "Menu_Top_Sys_Config", 2), ("Save", "Menu_Top_Sys_Save", 3), ("Load", "Menu_Top_Sys_Load", 4)]]
 
 # One level display per character id (EntryController.m_id 0..9, MenuScene's m_eff_indexs).
 chara_data = [node("chara_%d" % i, [c("RectTransform"), c("EntryController", m_id=i)],
@@ -92,8 +97,8 @@ top = node("canvas_menu_top", [
     node("Panel_2", children=[text("Time", "Menu/Top/Time"), text("Gold", "Menu/Top/Gold"), text("Place", "Menu/Top/Place")]),
     node("Panel_3", children=[btn("Panel_3/BackButton", "Menu_Back")]),
     node("check_space", children=[node("window", children=[text("text"), btn("check_space/window/yes", "Menu_Common_Yse", [text("text")])])]),
-    node("escape_space", children=[node("window", children=[text("text")] + pair(btn("escape_space/window/yes", "Menu_Common_Yse"),
-                                                                                   btn("escape_space/window/no", "Menu_Common_No")))]),
+    node("escape_space", children=[node("window", children=[text("text")] + pair(btn("escape_space/window/yes", "Menu_Common_Yse", caption=427),
+                                                                                   btn("escape_space/window/no", "Menu_Common_No", caption=428)))]),
     node("warp_space", children=[
         node("warp_window", children=[
             node("Scroll View", [c("RectTransform"), c("ScrollRectCustom")], [
@@ -102,10 +107,10 @@ top = node("canvas_menu_top", [
                                  c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                    TrakingTarget="@warp_space/warp_window/ListCursor", ChildAnimationTarget="@warp_space/warp_window/ListCursor/arrow")])]),
             img("ListCursor", children=[img("arrow")])]),
-        node("check_window", children=[text("text")] + pair(btn("warp_space/check_window/yes", "Menu_Common_Yse"),
-                                                             btn("warp_space/check_window/no", "Menu_Common_No")))]),
+        node("check_window", children=[text("text")] + pair(btn("warp_space/check_window/yes", "Menu_Common_Yse", caption=431),
+                                                             btn("warp_space/check_window/no", "Menu_Common_No", caption=432)))]),
     node("tutorial", children=[node("window", children=[
-        btn("tutorial/window/ok", "Menu_Common_Yse"),
+        btn("tutorial/window/ok", "Menu_Common_Yse", caption=509),
         node("scroll_view", [c("RectTransform"), c("ScrollRectCustom", content="@tutorial/window/scroll_view/content")],
              [node("content", children=[node("text", [c("Text"), c("JpnHyphenation")])])])])])]
     + [img("cursor_%d" % i) for i in range(7)])
