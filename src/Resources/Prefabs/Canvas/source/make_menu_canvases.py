@@ -140,8 +140,9 @@ def wire_clicks(n, path=""):
         wire_clicks(ch, (path + "/" if path else "") + ch["name"])
     return n
 
-def b(name, unique, children=None, tag=None, active=True):
-    """A button (clicks wired afterwards by wire_clicks)."""
+def b(name, unique, children=None, tag=None, active=True, caption=None):
+    """A button (clicks wired afterwards by wire_clicks); caption: its LocaleTextNames text id."""
+    if caption is not None: children = (children or []) + [label(caption)]
     return node(name, [c("Image"), c("Button"), c("ButtonController", ActionType="Unique", UniqueType=unique, SeCancel=True)],
                 children, tag=tag, active=active)
 
@@ -164,7 +165,7 @@ def item_view(name, extra=None):
 
 def tutorial():
     return node("tutorial", children=[node("window", children=[
-        b("ok", "Menu_Common_Yse"),
+        b("ok", "Menu_Common_Yse", caption=509),
         node("scroll_view", [c("RectTransform"), c("ScrollRectCustom", content="@tutorial/window/scroll_view/content")],
              [node("content", children=[node("text", [c("Text"), c("JpnHyphenation")])])])])])
 
@@ -202,7 +203,7 @@ chara = node("canvas_chara", [c("Canvas"), c("GraphicRaycaster"), hard(5, [
     node("Panel_2", children=[
         text("PageCount", "Menu/Char/PageCount"),
         img("PageCursol", tag="Menu/Char/PageCursol"),
-        img("UnderBand", tag="Menu/Char/UnderBand"),
+        img("UnderBand", tag="Menu/Char/UnderBand", children=[label(6)]),
         img("BackHide", tag="Menu/Char/BackHide"),
         node("PageStatus", children=status, tag="Menu/Char/PageStatus"),
         node("PageEquip", children=equip_page, tag="Menu/Char/PageEquip"),
@@ -213,13 +214,13 @@ chara = node("canvas_chara", [c("Canvas"), c("GraphicRaycaster"), hard(5, [
         node("ValueWindowButton", [c("RectTransform"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                                          TrakingTarget="@Panel_2/SlotCursor")],
              [b("EquipButton_%d" % i, "Menu_Common_Slot_%d" % i) for i in range(3)], tag="Menu/Char/ValueWindowButton"),
-        node("DefaultButtonSpace", COLUMN, [b("PageButton", "Menu_Char_Change"), b("SkillButton", "Menu_Char_Skill"),
-                                             b("GodsButton", "Menu_Char_Gods"), b("StrengthButton", "Menu_Char_Equip_Strength")],
+        node("DefaultButtonSpace", COLUMN, [b("PageButton", "Menu_Char_Change", caption=28), b("SkillButton", "Menu_Char_Skill", caption=23),
+                                             b("GodsButton", "Menu_Char_Gods", caption=24), b("StrengthButton", "Menu_Char_Equip_Strength", caption=26)],
              tag="Menu/Char/DefaultButtonSpace"),
         node("EquipButtonSpace", tag="Menu/Char/EquipButtonSpace"),
-        b("ChangeButton", "Menu_Char_Equip_Change", tag="Menu/Char/ChangeButton")]),
+        b("ChangeButton", "Menu_Char_Equip_Change", tag="Menu/Char/ChangeButton", caption=27)]),
     node("Panel_3", children=[b("BacKButton", "Menu_Back")]),
-    node("CheckWindow", children=[node("window", children=[text("text"), b("confirm", "Menu_Common_Yse")])], tag="Menu/Char/CheckWindow"),
+    node("CheckWindow", children=[node("window", children=[label(358), b("confirm", "Menu_Common_Yse", caption=359)])], tag="Menu/Char/CheckWindow"),
     tutorial()] + [img("cursor_%d" % i) for i in range(5)])
 write("canvas_chara", wire_clicks(chara), "The camp menu's character pages (MenuScene.Chara_*): status values, the equipment in use, "
       "the passives, the character switch arrows and the equipment slot buttons, found by the tags and paths MenuScene uses.")
@@ -243,7 +244,7 @@ equip = node("canvas_equip", [c("Canvas"), c("GraphicRaycaster"), hard(2, [[], [
     node("StatusWindow", children=[node("StatusSpace", children=sta)], tag="Menu/Equip/StatusWindow"),
     node("DataWindow", children=[item_view("EquipWindow")], tag="Menu/Equip/DataWindow"),
     node("Panel", children=[
-        b("ChangeButton", "Menu_Common_Change"),
+        b("ChangeButton", "Menu_Common_Change", caption=37),
         node("DataListSpace", children=[
             node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
                 node("Content", [c("RectTransform"), c("GridLayoutGroup"),
@@ -253,18 +254,18 @@ equip = node("canvas_equip", [c("Canvas"), c("GraphicRaycaster"), hard(2, [[], [
             img("ListCursor", children=[img("arrow")])])]),
     node("Panel_BackBtn", children=[b("BacKButton", "Menu_Back")]),
     node("CheckWindow", children=[node("Space", children=[node("window", children=[
-        text("Text", "Menu/Equip/CheckWindow/Text")] + pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))],
+        text("Text", "Menu/Equip/CheckWindow/Text")] + pair(b("yes", "Menu_Common_Yse", caption=35), b("no", "Menu_Common_No", caption=36)))],
         tag="Menu/Equip/CheckWindow/Space")])] + [img("cursor_%d" % i) for i in range(2)])
 write("canvas_equip", wire_clicks(equip), "The camp menu's equipment change (MenuScene.Equip_*): the owned items of the chosen slot's "
       "kind, the chosen item's view, each status before and with it, the detail and check windows.")
 
 #---------------------------------------------------------------- quests (MenuScene.Quest_*)
 # Tabs 0 in progress / 1 cleared (claim button) / 2 rewarded, the list (QuestScrollList), the chosen quest's text,
-# progress gauge and three rewards, the reward window and the "no room in the bag" notice.
+# progress gauge and three rewards, the reward window and the "no room in the bag" notice. Captions: QUEST_* ids.
 def rewards(): return [node("icon_%d" % (i + 1), [c("RawImage")], [text("name")]) for i in range(3)]
 qtabs = [node("tab_%d" % i, [c("Image"), c("Button"), c("ButtonTabAnimation", ActionType="Unique", UniqueType="Menu_Common_Tab_%d" % i,
                                                       SeCancel=True, AnimData=S + "ButtonTabSetting", IsInitPush=(i == 0))],
-              [img("hukidasi", children=[text("text")])] if i < 2 else None) for i in range(3)]
+              ([img("hukidasi", children=[text("text")])] if i < 2 else []) + [label(385 + i)]) for i in range(3)]
 QL = "Panel_1/DataListSpace/"
 quest = node("canvas_quest", [c("Canvas"), c("GraphicRaycaster"), hard(4, [[], ["@Panel_2/GetButton"], ["@GetWindow/Window/close"],
                                                                            ["@check_space/window/ok"]])], [
@@ -281,12 +282,13 @@ quest = node("canvas_quest", [c("Canvas"), c("GraphicRaycaster"), hard(4, [[], [
             img("ListCursor", children=[img("arrow")])]),
         node("ViewSpace", children=[text("Title"), node("quest_data", children=[
             node("flag_title", children=[node("flag_text", [c("Text")], [
-                node("gauge_bg", [c("RectTransform", sizeDelta={"x": 200, "y": 10})], [img("gauge"), node("frame", children=[text("text")])])])]),
-            node("reward_space", children=rewards())])])]),
-    node("Panel_2", children=[b("GetButton", "Menu_Quest_Get", tag="Menu/Quest/GetButton")]),
-    node("GetWindow", children=[node("Window", children=[node("reward_space", children=rewards()), b("close", "Menu_Common_Yse")])],
+                node("gauge_bg", [c("RectTransform", sizeDelta={"x": 200, "y": 10})], [img("gauge"), node("frame", children=[text("text")])])]),
+                label(472)]),
+            node("reward_space", children=rewards() + [label(471)])])])]),
+    node("Panel_2", children=[b("GetButton", "Menu_Quest_Get", tag="Menu/Quest/GetButton", caption=470)]),
+    node("GetWindow", children=[node("Window", children=[node("reward_space", children=rewards()), b("close", "Menu_Common_Yse", caption=476)])],
          tag="Menu/Quest/GetWindow"),
-    node("check_space", children=[node("window", children=[text("text"), b("ok", "Menu_Common_Yse")])]),
+    node("check_space", children=[node("window", children=[text("text"), b("ok", "Menu_Common_Yse", caption=475)])]),
     node("Panel_BackBtn", children=[b("BackButton", "Menu_Back")])] + [img("cursor_%d" % i) for i in range(4)])
 write("canvas_quest", wire_clicks(quest), "The camp menu's quests (MenuScene.Quest_*): the three tabs, the list, the chosen quest's "
       "text, progress and rewards, the claim button, the reward window and the full-bag notice.")
