@@ -8,25 +8,25 @@ sys.dont_write_bytecode = True
 here = os.getcwd()
 sys.path.insert(0, os.path.join(here, "source"))
 os.chdir(tempfile.mkdtemp())
-from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, item_view, scroll_text, tutorial, S, at, pair, COLUMN
+from make_menu_canvases import node, c, text, label, img, b, wire_clicks, hard, write, item_view, scroll_text, tutorial, S, at, pair, COLUMN
 os.chdir(here)
 
 def tagged(n, tag):
     n["tag"] = tag
     return n
 
-def tabs(count):
-    """Tab buttons tab_0.. (Menu_Common_Tab_n; RequestChangeTab presses them), the first pressed at start."""
+def tabs(captions):
+    """Tab buttons tab_0.. (Menu_Common_Tab_n; RequestChangeTab presses them), the first pressed at start; captions: their text ids."""
     return [node("tab_%d" % i, [c("Image"), c("Button"), c("ButtonTabAnimation", ActionType="Unique", UniqueType="Menu_Common_Tab_%d" % i,
-                                                          SeCancel=True, AnimData=S + "ButtonTabSetting", IsInitPush=(i == 0))])
-            for i in range(count)]
+                                                          SeCancel=True, AnimData=S + "ButtonTabSetting", IsInitPush=(i == 0))], [label(t)])
+            for i, t in enumerate(captions)]
 
-def list_space(path, tab_tag, tab_count, content_tag, script, node_prefab):
+def list_space(path, tab_tag, tab_captions, content_tag, script, node_prefab):
     """Arrows, tabs, the scrolling list (its script builds the rows) and the list cursor; path: from the canvas root."""
     return node("DataListSpace", children=[
         node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
              [b("Left", "Menu_Common_Prev"), b("Right", "Menu_Common_Next")]),
-        node("TabSpace", children=tabs(tab_count), tag=tab_tag),
+        node("TabSpace", children=tabs(tab_captions), tag=tab_tag),
         node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
             node("Content", [c("RectTransform"), c("GridLayoutGroup"),
                              c(script, SelfData=S + "ShopScrollListSetting", Node=node_prefab),
@@ -50,17 +50,17 @@ strength = node("canvas_strength", [c("Canvas"), c("GraphicRaycaster"), hard(5, 
         ["@AlreadySpace/Panel_3/yes", "@AlreadySpace/Panel_3/no"], ["@CheckWindow/window/ok"], ["@ResultSpace/Panel_4/OK"], [],
         ["@tutorial/window/ok"]])], [
     node("TopSpace", children=[
-        node("Panel_1", children=[list_space(SL, "Menu/Strength/TabSpace", 3, "Menu/Strength/ScrollContent", "ItemScrollList",
+        node("Panel_1", children=[list_space(SL, "Menu/Strength/TabSpace", [18, 19, 20], "Menu/Strength/ScrollContent", "ItemScrollList",
                                              "Prefabs/Canvas/ItemListNode")]),
         node("Panel_2", children=[tagged(item_view("ViewSpace"), "Menu/Strength/TopSpace/ViewSpace")])], tag="Menu/Strength/TopSpace"),
     node("AlreadySpace", children=[node("Panel_3", children=[
         icon_only("HeaderSpace"),
         node("DiscriptionWindow", children=[item_view("PrevSpace"), item_view("NextSpace"),
                                             node("cost_space", children=[text("cost_gold"), text("have_gold")])])] +
-        pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))], tag="Menu/Strength/AlreadySpace"),
-    node("ResultSpace", children=[node("Panel_4", children=[item_view("DescriptionWindow"), at(b("OK", "Menu_Common_Yse"), 0, -200)])],
+        pair(b("yes", "Menu_Common_Yse", caption=50), b("no", "Menu_Common_No", caption=51)))], tag="Menu/Strength/AlreadySpace"),
+    node("ResultSpace", children=[node("Panel_4", children=[item_view("DescriptionWindow"), at(b("OK", "Menu_Common_Yse", caption=53), 0, -200)])],
          tag="Menu/Strength/ResultSpace"),
-    node("CheckWindow", children=[node("window", children=[text("text"), b("ok", "Menu_Common_Yse")])],
+    node("CheckWindow", children=[node("window", children=[label(155), b("ok", "Menu_Common_Yse")])],
          tag="Menu/Strength/Already/CheckWindow"),
     node("Panel_BackBtn", children=[b("BackButton", "Menu_Back")]),
     tutorial()] + cursor_imgs(5))
@@ -82,25 +82,26 @@ item = node("canvas_item", [c("Canvas"), c("GraphicRaycaster"), hard(7, [
         [], ["@SelectSpace/ButtonSpace/" + n for n in ("dump", "strength", "equip")], ["@CheckWindow/window/ok"],
         ["@dump_space/window/yes", "@dump_space/window/no"], ["@equ_space/check_space/window/yes", "@equ_space/check_space/window/no"],
         ["@" + EQ + "chara_space/chara_%d" % (i + 1) for i in range(10)], ["@tutorial/window/ok"]])], [
-    node("Panel_1", children=[list_space(IL, "Menu/Item/ListTabSpace", 5, "Menu/Item/ListContent", "ItemScrollList",
+    node("Panel_1", children=[list_space(IL, "Menu/Item/ListTabSpace", [18, 19, 20, 44, 21], "Menu/Item/ListContent", "ItemScrollList",
                                          "Prefabs/Canvas/ItemListNode"),
-                              b("change_btn", "Menu_Common_Change")]),
+                              b("change_btn", "Menu_Common_Change", caption=463)]),
     node("Panel_2", children=[tagged(item_view("ViewSpace"), "Menu/Item/ViewSpace")]),
     node("SelectSpace", children=[
-        node("ButtonSpace", COLUMN, [b("dump", "Menu_Item_Dump"), b("strength", "Menu_Item_Strength"), b("equip", "Menu_Item_Equip")],
+        node("ButtonSpace", COLUMN, [b("dump", "Menu_Item_Dump", caption=43), b("strength", "Menu_Item_Strength", caption=42),
+                                     b("equip", "Menu_Item_Equip", caption=464)],
              tag="Menu/Item/ButtonSpace"),
         node("ButtonSpace_2", tag="Menu/Item/ButtonSpace_2")], tag="Menu/Item/SelectSpace"),
-    node("CheckWindow", children=[node("window", children=[text("text", "Menu/Item/Check/Text"), b("ok", "Menu_Common_Yse")])],
+    node("CheckWindow", children=[node("window", children=[text("text", "Menu/Item/Check/Text"), b("ok", "Menu_Common_Yse", caption=41)])],
          tag="Menu/Item/Check/Window"),
     node("dump_space", children=[node("window", children=icon_only("window")["children"] +
-                                      pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))]),
+                                      pair(b("yes", "Menu_Common_Yse", caption=32), b("no", "Menu_Common_No", caption=33)))]),
     node("equ_space", children=[
         node("sel_space", children=[
             node("chara_space", [c("RectTransform"), c("VerticalLayoutGroup"), c("ButtonItemListControll", AnimData=S + "ImageSelectSetting",
                                                        TrakingTarget="@" + EQ + "cursor", ChildAnimationTarget="@" + EQ + "cursor/arrow")],
                  [equ_row(i) for i in range(10)]),
             img("cursor", children=[img("arrow")])]),
-        node("check_space", children=[node("window", children=[text("text")] + pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))])]),
+        node("check_space", children=[node("window", children=[text("text")] + pair(b("yes", "Menu_Common_Yse", caption=466), b("no", "Menu_Common_No", caption=467)))])]),
     node("mat_space", children=[node("window", children=[node("eff_space", children=[
         node("scroll_view", [c("RectTransform"), c("ScrollRectCustom", content="@mat_space/window/eff_space/scroll_view/content")],
              [node("content", children=[text("obj_%d" % (i + 1)) for i in range(39)])])])])]),
@@ -116,10 +117,11 @@ write("canvas_item", wire_clicks(item), "The camp menu's items (MenuScene.Item_*
 KL = "Panel/DataListSpace/"
 skill = node("canvas_skill", [c("Canvas"), c("GraphicRaycaster"), hard(1, [[]])], [
     node("Panel", children=[
-        list_space(KL, "Menu/Skill/TabSpace", 2, "Menu/Skill/ListContent", "SkillUseScrollList", "Prefabs/Canvas/SkillListNode"),
+        list_space(KL, "Menu/Skill/TabSpace", [45, 21], "Menu/Skill/ListContent", "SkillUseScrollList", "Prefabs/Canvas/SkillListNode"),
         node("ViewSpace", children=[
             node("equip_icon", [c("RectTransform"), c("RawImage")], [text("name"), text("type"), text("value")]),
-            node("skill_space", children=[node("tab_area", children=[node("tab_%d" % i, children=[text("name")]) for i in range(1, 5)]),
+            node("skill_space", children=[node("tab_area", children=[node("tab_%d" % i, children=[text("name"), label(363 + i, "title")])
+                                                                     for i in range(1, 5)]),
                                           scroll_text("scroll_view")]),
             node("passive_space", children=[scroll_text("scroll_view")])], tag="Menu/Skill/ViewSpace"),
         b("BackButton", "Menu_Back")])] + cursor_imgs(1))
