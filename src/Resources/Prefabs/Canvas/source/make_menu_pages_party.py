@@ -8,7 +8,7 @@ sys.dont_write_bytecode = True
 here = os.getcwd()
 sys.path.insert(0, os.path.join(here, "source"))
 os.chdir(tempfile.mkdtemp())
-from make_menu_canvases import node, c, text, img, b, wire_clicks, hard, write, S, pair
+from make_menu_canvases import node, c, text, label, img, b, wire_clicks, hard, write, S, pair
 os.chdir(here)
 
 #---------------------------------------------------------------- party formation (PartyUIController)
@@ -17,7 +17,7 @@ os.chdir(here)
 # slot). The check dialog (single OK or yes/no), the status window (EntryController m_id 0 name .. 11 stamina) and the back
 # button. Tags as PartyUIController finds them.
 def slot(i, main):
-    header = img("header") if main else img("header", children=[text("text")])
+    header = img("header", children=[label(71)]) if main else img("header", children=[text("text")])
     return node("chara_%d" % (i + 1), children=[node("chip", [c("RawImage")]), img("element"), text("name"), text("level"),
                                                  text("hp"), header])
 
@@ -31,7 +31,7 @@ def row(name, count, main):
         node("window", children=[node("CharacterSpace", children=[slot(i, main) for i in range(count)]),
                                  node("ButtonSpace", [c("RectTransform"), c("CanvasGroup")], [select_btn(i) for i in range(count)]),
                                  img("mask")] + extra),
-        node("header", children=[img("mask")])])
+        node("header", children=[img("mask"), label(69 if main else 70)])])
 
 status = [node("name_bg", [c("Image")], [node("name", [c("Text"), c("EntryController", m_id=0)])])] + \
          [node(n, [c("Text"), c("EntryController", m_id=i + 1)]) for i, n in enumerate(
@@ -43,8 +43,8 @@ party = node("canvas_party", [
       m_mainSpace="@MainSpace", m_backupSpace="@BackupSpace", m_checkSpace="@CheckSpace", m_statusSpace="@StatusSpace",
       m_backBtnSpace="@BackSpace")], [
     img("BackHideFilter"),
-    node("Band", [c("RectTransform"), c("CanvasGroup")], [text("text")], tag="Menu/Party/Band"),
-    node("ButtonSpace", [c("RectTransform"), c("CanvasGroup")], [b("ChangeButton", "Menu_Char_Change", tag="Menu/Char/ChangeButton")],
+    node("Band", [c("RectTransform"), c("CanvasGroup")], [label(67)], tag="Menu/Party/Band"),
+    node("ButtonSpace", [c("RectTransform"), c("CanvasGroup")], [b("ChangeButton", "Menu_Char_Change", tag="Menu/Char/ChangeButton", caption=68)],
          tag="Menu/Party/Button/Space"),
     row("BackupSpace", 10, False),
     row("MainSpace", 4, True),
@@ -52,7 +52,7 @@ party = node("canvas_party", [
     node("CheckSpace", children=[node("window", children=[
         text("text", "Menu/Party/Check/Text"),
         node("single", children=[b("ok", "Menu_Common_Yse")]),
-        node("double", children=pair(b("yes", "Menu_Common_Yse"), b("no", "Menu_Common_No")))])]),
+        node("double", children=pair(b("yes", "Menu_Common_Yse", caption=361), b("no", "Menu_Common_No", caption=362)))])]),
     node("BackSpace", [c("RectTransform"), c("CanvasGroup")], [b("BacKButton", "Menu_Back")])] + [img("cursor_%d" % i) for i in range(2)])
 write("canvas_party", wire_clicks(party), "The party formation screen (PartyUIController): the main row over the backup row of "
       "joined characters, the check dialog, the status window and the back button, found by the fields, tags and paths the "
