@@ -150,17 +150,23 @@ def scroll_text(name):
     return node(name, [c("RectTransform"), c("ScrollRectCustom")], [
         node("content", [c("RectTransform")], [node("text", [c("Text"), c("JpnHyphenation")])])])
 
+def cost_space():
+    """The strengthen cost and the gold owned, each under its header."""
+    return node("cost_space", children=[text("cost_gold"), text("have_gold"), label(29, "cost_title"), label(30, "have_title")])
+
 def item_view(name, extra=None):
-    """What ItemUIDataView.SetViewData reads under its parent (icon with name/type/value, equipment and other panels)."""
+    """What ItemUIDataView.SetViewData reads under its parent (icon with name/type/value, equipment and other panels), with the
+    static headers of the panels (EQUIP_ORIGINAL_EFF, EQUIP_STRENGTH_EFF, UTIL_EQUIP_CHARA_ICON_TITLE, MENU_STR_COST/HAAVE_GOLD)."""
     icons = [node("icon_%d" % i, [c("RectTransform"), c("EntryController", m_id=i)], [img("frame"), img("chara")]) for i in range(10)]
     return node(name, children=[
         node("equip_icon", [c("RectTransform", pivot={"x": 0.5, "y": 1}), c("RawImage")], [text("name"), text("type"), text("value")]),
         node("equip_space", children=[
             node("tab_area", children=[node("tab_0", children=[text("title"), text("name")]),
-                                       node("tab_1", children=[text("name")]), node("tab_2", children=[text("name")])]),
-            node("chara_icon_area", children=[node("icons", children=icons)]),
+                                       node("tab_1", children=[text("name"), label(382, "title")]),
+                                       node("tab_2", children=[text("name"), label(383, "title")])]),
+            node("chara_icon_area", children=[node("icons", children=icons), label(384, "title")]),
             scroll_text("scroll_view"),
-            node("cost_space", children=[text("cost_gold"), text("have_gold")])]),
+            cost_space()]),
         node("other_space", children=[scroll_text("scroll_view")])] + (extra or []))
 
 def tutorial():

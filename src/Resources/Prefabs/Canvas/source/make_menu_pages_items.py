@@ -8,7 +8,7 @@ sys.dont_write_bytecode = True
 here = os.getcwd()
 sys.path.insert(0, os.path.join(here, "source"))
 os.chdir(tempfile.mkdtemp())
-from make_menu_canvases import node, c, text, label, img, b, wire_clicks, hard, write, item_view, scroll_text, tutorial, S, at, pair, COLUMN
+from make_menu_canvases import node, c, text, label, img, b, wire_clicks, hard, write, item_view, cost_space, scroll_text, tutorial, S, at, pair, COLUMN
 os.chdir(here)
 
 def tagged(n, tag):
@@ -56,7 +56,7 @@ strength = node("canvas_strength", [c("Canvas"), c("GraphicRaycaster"), hard(5, 
     node("AlreadySpace", children=[node("Panel_3", children=[
         icon_only("HeaderSpace"),
         node("DiscriptionWindow", children=[item_view("PrevSpace"), item_view("NextSpace"),
-                                            node("cost_space", children=[text("cost_gold"), text("have_gold")])])] +
+                                            cost_space()])] +
         pair(b("yes", "Menu_Common_Yse", caption=50), b("no", "Menu_Common_No", caption=51)))], tag="Menu/Strength/AlreadySpace"),
     node("ResultSpace", children=[node("Panel_4", children=[item_view("DescriptionWindow"), at(b("OK", "Menu_Common_Yse", caption=53), 0, -200)])],
          tag="Menu/Strength/ResultSpace"),
