@@ -242,8 +242,10 @@ with open("ItemListNode.prefab", "w", encoding="utf-8") as f:
 #---------------------------------------------------------------- equipment change (MenuScene.Equip_*)
 # The owned items of the slot's kind (ItemScrollList, first row "remove"), the chosen item's view, the status before
 # (prev) and with it (after, coloured, with an arrow), the detail window and the "equipped by another" check.
+# Status rows 1..10 in ConstantName.CaraBattleStatus order, titled by LocaleTextNames.UTIL_HP .. UTIL_STAMINA (row 0: the name).
+STATUS_TITLES = [8, 9, 405, 11, 12, 13, 14, 15, 16, 17]
 sta = [node("status_0", children=[text("title")])] + \
-      [node("status_%d" % i, children=[text("title"), text("prev"), text("after"), img("cursol")]) for i in range(1, 11)]
+      [node("status_%d" % i, children=[label(STATUS_TITLES[i - 1], "title"), text("prev"), text("after"), img("cursol")]) for i in range(1, 11)]
 LS = "Panel/DataListSpace/"
 equip = node("canvas_equip", [c("Canvas"), c("GraphicRaycaster"), hard(2, [[], ["@CheckWindow/Space/window/yes", "@CheckWindow/Space/window/no"]])], [
     item_view("EquipWindow", [node("passive_text", [c("Text"), c("JpnHyphenation")])]),
