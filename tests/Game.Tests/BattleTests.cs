@@ -1055,6 +1055,7 @@ public class BattleTests
         for (int i = 0; i < 20; i++) { StandIn.Step(); blink.Add(Call<GameObject>("Cmd_GetSkillBtn").GetComponent<UnityEngine.UI.Image>().color); }
         Assert.True(blink.Count > 5);
         Assert.Equal(Color.white, Call<GameObject>("Cmd_GetAttackBtn").GetComponent<UnityEngine.UI.Image>().color);   // the one left, as it was
+        Assert.Equal(new Vector2(1f, 1f), (Vector2)Call<GameObject>("Cmd_GetAttackBtn").transform.localScale);   // and pulled back to its rest size
         Click(Call<GameObject>("Cmd_GetSkillBtn"));
         Assert.True(StepUntil(() => Get<GameObject>("m_skillCanvas").activeSelf, 60));
         StandIn.Step();
