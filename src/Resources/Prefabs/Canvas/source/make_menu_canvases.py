@@ -281,7 +281,7 @@ quest = node("canvas_quest", [c("Canvas"), c("GraphicRaycaster"), hard(4, [[], [
         node("DataListSpace", children=[
             node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
                  [b("Left", "Menu_Common_Prev"), b("Right", "Menu_Common_Next")]),
-            node("TabSpace", children=qtabs, tag="Menu/Quest/TabSpace"),
+            node("TabSpace", [c("RectTransform"), c("ButtonGroupEntry")], qtabs, tag="Menu/Quest/TabSpace"),
             node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
                 node("Content", [c("RectTransform"), c("GridLayoutGroup"),
                                  c("QuestScrollList", SelfData=S + "ShopScrollListSetting", Node="Prefabs/Canvas/QuestListNode"),

@@ -26,7 +26,7 @@ def list_space(path, tab_tag, tab_captions, content_tag, script, node_prefab):
     return node("DataListSpace", children=[
         node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
              [b("Left", "Menu_Common_Prev"), b("Right", "Menu_Common_Next")]),
-        node("TabSpace", children=tabs(tab_captions), tag=tab_tag),
+        node("TabSpace", [c("RectTransform"), c("ButtonGroupEntry")], tabs(tab_captions), tag=tab_tag),
         node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
             node("Content", [c("RectTransform"), c("GridLayoutGroup"),
                              c(script, SelfData=S + "ShopScrollListSetting", Node=node_prefab),

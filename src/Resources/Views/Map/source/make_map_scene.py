@@ -96,7 +96,7 @@ shop_list = node("List", [c("RectTransform")], [
         node("DataListSpace", [c("RectTransform")], [
             node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
                  [btn("Left", "Menu_Common_Prev"), btn("Right", "Menu_Common_Next")]),
-            node("TabSpace", [c("RectTransform")], tabs, tag="Map/Shop/List/List/TabSpace"),
+            node("TabSpace", [c("RectTransform"), c("ButtonGroupEntry")], tabs, tag="Map/Shop/List/List/TabSpace"),
             node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
                 node("Content", [c("RectTransform"), c("GridLayoutGroup"),
                                  c("ItemScrollList", SelfData=S + "ShopScrollListSetting", Node=S + "ShopListNode"),
