@@ -518,6 +518,10 @@ public class MapTests
 		Tap("Choise/Buy");
 		Tap("List/Panel/DataListSpace/TabSpace/Tab_3");                       // materials: herb (10 G), slime jelly
 		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
+		// The tab row is one group: the pressed tab stands raised, the one pressed before is pulled back down.
+		Transform tabs = GameObject.Find("MapScene").transform.Find("CanvasShop/List/Panel/DataListSpace/TabSpace");
+		Assert.True(tabs.Find("Tab_3").GetComponent<UnityEngine.UI.Image>().rectTransform.anchoredPosition.y > 0f);
+		Assert.Equal(0f, tabs.Find("Tab_0").GetComponent<UnityEngine.UI.Image>().rectTransform.anchoredPosition.y);
 		Transform content = GameObject.FindGameObjectWithTag("Map/Shop/List/List/Content").transform;
 		Assert.Equal(2, content.childCount);                                   // the tab's list, made anew, stands from the top
 		Assert.Equal(0f, ((RectTransform)content.GetChild(0)).anchoredPosition.y);
