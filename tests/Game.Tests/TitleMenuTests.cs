@@ -384,6 +384,7 @@ public class TitleMenuTests
 			Shop("back_button_space/BackButton");
 			Shop("back_button_space/BackButton");
 			Assert.False((bool)Get(map, "m_shop_proc"));
+			Assert.True(GameObject.FindGameObjectWithTag("UIs/Canvas").transform.Find("SaveWriteIcon").gameObject.activeSelf);   // leaving auto-saves: the icon plays
 			for (int i = 0; i < 60; i++) StandIn.Step();
 			Assert.Equal(1, (int)Get(map, "m_turn_state"));                          // the map's main turn
 
