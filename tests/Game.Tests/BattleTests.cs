@@ -669,8 +669,7 @@ public class BattleTests
         Tap();
         for (int i = 0; i < 30; i++) StandIn.Step();
         Click(title.transform.Find("CanvasMain/MainGroup/btn_space/newgame").gameObject);
-        StandIn.Step();
-        StandIn.Step();
+        for (int i = 0; i < 16; i++) StandIn.Step();   // it dips, then asks
         Click(title.transform.Find("CanvasEula/window/yes").gameObject);
         Assert.True(StepUntil(() => GameHost.OpenScene == eUserSceneKind.Map, 600));
 

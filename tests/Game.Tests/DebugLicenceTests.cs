@@ -320,7 +320,7 @@ public class DebugLicenceTests
         Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended }); StandIn.Step();
         Input.SetTouches();
         W8World.Steps(30);
-        UIManager.RequestBtnClick(title.transform.Find("CanvasMain/MainGroup/btn_space/newgame").gameObject); W8World.Steps(2);
+        UIManager.RequestBtnClick(title.transform.Find("CanvasMain/MainGroup/btn_space/newgame").gameObject); W8World.Steps(16);
         UIManager.RequestBtnClick(title.transform.Find("CanvasEula/window/yes").gameObject);
         for (int i = 0; i < 600 && GameHost.OpenScene != eUserSceneKind.Map; i++) StandIn.Step();
         W8World.Steps(120);

@@ -251,12 +251,12 @@ public class TitleMenuTests
 	}
 	static void Tap(TouchPhase phase) => Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = new Vector2(100, 100) });
 
-	/// <summary>A click on a title button (its Button calls ButtonProc), then two frames: the screen reacts and the next shows.</summary>
+	/// <summary>A click on a title button (its Button calls ButtonProc), then the frames a command's dip takes (0.2 s) and
+	/// two more: the screen reacts and the next shows.</summary>
 	static void Press(TitleScene title, string path)
 	{
 		UIManager.RequestBtnClick(title.transform.Find(path).gameObject);
-		StandIn.Step();
-		StandIn.Step();
+		for (int i = 0; i < 16; i++) StandIn.Step();
 	}
 
 	/// <summary>One press and release of a pad key (its keyboard key).</summary>
@@ -296,8 +296,12 @@ public class TitleMenuTests
 			Assert.False(buttons.Find("continue").gameObject.activeSelf);
 			Assert.False(buttons.Find("loadgame").gameObject.activeSelf);
 			Assert.Equal(LocaleTextNames.GetLocaleText(LocaleTextNames.TITLE_NEW_GAME_ID), buttons.Find("newgame").GetComponentInChildren<Text>().text);   // its caption, from the view's LocaleText
-			Press(title, "CanvasMain/MainGroup/btn_space/newgame");
-			Assert.True(title.transform.Find("CanvasEula").gameObject.activeSelf);
+			RectTransform newGame = buttons.Find("newgame").GetComponent<RectTransform>();   // a command dips, then acts
+			float rest = newGame.anchoredPosition.y;
+			UIManager.RequestBtnClick(newGame.gameObject); StandIn.Step(); StandIn.Step();
+			Assert.True(newGame.anchoredPosition.y < rest && !title.transform.Find("CanvasEula").gameObject.activeSelf);
+			for (int i = 0; i < 14; i++) StandIn.Step();
+			Assert.True(newGame.anchoredPosition.y == rest && title.transform.Find("CanvasEula").gameObject.activeSelf);
 			// The consent's cursor starts on the policy (check) above Yes, beside which No sits; arrows move it, Z presses Yes.
 			var hard = title.GetComponent<HardkeyCursolEntry>();
 			foreach (var (key, at) in new[] { (KeyCode.DownArrow, 1), (KeyCode.RightArrow, 2), (KeyCode.LeftArrow, 1), (KeyCode.UpArrow, 0), (KeyCode.DownArrow, 1) })

@@ -383,8 +383,8 @@ public class UiServiceTests
         }
         Assert.Equal(new[] { "option", "newgame", "option", "newgame" }, seen); // hidden ones skipped, wrapping at the end
         Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
-        Key(KeyCode.Z); // circle: presses the button under the cursor
-        StandIn.Step();
+        Key(KeyCode.Z); // circle: presses the button under the cursor, which dips, then acts
+        W8World.Steps(16);
         Assert.True(title.transform.Find("CanvasEula").gameObject.activeSelf); // new game asks for the privacy consent
     }
 
