@@ -1044,6 +1044,12 @@ public class BattleTests
         m_states.Clear();
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
         StandIn.Step();
+        // Each row's arrow animation holds its members' cursors, which it bobs while a skill targets them all.
+        foreach (var (space, count) in new[] { ("Battle/Player/Space", Get<PlayerUIController[]>("PlayerUIs").Length), ("Battle/EnemyUI/Space", Get<EnemyUIController[]>("EnemyUIs").Length) })
+        {
+            var arrows = GameObject.FindGameObjectWithTag(space).GetComponent<ButtonArrowAnimation>();
+            Assert.Equal(count, Array.FindAll((UnityEngine.UI.Image[])typeof(ButtonArrowAnimation).GetField("m_images", ANY).GetValue(arrows), i => i.name == "Cursol").Length);
+        }
         var lia = m_scene.GetPlayerData(0);
         int sp = lia.Status_GetSP(), hp = m_scene.GetEnemyData(0).Status_GetHP();
         // The first tap moves the highlight to Skill (once its button has grown), the second opens the list.
