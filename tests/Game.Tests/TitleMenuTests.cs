@@ -380,6 +380,10 @@ public class TitleMenuTests
 			// Its materials tab: herbs (10 gold) bought by count, two.
 			Shop("List/Panel/DataListSpace/TabSpace/Tab_3");
 			Shop("List/Panel/Data/Yes");
+			RectTransform up = shop.Find("Count/window/ButtonSpace/Button_0/ArrowSpace/Up").GetComponent<RectTransform>();
+			var places = new HashSet<Vector2>();
+			for (int i = 0; i < 12; i++) { StandIn.Step(); places.Add(up.anchoredPosition); }
+			Assert.True(places.Count > 3);                                             // the count's arrows bob
 			Shop("Count/window/ButtonSpace/Button_0/ArrowSpace/Up");
 			Shop("Count/window/Yes");
 			Shop("Check/window/Yes");

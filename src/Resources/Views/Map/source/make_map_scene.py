@@ -21,6 +21,10 @@ def label(name, text_id): return node(name, [c("LocaleText", m_textID=text_id)])
 def img(name, tag=None, children=None): return node(name, [c("Image")], children, tag=tag)
 def btn(name, unique, children=None, tag=None):
     return node(name, [c("Image"), c("Button"), c("ButtonController", ActionType="Unique", UniqueType=unique, SeCancel=True)], children, tag=tag)
+def arrow(name, unique):
+    # an arrow button: an IButtonAnimation that the ButtonArrowAnimation above it bobs; a press swells it, then acts
+    return node(name, [c("Image"), c("Button"), c("ButtonExtendAnimation", ActionType="Unique", UniqueType=unique, SeCancel=True,
+                                                  AnimData=S + "ButtonExtendSetting")])
 def at(n, x, y):
     # a place of its own on its canvas, as the hard-key cursor moves by the places of the buttons it lists
     n["components"].insert(0, c("RectTransform", anchoredPosition={"x": x, "y": y}))
@@ -71,7 +75,7 @@ for d, (up, down) in enumerate([("Menu_Common_Next", "Menu_Common_Prev"), ("Menu
                                  ("Menu_Common_Next_2", "Menu_Common_Prev_2")]):
     digits.append(node("Button_%d" % d, [c("RectTransform")], [
         node("Button", [c("Image"), c("Button"), c("ButtonController")]),
-        node("ArrowSpace", [c("RectTransform")], [btn("Up", up), btn("Down", down)])]))
+        node("ArrowSpace", [c("RectTransform")], [arrow("Up", up), arrow("Down", down)])]))
 count_view["children"].append(node("ButtonSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")], digits))
 for d in (1, 2, 3):
     count_view["children"].append(node("DigitArea_%d" % d, [c("CanvasGroup")], [text("digit", tag="Map/Shop/Count/DigitText_%d" % d)],
@@ -95,7 +99,7 @@ shop_list = node("List", [c("RectTransform")], [
         btn("ChangeButton", "Menu_Common_Change"),
         node("DataListSpace", [c("RectTransform")], [
             node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
-                 [btn("Left", "Menu_Common_Prev"), btn("Right", "Menu_Common_Next")]),
+                 [arrow("Left", "Menu_Common_Prev"), arrow("Right", "Menu_Common_Next")]),
             node("TabSpace", [c("RectTransform"), c("ButtonGroupEntry")], tabs, tag="Map/Shop/List/List/TabSpace"),
             node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
                 node("Content", [c("RectTransform"), c("GridLayoutGroup"),
@@ -196,7 +200,7 @@ player["components"][3].setdefault("fields", {})["FollowCtrl"] = "@MainPlayer"
 
 # The editor's onClick wiring: each Button's click calls its ButtonController's ButtonProc (so a hard key's
 # UIManager.RequestBtnClick on the map UI reaches it).
-BUTTON_SCRIPTS = ("ButtonController", "ButtonTabAnimation", "ButtonScrollList")
+BUTTON_SCRIPTS = ("ButtonController", "ButtonTabAnimation", "ButtonScrollList", "ButtonExtendAnimation")
 def wire_clicks(n, path):
     comps = n.get("components", [])
     script = next((x["type"] for x in comps if x["type"] in BUTTON_SCRIPTS), None)
