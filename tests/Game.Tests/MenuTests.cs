@@ -337,6 +337,10 @@ public class MenuTests
 		for (int n = 3; n < SaveDataManager.QUEST_LENGTH; n++)                   // the rows that hold no quest stay shut
 			Assert.Equal(0, save.m_quest_by[n, SaveDataManager.QUEST_KIND_BY_RELEASE] + save.m_quest_by[n, SaveDataManager.QUEST_KIND_BY_CLEAR]);
 		Assert.False(Screen(menu).Find("Panel_2/GetButton").gameObject.activeSelf);          // the claim button is on the cleared tab only
+		RectTransform right = (RectTransform)Screen(menu).Find("Panel_1/DataListSpace/ArrowSpace/Right");
+		var places = new HashSet<Vector2>();
+		for (int i = 0; i < 12; i++) { StandIn.Step(); places.Add(right.anchoredPosition); }
+		Assert.True(places.Count > 3);                                          // the tab arrows bob
 		Tap(menu, "Panel_1/DataListSpace/ArrowSpace/Right", 30);               // to the cleared tab
 		Assert.Equal(1, (int)Get(menu, "m_quest_tab_kind"));
 		Assert.Equal(data.Quest_GetName(q), Screen(menu).Find("Panel_1/ViewSpace/Title").GetComponent<Text>().text);

@@ -129,7 +129,7 @@ with open("WarpScrollListSetting.asset", "w", encoding="utf-8") as f:
 
 #---------------------------------------------------------------- helpers for the pages below
 # The editor's onClick wiring for every Button under a canvas: its click calls the button script's ButtonProc.
-BUTTON_SCRIPTS = ("ButtonController", "ButtonTabAnimation", "ButtonScrollList")
+BUTTON_SCRIPTS = ("ButtonController", "ButtonTabAnimation", "ButtonScrollList", "ButtonExtendAnimation")
 def wire_clicks(n, path=""):
     comps = n.get("components", [])
     script = next((x["type"] for x in comps if x["type"] in BUTTON_SCRIPTS), None)
@@ -145,6 +145,13 @@ def b(name, unique, children=None, tag=None, active=True, caption=None):
     if caption is not None: children = (children or []) + [label(caption)]
     return node(name, [c("Image"), c("Button"), c("ButtonController", ActionType="Unique", UniqueType=unique, SeCancel=True)],
                 children, tag=tag, active=active)
+
+def arrows():
+    """A list's Left / Right: ButtonExtendAnimations, which the ButtonArrowAnimation above them bobs; a press swells one, then acts."""
+    return node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
+                [node(n, [c("Image"), c("Button"), c("ButtonExtendAnimation", ActionType="Unique", UniqueType=u, SeCancel=True,
+                                                     AnimData=S + "ButtonExtendSetting")])
+                 for n, u in (("Left", "Menu_Common_Prev"), ("Right", "Menu_Common_Next"))])
 
 def scroll_text(name):
     return node(name, [c("RectTransform"), c("ScrollRectCustom")], [
@@ -279,8 +286,7 @@ quest = node("canvas_quest", [c("Canvas"), c("GraphicRaycaster"), hard(4, [[], [
                                                                            ["@check_space/window/ok"]])], [
     node("Panel_1", children=[
         node("DataListSpace", children=[
-            node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
-                 [b("Left", "Menu_Common_Prev"), b("Right", "Menu_Common_Next")]),
+            arrows(),
             node("TabSpace", [c("RectTransform"), c("ButtonGroupEntry")], qtabs, tag="Menu/Quest/TabSpace"),
             node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
                 node("Content", [c("RectTransform"), c("GridLayoutGroup"),

@@ -8,7 +8,7 @@ sys.dont_write_bytecode = True
 here = os.getcwd()
 sys.path.insert(0, os.path.join(here, "source"))
 os.chdir(tempfile.mkdtemp())
-from make_menu_canvases import node, c, text, label, img, b, wire_clicks, hard, write, item_view, cost_space, scroll_text, tutorial, S, at, pair, COLUMN
+from make_menu_canvases import arrows, node, c, text, label, img, b, wire_clicks, hard, write, item_view, cost_space, scroll_text, tutorial, S, at, pair, COLUMN
 os.chdir(here)
 
 def tagged(n, tag):
@@ -24,8 +24,7 @@ def tabs(captions):
 def list_space(path, tab_tag, tab_captions, content_tag, script, node_prefab):
     """Arrows, tabs, the scrolling list (its script builds the rows) and the list cursor; path: from the canvas root."""
     return node("DataListSpace", children=[
-        node("ArrowSpace", [c("RectTransform"), c("ButtonArrowAnimation", AnimData=S + "ButtonArrowSetting")],
-             [b("Left", "Menu_Common_Prev"), b("Right", "Menu_Common_Next")]),
+        arrows(),
         node("TabSpace", [c("RectTransform"), c("ButtonGroupEntry")], tabs(tab_captions), tag=tab_tag),
         node("Scroll", [c("RectTransform"), c("ScrollRectCustom")], [
             node("Content", [c("RectTransform"), c("GridLayoutGroup"),
