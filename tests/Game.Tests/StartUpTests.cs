@@ -43,7 +43,11 @@ public class StartUpTests : IDisposable
     public void StartRunsFromLogoToTitle()
     {
         Application.systemLanguage = SystemLanguage.ChineseTraditional;
-        StartToTitle(false);
+        float logoAlpha = 0f;   // the logo fades in (the shipped LogoAlphaMotion)
+        Action look = () => { LogoScene logo = UnityEngine.Object.FindObjectOfType<LogoScene>(); var image = logo == null ? null : (UnityEngine.UI.Image)typeof(LogoScene).GetField("LogoObject", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(logo); if (image != null) logoAlpha = Math.Max(logoAlpha, image.color.a); };
+        StandIn.BeforeUpdate += look;
+        try { StartToTitle(false); } finally { StandIn.BeforeUpdate -= look; }
+        Assert.True(logoAlpha > 0.9f);
 
         Assert.Equal(eUserSceneKind.Title, GameHost.OpenScene);
         List<string> root = GameHost.RootComponents();
