@@ -1076,7 +1076,9 @@ public class BattleTests
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 5, 30));
         Assert.False(Get<GameObject>("m_skillCanvas").activeSelf);
         Click(Get<EnemyUIController[]>("EnemyUIs")[0].GetBtn());
-        Assert.True(StepUntil(() => m_states.Contains(52)));
+        float shown = 0f;   // the skill's caption pops up (the shipped action view alpha curve)
+        Assert.True(StepUntil(() => { foreach (var v in Get<System.Collections.Generic.List<ActionViewController>>("m_action_view_obj_list")) if (v.m_selfText.text != "") shown = Math.Max(shown, v.m_selfText.color.a); return m_states.Contains(52); }));
+        Assert.True(shown > 0.9f);
         Assert.Equal(sp - 5, lia.Status_GetSP());
         Assert.True(m_scene.GetEnemyData(0).Status_GetHP() < hp);
         Assert.Empty(log.FindAll(l => l.StartsWith("[Exception]") || l.StartsWith("[Error]")));
