@@ -1023,12 +1023,19 @@ public class BattleTests
         allen.CalcDamage(m_scene, allen.Status_GetHP() - 40, false, ref dead, false);
         Click(GameObject.FindGameObjectWithTag("Battle/Button/Option/Auto_2"));
         int frame = 0;
+        var shook = new System.Collections.Generic.HashSet<Vector2>();   // a hit member's picture shakes (the shipped player UI shake)
         Assert.True(StepUntil(() =>
         {
+            foreach (var ui in Get<PlayerUIController[]>("PlayerUIs"))   // its offset from its rest place, sideways only
+            {
+                Vector2 d = ((UnityEngine.UI.Image)typeof(PlayerUIController).GetField("PlayerImage", ANY).GetValue(ui)).rectTransform.anchoredPosition - (Vector2)typeof(PlayerUIController).GetField("InitCharaPosition", ANY).GetValue(ui);
+                if (d.y == 0f) shook.Add(d);
+            }
             if (Get<int>("m_turn_state") == 12 && Get<int>("m_result_proc") == 2 && ++frame % 30 == 0) Tap();
             return Get<int>("m_turn_state") == 10;
         }, 20000), string.Join(",", m_states));
         Assert.DoesNotContain(5, m_states);     // no target was chosen by hand
+        Assert.True(shook.Count > 4);
         Assert.True(allen.Status_GetHP() > 40);  // below half HP, Lia (recovery intent 2) healed him
         Assert.Equal(m_scene.GetEnemyCount(), m_scene.GetEnemyDeadCount());
         Assert.Equal(gold + 3 * m_scene.GetEnemyDeadCount(), m_save.User_GetGold());
