@@ -929,6 +929,7 @@ public class EventScriptTests : IDisposable
         file.Add("track").Block().Op(EventNames.EV_CAM_TRAKING_TARGET).S16(1).S16(1)            // NPC 1
             .Op(EventNames.EV_CAM_TRAKING_LATE).S16(1).Op(EventNames.EV_CAM_TRAKING_ON).Op(FINISH);
         file.Add("off").Block().Op(EventNames.EV_CAM_TRAKING_OFF).Op(FINISH);
+        file.Add("slow").Block().Op(EventNames.EV_CAM_MOVE_POSITION_2).S16(0).S16(0).S16(30).Op(FINISH);   // back to (0,0), slowing, over 0.3 s
         WriteAllLanguages("ev_cam", file);
         MapRoot();
         MoveCamera cam = Camera.main.GetComponent<MoveCamera>();
@@ -954,6 +955,11 @@ public class EventScriptTests : IDisposable
         view = cam.GetCameraRect();
         Assert.Equal(2.40f, view.xMax, 3);
         Assert.Equal(-1.92f, view.yMin, 3);
+        Assert.Equal(0, Ev.SetEventer("ev_cam", "slow"));
+        Steps(6);
+        Assert.InRange(cam.transform.position.x, view.width / 2 + 0.01f, view.center.x - 0.01f);   // on its way (the shipped slow-down curve)
+        Steps(30);
+        Assert.Equal(0f, cam.GetCameraRect().xMin, 3);
 
         // Tracking off: the player walks, the camera stays.
         Vector3 held = cam.transform.position;
