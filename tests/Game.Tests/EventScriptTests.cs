@@ -1371,7 +1371,6 @@ public class EventScriptTests : IDisposable
         WriteAllLanguages("ev_face", file);
         MapRoot();
         MessageManagerObject data = Field<MessageManagerObject>(typeof(MessageManager), MessageManager.Instance, "SelfData");
-        data.m_charaShakeCurve = AnimationCurve.Linear(0f, 1f, 1f, 1f);
 
         Assert.Equal(0, Ev.SetEventer("ev_face", "talk"));
         Until(() => Ev.CheckFlag(901), "the first line");
@@ -1404,7 +1403,7 @@ public class EventScriptTests : IDisposable
         Assert.Same(left, Portrait("UIs/Talk/Guid_Left"));                      // a forced fade keeps the portrait
 
         Until(() => Ev.CheckFlag(904), "the window off");
-        Assert.Equal(0.05f, far - rect.anchoredPosition.x, 3);                  // shaken, and back in place
+        Assert.Equal(0.05f, far - rect.anchoredPosition.x, 2);                  // shaken (the shipped shake curve), and back in place
         Assert.False(window.activeSelf);
         Assert.True(left.FlagHideForce && right.FlagHideForce);
         Until(() => Ev.CheckFlag(905), "the window on");
