@@ -1385,7 +1385,9 @@ public class EventScriptTests : IDisposable
         Assert.NotNull(right);
         Assert.Equal("Stranger", title.text);
         Assert.Equal(Library_SpriteStudio6.KindOperationBlend.MIX, left.AdditionalColorCreate().Operation);   // the listener dims
-        Assert.Equal(data.m_charaDarkColor, left.AdditionalColorCreate().ColorOverall);
+        Color dim = left.AdditionalColorCreate().ColorOverall;
+        Assert.Equal(data.m_charaDarkColor, dim);
+        Assert.True(dim.a > 0f && dim.r + dim.g + dim.b < 1.5f);                 // laid over it half and dark (the shipped dark colour)
         Assert.Same(left, Portrait("UIs/Talk/Guid_Left"));
 
         var rect = (RectTransform)right.transform;
