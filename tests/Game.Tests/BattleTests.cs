@@ -1084,10 +1084,12 @@ public class BattleTests
         Assert.False(Get<GameObject>("m_skillCanvas").activeSelf);
         Click(Get<EnemyUIController[]>("EnemyUIs")[0].GetBtn());
         float shown = 0f;   // the skill's caption pops up (the shipped action view alpha curve)
+        var rose = new System.Collections.Generic.HashSet<float>();   // rising as it shows (the shipped action view move curve)
         var spShown = new System.Collections.Generic.HashSet<string>();   // and Lia's SP runs down (the shipped SP gauge curve)
         var spText = (UnityEngine.UI.Text)typeof(PlayerUIController).GetField("m_spText", ANY).GetValue(Get<PlayerUIController[]>("PlayerUIs")[0]);
-        Assert.True(StepUntil(() => { foreach (var v in Get<System.Collections.Generic.List<ActionViewController>>("m_action_view_obj_list")) if (v.m_selfText.text != "") shown = Math.Max(shown, v.m_selfText.color.a); spShown.Add(spText.text); return m_states.Contains(52); }));
+        Assert.True(StepUntil(() => { foreach (var v in Get<System.Collections.Generic.List<ActionViewController>>("m_action_view_obj_list")) if (v.m_selfText.text != "") { shown = Math.Max(shown, v.m_selfText.color.a); rose.Add(((RectTransform)v.transform).anchoredPosition.y); } spShown.Add(spText.text); return m_states.Contains(52); }));
         Assert.True(shown > 0.9f);
+        Assert.True(rose.Count > 5);
         Assert.True(spShown.Count > 3, string.Join(",", spShown));
         Assert.Equal(sp - 5, lia.Status_GetSP());
         Assert.True(m_scene.GetEnemyData(0).Status_GetHP() < hp);
