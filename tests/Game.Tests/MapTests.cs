@@ -415,6 +415,9 @@ public class MapTests
 		Input.SetKey(KeyCode.UpArrow, true);
 		StandIn.Step();
 		Input.SetKey(KeyCode.UpArrow, false);
+		SpriteRenderer hint = GameObject.FindGameObjectWithTag("Map/TreasureData").GetComponentInChildren<EmotionController>().GetComponent<SpriteRenderer>();
+		Assert.NotNull(hint.sprite);   // the chest's hint icon has its picture (the shipped emotion sprites)
+		Assert.Equal(1f, hint.color.a);
 		void Check()
 		{
 			Input.SetKey(KeyCode.Z, true);
