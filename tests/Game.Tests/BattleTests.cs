@@ -543,15 +543,6 @@ public class BattleTests
     // A tap on a view's button (the prefab joins each Button's onClick to its ButtonController.ButtonProc).
     static void Click(GameObject _button) => UIManager.RequestBtnClick(_button);
 
-    // One press and release of a pad key (its keyboard key), a frame each.
-    static void Pad(KeyCode _key)
-    {
-        Input.SetKey(_key, true);
-        StandIn.Step();
-        Input.SetKey(_key, false);
-        StandIn.Step();
-    }
-
     // A tap on the screen (down one frame, up the next), as MultiTouchManager reads it.
     static void Tap()
     {
@@ -783,11 +774,11 @@ public class BattleTests
         Assert.Equal(LocaleTextNames.GetLocaleText(257), EscText("CheckSpace/Text"));
         int gold = m_save.User_GetGold();
         var hard = Get<GameObject>("m_esc_window").GetComponent<HardkeyCursolEntry>();   // the cursor on Yes, No beside it
-        Pad(KeyCode.RightArrow);
+        TitleMenuTests.Pad(KeyCode.RightArrow);
         Assert.Equal(1, hard.GetCursorNo(0));
-        Pad(KeyCode.LeftArrow);
+        TitleMenuTests.Pad(KeyCode.LeftArrow);
         Assert.Equal(0, hard.GetCursorNo(0));
-        Pad(KeyCode.Z);
+        TitleMenuTests.Pad(KeyCode.Z);
         Assert.Equal(LocaleTextNames.GetLocaleText(260), EscText("ResultSpace/Text"));
         Click(Esc("ResultSpace/ok"));
         Assert.True(StepUntil(() => UnityEngine.Object.FindObjectOfType<MapScene>() != null && m_scene == null));
@@ -846,9 +837,9 @@ public class BattleTests
             Assert.False(m_scene.GetPlayerData(0).CheckAlive());
             var menu = Get<GameObject>("m_gameover_space");
             Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 3));
-            for (int i = 0; i < choice; i++) Pad(KeyCode.DownArrow);              // the cursor starts on the top one
+            for (int i = 0; i < choice; i++) TitleMenuTests.Pad(KeyCode.DownArrow);              // the cursor starts on the top one
             Assert.Equal(choice, menu.GetComponent<HardkeyCursolEntry>().GetCursorNo(0));
-            Pad(KeyCode.Z);
+            TitleMenuTests.Pad(KeyCode.Z);
             Assert.True(StepUntil(() => Get<int>("m_gameover_proc") == 5));
             Assert.Equal(LocaleTextNames.GetLocaleText(294 + 2 * choice), GameObject.FindGameObjectWithTag("Battle/Option/Lose/WindowText").GetComponent<UnityEngine.UI.Text>().text);
             if (choice == 2)
@@ -1001,7 +992,7 @@ public class BattleTests
         for (int i = 0; i < 120; i++) StandIn.Step();
         Assert.Equal(61, Get<int>("m_turn_state"));
         Assert.Equal("Begone, child of man.", GameObject.FindGameObjectWithTag("Battle/Talk/Text").GetComponent<UnityEngine.UI.Text>().text);
-        Pad(KeyCode.Z);
+        TitleMenuTests.Pad(KeyCode.Z);
         Assert.True(StepUntil(() => Get<int>("m_turn_state") != 61, 20));
         Assert.True(StepUntil(() => Get<int>("m_turn_state") == 4));
         Assert.False(talk.activeSelf);

@@ -437,16 +437,6 @@ public class DebugLicenceTests
         Assert.Equal(1, ctrl.transform.childCount);
     }
 
-    /// One press and release of a pad key (the keyboard keys of GamePadController's key set).
-    private static void Pad(KeyCode key, int times = 1)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            Input.SetKey(key, true); StandIn.Step();
-            Input.SetKey(key, false); StandIn.Step();
-        }
-    }
-
     /// Chosen with the pad, a button acts on its own index in the next Update.
     [Fact]
     public void PadActsOnTheChosenQuestAndGoldStep()
@@ -459,8 +449,8 @@ public class DebugLicenceTests
         Tap("デバッグ");
         Tap("クエスト・実績 デバッグ"); // a new page: the cursor starts on button 1
         Tap("クエスト達成状況");          // buttons: back, all on, all off, quest 0, quest 1, ...
-        Pad(KeyCode.RightArrow, 3);
-        Pad(KeyCode.Z);
+        TitleMenuTests.Pad(KeyCode.RightArrow, 3);
+        TitleMenuTests.Pad(KeyCode.Z);
         Assert.Equal(1, save.m_quest_by[1, clear]);
         Assert.Equal(0, save.m_quest_by[0, clear]);
         Assert.Equal(0, save.m_quest_by[2, clear]);
@@ -470,9 +460,9 @@ public class DebugLicenceTests
         Tap("その他のデータ");
         Tap("お金");
         int gold = save.User_GetGold();
-        Pad(KeyCode.DownArrow); // the next row: the gold line, then the "+" steps
-        Pad(KeyCode.RightArrow, 2);
-        Pad(KeyCode.Z);
+        TitleMenuTests.Pad(KeyCode.DownArrow); // the next row: the gold line, then the "+" steps
+        TitleMenuTests.Pad(KeyCode.RightArrow, 2);
+        TitleMenuTests.Pad(KeyCode.Z);
         Assert.Equal(gold + 1000, save.User_GetGold());
     }
 }

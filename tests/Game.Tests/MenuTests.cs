@@ -99,15 +99,6 @@ public class MenuTests
 	static bool MenuOpen(MapScene _scene) { return Get(_scene, "m_menu_ctrl") != null; }
 
 	/// <summary>A key pressed for a frame and let go, _times over.</summary>
-	static void Key(KeyCode _key, int _times = 1)
-	{
-		for (int i = 0; i < _times; i++)
-		{
-			Input.SetKey(_key, true); StandIn.Step();
-			Input.SetKey(_key, false); StandIn.Step();
-		}
-	}
-
 	/// <summary>Where the hard-key cursor _cursor of the current screen is: its button's index.</summary>
 	static int CursorAt(MenuScene _menu, int _cursor = 0) { return Screen(_menu).GetComponent<HardkeyCursolEntry>().GetCursorNo(_cursor); }
 
@@ -147,18 +138,18 @@ public class MenuTests
 
 		// By keys: V opens the menu on Status; the arrows go down and up the column of top buttons and wrap round;
 		// Z opens the page under the cursor (items).
-		Key(KeyCode.V);
+		TitleMenuTests.Pad(KeyCode.V);
 		Assert.True(WaitMain(menu));
 		Assert.Equal(0, CursorAt(menu));
-		Key(KeyCode.DownArrow, 2);
+		TitleMenuTests.Pad(KeyCode.DownArrow, 2);
 		Assert.Equal(2, CursorAt(menu));
-		Key(KeyCode.UpArrow);
+		TitleMenuTests.Pad(KeyCode.UpArrow);
 		Assert.Equal(1, CursorAt(menu));
-		Key(KeyCode.UpArrow, 2);
+		TitleMenuTests.Pad(KeyCode.UpArrow, 2);
 		Assert.Equal(7, CursorAt(menu));
-		Key(KeyCode.DownArrow, 2);
+		TitleMenuTests.Pad(KeyCode.DownArrow, 2);
 		Assert.Equal(1, CursorAt(menu));
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.Z);
 		Assert.True(WaitMain(menu));
 		Assert.Equal(6, (int)Get(menu, "m_menu_state"));
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
@@ -184,15 +175,15 @@ public class MenuTests
 		// down the rows to the input kind's second choice; Z picks it.
 		Assert.Equal(0, CursorAt(menu));
 		int bgm = save.Sys_GetBgmVolume();
-		Key(KeyCode.LeftArrow);
+		TitleMenuTests.Pad(KeyCode.LeftArrow);
 		Assert.Equal(12, CursorAt(menu));
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.Z);
 		Assert.Equal(Math.Min(bgm + 10, 100), save.Sys_GetBgmVolume());
-		Key(KeyCode.RightArrow, 2);
+		TitleMenuTests.Pad(KeyCode.RightArrow, 2);
 		Assert.Equal(1, CursorAt(menu));
-		Key(KeyCode.DownArrow, 2);
+		TitleMenuTests.Pad(KeyCode.DownArrow, 2);
 		Assert.Equal(5, CursorAt(menu));
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.Z);
 		Assert.Equal(1, save.Sys_GetInputKind());
 		Tap(menu, "Panel_BackBtn/BacKButton", 30);
 		Assert.True(WaitMain(menu));
@@ -362,7 +353,7 @@ public class MenuTests
 
 		// Room made, Z claims: the reward window shows, the weapon is in the bag and the quest is on the rewarded tab.
 		save.Item_Release(0, kept[kept.Count - 1]);
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.Z);
 		StandIn.Step();
 		Assert.True(Screen(menu).Find("GetWindow").gameObject.activeSelf);
 		Assert.Equal(1, save.m_quest_by[q, SaveDataManager.QUEST_KIND_BY_REWARD]);
@@ -549,10 +540,10 @@ public class MenuTests
 		string Page() { return Squeeze(Screen(menu).Find("window/main_space/scroll_view/content").GetComponentInChildren<Text>().text); }
 
 		// Status help, by keys: the arrows down the list only select it; Z shows its page with its title and text.
-		Key(KeyCode.DownArrow, 3);
+		TitleMenuTests.Pad(KeyCode.DownArrow, 3);
 		Assert.Equal(3, CursorAt(menu));
 		Assert.False(Screen(menu).Find("window/main_space").gameObject.activeSelf);
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.Z);
 		Assert.True(Screen(menu).Find("window/main_space").gameObject.activeSelf);
 		Assert.False(Screen(menu).Find("window/sel_space").gameObject.activeSelf);
 		Assert.Equal(LocaleTextNames.GetLocaleText(166), Screen(menu).Find("window/main_space/title").GetComponent<Text>().text);
@@ -711,8 +702,8 @@ public class MenuTests
 		Assert.True(Shown(menu, "ResultSpace"));
 		Assert.Equal(0, save.User_GetGold());
 		Assert.Equal(1, save.Item_GetStrengthLevel(0, sword));
-		Key(KeyCode.DownArrow);                                                 // the first arrow finds the result's OK; Z presses it
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.DownArrow);                                                 // the first arrow finds the result's OK; Z presses it
+		TitleMenuTests.Pad(KeyCode.Z);
 		for (int i = 0; i < 20; i++) StandIn.Step();
 		Assert.False(Shown(menu, "ResultSpace"));
 		Assert.Equal(save.Item_GetName(0, sword), Row(menu, sword).transform.Find("Name").GetComponent<Text>().text);
@@ -802,9 +793,9 @@ public class MenuTests
 		Choose(staff);
 		Tap(menu, "SelectSpace/ButtonSpace/equip");
 		Assert.False(Shown(menu, E + "1"));
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.Z);
 		Assert.True(Shown(menu, "equ_space/check_space"));
-		Key(KeyCode.Z);
+		TitleMenuTests.Pad(KeyCode.Z);
 		Assert.Equal(staff, save.m_chara_sh[1, SaveDataManager.CHARA_KIND_SH_WEAPON]);
 		Tap(menu, "Panel_3/BackButton");
 

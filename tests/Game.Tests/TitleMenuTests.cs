@@ -260,10 +260,14 @@ public class TitleMenuTests
 	}
 
 	/// <summary>One press and release of a pad key (its keyboard key).</summary>
-	static void Pad(KeyCode key)
+	/// <summary>A key pressed one frame and let go the next, times over.</summary>
+	internal static void Pad(KeyCode key, int times = 1)
 	{
-		Input.SetKey(key, true); StandIn.Step();
-		Input.SetKey(key, false); StandIn.Step();
+		for (int i = 0; i < times; i++)
+		{
+			Input.SetKey(key, true); StandIn.Step();
+			Input.SetKey(key, false); StandIn.Step();
+		}
 	}
 
 	static bool RunUntilMap()
