@@ -353,12 +353,6 @@ public class UiServiceTests
         Assert.True(pad.SelfGroup.alpha < shown * 0.6f); // faded back out
     }
 
-    private static void Key(KeyCode key)
-    {
-        Input.SetKey(key, true); StandIn.Step();
-        Input.SetKey(key, false); StandIn.Step();
-    }
-
     [Fact]
     public void PadKeysMoveTheTitleCursorBetweenItsButtonsAndCirclePressesIt()
     {
@@ -375,7 +369,7 @@ public class UiServiceTests
         var seen = new List<string>();
         for (int i = 0; i < 4; i++)
         {
-            Key(KeyCode.DownArrow);
+            TitleMenuTests.Pad(KeyCode.DownArrow);
             int no = hard.m_cur_list[0].m_cur_no;
             Button at = hard.m_btn_list[0].m_btns[no];
             Assert.Equal(at.transform.position, cursor.position);
@@ -383,7 +377,7 @@ public class UiServiceTests
         }
         Assert.Equal(new[] { "option", "newgame", "option", "newgame" }, seen); // hidden ones skipped, wrapping at the end
         Assert.False(title.transform.Find("CanvasEula").gameObject.activeSelf);
-        Key(KeyCode.Z); // circle: presses the button under the cursor, which dips, then acts
+        TitleMenuTests.Pad(KeyCode.Z); // circle: presses the button under the cursor, which dips, then acts
         W8World.Steps(16);
         Assert.True(title.transform.Find("CanvasEula").gameObject.activeSelf); // new game asks for the privacy consent
     }
