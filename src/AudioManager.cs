@@ -266,15 +266,16 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
         // BGM_Stop clears the current name and restores the full volume before the next track
         // starts. The next track therefore fades in from zero only if BGM_Play sets up a fade;
         // otherwise it starts at full volume.
+        string next_play_name = m_bgm_next_play_name;
         BGM_Stop();
         m_bgm_now_fade_out = false;
 
         // The fade-in speed stored by BGM_FadeOut is passed on here, so a crossfade keeps the
         // speed the caller asked for.
-        if( string.IsNullOrEmpty( m_bgm_next_play_name ) == false )
+        if( string.IsNullOrEmpty( next_play_name ) == false )
         {
           //フェードアウト後に再生するものがあれば再生する
-          BGM_Play( m_bgm_next_play_name, m_bgm_now_fade_in_speed );
+          BGM_Play( next_play_name, m_bgm_now_fade_in_speed );
         }
       }
     }
@@ -393,14 +394,15 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
     if( flag_fade == false )
     {
       //即座に停止
+      string next_play_name = m_bgm_next_play_name;
       BGM_Stop();
 
       // Only a track queued by BGM_Play is started here; a plain fade-out call with no queued name
       // just stops the music.
-      if( string.IsNullOrEmpty( m_bgm_next_play_name ) == false )
+      if( string.IsNullOrEmpty( next_play_name ) == false )
       {
         //終了後の次のBGMを再生する
-        BGM_Play( m_bgm_next_play_name, _fadeInSpeed, _fadeOutSpeed );
+        BGM_Play( next_play_name, _fadeInSpeed, _fadeOutSpeed );
       }
     }
   }
@@ -413,6 +415,8 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
   {
     //BGMを止める
     m_bgm_now_play_name = string.Empty;
+    m_bgm_next_play_name = string.Empty;
+    m_bgm_now_fade_out = false;
     m_bgm_source.Stop();
 
     //音量を再調整しておく
