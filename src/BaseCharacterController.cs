@@ -727,6 +727,7 @@ public class BaseCharacterController : MonoBehaviour
         }
 
         //マップのAABでの衝突判定
+        bool isStartContainHit = false;
         int loSize = 6 - _sub_w;
         int veSize = 6 - _sub_h;
         for (int beX = _sub_w; beX < loSize; beX++)
@@ -744,6 +745,7 @@ public class BaseCharacterController : MonoBehaviour
                     // clear, which then clears the flag.
                     if (m_start_contain_map)
                     {
+                        isStartContainHit = true;
                         continue;
                     }
                     else
@@ -754,7 +756,7 @@ public class BaseCharacterController : MonoBehaviour
             }
         }
 
-        if (m_start_contain_map)
+        if (m_start_contain_map && !isStartContainHit)
         {
             m_start_contain_map = false;
         }
