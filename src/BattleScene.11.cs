@@ -280,11 +280,11 @@ public partial class BattleScene : BaseScene
         for (int i = 0; i < this.exInt[9]; i++)
         {
             bool cursolActive = _active && this.PlayerDatas[i].CheckSelectTargetEnable();
-            // When it is dead_only, every cursor is shown whatever the unit's alive state, so dead
-            // allies can be picked as targets.
+            // When it is dead_only, only the cursors of dead allies are shown, so dead allies can
+            // be picked as targets.
             if (_active && _dead_only)
             {
-                cursolActive = true;
+                cursolActive = !this.PlayerDatas[i].CheckAlive();
             }
             this.PlayerUIs[i].SetCursolActive(cursolActive);
             if (cursolActive)
