@@ -531,7 +531,7 @@ public partial class BattleScene
                 // looked up once at initialization. The lookup needs that tagged object in the
                 // scene.
                 _scene.PlayerUI_GetController(i).RequestMoveUIToTarget(exVec3_0, rate, true, true);
-                if (IsEnd == true)
+                if ((IsEnd == true) && (i == exInt_0))
                 {
                     exInt_0--;   //次のインデックスに行く
                     if (exInt_0 == -1) //最後のインデックスまで処理できていたら
