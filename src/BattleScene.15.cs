@@ -789,7 +789,7 @@ public partial class BattleScene : BaseScene
 		// バトル背景色変化(処理実行).
 		private void BG_ColorFade_Proc()
 		{
-			bool	is_end	= false;
+			bool	is_end	= ( exFloat_1 <= 0.0f );
 			if( exFloat_1 > 0.0f )
 			{
 				float	rate	= Mathf.Clamp01( ( exFloat_3 - Time.time ) / exFloat_1 );
