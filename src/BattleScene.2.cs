@@ -614,10 +614,10 @@ public partial class BattleScene : BaseScene
   /// </summary>
   public void SetWaitEvent( float _time )
   {
-    // The wait is scaled by the effect rate. A 1.0 second wait at speed 2 becomes 2.0.
+    // The wait is scaled by the effect rate. A 1.0 second wait at speed 2 becomes 0.5.
     int m_index = ViewList.Count;
     ViewList.Add( new BattleViewData( 0, false, true ) );
-    ViewList[ m_index ].Wait_Setting( _time * GetEffectSpeedRate() );
+    ViewList[ m_index ].Wait_Setting( _time / GetEffectSpeedRate() );
   }
 
   /// <summary>
