@@ -187,6 +187,7 @@ public class ButtonTabAnimation : ButtonController, IButtonGroup
 
         PlaySE();
 
+		RequestStopPullCoroutine();
 		m_push_coroutine = StartCoroutine( AnimationProcPush() );
     }
 
@@ -209,6 +210,7 @@ public class ButtonTabAnimation : ButtonController, IButtonGroup
 			m_pull_anim_func();
 		}
 
+		RequestStopPullCoroutine();
 		m_push_coroutine = StartCoroutine( AnimationProcPush() );
     }
 
@@ -249,10 +251,10 @@ public class ButtonTabAnimation : ButtonController, IButtonGroup
 				end_time = 0.0f;
 			}
 			while( true ){
-				// The push and pull coroutines are not stopped against each other, so both can
-				// move the same transform at once.
+				// A running pull is stopped before a push starts; a pull requested during a push
+				// takes the transform over, so only one coroutine moves it at a time.
 				rate = Mathf.Clamp01( ( end_time - sub_time - Time.time ) / proc_time );
-				if( rate == 0.0f ){
+				if( rate == 0.0f || m_pull_coroutine != null ){
 					break;
 				}
 
@@ -266,7 +268,7 @@ public class ButtonTabAnimation : ButtonController, IButtonGroup
 			}
 
 			// 指定した場所へ移動しておく
-			{
+			if( m_pull_coroutine == null ){
 				var temp_pos = m_start_position;
 				temp_pos.y += AnimData.ShowDistance;
 				img.rectTransform.anchoredPosition = temp_pos;
