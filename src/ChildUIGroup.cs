@@ -351,6 +351,7 @@ public class ChildUIGroup
         // Marks the group as "out", which InProcControll requires before it will run.
         this.NowStateIn = false;
         this.NowStateOut = true;
+        this.IsUIsInitialize = true;
     }
 
     /// <summary>
