@@ -618,13 +618,8 @@ public partial class DebugManager : MonoBehaviour
         int i, j;
         int max = load.m_map_data_s.GetLength(0);
 
-        // The list is built only once. Later calls return here, so the filters that were on at the
-        // first build decide what it contains.
-        if(m_map_res_indexs != null)
-        {
-            return;
-        }
-
+        // The list is rebuilt on every call, so the filters that are on at that time decide what it
+        // contains.
         m_map_res_indexs = new List<int>(max);
         Dictionary<string, int> dicts = new Dictionary<string, int>(max);
         for(i = 0; i < max; i++)
@@ -700,21 +695,25 @@ public partial class DebugManager : MonoBehaviour
             {
                 bool push = true;
                 m_map_cancels[MAP_CANCEL_D] ^= push;
+                Map_SetIndexList();
             }, (Util.eColorList)(m_map_cancels[MAP_CANCEL_D] ? 2 : 11));
             UseButton("Fx", BTN_MAIN_FONT, GetOptionsRect(245.733f, BTN_MAIN_H), () =>
             {
                 bool push = true;
                 m_map_cancels[MAP_CANCEL_F] ^= push;
+                Map_SetIndexList();
             }, (Util.eColorList)(m_map_cancels[MAP_CANCEL_F] ? 2 : 11));
             UseButton("Tx", BTN_MAIN_FONT, GetOptionsRect(245.733f, BTN_MAIN_H), () =>
             {
                 bool push = true;
                 m_map_cancels[MAP_CANCEL_T] ^= push;
+                Map_SetIndexList();
             }, (Util.eColorList)(m_map_cancels[MAP_CANCEL_T] ? 2 : 11));
             UseButton("他x", BTN_MAIN_FONT, GetOptionsRect(245.733f, BTN_MAIN_H), () =>
             {
                 bool push = true;
                 m_map_cancels[MAP_CANCEL_OTHER] ^= push;
+                Map_SetIndexList();
             }, (Util.eColorList)(m_map_cancels[MAP_CANCEL_OTHER] ? 2 : 11));
         });
         if(back)
