@@ -139,9 +139,9 @@ public class ItemScrollList : ScrollListController
 		// New設定と更新
 		var new_obj = _obj.transform.Find(NEW_PATH).gameObject;
 		new_obj.SetActive(new_flag);
-		// The new flag is cleared in save data only for slot 0, and only after this node has
+		// The new flag is cleared in save data only after this node has
 		// already drawn the New badge.
-		if (new_flag && index == 0)
+		if (new_flag)
 		{
 			save_data.Item_ClearNewFlag(this.m_item_kind, index);
 		}
