@@ -143,6 +143,7 @@ public class LoadingManager : MonoBehaviour
 	{
 		m_load_action = null;
 		m_procCount = 0;
+		m_max_proc_count = 0;
 		m_gauge_show = _isGaugeShow;
 		m_after_hide_cancel = _isAfterHideCansel;
 	}
@@ -179,10 +180,27 @@ public class LoadingManager : MonoBehaviour
 	 */
 	public void AddAction( System.Func<IEnumerator<float>> _action, int _load_count )
 	{
-		// Adding to a multicast Func runs every action, but only the last one's enumerator is
-		// returned and driven by LoadProc.
-		m_load_action += _action;
+		// Each added action is chained after the previous ones, so LoadProc drives every
+		// enumerator in order.
+		System.Func<IEnumerator<float>> prev = m_load_action;
+		if( prev == null || _action == null )
+			m_load_action += _action;
+		else
+			m_load_action = () => ChainAction( prev, _action );
 		m_max_proc_count += _load_count;
+	}
+
+	/**
+	 * @brief	二つのアクションを順に実行
+	 */
+	private static IEnumerator<float> ChainAction( System.Func<IEnumerator<float>> _first, System.Func<IEnumerator<float>> _second )
+	{
+		IEnumerator<float> iter = _first();
+		while( iter.MoveNext() )
+			yield return iter.Current;
+		iter = _second();
+		while( iter.MoveNext() )
+			yield return iter.Current;
 	}
 
 	/**
