@@ -46,6 +46,7 @@ public class LogoScene : BaseScene
         m_create_count = 0;
 
         m_createCanvas.gameObject.SetActive(true);
+        m_backImage.gameObject.SetActive(true);
         m_backImage.SetAlpha(1.0f);
     }
 
