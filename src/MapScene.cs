@@ -1172,8 +1172,8 @@ public class MapScene : BaseScene
 		}
 
 		// エフェクト)確認
-		if (check_eff_load && cache.CheckEffLoadWait()) { yield return -1; }
-		if (check_reward_eff_load && cache.CheckRewardEffLoadWait()) { yield return -1; }
+		while (check_eff_load && cache.CheckEffLoadWait()) { yield return -1; }
+		while (check_reward_eff_load && cache.CheckRewardEffLoadWait()) { yield return -1; }
 
 		//--------------------------
 		//処理終了
@@ -3035,10 +3035,10 @@ public class MapScene : BaseScene
 			rect.width = 1.0f / kind_x;
 			rect.height = 1.0f / kind_y;
 
-			// The column comes from _kind % kind_x. The row offset uses _kind / kind_y, so the
-			// layout assumes these match the sheet.
+			// The column comes from _kind % kind_x. The row offset uses _kind / kind_x, the
+			// number of icons per row.
 			rect.x = rect.width * (_kind % kind_x);
-			rect.y = rect.height - (rect.height * (_kind / kind_y));
+			rect.y = rect.height - (rect.height * (_kind / kind_x));
 		}
 		else
 		{
