@@ -421,7 +421,7 @@ public partial class MenuScene : MonoBehaviour
 		m_btn.SetActive(_select);
 
 		// 決定・戻るボタン
-		GetGameObjectToIndex(7).SetActive(_select ^ NOT_FLAG);
+		GetGameObjectToIndex(7).SetActive(_select);
 
 		// 設定
 		exBool[1] = _select;
@@ -644,9 +644,13 @@ public partial class MenuScene : MonoBehaviour
 
             var progress = Addressables.LoadAsset<Sprite>(
                 CHAR_RES_PATH + SingletonMonoBehaviour<SaveDataManager>.Instance.Chara_GetEntryIDAtIndex(m_chara_load_index));
+            int load_index = m_chara_load_index;
             progress.Completed += _e =>
             {
-                chara_img.sprite = _e.Result;
+                if(load_index == m_chara_load_index)
+                {
+                    chara_img.sprite = _e.Result;
+                }
             };
 
             while (progress.IsDone == false)
