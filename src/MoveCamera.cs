@@ -36,7 +36,7 @@ public class MoveCamera : BaseCamera
         Vector3 Temp = new Vector3();
 
         if (IsTargetTrakingVector(ref Temp))
-            transform.position += Temp;
+            transform.position = Temp;
 
     }
 
@@ -53,7 +53,7 @@ public class MoveCamera : BaseCamera
         {
             // The camera's z is restored after the jump so only x and y follow the target.
             float z = transform.position.z;
-            transform.position += Temp;
+            transform.position = Temp;
             Temp = transform.position;
             Temp.z = z;
             transform.position = Temp;
