@@ -55,13 +55,13 @@ public class MovingShowHide {
 			}
 			else{
 				_time = _hide_time;
-				if( _max.x == StartVec.x )	{_check_x = false;}
+				if( _max.x == _min.x )	{_check_x = false;}
 				if(_check_x){
-					// Hiding measures the distance from zero, not from _min.
-					_cor =  (StartVec.x)/ _max.x;
+					// Hiding measures the distance from _min.
+					_cor =  (StartVec.x - _min.x) / (_max.x - _min.x);
 				}
 				else{
-					_cor =  StartVec.y / _max.y;
+					_cor =  (StartVec.y - _min.y) / (_max.y - _min.y);
 				}
 			}
 			// When _cor is 0 the inner loop is skipped and the value snaps straight to its target.
@@ -82,9 +82,9 @@ public class MovingShowHide {
 				float rate = 1f - ((endTime - GetTime()) / _time);
 				if(IsMovingShow){
 					rate	*=	_cor;
-					// Steps by _max, not by (_max - _min). It reaches _max only when _min is zero:
+					// Steps by (_max - _min), so it reaches _max:
 					// 40 + 100 * 0.6 = 100.
-					_set_action(StartVec + (_max * rate));
+					_set_action(StartVec + ((_max - _min) * rate));
 				}
 				else{
 					rate	*=	_cor;
