@@ -513,7 +513,7 @@ public class NPCController : MonoBehaviour
 
 		//--------------------
 
-		m_movePrevPosition = gameObject.transform.localPosition;
+		m_movePrevPosition = gameObject.transform.position;
 	}
 
 	//! 当たり判定
