@@ -36,6 +36,7 @@ public class PlayerUIController : CharacterUIController {
 	Vector2 InitCharaPosition = Vector2.zero;	// 初期座標
 
 	float ScaleTimeRate = 1.0f;					// ScaleChangeProcの待機時間を調整するレート
+	Coroutine ScaleChangeCoroutine = null;		// 実行中のScaleChangeProc
 
 	Vector2 ExtendScale = Vector2.zero;			// 拡大のScale
 	Color DarkColor = Color.white;				// 暗転のColor
@@ -435,9 +436,12 @@ public class PlayerUIController : CharacterUIController {
 	void RequestUIEffectUpdate() {
 		// 大きさの開閉
 		if( ScaleChange ) {
-			// Base duration is 0.05 s, scaled by ScaleTimeRate. A new request starts another
-			// coroutine without stopping the running one.
-			StartCoroutine( ScaleChangeProc( 0.05f * ScaleTimeRate , ExtendScale ) );
+			// Base duration is 0.05 s, scaled by ScaleTimeRate. A new request stops the running
+			// coroutine before starting another.
+			if( ScaleChangeCoroutine != null ) {
+				StopCoroutine( ScaleChangeCoroutine );
+			}
+			ScaleChangeCoroutine = StartCoroutine( ScaleChangeProc( 0.05f * ScaleTimeRate , ExtendScale ) );
 			ScaleChange = false;
 		}
 
