@@ -1125,9 +1125,9 @@ public class SS6_EffectManager : SingletonMonoBehaviour<SS6_EffectManager>
         var ctrl = ViewList[_index].ViewObject.GetComponentInChildren<Script_SpriteStudio6_Root>();
 
         // The effect is hidden and limited to one more play so that it finishes. The end hook then
-        // runs; PlayEnd is installed only when no hook was set.
+        // runs; PlayEnd is installed when another hook was set.
         ctrl.FlagHideForce = true;
-        if (ctrl.FunctionPlayEnd == null)
+        if (ctrl.FunctionPlayEnd != PlayEnd)
         {
             ctrl.FunctionPlayEnd = PlayEnd;
         }
@@ -1159,6 +1159,10 @@ public class SS6_EffectManager : SingletonMonoBehaviour<SS6_EffectManager>
     private void _TrakingSet(int _index, int _sceneKind, int _traking_kind)
     {
         if (!ViewList[_index].IsCheckSceneKind(_sceneKind))
+        {
+            return;
+        }
+        if (!ViewList[_index].IsView)
         {
             return;
         }
@@ -1286,7 +1290,7 @@ public class SS6_EffectManager : SingletonMonoBehaviour<SS6_EffectManager>
                 // TrakingSet.
                 if (!ViewList[count].IsCheckSceneKind(TrakingSceneKind))
                 {
-                    return;
+                    continue;
                 }
                 ViewList[count].TrakingProc();
             }
