@@ -41,13 +41,13 @@ public class ScalingUpDown{
 			}
 			else{
 				_time = _down_time;
-				if( _max.x == StartVec.x )	{_check_x = false;}
+				if( _max.x == _min.x )	{_check_x = false;}
 				if(_check_x){
-					// Shrinking measures the distance from zero, not from _min.
-					_cor =  (StartVec.x)/ _max.x;
+					// Shrinking measures the distance from _min.
+					_cor =  (StartVec.x - _min.x) / (_max.x - _min.x);
 				}
 				else{
-					_cor =  StartVec.y / _max.y;
+					_cor =  (StartVec.y - _min.y) / (_max.y - _min.y);
 				}
 			}
 			//時間調整
@@ -69,8 +69,8 @@ public class ScalingUpDown{
 				//傾き調整
 				if(IsScalingUp){
 					rate	*=	_cor;
-					// Steps by _max, so the end lands on _max only when _min is zero.
-					_set_action(StartVec + (_max * rate));
+					// Steps by the range, so the end lands on _max.
+					_set_action(StartVec + ((_max - _min) * rate));
 				}
 				else{
 					rate	*=	_cor;
