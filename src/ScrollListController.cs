@@ -216,7 +216,7 @@ public class ScrollListController : UIBehaviour
 		SetScrollRect();
 		SetGridLayoutGroup();
 		// The template is hidden so only clones count as visible rows; it is a child of this
-		// transform, so RemoveList destroys it as well.
+		// transform, but RemoveList keeps it for the next build.
 		Node.gameObject.SetActive(false);
         {
             RectTransform node;
@@ -368,6 +368,7 @@ public class ScrollListController : UIBehaviour
 		// 削除
 		foreach(Transform obj in gameObject.transform)
 		{
+			if(obj == Node)	{ continue; }
 			// Destroy runs at end of frame, so the children still exist until then.
 			Destroy(obj.gameObject);
 		}
