@@ -582,6 +582,7 @@ public class UIManager : SingletonMonoBehaviour<UIManager> {
 
 		//結果
 		bool res = false;
+		System.Action func = null;
 
 		if ( !m_sys_mes_btn_proc ) {
 			//タッチチェック
@@ -608,16 +609,16 @@ public class UIManager : SingletonMonoBehaviour<UIManager> {
 			switch ( (eButtonUniqueType)UIManager.Instance.GetButtonEvent ( eButtonActionType.Unique, false ) ) {
 				case eButtonUniqueType.Menu_Common_Yse:
 					res = true;
-					// The callbacks run before they are cleared below, so a callback that opens a
-					// new message sets its own before this code continues.
+					// The callback is kept here and run after the close below, so a callback that
+					// opens a new message is not closed by it.
 					if ( m_sys_mes_btn_yes_func != null ) {
-						m_sys_mes_btn_yes_func ();
+						func = m_sys_mes_btn_yes_func;
 					}
 					break;
 				case eButtonUniqueType.Menu_Common_No:
 					res = true;
 					if ( m_sys_mes_btn_no_func != null ) {
-						m_sys_mes_btn_no_func ();
+						func = m_sys_mes_btn_no_func;
 					}
 					break;
 			}
@@ -641,6 +642,10 @@ public class UIManager : SingletonMonoBehaviour<UIManager> {
 			m_sys_mes_coroutine = StartCoroutine ( SysMes_Proc_Active ( false, SelfData.m_sys_mes_fadeTime ) );
 			//処理フラグ折る
 			m_sys_mes_proc = false;
+
+			if ( func != null ) {
+				func ();
+			}
 
 			return true;
 		}
