@@ -79,6 +79,7 @@ public static class eBuffKindExtension {
 			case BattleScene.eBuffKind.Fight:				// 闘魂
 			case BattleScene.eBuffKind.Reflect:				// 反射
 			case BattleScene.eBuffKind.Secret:				// シークレット
+			case BattleScene.eBuffKind.Protect:				// プロテクト
 			case BattleScene.eBuffKind.Rage:				// 激怒状態
 			case BattleScene.eBuffKind.Veil:				// ベール
 			case BattleScene.eBuffKind.Provoke:				// 詠唱妨害
