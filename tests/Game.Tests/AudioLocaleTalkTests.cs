@@ -141,6 +141,11 @@ public class AudioLocaleTalkTests
         Assert.True(bgm.isPlaying);
         Assert.Equal(AudioName.BGM02, bgm.clip.name);
         Assert.Equal(1f, bgm.volume);
+        audio.BGM_Play(AudioName.BGM03);
+        W8World.Steps(30);
+        audio.BGM_Stop(); // a stop during the fade-out drops the queued track
+        W8World.Steps(120);
+        Assert.False(bgm.isPlaying);
     }
 
     [Fact]
