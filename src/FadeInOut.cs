@@ -67,7 +67,7 @@ public class FadeInOut
 				m_time 	= _out_time;
 				// Fade-out time shrinks with the remaining value: starting at 0.5 with _max 1 and
 				// _out_time 2 lasts 1 second.
-				m_cor	= m_startAlpha / _max;
+				m_cor	= (m_startAlpha - _min) / (_max - _min);
 			} else {
 				m_time 	= _in_time;
 				// Fade-in time shrinks with the distance left: from 0.25 with _max 1, _min 0 and
@@ -106,10 +106,10 @@ public class FadeInOut
 					// 速度を掛けて、段々と値の見え方を
 					// 変更するのです。
 					m_rate *= m_cor;
-					// The step uses the full _max times the scaled rate, so with _min at 0 it ends
-					// at _max exactly when time runs out.
+					// The step uses the range (_max - _min) times the scaled rate, so it ends at _max
+					// exactly when time runs out.
 					_set_action(
-						m_startAlpha + _max * m_rate
+						m_startAlpha + (_max - _min) * m_rate
 					);
 
 					yield return null;
