@@ -525,6 +525,13 @@ public class MapTests
 		Transform tabs = GameObject.Find("MapScene").transform.Find("CanvasShop/List/Panel/DataListSpace/TabSpace");
 		Assert.True(tabs.Find("Tab_3").GetComponent<UnityEngine.UI.Image>().rectTransform.anchoredPosition.y > 0f);
 		Assert.Equal(0f, tabs.Find("Tab_0").GetComponent<UnityEngine.UI.Image>().rectTransform.anchoredPosition.y);
+		// A quick change of mind: Tab_0, then Tab_3 again while both still move; the last one pressed wins.
+		UIManager.RequestBtnClick(tabs.Find("Tab_0").gameObject);
+		for (int i = 0; i < 4; i++) StandIn.Step();
+		Tap("List/Panel/DataListSpace/TabSpace/Tab_3");
+		Assert.Equal(300, Field<int>(scene, "m_shop_select_index"));
+		Assert.True(tabs.Find("Tab_3").GetComponent<UnityEngine.UI.Image>().rectTransform.anchoredPosition.y > 0f);
+		Assert.Equal(0f, tabs.Find("Tab_0").GetComponent<UnityEngine.UI.Image>().rectTransform.anchoredPosition.y);
 		Transform content = GameObject.FindGameObjectWithTag("Map/Shop/List/List/Content").transform;
 		Assert.Equal(2, content.childCount);                                   // the tab's list, made anew, stands from the top
 		Assert.Equal(0f, ((RectTransform)content.GetChild(0)).anchoredPosition.y);
