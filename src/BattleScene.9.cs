@@ -676,7 +676,7 @@ private System.Collections.IEnumerator TurnView_ViewProc_Async( int _index )
             // ちょっと待つ
             count = this.ViewList.Count;
             this.ViewList.Add( new BattleViewData( 0, false, true ) );
-            this.ViewList[count].Wait_Setting(0.2f * eff_time_scale);
+            this.ViewList[count].Wait_Setting(0.2f / eff_time_scale);
         }
 
         //----------------
