@@ -304,6 +304,11 @@ public class BattleTests
         p.Buff_SetActive(m_scene, BattleScene.eBuffKind.MindEye, 5, 3);
         Assert.Equal(3, p.Buff_GetStackCount(BattleScene.eBuffKind.MindEye));
 
+        // A release of strengthening takes the Protect barrier like the other barriers.
+        p.Buff_SetActive(m_scene, BattleScene.eBuffKind.Protect, 3, 1);
+        p.Buff_ReleaseStrength(1);
+        Assert.False(p.Buff_CheckActive(BattleScene.eBuffKind.Protect));
+
         // Weakening: split 100 always resists, Immune blocks, otherwise it lands.
         Assert.True(e.Buff_SetActive(m_scene, BattleScene.eBuffKind.Attack_Debuff, 2, 1));
         e.Buff_Release(BattleScene.eBuffKind.Attack_Debuff);
