@@ -1642,6 +1642,7 @@ public class EventScriptTests : IDisposable
         data.m_passive_i[2, 0, 2] = 100;
         data.m_passive_s[2, 1] = "set";
         Ev.ms_EV_EF_ON((int)EventManager.eEV_FR_OPEN.戦闘);                     // past the first battle's tutorial
+        SaveDataManager.Instance.Sys_SetBattleSpeed(2);                         // the fastest: effects play at twice the speed
         int[] slots = Field<int[]>(typeof(EventManager), Ev, "m_map_eff_indexs");
         int State(BaseScene _scene) => Field<int>(typeof(BaseScene), _scene, "m_turn_state");
 
@@ -1665,7 +1666,7 @@ public class EventScriptTests : IDisposable
         Assert.Equal(77, scene.GetPlayerData(0).Status_GetDefaultAttack());
         int held = 0;
         for (; State(scene) == 99; held++) { Assert.True(held < 600); StandIn.Step(); }
-        Assert.InRange(held, 58, 62);                                           // the battle view holds for the 1 s wait
+        Assert.InRange(held, 28, 32);                                           // the battle view holds for the 1 s wait, halved
         Until(() => State(scene) == 4, "the commands", 600);
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
