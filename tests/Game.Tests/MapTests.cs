@@ -125,6 +125,17 @@ public class MapTests
 	}
 
 	[Fact]
+	public void PlayerPlacedOverlappingAWallWalksOutOfIt()
+	{
+		// Placed as a map load places it, 0.1 into the border wall: the wall is ignored until the player is clear of it.
+		World w = MakeWorld(2.10f, -0.96f);
+		w.Player.CheckStartContain();
+		w.Chara.SetMainPlayerMoveDirection(Vector2.left);
+		Frames(w, 60);
+		Assert.True(Pos(w).x < 1.8f, "x = " + Pos(w).x);
+	}
+
+	[Fact]
 	public void PlayerCountsOneChipOfWalkingAndKeepsTheRest()
 	{
 		World w = MakeWorld(0.60f, -0.48f);
