@@ -273,6 +273,7 @@ public class MenuTests
 		int after = save.Chara_GetAttackAtMenu(0, true, sword, -1, -1);
 		Assert.NotEqual(before, after);
 		Tap(menu, "Panel_2/ChangeButton");
+		Assert.True(Screen(menu).Find("Panel_2/EquipButtonSpace").gameObject.activeSelf);   // the slot choice's decide and back
 		Tap(menu, "Panel_2/ValueWindowButton/EquipButton_0");   // the weapon slot, selected first: one tap opens it
 		Assert.True(WaitMain(menu));
 		Assert.Equal(3, (int)Get(menu, "m_menu_state"));
@@ -297,6 +298,7 @@ public class MenuTests
 		Assert.Equal(save.Item_GetName(SaveDataManager.ITEM_KIND_WEAPON, sword), Screen(menu).Find("Panel_2/PageEquip/space_1/equip_icon/name").GetComponent<Text>().text);
 		Tap(menu, "Panel_3/BacKButton");                          // leaves the slot choice
 		Assert.True(Screen(menu).Find("Panel_2/DefaultButtonSpace").gameObject.activeSelf);
+		Assert.False(Screen(menu).Find("Panel_2/EquipButtonSpace").gameObject.activeSelf);
 		Tap(menu, "Panel_3/BacKButton");
 		Assert.True(WaitMain(menu));
 		Assert.Equal(0, (int)Get(menu, "m_menu_state"));
