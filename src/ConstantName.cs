@@ -110,7 +110,7 @@ public static class ConstantName
 	/// </summary>
 	public static Color GetTextColor_Default()
 	{
-		// White, as the battle's status font for a value equal to its base (BattleScene.3.2.cs),
+		// White, as the battle's status font for a value equal to its base (BattleScene.SituationSetup.cs),
 		// where the equip and shop previews use this colour.
 		return Color.white;
 	}
@@ -145,7 +145,7 @@ public static class ConstantName
 	/// </summary>
 	public static Color GetTextColor_StatusUp()
 	{
-		// Red, as the battle's status font for a value above its base (BattleScene.3.2.cs).
+		// Red, as the battle's status font for a value above its base (BattleScene.SituationSetup.cs).
 		return GetTextColor_Red();
 	}
 
@@ -154,7 +154,7 @@ public static class ConstantName
 	/// </summary>
 	public static Color GetTextColor_StatusDown()
 	{
-		// Blue, as the battle's status font for a value below its base (BattleScene.3.2.cs).
+		// Blue, as the battle's status font for a value below its base (BattleScene.SituationSetup.cs).
 		return GetTextColor_Blue();
 	}
 }

@@ -57,7 +57,7 @@ namespace Library_SpriteStudio6.Data.Animation.Attribute
 
 namespace SS6PlayerForUnity
 {
-	// The game imports this namespace (BattleScene.13.cs) but uses none of its types; this one
+	// The game imports this namespace (BattleScene.ViewData.cs) but uses none of its types; this one
 	// type only makes the namespace exist for the referencing assembly.
 	public static class NamespaceMarker
 	{
