@@ -61,7 +61,7 @@ public class NearPointSearchScript
 			}
             if( h_dic < 4 ) {
                 // Items lying on the wrong side of the start point, or level with it, are skipped.
-                // For direction 2, an item whose x is not larger than baseX is skipped.
+                // For direction 2 (left), an item whose x is not smaller than baseX is skipped.
                 if( (t_x - baseX) * dicX[h_dic] >= 0 && (t_y - baseY) * dicY[h_dic] >= 0 ) {
                     continue;
                 }
@@ -110,8 +110,8 @@ public class NearPointSearchScript
     public static int ButtonNearPoint( Button[] _buttonList, int _no, float h_x, float h_y, int h_dic, Hardkey_CursorSC _cur_sc, bool _use_anchoerd_pos, bool _loop_on_fix = false )
     {
         int ret = 0;
-        int hoge_x = 0;
-        int hoge_y = 0;
+        int check_area_x = 0;
+        int check_area_y = 0;
         bool loop_enable = true;
         if( _cur_sc != null )
         {
@@ -124,8 +124,8 @@ public class NearPointSearchScript
         // When looping is on, candidates are at first limited to within 200 units sideways.
         if( loop_enable )
         {
-            hoge_x = 200;
-            hoge_y = 200;
+            check_area_x = 200;
+            check_area_y = 200;
         }
         if( _cur_sc != null )
         {
@@ -133,35 +133,35 @@ public class NearPointSearchScript
             {
                 if( h_dic == 2 || h_dic == 3 )
                 {
-                    hoge_x = _cur_sc.m_x_axis_check_w;
-                    hoge_y = _cur_sc.m_x_axis_check_h;
+                    check_area_x = _cur_sc.m_x_axis_check_w;
+                    check_area_y = _cur_sc.m_x_axis_check_h;
                 }
             }
             if( _cur_sc.m_y_axis_check_cor )
             {
                 if( h_dic == 0 || h_dic == 1 )
                 {
-                    hoge_x = _cur_sc.m_y_axis_check_w;
-                    hoge_y = _cur_sc.m_y_axis_check_h;
+                    check_area_x = _cur_sc.m_y_axis_check_w;
+                    check_area_y = _cur_sc.m_y_axis_check_h;
                 }
             }
         }
 
-        ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, false, hoge_x, hoge_y, _use_anchoerd_pos );
+        ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, false, check_area_x, check_area_y, _use_anchoerd_pos );
         // If the plain search finds nothing, the wrap-round pass is tried next.
         if( loop_enable && ret == _no )
         {
-            ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, true, hoge_x, hoge_y, _use_anchoerd_pos );
+            ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, true, check_area_x, check_area_y, _use_anchoerd_pos );
         }
         // As a last try the sideways limit is widened to 300 and both passes are run again.
         if( ret == _no )
         {
-            hoge_x = 300;
-            hoge_y = 300;
-            ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, false, hoge_x, hoge_y, _use_anchoerd_pos );
+            check_area_x = 300;
+            check_area_y = 300;
+            ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, false, check_area_x, check_area_y, _use_anchoerd_pos );
             if( loop_enable && ret == _no )
             {
-                ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, true, hoge_x, hoge_y, _use_anchoerd_pos );
+                ret = ButtonNearPointCalc( _buttonList, _no, h_x, h_y, h_dic, true, check_area_x, check_area_y, _use_anchoerd_pos );
             }
         }
         return ret;
@@ -176,8 +176,8 @@ public class NearPointSearchScript
         int ret = -1;
         int baseX = (int)h_x;
         int baseY = (int)h_y;
-        int hoge_x, hoge_y;
-        int piro_x = 0;
+        int t_x, t_y;
+        int cross_dist = 0;
         // A far-off sentinel divided by times + 1 (3) so the weighted distance further down stays
         // below int.MaxValue.
         int nearX = 214748364;
@@ -215,11 +215,11 @@ public class NearPointSearchScript
             {
                 pos = _buttonList[i].transform.position;
             }
-            hoge_x = (int)pos.x;
-            hoge_y = (int)pos.y;
+            t_x = (int)pos.x;
+            t_y = (int)pos.y;
             if( h_dic < 4 && i == _no ) { continue; }
             if( h_dic < 4 ) {
-                if( (hoge_x - baseX) * dicX[h_dic] >= 0 && (hoge_y - baseY) * dicY[h_dic] >= 0 ) {
+                if( (t_x - baseX) * dicX[h_dic] >= 0 && (t_y - baseY) * dicY[h_dic] >= 0 ) {
                     continue;
                 }
 
@@ -227,16 +227,16 @@ public class NearPointSearchScript
                 {
                     // Drops candidates too far off the line of travel; a limit of 0 turns this
                     // check off.
-                    piro_x = System.Math.Abs( ( hoge_x - baseX ) * dicHWY[h_dic] );
-                    if( _check_area_x < piro_x )
+                    cross_dist = System.Math.Abs( ( t_x - baseX ) * dicHWY[h_dic] );
+                    if( _check_area_x < cross_dist )
                     {
                         continue;
                     }
                 }
                 if( 0 < _check_area_y )
                 {
-                    piro_x = System.Math.Abs( ( hoge_y - baseY ) * dicHWX[h_dic] );
-                    if( _check_area_y < piro_x )
+                    cross_dist = System.Math.Abs( ( t_y - baseY ) * dicHWX[h_dic] );
+                    if( _check_area_y < cross_dist )
                     {
                         continue;
                     }
@@ -244,18 +244,18 @@ public class NearPointSearchScript
             }
 			if( reverseFlg )
             {
-                distA = Mathf.Abs( hoge_x - baseX ) * ( dicHWX[h_dic] * times + 1 ) + Mathf.Abs( hoge_y - baseY ) * ( dicHWY[h_dic] * times + 1 );
+                distA = Mathf.Abs( t_x - baseX ) * ( dicHWX[h_dic] * times + 1 ) + Mathf.Abs( t_y - baseY ) * ( dicHWY[h_dic] * times + 1 );
                 distB = Mathf.Abs( nearX - baseX ) * ( dicHWX[h_dic] * times + 1 ) + Mathf.Abs( nearY - baseY ) * ( dicHWY[h_dic] * times + 1 );
             }
             else
             {
-                distB = Mathf.Abs( hoge_x - baseX ) * ( dicHWY[h_dic] * times + 1 ) + Mathf.Abs( hoge_y - baseY ) * ( dicHWX[h_dic] * times + 1 );
+                distB = Mathf.Abs( t_x - baseX ) * ( dicHWY[h_dic] * times + 1 ) + Mathf.Abs( t_y - baseY ) * ( dicHWX[h_dic] * times + 1 );
                 distA = Mathf.Abs( nearX - baseX ) * ( dicHWY[h_dic] * times + 1 ) + Mathf.Abs( nearY - baseY ) * ( dicHWX[h_dic] * times + 1 );
             }
             if( distB <= distA ) {
                 ret = i;
-                nearX = hoge_x;
-                nearY = hoge_y;
+                nearX = t_x;
+                nearY = t_y;
             }
         }
         if( ret < 0 ) {
