@@ -168,7 +168,7 @@ public class BattleNumberCreator : MonoBehaviour
             ViewList[viewIndex].InitializeFunctions.Add(obj.Initialize);
             // Each digit starts DigitDelayTime later, scaled by _time_rate; e.g. 0.1 × 2 digits ×
             // rate 1 + delay 0.5 = 0.7 s for the third.
-            ViewList[viewIndex].DelayTimeList.Add(((float)i * SelfData.DigitDelayTime) * _time_rate + _delay);
+            ViewList[viewIndex].DelayTimeList.Add((i * SelfData.DigitDelayTime) * _time_rate + _delay);
         }
 
         return viewIndex;

@@ -322,7 +322,7 @@ public partial class BattleScene : BaseScene {
 		Skill_SetListViewData(start_buddhy_id, scroll.GetListLength(), true);
 
 		//スクロールバーの表示設定
-		((ScrollRectCustom)list_obj.transform.parent.gameObject.GetComponent<ScrollRectCustom>()).SetVerticalScrollBarActive();
+		(list_obj.transform.parent.gameObject.GetComponent<ScrollRectCustom>()).SetVerticalScrollBarActive();
 	}
 
 	private void Skill_SetListViewData(int _id, int _list_length, bool _initialize) {

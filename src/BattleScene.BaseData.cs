@@ -593,7 +593,7 @@ public partial class BattleScene : BaseScene
             int num2 = this.Status_GetItemEffValue(ItemEffData.eItemEffKind.BattlePower, -1);
             if (num2 > 0)
             {
-                num += (int)((float)num * (float)num2 / 100f);
+                num += (int)((float)num * num2 / 100f);
             }
             return num;
         }
@@ -610,7 +610,7 @@ public partial class BattleScene : BaseScene
             int battlePower2 = _target.GetBattlePower();
             // If the target's battle power is 0, the float division gives infinity or NaN, and the
             // int cast of that is not defined to be any useful value.
-            float num = (float)battlePower / (float)battlePower2 * 50f;
+            float num = (float)battlePower / battlePower2 * 50f;
             if (battlePower < battlePower2)
             {
                 num /= 2f;
@@ -694,14 +694,14 @@ public partial class BattleScene : BaseScene
             // scaled by element, tribe, guard, protect or veil.
             if (_calc == BattleScene.eSkillCalcType.DamageRate)
             {
-                num = (float)(_target.Status_GetHPMax() * _power) / 100f;
+                num = (_target.Status_GetHPMax() * _power) / 100f;
                 flag3 = false;
             }
             else if (_calc == BattleScene.eSkillCalcType.Damage_FixHP)
             {
                 // Damage_FixHP leaves the target at exactly 1 HP. flag2 skips every modifier and
                 // the reflect and rage block below. At 1 HP it gives 0.
-                num = (float)(_target.Status_GetHP() - 1);
+                num = (_target.Status_GetHP() - 1);
                 flag2 = true;
             }
             else
@@ -719,15 +719,15 @@ public partial class BattleScene : BaseScene
                 }
                 float num5 = 800f;
                 float num6 = 3f;
-                float num7 = (float)(_self.Status_GetAttackValue(_scene) * _power) / 100f;
+                float num7 = (_self.Status_GetAttackValue(_scene) * _power) / 100f;
                 // Guard gives two reductions: a factor of 800/(guard+800) and a flat loss of
                 // guard/3 from attack. Example: attack 300 and power 100 give a base of 300. With
                 // guard 400 the factor is 800/1200, about 0.667, and the flat loss is about 133,
                 // so (300-133)*0.667 is about 111, before a 90 to 100% random roll.
                 float num8 = num5 / (float)(num4 + num5) * 1000f;
-                float num9 = (float)num4 / num6;
+                float num9 = num4 / num6;
                 float num10 = (num7 - num9) * num8 / 1000f;
-                num = num10 * (float)UnityEngine.Random.Range(90, 101) / 100f;
+                num = num10 * UnityEngine.Random.Range(90, 101) / 100f;
                 // High guard can push the result below zero. It is floored here so the percent
                 // modifiers below never work on a negative value.
                 if (num < 0f)
@@ -740,7 +740,7 @@ public partial class BattleScene : BaseScene
                 {
                     flag = true;
                     _critical = true;
-                    num += num * (float)_self.Status_GetCriticalDamageValue(_scene) / 100f;
+                    num += num * _self.Status_GetCriticalDamageValue(_scene) / 100f;
                 }
             }
             BattleScene.eElementKind eElementKind = _attack_element;
@@ -773,7 +773,7 @@ public partial class BattleScene : BaseScene
                         {
                             // The passive element resist is capped at 100%, so it can never turn
                             // the damage into healing.
-                            num -= num * (float)Mathf.Clamp(num11, 0, 100) / 100f;
+                            num -= num * Mathf.Clamp(num11, 0, 100) / 100f;
                         }
                     }
                     if (eElementKind2 != BattleScene.eElementKind.None)
@@ -781,7 +781,7 @@ public partial class BattleScene : BaseScene
                         int num12 = _self.Status_GetItemEffValue(ItemEffData.eItemEffKind.ElementUp, (int)eElementKind2);
                         if (num12 > 0)
                         {
-                            num += num * (float)num12 / 100f;
+                            num += num * num12 / 100f;
                         }
                     }
                     if (!_target.GetSelfPlayer())
@@ -791,7 +791,7 @@ public partial class BattleScene : BaseScene
                         {
                             // The enemy table resist is not capped. A negative value adds damage,
                             // and a value above 100 is floored at 0 by the check below.
-                            num -= num * (float)num13 / 100f;
+                            num -= num * num13 / 100f;
                             if (num < 0f)
                             {
                                 num = 0f;
@@ -811,20 +811,20 @@ public partial class BattleScene : BaseScene
                                 int num14 = _scene.Passive_ActiveList_CheckEffValue(addDamageKind, _self.GetSelfPlayer(), _self.GetSelfIndex());
                                 if (num14 > 0)
                                 {
-                                    num += num * (float)num14 / 100f;
+                                    num += num * num14 / 100f;
                                 }
                             }
                             int num15 = _self.Status_GetItemEffValue(ItemEffData.eItemEffKind.TribeUp, (int)eTribeKind);
                             if (num15 > 0)
                             {
-                                num += num * (float)num15 / 100f;
+                                num += num * num15 / 100f;
                             }
                         }
                     }
                     int num16 = _self.Status_GetItemEffValue(ItemEffData.eItemEffKind.BossUp, -1);
                     if (num16 > 0 && !_target.GetSelfPlayer() && SingletonMonoBehaviour<LoadDataManager>.Instance.m_enemy_b[_target.GetSelfID(), 0])
                     {
-                        num += num * (float)num16 / 100f;
+                        num += num * num16 / 100f;
                     }
                     // Guard and Protect each halve the damage, and together they leave a quarter.
                     if (_target.GetGuard())
@@ -851,12 +851,12 @@ public partial class BattleScene : BaseScene
                     int num17 = _target.Buff_GetStackCount(BattleScene.eBuffKind.AntiBody);
                     if (num17 > 0)
                     {
-                        num += num * (float)(10 * num17) / 100f;
+                        num += num * (10 * num17) / 100f;
                     }
                     int num18 = _scene.Passive_ActiveList_CheckEffValue(BattleScene.eSkillEff.C_DamageCut, _target.GetSelfPlayer(), _target.GetSelfIndex());
                     if (num18 > 0)
                     {
-                        num -= num * (float)Mathf.Clamp(num18, 0, 100) / 100f;
+                        num -= num * Mathf.Clamp(num18, 0, 100) / 100f;
                     }
                 }
                 // This doubling is applied after the element and buff block, so it also doubles
@@ -867,7 +867,7 @@ public partial class BattleScene : BaseScene
                 }
                 // Invincible, Runaway and Shield are checked last, on the final damage. A shield
                 // soaks up the damage, and only what is left over after it breaks goes through.
-                num = (float)_target.CalcDamageBuff((int)num);
+                num = _target.CalcDamageBuff((int)num);
                 bool flag6 = false;
                 // A hit on oneself never triggers the target's reflect or rage, which stops the
                 // attacker from reflecting damage back on itself.
@@ -880,7 +880,7 @@ public partial class BattleScene : BaseScene
                     int num19 = _target.Status_GetItemEffValue(ItemEffData.eItemEffKind.Reflect, -1);
                     if (num19 > 0)
                     {
-                        _self.Buff_ReflectSet((int)(num * (float)num19 / 100f));
+                        _self.Buff_ReflectSet((int)(num * num19 / 100f));
                     }
                     if (_target.Buff_CheckActive(BattleScene.eBuffKind.Reflect))
                     {
@@ -890,7 +890,7 @@ public partial class BattleScene : BaseScene
                         int num20 = (int)(num * 30f / 100f);
                         if (flag3)
                         {
-                            num -= (float)num20;
+                            num -= num20;
                         }
                         _self.Buff_ReflectSet(num20);
                     }
@@ -945,7 +945,7 @@ public partial class BattleScene : BaseScene
 
         public static int Calc_HpRecovaryValue(BattleScene _scene, BattleScene.BaseData _self, BattleScene.BaseData _target, int _power, bool _passive_use)
         {
-            float num = (float)(_target.Status_GetHPMax() * _power) / 100f;
+            float num = (_target.Status_GetHPMax() * _power) / 100f;
             float num2 = num;
             if (_target.Buff_CheckActive(BattleScene.eBuffKind.Curse))
             {
@@ -965,7 +965,7 @@ public partial class BattleScene : BaseScene
         /// </summary>
         public int CheckActionOrder(BattleScene _scene)
         {
-            float num = (float)this.Status_GetSpeedValue(_scene);
+            float num = this.Status_GetSpeedValue(_scene);
             if (this.GetAction() == 2)
             {
                 num += 1000000f;
@@ -1069,7 +1069,7 @@ public partial class BattleScene : BaseScene
             {
                 return 0;
             }
-            int num = (int)((float)this.Status_GetHPMax() * (float)_value / 100f);
+            int num = (int)((float)this.Status_GetHPMax() * _value / 100f);
             this.recive_recovery = num;
             this.m_hp_prev = this.m_hp;
             this.m_hp = num;
@@ -1097,7 +1097,7 @@ public partial class BattleScene : BaseScene
             {
                 return 0;
             }
-            int num = (int)((float)this.Status_GetHPMax() * (float)_value / 100f);
+            int num = (int)((float)this.Status_GetHPMax() * _value / 100f);
             this.recive_recovery = num;
             this.m_hp_prev = this.m_hp;
             this.m_hp = num;
@@ -1119,7 +1119,7 @@ public partial class BattleScene : BaseScene
         /// </summary>
         public int Calc_SpRecovary(int _value, bool _turn_end_recovary, bool _recovary = true)
         {
-            float num = (float)_value;
+            float num = _value;
             if (_turn_end_recovary && this.Buff_CheckActive(BattleScene.eBuffKind.Fight))
             {
                 num += num * 30f / 100f;
@@ -1181,14 +1181,14 @@ public partial class BattleScene : BaseScene
         {
             // Poison does 90% of base guard per tick and curse does 70%. Both go through shield
             // and invincible the same as normal hits.
-            int num = (int)((float)(this.Status_GetDefaultGuard() * 90) / 100f);
+            int num = (int)((this.Status_GetDefaultGuard() * 90) / 100f);
             num = this.CalcDamageBuff(num);
             return num;
         }
 
         public int GetCurseDamage()
         {
-            int num = (int)((float)(this.Status_GetDefaultGuard() * 70) / 100f);
+            int num = (int)((this.Status_GetDefaultGuard() * 70) / 100f);
             num = this.CalcDamageBuff(num);
             return num;
         }

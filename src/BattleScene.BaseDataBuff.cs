@@ -21,7 +21,7 @@ public partial class BattleScene : BaseScene
             if (Buff_CheckActive(eBuffKind.AutoCure))
             {
                 // Cure adds a flat 15% of max HP, e.g. 200 max HP gives 30.0 before truncation.
-                r += ((float)hp_max * 0.15f); //15％
+                r += (hp_max * 0.15f); //15％
             }
 
             //アイテム効果
@@ -30,7 +30,7 @@ public partial class BattleScene : BaseScene
             {
                 // The item effect value is read as a percent of max HP, e.g. a value of 10 with
                 // 200 max HP adds 20. Zero or negative values add nothing.
-                r += ((float)hp_max * (float)item_auto_rec_id / 100);
+                r += ((float)hp_max * item_auto_rec_id / 100);
             }
 
             //回復量が減少するバフ
@@ -500,7 +500,7 @@ public partial class BattleScene : BaseScene
                     case eBuffKind.Shield:
                         // The shield is a percent of max HP, truncated, e.g. 20 with 300 max HP
                         // gives 60. Reapplying recomputes it from the current max HP.
-                        m_buff_shieldValue = (int)((float)Status_GetHPMax() * (float)_value / 100); //自動シールド生成
+                        m_buff_shieldValue = (int)((float)Status_GetHPMax() * _value / 100); //自動シールド生成
                         break;
                     case eBuffKind.Runaway:
                         if (_e == eBuffKind.Runaway)
@@ -1217,7 +1217,7 @@ public partial class BattleScene : BaseScene
             m_passiveFlags[_index_0, _index_1].m_attack_set = false;
             // The flag and its type mask are cleared together so a stale mask cannot match the
             // next event.
-            m_passiveFlags[_index_0, _index_1].m_attack_set_type = (int)0;
+            m_passiveFlags[_index_0, _index_1].m_attack_set_type = 0;
         }
 
         /////////////////////////////////
@@ -1267,7 +1267,7 @@ public partial class BattleScene : BaseScene
         public void Passive_ClearAttack_Get(int _index_0, int _index_1)
         {
             m_passiveFlags[_index_0, _index_1].m_attack_get = false;
-            m_passiveFlags[_index_0, _index_1].m_attack_get_type = (int)0;
+            m_passiveFlags[_index_0, _index_1].m_attack_get_type = 0;
         }
 
         /////////////////////////////////
@@ -1319,7 +1319,7 @@ public partial class BattleScene : BaseScene
         public void Passive_ClearKillTarget(int _index_0, int _index_1)
         {
             m_passiveFlags[_index_0, _index_1].m_kill_target = false;
-            m_passiveFlags[_index_0, _index_1].m_kill_type = (int)0;
+            m_passiveFlags[_index_0, _index_1].m_kill_type = 0;
         }
 
         /////////////////////////////////
@@ -1462,7 +1462,7 @@ public partial class BattleScene : BaseScene
         public void Passive_ClearCritical_Set(int _index_0, int _index_1)
         {
             m_passiveFlags[_index_0, _index_1].m_critical_set = false;
-            m_passiveFlags[_index_0, _index_1].m_critical_set_type = (int)0;
+            m_passiveFlags[_index_0, _index_1].m_critical_set_type = 0;
         }
 
         /////////////////////////////////
@@ -1512,7 +1512,7 @@ public partial class BattleScene : BaseScene
         public void Passive_ClearCritical_Get(int _index_0, int _index_1)
         {
             m_passiveFlags[_index_0, _index_1].m_critical_get = false;
-            m_passiveFlags[_index_0, _index_1].m_critical_get_type = (int)0;
+            m_passiveFlags[_index_0, _index_1].m_critical_get_type = 0;
         }
 
         /////////////////////////////////
@@ -1562,7 +1562,7 @@ public partial class BattleScene : BaseScene
         public void Passive_ClearAvoid_Set(int _index_0, int _index_1)
         {
             m_passiveFlags[_index_0, _index_1].m_avoid_set = false;
-            m_passiveFlags[_index_0, _index_1].m_avoid_set_type = (int)0;
+            m_passiveFlags[_index_0, _index_1].m_avoid_set_type = 0;
         }
 
         /////////////////////////////////
@@ -1612,7 +1612,7 @@ public partial class BattleScene : BaseScene
         public void Passive_ClearAvoid_Get(int _index_0, int _index_1)
         {
             m_passiveFlags[_index_0, _index_1].m_avoid_get = false;
-            m_passiveFlags[_index_0, _index_1].m_avoid_get_type = (int)0;
+            m_passiveFlags[_index_0, _index_1].m_avoid_get_type = 0;
         }
 
         /////////////////////////////////

@@ -904,7 +904,7 @@ public partial class BattleScene : BaseScene {
 
         // パワーからランダム成功値
         // 味方側が同じパワーなら 50% で成功
-        m_esc_success = Random.Range( 0, 100 ) < (float)player_power / (float)enemy_power * 50;
+        m_esc_success = Random.Range( 0, 100 ) < (float)player_power / enemy_power * 50;
 
         // クエスト逃げ成功指定なら
         if( SingletonMonoBehaviour<LoadDataManager>.Instance.Encount_CheckEscSuccess( m_encount_id ) )

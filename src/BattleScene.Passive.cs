@@ -380,7 +380,7 @@ public partial class BattleScene : BaseScene
 				float hp_rate;
 				// The parameter is a percent, so 30 means an HP rate of 0.3 or more.
 				float cmp_hp_rate = param / 100f;
-				List<int> on_indexs = new List<int>((int)target_count);
+				List<int> on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					hp_rate = m_passive_Targets[i].Status_GetHpRate();
@@ -421,7 +421,7 @@ public partial class BattleScene : BaseScene
 			case ePassiveFlagKind.Hp_Down:
 				hp_rate = 0f;
 				cmp_hp_rate = param / 100f;
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					hp_rate = m_passive_Targets[i].Status_GetHpRate();
@@ -457,7 +457,7 @@ public partial class BattleScene : BaseScene
 
 			case ePassiveFlagKind.Sp_Up:
 				int sp = 0;
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					sp = m_passive_Targets[i].Status_GetSP();
@@ -493,7 +493,7 @@ public partial class BattleScene : BaseScene
 
 			case ePassiveFlagKind.Sp_Down:
 				sp = 0;
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					sp = m_passive_Targets[i].Status_GetSP();
@@ -529,7 +529,7 @@ public partial class BattleScene : BaseScene
 
 			case ePassiveFlagKind.Satus:
 				eBuffKind buff_kind = (eBuffKind)param;
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -562,7 +562,7 @@ public partial class BattleScene : BaseScene
 				return target_all;
 
 			case ePassiveFlagKind.Kill:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -612,7 +612,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Attack_Set:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -657,7 +657,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Attack_Get:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -702,7 +702,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Dead:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -746,7 +746,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Guard:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -791,7 +791,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Critical_Set:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -836,7 +836,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Critical_Get:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -881,7 +881,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Avoid_Set:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -926,7 +926,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Avoid_Get:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -972,7 +972,7 @@ public partial class BattleScene : BaseScene
 
 			case ePassiveFlagKind.Element:
 				eElementKind element = (eElementKind)param;
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -1018,7 +1018,7 @@ public partial class BattleScene : BaseScene
 				}
 				else
 				{
-					on_indexs = new List<int>((int)target_count);
+					on_indexs = new List<int>(target_count);
 					for (i = 0; i < target_count; i++)
 					{
 						if (m_passive_Targets[i].Status_CheckTribe(tribe))
@@ -1043,7 +1043,7 @@ public partial class BattleScene : BaseScene
 
 			case ePassiveFlagKind.ElementSkill_Use:
 				eElementKind use_element = (eElementKind)param;
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -1088,7 +1088,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.State_Attack_Get:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -1135,7 +1135,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Hp_Recovary:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -1180,7 +1180,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Sp_Recovary:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -1225,7 +1225,7 @@ public partial class BattleScene : BaseScene
 				return get_flag;
 
 			case ePassiveFlagKind.Revival:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				for (i = 0; i < target_count; i++)
 				{
 					if (target_all)
@@ -1275,7 +1275,7 @@ public partial class BattleScene : BaseScene
 				return SingletonMonoBehaviour<EventManager>.Instance.CheckFlag(param);
 
 			case ePassiveFlagKind.Status_Str:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				int str_count;
 				// Counts below 1 are raised to 1, so the condition always needs at least one
 				// strength buff.
@@ -1316,7 +1316,7 @@ public partial class BattleScene : BaseScene
 				return target_all;
 
 			case ePassiveFlagKind.Status_Weak:
-				on_indexs = new List<int>((int)target_count);
+				on_indexs = new List<int>(target_count);
 				int weak_count;
 				// Same floor as above: at least one weak buff is required.
 				if (param < 1)

@@ -169,7 +169,7 @@ public partial class BattleScene
 			// ゲージの更新
 			if( _main )
 			{
-				float f_rate = Mathf.Clamp01( (float)n_now_exp / (float)n_need_exp );
+				float f_rate = Mathf.Clamp01( (float)n_now_exp / n_need_exp );
 				float f_width = m_result_bar_main_image_width * f_rate;
 				// Keeps a sliver of at least 5 units visible for any nonzero progress, and a
 				// 5-unit gap until exactly full, so near-empty and near-full stay readable.
@@ -182,7 +182,7 @@ public partial class BattleScene
 			}
 			else
 			{
-				float f_rate = Mathf.Clamp01( (float)n_now_exp / (float)n_need_exp );
+				float f_rate = Mathf.Clamp01( (float)n_now_exp / n_need_exp );
 				float f_width = m_result_bar_sub_image_width * f_rate;
 				if( f_rate > 0 && f_width < 5.0f ){ f_width = 5.0f; }
 				if( f_rate < 1.0f && f_width > (m_result_bar_sub_image_width-5.0f) ){ f_width = m_result_bar_sub_image_width - 5.0f; }

@@ -143,7 +143,7 @@ public partial class BattleScene : BaseScene
             // no single target.
             if (m_target_sel_all)  //全体対象
             {
-                SingletonMonoBehaviour<AudioManager>.Instance.SE_Play(AudioName.GetSeFileName((int)eSE_Name.決定));
+                SingletonMonoBehaviour<AudioManager>.Instance.SE_Play(AudioName.GetSeFileName(eSE_Name.決定));
                 TurnTarget_PlayerChange(true, exInt[(int)eExIntType.TargetSelect], -1);
                 return;
             }
@@ -153,7 +153,7 @@ public partial class BattleScene : BaseScene
             if (push_index != m_target_sel_index)
             { SingletonMonoBehaviour<AudioManager>.Instance.SE_Play(AudioName.GetSeFileName(ConstantName.GetSE_Cursor())); }
             else  //同一ターゲット
-            { SingletonMonoBehaviour<AudioManager>.Instance.SE_Play(AudioName.GetSeFileName((int)eSE_Name.決定)); }
+            { SingletonMonoBehaviour<AudioManager>.Instance.SE_Play(AudioName.GetSeFileName(eSE_Name.決定)); }
 
             if (push_index == m_target_sel_index)
             {
@@ -945,7 +945,7 @@ public partial class BattleScene : BaseScene
                 {
                     m_result_proc = 5;
 
-                    SingletonMonoBehaviour<AudioManager>.Instance.SE_Play(AudioName.GetSeFileName((int)eSE_Name.ポップ));
+                    SingletonMonoBehaviour<AudioManager>.Instance.SE_Play(AudioName.GetSeFileName(eSE_Name.ポップ));
                     m_result_dialog_wait = true;
                     TurnResult_SetProcTime(0.7f);
                 }

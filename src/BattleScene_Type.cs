@@ -486,7 +486,7 @@ public partial class BattleScene
 		{
 			// With m_hp_max at 0 this yields NaN or infinity, which then flows into every stat
 			// that uses the HP rate.
-			return (float)m_hp / (float)m_hp_max;
+			return (float)m_hp / m_hp_max;
 		}
 
 		/// <summary>
@@ -553,7 +553,7 @@ public partial class BattleScene
 		public int Status_GetAttackValue( BattleScene _scene )
 		{
 			// バフ・デバフ加算を処理する
-			float value = (float)m_attack_default;
+			float value = m_attack_default;
 
 			// アクティブスキル加算
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusAttack,m_self_player, m_ctrl_index);
@@ -612,7 +612,7 @@ public partial class BattleScene
 		public int Status_GetGuardValue( BattleScene _scene )
 		{
 			// バフ・デバフ加算を処理する
-			float value = (float)m_guard_default;
+			float value = m_guard_default;
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusGuard,m_self_player, m_ctrl_index);
 			if( act_skill != 0 )
 			{
@@ -657,7 +657,7 @@ public partial class BattleScene
 		}
 		public int Status_GetSpeedValue( BattleScene _scene )
 		{
-			float value = (float)m_speed_default;
+			float value = m_speed_default;
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusSpeed,m_self_player, m_ctrl_index);
 			if( act_skill != 0 )
 			{
@@ -700,7 +700,7 @@ public partial class BattleScene
 		}
 		public int Status_GetSplitValue( BattleScene _scene )
 		{
-			float value = (float)m_split_default;
+			float value = m_split_default;
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusSplit,m_self_player, m_ctrl_index);
 			// Split and avoid add passive values as flat points, not as percentages like attack,
 			// guard and speed.
@@ -742,7 +742,7 @@ public partial class BattleScene
 		}
 		public int Status_GetAvoidValue( BattleScene _scene )
 		{
-			float value = (float)m_avoid_default;
+			float value = m_avoid_default;
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusAvoid,m_self_player, m_ctrl_index);
 			value += act_skill;
 			if( Buff_CheckActive(eBuffKind.Secret) == true )
@@ -796,7 +796,7 @@ public partial class BattleScene
 		}
 		public int Status_GetCriticalRateValue( BattleScene _scene )
 		{
-			float value = (float)m_critical_rate_default;
+			float value = m_critical_rate_default;
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusCritical,m_self_player, m_ctrl_index);
 			value += act_skill;
 
@@ -831,7 +831,7 @@ public partial class BattleScene
 		}
 		public int Status_GetCriticalDamageValue( BattleScene _scene )
 		{
-			float value = (float)m_critical_damage_default;
+			float value = m_critical_damage_default;
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusCriticalDamage,m_self_player, m_ctrl_index);
 			value += act_skill;
 			// 残HPレートでのステアップ
@@ -865,7 +865,7 @@ public partial class BattleScene
 
 		public int Status_GetStaminaValue( BattleScene _scene )
 		{
-			float value = (float)m_stamina_default;
+			float value = m_stamina_default;
 			int act_skill = _scene.Passive_ActiveList_CheckEffValue( eSkillEff.C_PlusStamina,m_self_player, m_ctrl_index);
 			value += act_skill;
 			// 残HPレートでのステアップ

@@ -24,7 +24,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 	/// 24 / 100 = 0.24 world units per map tile; the half value is 0.12 and is used to centre
 	/// things horizontally on a tile.
 	/// </summary>
-	public const float MAP_CHIP_SIZE_UNIT = (float)MAP_CHIP_SIZE / 100.0f;			//!< マップチップのユニット単位
+	public const float MAP_CHIP_SIZE_UNIT = MAP_CHIP_SIZE / 100.0f;			//!< マップチップのユニット単位
 	public const float MAP_CHIP_SIZE_UNIT_HALF = MAP_CHIP_SIZE_UNIT / 2.0f;         //!< マップチップのユニット単位Half
 
 	/// <summary>

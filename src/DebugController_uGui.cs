@@ -554,7 +554,7 @@ public class DebugController_uGui : MonoBehaviour {
 		if(layer_num > layer_index) {return;}
 
 		// 複数回生成したいので、Instantiateを使う
-		GameObject layer = Instantiate(m_layer, this.gameObject.transform) as GameObject;
+		GameObject layer = Instantiate(m_layer, this.gameObject.transform);
 		//名前を入れておく
 		layer.name+= layer_index;
 
@@ -620,7 +620,7 @@ public class DebugController_uGui : MonoBehaviour {
 	void CreateBackBtnUI(Transform _parent
 	, int _turn, int _back_turn){
 
-		GameObject panel = Instantiate(m_panel, _parent) as GameObject;
+		GameObject panel = Instantiate(m_panel, _parent);
 		RectTransform panel_window = (RectTransform)panel.transform;
 
 		// Anchored to the top right corner as a single 200 by 100 cell.
@@ -643,7 +643,7 @@ public class DebugController_uGui : MonoBehaviour {
 
 
 		// 複数回生成したいので、Instantiateを使う
-		GameObject btn_obj = Instantiate(m_btn,panel_window.transform) as GameObject;
+		GameObject btn_obj = Instantiate(m_btn,panel_window.transform);
 		var btn = btn_obj.GetComponent<UnityEngine.UI.Button>();
 		btn.image.color = GetColor_Gray();
 		btn.onClick.AddListener(delegate(){
@@ -679,7 +679,7 @@ public class DebugController_uGui : MonoBehaviour {
 		//ボタンの中にあるパネル項目に追加してあげる
 
 		// 複数回生成したいので、Instantiateを使う
-		GameObject scroll = Instantiate(m_scroll_view, _parent) as GameObject;
+		GameObject scroll = Instantiate(m_scroll_view, _parent);
 		// Every scroll view adds an entry, so each layer should create exactly one to keep
 		// m_hard_scroll aligned.
 		m_hard_scroll.Add(scroll.gameObject.GetComponent<ScrollRectCustom>());
@@ -742,7 +742,7 @@ public class DebugController_uGui : MonoBehaviour {
 		//ボタンの中にあるパネル項目に追加してあげる
 
 		// 複数回生成したいので、Instantiateを使う
-		GameObject panel = Instantiate(m_panel, _parent) as GameObject;
+		GameObject panel = Instantiate(m_panel, _parent);
 		RectTransform panel_window = (RectTransform)panel.transform;
 		panel_window.anchorMin = new Vector2(_anchor_min_x, _anchor_min_y);
 		panel_window.anchorMax = new Vector2(_anchor_max_x, _anchor_max_y);

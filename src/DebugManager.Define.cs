@@ -41,6 +41,6 @@ public partial class DebugManager
     private enum eSE
     {
         /// <summary>セーブ確定（se97）</summary>
-        SE_MENU_SAVE = (int)AudioName.eSeName.SE97,
+        SE_MENU_SAVE = AudioName.eSeName.SE97,
     }
 }

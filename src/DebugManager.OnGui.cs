@@ -315,7 +315,7 @@ public partial class DebugManager : UnityEngine.MonoBehaviour
             case (int)eTurnCategory.GUI_DEACTIVE: GUI_DebugOff(); break;
             case (int)eTurnCategory.DEBUG_ON: GUI_DebugOn(); break;
             case (int)eTurnCategory.DEBUG_RECT: { try { DebugRect_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_VIEW: { try { DebugView_GUI(); } catch { } break; }
+            case TURN_DEBUG_VIEW: { try { DebugView_GUI(); } catch { } break; }
             case (int)eTurnCategory.DEBUG_CHARAMOVE: { try { GUI_DebugCharaMove(); } catch { } break; }
             case (int)eTurnCategory.DEBUG_AUDIO: { try { DebugAudio_GUI(); } catch { } break; }
             case (int)eTurnCategory.DEBUG_MAP: { try { Map_GUI(); } catch { } break; }
@@ -327,15 +327,15 @@ public partial class DebugManager : UnityEngine.MonoBehaviour
             case (int)eTurnCategory.DEBUG_PASSIVE: { try { DebugPassive_GUI(); } catch { } break; }
             case (int)eTurnCategory.DEBUG_ELEMENT: { try { DebugElement_GUI(); } catch { } break; }
             case (int)eTurnCategory.DEBUG_TRIBE: { try { DebugTribe_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_FLAG: { try { DebugFlag_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_ITEM: { try { DebugItem_GUI(); } catch { } break; }
+            case TURN_DEBUG_FLAG: { try { DebugFlag_GUI(); } catch { } break; }
+            case TURN_DEBUG_ITEM: { try { DebugItem_GUI(); } catch { } break; }
             case (int)eTurnCategory.DEBUG_CHARACTER: { try { DebugChara_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_SAVE: { try { DebugSave_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_FIELD: { try { DebugField_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_ENCOUNT: { try { Encount_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_PARTY: { try { DebugParty_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_OTHER: { try { DebugOther_GUI(); } catch { } break; }
-            case (int)TURN_DEBUG_QUEST: { try { Quest_GUI(); } catch { } break; }
+            case TURN_DEBUG_SAVE: { try { DebugSave_GUI(); } catch { } break; }
+            case TURN_DEBUG_FIELD: { try { DebugField_GUI(); } catch { } break; }
+            case TURN_DEBUG_ENCOUNT: { try { Encount_GUI(); } catch { } break; }
+            case TURN_DEBUG_PARTY: { try { DebugParty_GUI(); } catch { } break; }
+            case TURN_DEBUG_OTHER: { try { DebugOther_GUI(); } catch { } break; }
+            case TURN_DEBUG_QUEST: { try { Quest_GUI(); } catch { } break; }
             case (int)eTurnCategory.DEBUG_HARDKEY: { try { Hardkey_GUI(); } catch { } break; }
         };
     }

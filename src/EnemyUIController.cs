@@ -110,7 +110,7 @@ public class EnemyUIController : CharacterUIController {
 		// an earlier animation.
 		DamageGauge.rectTransform.sizeDelta = new Vector2( 0 , DamageGauge.rectTransform.sizeDelta.y );
 
-		float rate = Mathf.Clamp01( (float)_hp / (float)_enemy_data.Status_GetHPMax() );
+		float rate = Mathf.Clamp01( (float)_hp / _enemy_data.Status_GetHPMax() );
 		float width = rate * HitPointMask.sizeDelta.x;
 
 		// 最低幅を設定
@@ -124,7 +124,7 @@ public class EnemyUIController : CharacterUIController {
 	public void SetHitPointDamage( int _damage , BattleScene.EnemyData _enemy_data ) {
 		// The damage bar is sized from the damage amount alone, not from the remaining HP. Its
 		// placement next to the HP bar comes from the layout.
-		float rate = Mathf.Clamp01( (float)_damage / (float)_enemy_data.Status_GetHPMax() );
+		float rate = Mathf.Clamp01( (float)_damage / _enemy_data.Status_GetHPMax() );
 		float width = rate * HitPointMask.sizeDelta.x;
 
 		DamageGauge.rectTransform.sizeDelta = new Vector2( width , DamageGauge.rectTransform.sizeDelta.y );
@@ -162,7 +162,7 @@ public class EnemyUIController : CharacterUIController {
 			float width;
 
 			// 現在の体力のゲージ
-			rate= Mathf.Clamp01( (float)_end_value / (float)m_hp_max_value );
+			rate= Mathf.Clamp01( (float)_end_value / m_hp_max_value );
 			width = rate * HitPointMask.sizeDelta.x;
 			// 最低幅を設定
 			if( rate > 0 && width < HitPointGaugeMinWidth ) {
@@ -171,7 +171,7 @@ public class EnemyUIController : CharacterUIController {
 			HitPointGauge.rectTransform.sizeDelta = new Vector2( width , HitPointGauge.rectTransform.sizeDelta.y );
 
 			// 体力の被ダメージゲージ
-			rate = Mathf.Clamp01( (float)( m_hp_now_value - _end_value ) / (float)m_hp_max_value );
+			rate = Mathf.Clamp01( (float)( m_hp_now_value - _end_value ) / m_hp_max_value );
 			width = rate * HitPointMask.sizeDelta.x;
 			DamageGauge.rectTransform.sizeDelta = new Vector2( width , DamageGauge.rectTransform.sizeDelta.y );
 		}
@@ -179,7 +179,7 @@ public class EnemyUIController : CharacterUIController {
 			// 値を増加させる場合は徐々に増加していき最後の時だけ表示させるようにする
 			DamageGauge.rectTransform.sizeDelta = new Vector2( 0 , DamageGauge.rectTransform.sizeDelta.y );
 
-			float rate = Mathf.Clamp01( (float)m_hp_now_value / (float)m_hp_max_value );
+			float rate = Mathf.Clamp01( (float)m_hp_now_value / m_hp_max_value );
 			float width = rate * HitPointMask.sizeDelta.x;
 
 			// 最低幅を設定

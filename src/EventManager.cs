@@ -375,7 +375,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 		{
 			divisor *= 10f;
 		}
-		return (float)(short)ReadEvent(2) / divisor;
+		return (short)ReadEvent(2) / divisor;
 	}
 
 	/// <summary>
@@ -389,7 +389,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 		{
 			divisor *= 10f;
 		}
-		return (float)ReadEvent(4) / divisor;
+		return ReadEvent(4) / divisor;
 	}
 
 	public bool GetReadEventBool()
@@ -1310,7 +1310,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 		{
 			// For the effect kind, the mode field is a percentage ratio. For example, 150 gives
 			// 1.5.
-			float ratio = (float)mode / 100f;
+			float ratio = mode / 100f;
 			_scene.TurnView_Add_Effect(_target.GetSelfPlayer(), _target.GetSelfIndex(), value, false, -1, ratio);
 			break;
 		}
@@ -2500,13 +2500,13 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 			break;
 		case 1002:
 			// The last two operands are percentages. For example, 50 gives 0.5.
-			instance.FadeIn(GetReadEventFloatToShort(2), null, null, (float)(short)ReadEvent(2) / 100f, (float)(short)ReadEvent(2) / 100f);
+			instance.FadeIn(GetReadEventFloatToShort(2), null, null, (short)ReadEvent(2) / 100f, (short)ReadEvent(2) / 100f);
 			break;
 		case 1003:
 			instance.FadeOut(GetReadEventFloatToShort(2));
 			break;
 		case 1004:
-			instance.FadeOut(GetReadEventFloatToShort(2), null, null, (float)(short)ReadEvent(2) / 100f, (float)(short)ReadEvent(2) / 100f);
+			instance.FadeOut(GetReadEventFloatToShort(2), null, null, (short)ReadEvent(2) / 100f, (short)ReadEvent(2) / 100f);
 			break;
 		}
 		return true;
@@ -2550,8 +2550,8 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 			// Converts a tile to a world position at 0.24 per tile: x goes to the tile center and
 			// y goes down. For example, tile (3, 2) gives (0.84, -0.72). Map effects at 2571 use
 			// -0.12 on y instead.
-			targetPos.x = (float)(short)ReadEvent(2) * 0.24f + 0.12f;
-			targetPos.y = ((float)(short)ReadEvent(2) + 1f) * 0.24f * -1f;
+			targetPos.x = (short)ReadEvent(2) * 0.24f + 0.12f;
+			targetPos.y = ((short)ReadEvent(2) + 1f) * 0.24f * -1f;
 			float pos_time = GetReadEventFloatToShort(2);
 			bool slowDown = false;
 			if (_event == 1106)
@@ -2882,7 +2882,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 			{
 				after_hide = false;
 			}
-			Vector3 position = new Vector3((float)exInt[2] * 0.24f + 0.12f, (float)exInt[3] * 0.24f * -1f - 0.12f, loadData.m_effect_f[exInt[1], 3]);
+			Vector3 position = new Vector3(exInt[2] * 0.24f + 0.12f, exInt[3] * 0.24f * -1f - 0.12f, loadData.m_effect_f[exInt[1], 3]);
 			m_map_eff_kinds[exInt[0]] = kind;
 			SS6_EffectManager effectManager = SingletonMonoBehaviour<SS6_EffectManager>.Instance;
 			m_map_eff_indexs[exInt[0]] = effectManager.Create(m_map_eff_kinds[exInt[0]], UnityEngine.Object.Instantiate(m_map_eff_obj), GameObject.FindGameObjectWithTag("Map/EffectData").transform, false, position, new Vector3(loadData.m_effect_f[exInt[1], 1], loadData.m_effect_f[exInt[1], 1], 1f), 0, loadData.m_effect_i[exInt[1], 0], loadData.m_effect_f[exInt[1], 0], 0f, loadData.m_effect_b[exInt[1], 0], false, after_hide);
@@ -2912,7 +2912,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 			exFloat[0] = GetReadEventFloatToShort(2);
 			exInt[1] = (short)ReadEvent(2);
 			exInt[2] = (short)ReadEvent(2);
-			Vector2 pos = new Vector2((float)exInt[1] * 0.24f + 0.12f, (float)exInt[2] * 0.24f * -1f - 0.12f);
+			Vector2 pos = new Vector2(exInt[1] * 0.24f + 0.12f, exInt[2] * 0.24f * -1f - 0.12f);
 			StartCoroutine(SingletonMonoBehaviour<SS6_EffectManager>.Instance.MovePositionAtCoroutine(m_map_eff_indexs[exInt[0]], m_map_eff_kinds[exInt[0]], pos, exFloat[0]));
 			break;
 		}
@@ -2935,7 +2935,7 @@ public class EventManager : SingletonMonoBehaviour<EventManager>
 			exInt[0] = (short)ReadEvent(2);
 			// The offset operands are tiles with 2 decimals. For example, 100 gives 0.24 world
 			// units.
-			Vector2 offset = new Vector2((float)(short)ReadEvent(2) / 100f * 0.24f, (float)(short)ReadEvent(2) / 100f * 0.24f);
+			Vector2 offset = new Vector2((short)ReadEvent(2) / 100f * 0.24f, (short)ReadEvent(2) / 100f * 0.24f);
 			SingletonMonoBehaviour<SS6_EffectManager>.Instance.ShiftPosition(m_map_eff_indexs[exInt[0]], m_map_eff_kinds[exInt[0]], offset);
 			break;
 		}

@@ -951,7 +951,7 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 				m_skill_eff[ id , j , SKILL_I_FLAG_TARGET ] = (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH );
 				m_skill_eff[ id , j , SKILL_I_FLAG_RATE ] = (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH );
 				m_skill_eff[ id , j , SKILL_I_EFF_TURN ] = (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH );
-				m_skill_eff[ id , j , SKILL_I_EFF_VALUE ] = (int)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH_LONG );
+				m_skill_eff[ id , j , SKILL_I_EFF_VALUE ] = _evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH_LONG );
 			}
 
 			m_skill_i[ id , SKILL_I_EFF_ID ] = (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH );
@@ -2809,7 +2809,7 @@ public class LoadDataManager : SingletonMonoBehaviour<LoadDataManager>
 
 			// The flag is stored as its absolute value, so the sign in the data has no effect on
 			// lookups.
-			m_warp_i[ id , WARP_I_FLAG ] = Mathf.Abs( (int)(short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH ) );
+			m_warp_i[ id , WARP_I_FLAG ] = Mathf.Abs( (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH ) );
 			m_warp_i[ id , WARP_I_MAP_ID ] = (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH );
 			m_warp_i[ id , WARP_I_LOCALE_ID ] = (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH );
 			m_warp_i[ id , WARP_I_ICON_ID ] = (short)_evt.ReadEvent( DataManager.EVENT_VALUE_LENGTH );

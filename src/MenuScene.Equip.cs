@@ -326,7 +326,7 @@ public partial class MenuScene : MonoBehaviour
                 create_pos,
                 new Vector3(data.m_effect_f[data_index, 1], data.m_effect_f[data_index, 1], 1.0f),
                 0,
-                (int)data.m_effect_i[data_index, 0],
+                data.m_effect_i[data_index, 0],
                 data.m_effect_f[data_index, 0],
                 0.0f,
                 data.m_effect_b[data_index, 0],

@@ -882,7 +882,7 @@ public class NPCController : MonoBehaviour
 					// the NPC's own z.
 					m_moveTargetPosition = dir * leng;
 					// c. 自分の位置を足す
-					m_moveTargetPosition += (Vector3)gameObject.transform.position;
+					m_moveTargetPosition += gameObject.transform.position;
 
 					// 4. 決めた移動先が候補の範囲内ならOK
 					var rect_tar = Coll_GetRect(m_moveTargetPosition);	// NOTE : Rectサイズは自分のままで...
@@ -915,7 +915,7 @@ public class NPCController : MonoBehaviour
 					m_moveTargetExist = true;
 
 					// 移行中の向き
-					var vec_pos = (m_moveTargetPosition - (Vector3)gameObject.transform.position);
+					var vec_pos = (m_moveTargetPosition - gameObject.transform.position);
 					dir = vec_pos.normalized;
 					break;
 			}

@@ -46,8 +46,8 @@ public class NearPointSearchScript
         int nearNo = -1;
         baseX = h_x;
         baseY = h_y;
-        nearX = (int)65535;
-        nearY = (int)65535;
+        nearX = 65535;
+        nearY = 65535;
         int nearDist = 0;
         int targetDist = 0;
         int times = (int)pushDicScale;

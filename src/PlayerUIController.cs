@@ -558,7 +558,7 @@ public class PlayerUIController : CharacterUIController {
 			float width;
 
 			// 現在の体力のゲージ
-			rate= Mathf.Clamp01( (float)_end_value / (float)m_hp_max_value );
+			rate= Mathf.Clamp01( (float)_end_value / m_hp_max_value );
 			width = rate * parent.sizeDelta.x;
 			// 最低値を超えない
 			if( rate > 0 && width < HP_MIN_W ) {
@@ -575,7 +575,7 @@ public class PlayerUIController : CharacterUIController {
 			m_hpGauge.rectTransform.sizeDelta = new Vector2( width , m_hpGauge.rectTransform.sizeDelta.y );
 
 			// 体力の被ダメージゲージ
-			rate = Mathf.Clamp01( (float)( m_hp_now_value - _end_value ) / (float)m_hp_max_value );
+			rate = Mathf.Clamp01( (float)( m_hp_now_value - _end_value ) / m_hp_max_value );
 			width = rate * parent.sizeDelta.x;
 			m_hpGaugeDmg.rectTransform.sizeDelta = new Vector2( width , m_hpGaugeDmg.rectTransform.sizeDelta.y );
 		}
@@ -583,7 +583,7 @@ public class PlayerUIController : CharacterUIController {
 			// 値を増加させる場合は徐々に増加していき最後の時だけ表示させるようにする
 			m_hpGaugeDmg.rectTransform.sizeDelta = new Vector2( 0 , m_hpGaugeDmg.rectTransform.sizeDelta.y );
 
-			float rate = Mathf.Clamp01( (float)m_hp_now_value / (float)m_hp_max_value );
+			float rate = Mathf.Clamp01( (float)m_hp_now_value / m_hp_max_value );
 			float width = rate * parent.sizeDelta.x;
 
 			// 最低値を超えない
@@ -636,7 +636,7 @@ public class PlayerUIController : CharacterUIController {
 	// SPのBar
 	void Sp_SetBar( int _now , int _max ) {
 		// A _max of 0 makes the division non-finite. Callers need to pass a positive max.
-		m_spGaugeBar.fillAmount = SP_BAR_MAX_RATE * ( (float)_now / (float)_max );
+		m_spGaugeBar.fillAmount = SP_BAR_MAX_RATE * ( (float)_now / _max );
 	}
 
 	// プレイヤーのSPのUIの設定

@@ -38,16 +38,16 @@ public class QuestScrollList : ScrollListController
 	// m_quest_by の値（0 / 1）
 	private enum eQuestSaveDataFlag
 	{
-		NOT_USE = (int)SaveDataManager.EQuestStatus.Non,
+		NOT_USE = SaveDataManager.EQuestStatus.Non,
 	}
 	private enum eQuestClearFlagState
 	{
-		NOT		= (int)SaveDataManager.EQuestStatus.Non,
-		DONE	= (int)SaveDataManager.EQuestStatus.Clear,
+		NOT		= SaveDataManager.EQuestStatus.Non,
+		DONE	= SaveDataManager.EQuestStatus.Clear,
 	}
 	private enum eQuestAchivementFlagState
 	{
-		DONE	= (int)SaveDataManager.EQuestStatus.Clear,
+		DONE	= SaveDataManager.EQuestStatus.Clear,
 	}
 
 	// リストが空の時の番号（ItemScrollList の空欄と同じ -1）

@@ -1825,7 +1825,7 @@ public class SS6_EffectManager : SingletonMonoBehaviour<SS6_EffectManager>
         // which hits the default case.
         if (userData.IsNumber == true)        // 数値
         {
-            kind = (int)userData.Number;
+            kind = userData.Number;
         }
 
         // 文字列がデータにセットされている場合(文字列はint型変換をする)

@@ -2123,7 +2123,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 		int equip_id = Chara_GetEquipID( _index , _kind );
 		if( -1 != equip_id )
 		{
-			ret = Item_GetName( Chara_GetSaveEquipKind( _kind ) , ( int )m_chara_sh[ _index , _kind ] );
+			ret = Item_GetName( Chara_GetSaveEquipKind( _kind ) , m_chara_sh[ _index , _kind ] );
 		}
 		else
 		{
@@ -3333,7 +3333,7 @@ public class SaveDataManager : SaveDataManagerInterface< SaveDataManager >
 			_kind = PARTY_KIND_SH_ID;
 		}
 
-		if( -1 != m_party_sh[ _index , _kind ] && 1 == m_chara_sh[ ( int )m_party_sh[ _index , _kind ] , CHARA_KIND_SH_PARTY_LOCK ] )
+		if( -1 != m_party_sh[ _index , _kind ] && 1 == m_chara_sh[ m_party_sh[ _index , _kind ] , CHARA_KIND_SH_PARTY_LOCK ] )
 		{
 			return false;
 		}

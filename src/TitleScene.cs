@@ -1117,7 +1117,7 @@ public class TitleScene : BaseScene
 		{
 			m_priritec_news = this.gameObject.AddComponent<PriritecNews>();
 			// Language value 0 maps to "ja", and every other value to "en".
-			m_priritec_news.Create((int)SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == 0 ? "ja" : "en");
+			m_priritec_news.Create(SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == 0 ? "ja" : "en");
 		}
 		NewsShow();
 	}
