@@ -109,7 +109,7 @@ namespace UnityEngine
             if (type == typeof(Font))
                 return Kept(path, "font", () => ArtFile(path) != null || placeholder ? Named(new Font(), path) : null);
             if (type == typeof(Material))
-                return Kept(path, "material", () => ArtFile(path) != null || placeholder ? Named(new Material((Shader)null), path) : null);
+                return Kept(path, "material", () => ArtFile(path) != null || placeholder ? Named(new Material(null), path) : null);
             if (type == typeof(Object))
                 return LoadAnything(path);
             return null;

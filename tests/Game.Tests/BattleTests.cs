@@ -23,7 +23,7 @@ public class BattleTests
         var root = new GameObject("SingletonObject");
         var list = root.AddComponent<ScriptableObjectList>();
         var mats = ScriptableObject.CreateInstance<MaterialManagerObject>();
-        mats.MaterialList = new[] { new Material((Shader)null), new Material((Shader)null) };
+        mats.MaterialList = new[] { new Material(null), new Material(null) };
         Setting(list, mats);
         root.AddComponent<MaterialManager>();
         m_load = root.AddComponent<LoadDataManager>();

@@ -1044,7 +1044,7 @@ public class EventScriptTests : IDisposable
         SaveDataManager save = SaveDataManager.Instance;
         save.m_party_sh[3, A] = 2;                                              // left over: the clear drops it
         save.Chara_SetPartyLock(0, true);
-        int[] Layout(int _kind) => Enumerable.Range(0, 4).Select(i => (int)save.Party_GetID(i, _kind)).ToArray();
+        int[] Layout(int _kind) => Enumerable.Range(0, 4).Select(i => save.Party_GetID(i, _kind)).ToArray();
         string lia = LoadDataManager.Instance.m_chara_s[1, 0];
 
         Assert.Equal(0, Ev.SetEventer("ev_edit", "temp"));
