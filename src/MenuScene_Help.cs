@@ -95,7 +95,7 @@ partial class MenuScene
 
 		//ヘルプ画像が1枚もの出ない場合の対応としてサイズ上限をかせぐ
 		Transform now_header = now_page.transform.Find(
-			SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == 0
+			SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == eLocaleLanguage.JP
 			? HELP_MAIN_HEADER_JA : HELP_MAIN_HEADER_EN);
 
 		// Pages without a language header image skip the header sizing entirely.
@@ -110,7 +110,7 @@ partial class MenuScene
 			// Hides the header for the other language; both headers are expected to exist when one
 			// does.
 			now_page.transform.Find(
-				SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == 0
+				SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == eLocaleLanguage.JP
 				? HELP_MAIN_HEADER_EN : HELP_MAIN_HEADER_JA).gameObject.SetActive(false);
 		}
 

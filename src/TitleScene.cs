@@ -1116,8 +1116,8 @@ public class TitleScene : BaseScene
 		if (m_priritec_news == null)
 		{
 			m_priritec_news = this.gameObject.AddComponent<PriritecNews>();
-			// Language value 0 maps to "ja", and every other value to "en".
-			m_priritec_news.Create(SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == 0 ? "ja" : "en");
+			// Japanese maps to "ja", and every other language to "en".
+			m_priritec_news.Create(SingletonMonoBehaviour<LocaleManager>.Instance.m_now_language == eLocaleLanguage.JP ? "ja" : "en");
 		}
 		NewsShow();
 	}
