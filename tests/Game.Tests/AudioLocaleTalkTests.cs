@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// The plainest objects the W8 jobs need, built through the game's own classes (what the editor's scene would hold).
+/// The plainest objects the music, locale and talk jobs need, built through the game's own classes (what the editor's scene would hold).
 internal static class W8World
 {
     public static void Set(object target, string field, object value) => Field(target.GetType(), field).SetValue(target, value);
@@ -94,7 +94,7 @@ internal static class W8World
     }
 }
 
-/// J14 music and sound, J15 locale, J16 talk window (its portraits through the talk opcodes: EventScriptTests).
+/// Music and sound, locale, talk window (its portraits through the talk opcodes: EventScriptTests).
 public class AudioLocaleTalkTests
 {
     private static AudioSource[] Sources() => GameObject.FindGameObjectWithTag("AudioObject").GetComponents<AudioSource>();

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Battle (job J9): the turn, the damage and order rules, buffs, passives, auto-battle, escape,
+// Battle: the turn, the damage and order rules, buffs, passives, auto-battle, escape,
 // the result and the game-over menu, through BattleScene and its BaseData/PlayerData/EnemyData.
 public class BattleTests
 {
@@ -919,7 +919,7 @@ public class BattleTests
         return sum;
     }
 
-    // ---- the last parts (W5d): drops, the situation panel, battle talk, the skill list, auto-battle ----
+    // ---- the last parts: drops, the situation panel, battle talk, the skill list, auto-battle ----
 
     [Fact]
     public void DropsAreRolledAddedToTheSaveAndAnEquipmentDropNeedsBagSpace()

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// J18 debug menu and J20 licence, review and notification.
+/// Debug menu; licence, review and notification.
 public class DebugLicenceTests
 {
     private static void Press(string label)

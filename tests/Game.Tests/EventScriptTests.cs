@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J4: event scripts run by EventManager from Resources "Bin/&lt;file&gt;" with the string table
+/// Event scripts run by EventManager from Resources "Bin/&lt;file&gt;" with the string table
 /// "Bin/ev_str_&lt;file&gt;_&lt;lang&gt;". Each test writes its own script bytes into a temp assets folder.
 /// </summary>
 public class EventScriptTests : IDisposable
@@ -421,7 +421,7 @@ public class EventScriptTests : IDisposable
         Assert.True(Ev.CheckFlag(1) && Ev.CheckFlag(3));
     }
 
-    // ---- J4 --------------------------------------------------------------------------------------
+    // ---- event scripts --------------------------------------------------------------------------------------
 
     [Fact]
     public void ScriptSetsFlagsJumpsCallsTalksPlaysASoundAndSpendsGoldThenEnds()
@@ -474,7 +474,7 @@ public class EventScriptTests : IDisposable
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
 
-    // ---- the other opcode families (J4) -----------------------------------------------------------
+    // ---- the other opcode families ----------------------------------------------------------------
 
     /// <summary>Loads game data tables (Bin/ev_data, beside the program) into a LoadDataManager on the root, as InitScene does.</summary>
     LoadDataManager GameData(params string[] tables)
@@ -778,7 +778,7 @@ public class EventScriptTests : IDisposable
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
 
-    // ---- scripts on the loaded map: map change, shop, camera, NPCs, map events (J4 with J7) ---------
+    // ---- scripts on the loaded map: map change, shop, camera, NPCs, map events (with the map) ---------
 
     const System.Reflection.BindingFlags NonPublic = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 
@@ -1341,7 +1341,7 @@ public class EventScriptTests : IDisposable
         Assert.False(Field<bool>(typeof(MapScene), scene, "m_bigmap_show"));
         Assert.DoesNotContain(m_log, line => line.StartsWith("[Exception]"));
     }
-    // ---- the last named opcodes: talk portraits, telops and fades, character, battle and party commands (J4) ----
+    // ---- the last named opcodes: talk portraits, telops and fades, character, battle and party commands ----
 
     static Script_SpriteStudio6_Root Portrait(string _guide)
     {

@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J3: the game data tables, loaded from Bin/ev_data through EventManager into LoadDataManager.</summary>
+/// <summary>The game data tables, loaded from Bin/ev_data through EventManager into LoadDataManager.</summary>
 public class GameDataTests
 {
     private static readonly string[] TABLES =

@@ -4,7 +4,7 @@ using CreativeSpore.RpgMapEditor;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Map exploration (J7), encounter to battle (J8): the map TestTown (src/Resources/MapData) and the game's own controllers.</summary>
+/// <summary>Map exploration, encounter to battle: the map TestTown (src/Resources/MapData) and the game's own controllers.</summary>
 public class MapTests
 {
 	// ---- set-up: the plainest objects the jobs use, made through the game's classes ----------------------------------
@@ -88,7 +88,7 @@ public class MapTests
 		return (int)typeof(BaseScene).GetField("m_turn_state", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(_scene);
 	}
 
-	// ---- J7: map exploration -------------------------------------------------------------------------------------------
+	// ---- map exploration -------------------------------------------------------------------------------------------
 
 	[Fact]
 	public void PlayerWalksTheLoadedMapUntilItsWall()
@@ -208,7 +208,7 @@ public class MapTests
 		Assert.InRange(move.transform.position.x, player.position.x - 0.05f, player.position.x + 0.05f);
 	}
 
-	// ---- J8: encounter to battle ---------------------------------------------------------------------------------------
+	// ---- encounter to battle ---------------------------------------------------------------------------------------
 
 	/// <summary>ENCOUNT rows: ctrl (table number), id, weight, appear flag, nonappear flag, ..., menu bg (8), rate kind (9).</summary>
 	private static void EncountRows(LoadDataManager _load, params int[][] _rows)
@@ -304,7 +304,7 @@ public class MapTests
 		Assert.InRange(counts[3], 1250, 1550);  // about 70 %
 	}
 
-	// ---- J7: the whole map load (MapScene.Load_MapData as the title starts it) -------------------------------------------
+	// ---- the whole map load (MapScene.Load_MapData as the title starts it) -------------------------------------------
 
 	/// <summary>Runs the map load as TitleScene's new game does (first-play save: the party), one frame for each step it yields.</summary>
 	private static void LoadMap(MapScene _scene, string _map_name, int _location)
@@ -479,7 +479,7 @@ public class MapTests
 		Assert.True(corner < 0.03f, "passed the corner at " + corner);   // along row 5 first, then up column 7
 	}
 
-	// ---- J11: field shop (the Map scene from its prefab, src/Resources/Views/Map) ---------------------------------------
+	// ---- field shop (the Map scene from its prefab, src/Resources/Views/Map) ---------------------------------------
 
 	/// <summary>Starts the game to the title, loads the Map scene as the host registers it, and returns it.</summary>
 	private static MapScene StartMapScene(string _tag)

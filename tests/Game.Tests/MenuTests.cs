@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The camp menu (J10): opened from the map as the player does, through MenuScene's own turns and its canvases.</summary>
+/// <summary>The camp menu: opened from the map as the player does, through MenuScene's own turns and its canvases.</summary>
 public class MenuTests
 {
 	//------------------------------------------------------------------ world
@@ -102,7 +102,7 @@ public class MenuTests
 	/// <summary>Where the hard-key cursor _cursor of the current screen is: its button's index.</summary>
 	static int CursorAt(MenuScene _menu, int _cursor = 0) { return Screen(_menu).GetComponent<HardkeyCursolEntry>().GetCursorNo(_cursor); }
 
-	//------------------------------------------------------------------ J10
+	//------------------------------------------------------------------ camp menu
 
 	[Fact]
 	public void CampMenuFromTheMapShowsTimeGoldPlaceAndLevels_BackReturnsToTheMap()
@@ -374,7 +374,7 @@ public class MenuTests
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 
-	//------------------------------------------------------------------ J10: party, save/load, help, warp (W7g)
+	//------------------------------------------------------------------ camp menu: party, save/load, help, warp
 
 	static bool WaitMapLoaded(MapScene _scene)
 	{
@@ -631,7 +631,7 @@ public class MenuTests
 		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]") || l.StartsWith("[Error]"));
 	}
 
-	//------------------------------------------------------------------ J10: strengthen, items, skills (W7f)
+	//------------------------------------------------------------------ camp menu: strengthen, items, skills
 
 	/// <summary>The list row of the current screen that stands for _select (a save slot, a skill or passive number).</summary>
 	static ButtonScrollList Row(MenuScene _menu, int _select)

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// J5: save and load through SaveDataManager.SaveLoadProc and the slot screen.
+/// Save and load through SaveDataManager.SaveLoadProc and the slot screen.
 public class SaveDataTests : IDisposable
 {
     private readonly string m_dir = Path.Combine(Path.GetTempPath(), "save-tests-" + Guid.NewGuid().ToString("N"));

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J1 (start-up) and J2 (debug start) through the host's start (GameHost) and the game's scenes.
+// Start-up and the debug start through the host's start (GameHost) and the game's scenes.
 public class StartUpTests : IDisposable
 {
     private static readonly string[] INIT_MANAGERS =

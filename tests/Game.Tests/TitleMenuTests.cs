@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Title, camp menu, in-app shop and options (jobs J6, J10, J12, J13).</summary>
+/// <summary>Title, camp menu, in-app shop and options.</summary>
 public class TitleMenuTests
 {
 	//------------------------------------------------------------------ world
@@ -110,7 +110,7 @@ public class TitleMenuTests
 		}
 	}
 
-	//------------------------------------------------------------------ J6
+	//------------------------------------------------------------------ title screen
 
 	static TitleScene NewTitle()
 	{
@@ -156,7 +156,7 @@ public class TitleMenuTests
 		Assert.Equal(0, save.m_user_i[SaveDataManager.USER_PLAY_TIME]);
 	}
 
-	//------------------------------------------------------------------ J10
+	//------------------------------------------------------------------ camp menu
 
 	static List<int> ItemList(int kind, bool strengthMaxCancel, int wearer, bool equippedCancel, bool changeList)
 	{
@@ -227,7 +227,7 @@ public class TitleMenuTests
 		Assert.Equal(0, save.Quest_GetNewCount(0));
 	}
 
-	//------------------------------------------------------------------ J6 through the program
+	//------------------------------------------------------------------ title screen through the program
 
 	/// <summary>The program's start (GameHost) up to the title's prompt, in a fresh or given save folder; logs gathered.</summary>
 	static TitleScene StartToTitle(string folder, List<string> log)
@@ -428,7 +428,7 @@ public class TitleMenuTests
 		}
 	}
 
-	//------------------------------------------------------------------ J13 through the program
+	//------------------------------------------------------------------ options through the program
 
 	/// <summary>A click on a button under the given object, then two frames.</summary>
 	static void Click(Component under, string path)
@@ -719,7 +719,7 @@ public class TitleMenuTests
 		}
 	}
 
-	//------------------------------------------------------------------ J12 through the program
+	//------------------------------------------------------------------ in-app shop through the program
 
 	[Fact]
 	public void Shop_OnOffShowOnlyWhenBought_TheRefusedLicenceStopsRequests()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// J17 UI services and J19 frame rate and play time.
+/// UI services; frame rate and play time.
 public class UiServiceTests
 {
     private static T Button<T>(eButtonActionType action, eButtonUniqueType unique = eButtonUniqueType.None, int select = 0) where T : ButtonController
