@@ -21,8 +21,14 @@ public class FPSManager : MonoBehaviour {
 		m_resume = false;
 	}
 	void Start() {
-		// Only the Android setting is read here, whatever the platform.
+		// Each platform reads its own setting; desktops and others take the Standalone one.
+#if UNITY_ANDROID
 		m_sync_type = SelfData.SyncTypeAndroid;
+#elif UNITY_IOS
+		m_sync_type = SelfData.SyncTypeiOS;
+#else
+		m_sync_type = SelfData.SyncTypeStandalone;
+#endif
 		//垂直同期の間隔設定
 		UpdateSyncCount();
 		//target framerate を設定

@@ -184,7 +184,8 @@ public class UiServiceTests
         W8World.Begin();
         GameObject root = W8World.Root();
         SaveDataManager save = W8World.Save(root);
-        W8World.Settings<FPSManagerObject>().SyncTypeAndroid = eFpsSyncType.Free;
+        W8World.Settings<FPSManagerObject>().SyncTypeAndroid = eFpsSyncType.Sync_Double; // another platform's
+        W8World.Settings<FPSManagerObject>().SyncTypeStandalone = eFpsSyncType.Free;
         W8World.Settings<FPSManagerObject>().TargetFrameRate = 30;
         root.AddComponent<FPSManager>();
         StandIn.Step(0.7f); // Start, then the first 0.7
