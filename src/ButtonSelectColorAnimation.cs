@@ -83,10 +83,11 @@ public class ButtonSelectColorAnimation : ButtonController, IButtonGroup
         // The width at Start is the rest width that every pull animation returns to.
         InitWidth = _cacheImage.rectTransform.sizeDelta.x;
 
-        // This writes into the shared settings asset, so every button using the same asset sees
-        // the overwritten ExtendWidth.
+        // The width is written into this button's own copy, so the shared settings asset and the
+        // other buttons using it keep their ExtendWidth.
         if( AnimData.ExtendCancel == true ){
             // 伸ばす処理が不要なら伸ばす幅を合わせる
+            AnimData = Instantiate( AnimData );
             AnimData.ExtendWidth = InitWidth;
         }
 

@@ -1064,6 +1064,12 @@ public class ChildUIGroup
                     }
 
                     eChildUIProcType m_tmp_enum = (eChildUIProcType)m_target_enum;
+                    // PrevData's rows follow the IN bits; only the effects in UseOutBit are played.
+                    if ((this.UseOutBit & m_target_enum) == 0)
+                    {
+                        m_count += m_tmp_enum.GetProcArrayCount();
+                        continue;
+                    }
                     switch (m_tmp_enum)
                     {
                         case eChildUIProcType.Fading:

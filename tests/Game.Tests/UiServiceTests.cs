@@ -66,6 +66,47 @@ public class UiServiceTests
         W8World.Steps(120);
         Assert.Equal(1, ui.GetButtonEvent(eButtonActionType.Yes));
         Assert.Equal(-1, ui.GetButtonEvent(eButtonActionType.Yes));
+
+        // Colour buttons sharing one settings asset that keeps their widths: each keeps its own.
+        var shared = ScriptableObject.CreateInstance<ButtonSelectColorSetting>();
+        shared.ExtendCancel = true;
+        var narrow = Button<ButtonSelectColorAnimation>(eButtonActionType.Yes);
+        var wide = Button<ButtonSelectColorAnimation>(eButtonActionType.Yes);
+        foreach (var (b, width) in new[] { (narrow, 300f), (wide, 500f) })
+        {
+            W8World.Set(b, "AnimData", shared);
+            W8World.Set(b, "ColorChangeTarget", b.GetComponent<Image>());
+            b.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(width, 80f);
+        }
+        StandIn.Step();
+        narrow.RequestStatePush();
+        Assert.Equal(300f, narrow.GetComponent<Image>().rectTransform.sizeDelta.x);
+        Assert.Equal(1086f, shared.ExtendWidth);
+    }
+
+    [Fact]
+    public void AChildUIGroupPlaysItsOwnOutEffectsAndNotItsInOnes()
+    {
+        W8World.Begin();
+        var panel = new GameObject("Panel").AddComponent<Image>();
+        panel.rectTransform.sizeDelta = new Vector2(200f, 100f);
+        var group = new ChildUIGroup { UIs = new[] { panel.rectTransform }, UIsProcIndex = new[] { 0 }, Images = new[] { panel }, SelfIndex = 0,
+            UseInBit = (int)(eChildUIProcType.Fading | eChildUIProcType.Scaling), InProcTime = 0.1f,
+            UseOutBit = (int)eChildUIProcType.Fading, OutProcTime = 0.1f };
+        var effects = new GameObject("Effects").AddComponent<ChildUIController>();
+        effects.UIList = new[] { group };
+        effects.IsAwakeProcAuto = false;
+        effects.RequestInitialize();
+        Assert.Equal(Vector2.zero, panel.rectTransform.sizeDelta);
+        effects.InProc();
+        W8World.Steps(30);
+        Assert.Equal(new Vector2(200f, 100f), panel.rectTransform.sizeDelta);
+        Assert.Equal(1f, panel.color.a);
+        effects.OutProc(); // fades out only: the size stays
+        W8World.Steps(30);
+        Assert.False(effects.CheckNowOutProc());
+        Assert.Equal(0f, panel.color.a);
+        Assert.Equal(new Vector2(200f, 100f), panel.rectTransform.sizeDelta);
     }
 
     [Fact]
