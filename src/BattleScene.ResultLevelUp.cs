@@ -94,9 +94,9 @@ public partial class BattleScene
 		int n_get_exp;
 		int n_new_level;
 		int n_rest;
-		// Members at TURN_VIEW are treated as capped and skipped, so their bar is not touched
-		// again.
-		int n_level_max = TURN_VIEW;
+		// Members at the level cap (99, as LEVEL_MAX in TurnResult_CharacterUISetting) are skipped,
+		// so their bar is not touched again.
+		int n_level_max = 99;
 		// _rate is turned into whole percent so each frame grants only the share since the last
 		// frame; e.g. 100 exp from 40% to 55% gives 15.
 		int n_rate = Mathf.Clamp( (int)(_rate * 100), 0, 100 );

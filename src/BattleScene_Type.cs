@@ -747,7 +747,7 @@ public partial class BattleScene
 			value += act_skill;
 			if( Buff_CheckActive(eBuffKind.Secret) == true )
 			{
-				value += TUTO_SCROLL_SPEED;
+				value += 15f;
 			}
 
 			// 残HPレートでのステアップ
